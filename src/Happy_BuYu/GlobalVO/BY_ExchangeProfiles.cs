@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+
+namespace Happy_BuYu.GlobalVO
+{
+/// <summary>
+/// 系统兑换属性
+/// </summary>
+[System.Serializable]
+public class SysExchangeAttribute
+{
+    public int m_iGoodsID;//商品id
+    public int m_iExPrice;//兑换物品所需价格
+    public int m_iExGroupNum;//兑换组数
+}
+/// <summary>
+/// 兑换配置信息
+/// </summary>
+public class BY_ExchangeProfiles
+{
+    private static List<SysExchangeAttribute> m_listSysExchangeAttri = new List<SysExchangeAttribute>();
+    // 解析可注射资源
+    public static bool ParseConfig(Happy_BuYu.Data.BY_ConfGameData data)
+    {
+        // Shares the config's list; with a null list GetSysBuyAttri throws.
+        m_listSysExchangeAttri = data.m_listSysExchangeAttri;
+        return true;
+    }
+    /// <summary>
+    /// 获取商品属性
+    /// </summary>
+    /// <param name="iGoodsID">商品id</param>
+    /// <returns>系统商品属性</returns>
+    public static SysExchangeAttribute GetSysBuyAttri(int iGoodsID)
+    {
+        // Linear search; with duplicate goods ids the first one wins, and a missing id gives null.
+        for (int i = 0; i < m_listSysExchangeAttri.Count; i++)
+        {
+            if (m_listSysExchangeAttri[i].m_iGoodsID == iGoodsID)
+            {
+                return m_listSysExchangeAttri[i];
+            }
+        }
+        return null;
+    }
+
+}
+}
