@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Happy_BuYu.Error;
 using Happy_BuYu.GlobalVO;
 
 /// <summary>

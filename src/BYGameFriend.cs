@@ -18,5 +18,7 @@ public class BYGameFriend : Friend
 		Type_Blacklist= 2,
 		Type_Apply    = 0,
 		Type_Recommend= 3,
+		Friend        = Type_Friend,  // channel friend data (FriendManage.CallBack_Sdk)
+		NearbyPerson  = 4,            // nearby-person data
 	}
 }

@@ -115,8 +115,8 @@ public class BY_AlertPanel : BY_BasePanel {
     /// <param name="confirm"></param>
     /// <param name="time"></param>
     /// <param name="timeFinal"></param>
-    public void Display(string content, string strConfirmLabel, MessageCallBack confirm, bool isCancelBtn,
-        MessageCallBack cancel, int time, MessageCallBack timeFinal, int iEnForce = 0)
+    public void Display(string content, string strConfirmLabel = null, MessageCallBack confirm = null, bool isCancelBtn = false,
+        MessageCallBack cancel = null, int time = 0, MessageCallBack timeFinal = null, int iEnForce = 0)
     {
         if (CPrint.isPrint)
         {
@@ -290,7 +290,7 @@ public class BY_AlertPanel : BY_BasePanel {
     }
 
 
-    public void DisplayExitGame(string content, string strConfirmLabel, bool bEnforce)
+    public void DisplayExitGame(string content, string strConfirmLabel = null, bool bEnforce = false)
     {
         // Sends record 170 only when the exit prompt appears in the scene at index 2.
         if (Application.loadedLevelName == BY_GlobalData.unitySceneNameArr[2])
@@ -313,7 +313,7 @@ public class BY_AlertPanel : BY_BasePanel {
         }
     }
 
-    public void DisplayExceptionExit(string content, string strConfirmLabel, int time_Countdown = 10)
+    public void DisplayExceptionExit(string content, string strConfirmLabel = null, int time_Countdown = 10)
     {
 
         // Quits the app by default when the caller has set no handler.

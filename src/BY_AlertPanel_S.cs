@@ -1,7 +1,6 @@
 using UnityEngine;
 using Happy_BuYu.UITool;
 using Happy_BuYu.GlobalVO;
-using Happy_BuYu.ConstValue;
 
 /// <summary>
 /// A dialog that grows to fit its message, with confirm and cancel buttons whose text and colour

@@ -33,6 +33,15 @@ public class ConfInfo_Money
         Type_3 = 3
     }
 
+    /// <summary>
+    /// Purchase kinds by meaning: MONEY is what is bought with real money (点卷, Type_0); gold and
+    /// diamonds are exchanged for coupons.
+    /// </summary>
+    public static class TYPE
+    {
+        public const Type_Buy MONEY = Type_Buy.Type_0;
+    }
+
     /// <summary> 
     /// ID
     /// </summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
 using PokerCommon.Util;
-using Happy_BuYu.GameSocket;
 using Happy_BuYu.GlobalVO;
 
 /// <summary>

@@ -1,15 +1,11 @@
 using System;
 using Happy_BuYu;
+using GlobalVO = Happy_BuYu.GlobalVO;
 using Happy_BuYu.Data;
 using Happy_BuYu.Game;
-using Happy_BuYu.GameData;
 using Happy_BuYu.Lobby;
-using PokerCommon.Data;
-using PokerCommon.Logic;
 using PokerCommon.Msg;
-using PokerCommon.UI;
 using PokerCommon.Util;
-using Pub_;
 using UnityEngine;
 
 /// <summary>
@@ -26,7 +22,7 @@ public class GameExit
     /// <summary>
     /// 退出游戏 type:0捕鱼里点退出键返回  1 主界面返回
     /// </summary>
-    public static void ShowExitGameAlert(int type)
+    public static void ShowExitGameAlert(int type = 0)
     {
         string str = TextLib.GetText("alert_092");
         if (type == 0)//游戏内

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using PokerCommon.Node;
 using Happy_BuYu.Game;
 using PokerCommon.Music;
 using PokerCommon.Util;

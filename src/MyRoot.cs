@@ -5,14 +5,11 @@ using PokerUtil;
 using Happy_BuYu.GlobalVO;
 using Happy_BuYu.Lobby;
 using Happy_BuYu.Game;
-using Happy_BuYu.Lobby.Interface;
 using Happy_BuYu.Miner;
 using PokerCommon.Music;
 using System;
-using PokerCommon.Vo;
 using Sdk;
 using PokerCommon.Net;
-using Happy_BuYu.Invite;
 
 public class MyRoot : MonoBehaviour
 {

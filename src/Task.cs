@@ -21,6 +21,16 @@ public class Task
     public const int t_gTask = 3;           //主线任务
     public const int t_nTask = 5;           //新手任务
 
+    /// <summary>
+    /// Values of taskType by kind; the same numbers as t_dTask, t_wTask and t_gTask.
+    /// </summary>
+    public static class TaskType
+    {
+        public const int TYPE_DAY = t_dTask;
+        public const int TYPE_WEEK = t_wTask;
+        public const int TYPE_GROW = t_gTask;
+    }
+
     public const int T_FastMatch_Join = 1;          //通过随机快速匹配加入房间num
     public const int T_FastMatch_No = 2;            //开启随机快速匹配房间num
     public const int T_Shoot_times = 3;             //射击炮弹次数

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Happy_BuYu;
+using GlobalVO = Happy_BuYu.GlobalVO;
 using Happy_BuYu.UITool;
 using Sdk;
 using UnityEngine;

@@ -22,6 +22,7 @@ public class UI_Loading
     public static UILabel m_percent;
     public static Transform tm_Anchor;
     private static List<string> arr_WaitFlag = new List<string>();
+    public const string WaitFlag_GetAdvertisement = "GetAdvertisement";
 
     public static void Init()
     {

@@ -1,12 +1,12 @@
 using System;
 using UnityEngine;
 using Happy_BuYu;
+using GlobalVO = Happy_BuYu.GlobalVO;
 using Happy_BuYu.GlobalVO;
 using Happy_BuYu.Lobby;
 using Happy_BuYu.UITool;
 using UserFobidden;
 using PokerCommon.Model.Msg;
-using Happy_BuYu.SportsMeeting;
 using Happy_BuYu.CustomActivity;
 
 /// <summary>
@@ -61,6 +61,8 @@ public class UI_LoginBase : BY_BasePanel
         State_No,
         State_CheckVer,//检查版本阶段
         State_Login,//显示游客按钮,可以登陆阶段
+        State_NONE = State_No,
+        State_Lable = State_No,
     }
 
     public override void Awake()
@@ -231,7 +233,7 @@ public class UI_LoginBase : BY_BasePanel
 
     //设置是否允许玩家点击右下角界面,进行游客登陆，针对游客登陆
     //表示UI丢失连接，正在尝试登陆
-    public void SetState_LoginJalberoUser(bool isTrue,int from=0)
+    public void SetState_LoginJalberoUser(bool isTrue = true,int from=0)
     {
         if (CPrint.isPrint)
         {
@@ -351,7 +353,7 @@ public class UI_LoginBase : BY_BasePanel
 
         string prefabName = "UI_Login";
         string prefabName_Tencent = "UI_Login_Tencent";
-        prefabName_Tencent = "UI_Login_Facebook";
+        prefabName_Tencent = BY_CenterServerManage.m_infullType == BY_CenterServerManage.INFULL_TYPE.Line ? "UI_Login_Line" : "UI_Login_ObneNix";
 
         GlobalVO.UIManager.OpenUI("-101", "UIPrefab/Login/" + prefabName, prefabName_Tencent);
 

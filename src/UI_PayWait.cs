@@ -5,13 +5,11 @@ using Happy_BuYu.UITool;
 using PokerCommon;
 using PokerCommon.Util;
 using PokerData;
-using PokerLobby;
 using PokerUtil;
 using Happy_BuYu.Lobby;
 using System;
 using Happy_BuYu.CustomActivity;
 using Object = UnityEngine.Object;
-using PokerNet;
 using Sdk;
 
 /// <summary>

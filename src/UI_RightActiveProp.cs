@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DG.Tweening;
 using System.Linq;
 using Happy_BuYu;
 using Happy_BuYu.Miner;

@@ -1,15 +1,12 @@
 using Happy_BuYu.Game;
 using Happy_BuYu.GlobalVO;
 using UnityEngine;
-using PurchasePlatform;
 
 using Happy_BuYu.UITool;
 
 using PokerCommon.Util;
-using NewSdk.Analysis;
 
 using Happy_BuYu.Data;
-using PokerCommon.Network.Protocols.Analysis;
 using PokerCommon.Music;
 
 namespace Happy_BuYu.Common

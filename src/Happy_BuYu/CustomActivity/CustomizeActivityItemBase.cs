@@ -20,6 +20,8 @@ public class CustomizeActivityItemBase
         State_ToFinish = 0,//未完成
         State_Finish = 1,// 已完成 未领取
         State_AlreadyReceive = 2,//已经领取
+        State_Default = State_ToFinish,//未完成: 可评论/可抽奖/可领取
+        State_Going = State_ToFinish,//进行中
     }
 
     private const string TAG = "CustomizeActivityItem";

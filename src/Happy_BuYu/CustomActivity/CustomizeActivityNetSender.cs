@@ -8,6 +8,7 @@ using Happy_BuYu.Lobby;
 using Happy_BuYu.GlobalVO;
 using PokerCommon.Util;
 using PokerCommon.Model.Msg;
+using PokerUtil;
 
 namespace Happy_BuYu.CustomActivity
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using PokerCommon.Util;
-using PokerCommon.Struct;
 using Happy_BuYus;
 using Happy_BuYus.Util;
 using Happy_BuYu.GlobalVO;

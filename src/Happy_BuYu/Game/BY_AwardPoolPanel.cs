@@ -3,7 +3,6 @@ using System.Text;
 using PokerCommon.Util;
 using PokerCommon.Music;
 using UnityEngine;
-using Happy_BuYu.Network;
 using Happy_BuYu.Lobby;
 using Happy_BuYu.Game;
 using Happy_BuYu.UITool;

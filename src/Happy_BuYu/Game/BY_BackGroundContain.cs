@@ -1,7 +1,6 @@
 using System;
 using PokerCommon.Util;
 using PokerCommon.Model;
-using Happy_BuYus.GlobalVO;
 using Happy_BuYus.Util;
 using UnityEngine;
 using Happy_BuYu.Util;

@@ -36,6 +36,7 @@ namespace Happy_BuYu.Game
         public enum FishStatus
         {
             NORMAL_FISH_STATUS = 0,
+            NORMAL_STATUS = NORMAL_FISH_STATUS,
             ATTACK_FISH_STATUS = 1,
             DEAD_FISH_STATUS = 2,
             FISH_OUT_BOARD_STATUS = 3,

@@ -13,9 +13,6 @@ using PokerCommon.Util;
 using PokerCommon.MsgIntercept.Interface;
 using System.Linq;
 using PokerCommon.Music;
-using GameLoader.Config;
-using cfg.fishs;
-using Lobby.Net;
 using Utilities;
 
 namespace Happy_BuYu.Game
@@ -197,7 +194,7 @@ namespace Happy_BuYu.Game
                 case BaseGameLogic.KICK_OUT_SERVER_MSG_COMMAND:
                     object[] objArr = (object[])msgContent;
                     string strKind = objArr[0].ToString();
-                    sbyte subObj = (sbyte)objArr[1];
+                    sbyte subObj = (sbyte)(byte)objArr[1];
                     BY_AlertPanel.m_instance.DisplayExitGame(strKind, null, true);
                     break;
                 case BaseGameLogic.LOGIN_AUTHENTICATION_ERROR:

@@ -4,7 +4,6 @@ using System.Text;
 using Happy_BuYu.Lobby;
 using Happy_BuYu.GlobalVO;
 using PokerCommon.Util;
-using Happy_BuYu.Page;
 using System;
 using PokerUtil;
 using Sdk;

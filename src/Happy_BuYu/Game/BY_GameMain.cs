@@ -10,11 +10,9 @@ using Happy_BuYu.GlobalVO;
 using PokerCommon.Util;
 using Happy_BuYu.Game;
 using PokerCommon.Resource;
-using Happy_BuYu.Game.MsgLogic;
 using Happy_BuYu.Lobby;
 using Happy_BuYu.UITool;
 using PokerCommon.MsgIntercept.Interface;
-using PokerCommon.Util.PictureBundle;
 using Happy_BuYus.Util;
 
 namespace Happy_BuYu.Game

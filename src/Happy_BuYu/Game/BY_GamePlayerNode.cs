@@ -416,7 +416,7 @@ namespace Happy_BuYu.Game
         public BY_GamePlayerNode()
         {
             // The activity time starts 30 s ahead of creation.
-            m_activeTime = DateTime.UtcNow.Ticks / DateTime.TicksPerMillisecond + 30000L;
+            m_activeTime = DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond + 30000L;
         }
 		
 		/// <summary>
@@ -674,7 +674,7 @@ namespace Happy_BuYu.Game
 			}
 			if (iPropId == 368)
 			{
-				long current_time = DateTime.UtcNow.Ticks / DateTime.TicksPerMillisecond;
+				long current_time = DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond;
 				long gate_start_time = ((BY_GameTableItem)GDUtil.tableItem).m_iTollGateStartTime;
 				if (current_time - gate_start_time > 470000L)
 				{
@@ -860,7 +860,7 @@ namespace Happy_BuYu.Game
 			}
 
 
-			long current_time = DateTime.UtcNow.Ticks / DateTime.TicksPerMillisecond;
+			long current_time = DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond;
 			long gate_start_time = ((BY_GameTableItem)GDUtil.tableItem).m_iTollGateStartTime;
 			switch (iPropId)
 			{
@@ -1074,7 +1074,7 @@ namespace Happy_BuYu.Game
             {
                 iTotalShotNum++;
                 m_bAlreadyShotReq[iVirtualPos] = true;
-                m_alreadyShotReqTime[iVirtualPos] = DateTime.UtcNow.Ticks / DateTime.TicksPerMillisecond;
+                m_alreadyShotReqTime[iVirtualPos] = DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond;
                 m_iNoFireFrame++;
 
             }
@@ -1803,7 +1803,7 @@ namespace Happy_BuYu.Game
                     // most 3 uses. The timestamps are in seconds.
                     int iSec = BY_OperationProfiles.GetReliefTimeIndex(3 - this.m_iCanReliefCount + 1);
                     long lastReliefTimestamp = BY_GlobalData.GetReliefTimestamp(this.m_iUserID);
-                    long curServiceTime = DateTime.UtcNow.Ticks / DateTime.TicksPerMillisecond / 1000;
+                    long curServiceTime = DateTime.UtcNow.Ticks / TimeSpan.TicksPerMillisecond / 1000;
                     if (lastReliefTimestamp != 0)
                     {
                         iSec -= (int)(curServiceTime - lastReliefTimestamp);

@@ -49,7 +49,7 @@ namespace Happy_BuYu.Game
         /// Looks up the player, global params and table item fresh on every call, so the cases see
         /// the current ones; only "fishOutBoard" uses the table item here.
         /// </summary>
-        public void HandleInsideMsg(string strMsgType, Object msgContent)
+        public void HandleInsideMsg(string strMsgType, System.Object msgContent)
         {
 
             BY_GamePlayerNode BMyPlayerNode = PokerCommon.Util.GDUtil.myPlay as BY_GamePlayerNode;

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using PokerCommon.Socket;
-using PokerCommon.API.Network;
 using PokerCommon.Util;
 
 namespace Happy_BuYu.Game

@@ -5,8 +5,6 @@ using Happy_BuYu.Lobby;
 using PokerCommon.Util;
 using PokerUtil;
 using Happy_BuYu.GlobalVO;
-using PokerUI.UIUtil;
-using Happy_BuYu.Page;
 using PokerCommon.MsgIntercept.Interface;
 
 namespace Happy_BuYu.Game

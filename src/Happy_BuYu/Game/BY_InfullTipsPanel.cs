@@ -1,13 +1,9 @@
 using UnityEngine;
-using PokerCommon.DB;
-using PokerCommon.EUM;
 using PokerCommon.Util;
 using Happy_BuYu.Game;
 using Happy_BuYu.UITool;
 using Happy_BuYu.GlobalVO;
 using PokerCommon.Music;
-using ElriVo.Net;
-using DG.Tweening;
 
 namespace Happy_BuYu.Game
 {

@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using Happy_BuYu.Lobby;
 using Happy_BuYu.GlobalVO;
 using PokerCommon.Util;
-using PokerUI.Base;
-using Happy_BuYu.Page;
 using PokerCommon.Music;
 using PokerCommon.MsgIntercept.Interface;
+using PokerUtil;
 
 namespace Happy_BuYu.Game
 {

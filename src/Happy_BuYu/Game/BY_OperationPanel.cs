@@ -8,7 +8,6 @@ using PokerCommon.Util;
 using PokerCommon.Model.Msg;
 using Happy_BuYu.UITool;
 using Happy_BuYu.Lobby;
-using PokerCommon.Views.GlobalView;
 using PokerCommon.Music;
 
 namespace Happy_BuYu.Game

@@ -786,7 +786,7 @@ namespace Happy_BuYu.Game
                 // Players who cannot chat get an alert that leads to the VIP panel.
                 if (!tmpPlay.CanChat())
                 {
-                    BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_644"), null, new PokerCommon.UI.MessageCallBack(ShowVipPanel), true, null, 10, null, 0);
+                    BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_644"), null, new MessageCallBack(ShowVipPanel), true, null, 10, null, 0);
                     return;
                 }
                 UIManager.OpenUI("5007", true, 0.0f, 0.0f);
@@ -876,7 +876,7 @@ namespace Happy_BuYu.Game
                 }
                 else
                 {
-                    BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_018"), null, new PokerCommon.UI.MessageCallBack(ShowChargeGemPanel), true, null, 10, null, 0);
+                    BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_018"), null, new MessageCallBack(ShowChargeGemPanel), true, null, 10, null, 0);
                 }
             }
             else
@@ -940,7 +940,7 @@ namespace Happy_BuYu.Game
 
         public void ShowChargeGemPanel()
         {
-            UI_PayWait.ShowRedGemCharge(new PokerCommon.UI.MessageCallBack((GDUtil.myPlay as BY_GamePlayerNode).ChangeSelfBetShow));
+            UI_PayWait.ShowRedGemCharge(new MessageCallBack((GDUtil.myPlay as BY_GamePlayerNode).ChangeSelfBetShow));
         }
 
         /// <summary>

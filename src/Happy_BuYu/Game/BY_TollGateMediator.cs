@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PokerCommon.MsgIntercept.Interface;
 using PokerCommon.Msg;
-using PokerCommon.Tables;
 using PokerCommon.Util;
 using PokerUtil;
 namespace Happy_BuYu.Game
@@ -219,7 +218,7 @@ namespace Happy_BuYu.Game
 					{
 						return;
 					}
-					List<LogicShotInfo> lstShot;
+					LogicShotInfo lstShot;
 					lstShot = tableItem.m_lastFishShotInfo;
 					m_fishContain.FishAttack (lstShot);
 					break;

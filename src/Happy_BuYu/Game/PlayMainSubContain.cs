@@ -1,5 +1,5 @@
 using UnityEngine;
-using Happy_BuYu.PokerUtil;
+using PokerUtil;
 using Happy_BuYu.Lobby;
 using PokerCommon.Util;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using PokerSolitaire;
 using Happy_BuYu.GlobalVO;
 
 namespace Happy_BuYu.Game

@@ -4,7 +4,6 @@ using UnityEngine;
 
 using Happy_BuYu.GlobalVO;
 using PokerCommon.Util;
-using Happy_BuYu.NetService;
 using PokerCommon.Music;
 
 namespace Happy_BuYu.Game

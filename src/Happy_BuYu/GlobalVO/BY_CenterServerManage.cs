@@ -29,6 +29,15 @@ public class BY_CenterServerManage
         Type_Chinese_Traditional,
         Type_English,
         Type_Thai,
+        LanguageType_Chinese = Type_Chinese_Simplified,
+        LanguageType_ChineseTraditional = Type_Chinese_Traditional,
+        LanguageType_English = Type_English,
+        LanguageType_Vietnam = Type_Thai,
+    }
+    public enum PidType
+    {
+        Guest = (int)BY_GlobalData.PidType.Type_Guest,
+        Obnenix = (int)BY_GlobalData.PidType.Type_ObneNix,
     }
 
     private const string TAG = "BY_CenterServerManage ";

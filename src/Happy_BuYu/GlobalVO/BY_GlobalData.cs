@@ -73,7 +73,10 @@ namespace Happy_BuYu.GlobalVO
 
             State_Lobby,                     //大厅界面
 
-            State_Game                       //游戏界面
+            State_Game,                      //游戏界面
+
+            Unknow_Field = State_Login,
+            State_Fishing = State_Game
         }
         #endregion
 
@@ -672,6 +675,47 @@ namespace Happy_BuYu.GlobalVO
             Type_Facebook = 7,
             Type_ObneNix = 8,
         }
+
+        /// <summary>
+        /// Type indexes of the daily-use totals (AddValue_TodayUse, IsOver_TodayUse): 0 fishing,
+        /// 1 recharge.
+        /// </summary>
+        public class CommonSystem_Type
+        {
+            public const int Recharge = 1;
+        }
+
+        /// <summary>
+        /// PropGeneralInfo.m_iExtraData of gold that is not won from a fish, like the lock-bet
+        /// panel's -10001.
+        /// </summary>
+        public class ADD_GOLD_TYPE
+        {
+            public const int BANKRUPT_RELIEF = -10002;
+        }
+
+        /// <summary>
+        /// Skill ids of the skill profiles (ActiveSkillAttribute/PassiveSkillAttribute).
+        /// </summary>
+        public enum SKILL_ID
+        {
+            SKILL_NULL = 0,
+            SKILL_VIOLENT_S = 1,            //狂暴炮
+            SKILL_VIOLENT_RB = 2,           //致命狂毒炮
+            SKILL_AVATAR = 3,               //阿凡达
+            SKILL_EYE = 4,                  //复仇之眼
+            SKILL_PASSIVE_THUNDER = 101,    //被动技能 雷霆
+        }
+
+        /// <summary>
+        /// Gun status ids of GUN_STATUS_APPEAR_NOTICE (BY_GamePlayerNode.m_dicLogicGunStatus keys).
+        /// </summary>
+        public const int GUN_STATUS_ACCRATE_LOCK = 1;
+        public const int GUN_STATUS_MAGNETIC_TRACK = 2;
+        public const int GUN_STATUS_PLASMA = 3;
+        public const int GUN_STATUS_BACKWASH = 4;
+        public const int GUN_STATUS_PASSIVE_SKILL_TIMELESS = 5;
+        public const int GUN_STATUS_PASSIVE_SKILL_MULT = 6;
 
         public enum LoginType
         {

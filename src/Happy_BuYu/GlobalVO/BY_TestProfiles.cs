@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Sdk;
-using LitJson;
 using Happy_BuYu.Data;
 using Happy_BuYu;
 

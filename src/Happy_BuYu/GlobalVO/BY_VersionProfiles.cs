@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using Sdk;
-using LitJson;
 using Happy_BuYu.Data;
 using Happy_BuYu;
 

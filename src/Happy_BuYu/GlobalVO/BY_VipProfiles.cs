@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Sdk;
-using LitJson;
 using Happy_BuYu.Data;
 using Happy_BuYu;
 namespace Happy_BuYu.GlobalVO

@@ -130,6 +130,13 @@ namespace Happy_BuYu.GlobalVO
         public const int m_sc_iSilverBoxID           = 604;    
         public const int m_sc_iTreasureBoxID         = 605;    
 
+        /// <summary> 捕鱼场景内: 钻石、青铜炮座、活动金币、核弹、锁定 </summary>
+        public const int GEM_ID = g_iRedGemID;
+        public const int GUN_BASE_ID = m_sc_iBronzeGunBase;
+        public const int GOLD_ID = g_iActivityCoin;
+        public const int NBOMB_ID = m_sc_iNukeCardID;
+        public const int LOCK_ID = m_sc_iLockFishCardID;
+
         /// <summary>
         /// Prefix for the PlayerPrefs key that marks a first-get prompt as shown; the key is this
         /// prefix, then the prop ID, then the user ID, with no separator.
@@ -506,7 +513,11 @@ namespace Happy_BuYu.GlobalVO
             /// <summary> 宝箱 </summary>
             Type_Box              = 6,
             /// <summary> 动态参数 </summary>
-            Type_Dynamic          = 7
+            Type_Dynamic          = 7,
+            /// <summary> 资源 </summary>
+            Type_Resource         = 8,
+            /// <summary> 宝石 </summary>
+            Type_Jewel            = 9
         }
 
         public int iPropID;

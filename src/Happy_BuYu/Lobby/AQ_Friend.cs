@@ -6,7 +6,6 @@ namespace Happy_BuYu.Lobby {
 
 	using UnityEngine;
 	using PokerCommon.Util;
-	using PokerCommon.SO_Pool;
 
 	public class AQ_Friend : BY_BasePanel {
 		const string TAG = "AQ_Friend";

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using PokerCommon.MsgIntercept.Interface;
 using UnityEngine;
-using Happy_BuYu.ConstVO;
 using Happy_BuYu.GlobalVO;
-using PokerCommon.Network;
 using PokerCommon.Util;
 using PokerCommon.Music;
 using Happy_BuYus.Util;

@@ -3,8 +3,6 @@ using System.Collections;
 using System;
 using Happy_BuYu.GlobalVO;
 using PokerCommon.MsgIntercept;
-using PokerCommon.Network;
-using Happy_BuYu.LoginCore;
 using System.Collections.Generic;
 using PokerCommon.Util;
 using Happy_BuYus.Util;

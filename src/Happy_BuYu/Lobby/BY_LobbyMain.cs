@@ -5,24 +5,18 @@ using PokerCommon.MsgIntercept;
 using Happy_BuYu.GlobalVO;
 using Happy_BuYu.Lobby;
 using PokerUtil;
-using PokerCommon.EventDispatch;
-using PokerUI;
 using Happy_BuYu.BaseLogic;
 using PokerCommon.MsgIntercept.Interface;
 using PokerCommon.Util;
 using PokerCommon.Resource;
-using PokerCommon.Sound;
 using PokerCommon.Net.HttpImpl;
 using Happy_BuYu.Data;
 using Happy_BuYu.UITool;
 using Happy_BuYu.Game;
 using Sdk;
 using Happy_BuYus.Util;
-using Lobby.Net;
 
 using Happy_BuYu.Miner;
-using Happy_BuYu.Ghost;
-using Happy_BuYus.GhostLogin;
 
 namespace Happy_BuYu.Lobby
 {

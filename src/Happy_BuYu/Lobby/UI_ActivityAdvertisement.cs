@@ -8,6 +8,7 @@ using System.Collections.Generic;
 
 using Happy_BuYu.UITool;
 using Happy_BuYu.GlobalVO;
+using PokerUtil;
 
 // Description：主界面活动广告
 namespace Happy_BuYu.Lobby

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Happy_BuYu.GlobalVO;
 using Happy_BuYu.UITool;
 using Happy_BuYus.Util;
-using PokerCommon.Play;
 using PokerCommon.Util;
 
 namespace Happy_BuYu.Lobby

@@ -4,7 +4,6 @@ using Happy_BuYu.GlobalVO;
 
 using Happy_BuYus.Util;
 
-using PokerCommon.Play;
 using PokerCommon.Util;
 
 namespace Happy_BuYu.Lobby

@@ -7,7 +7,6 @@ using Happy_BuYu.UITool;
 using PokerCommon.Model.Msg;
 using System.Runtime.InteropServices;
 using Sdk;
-using PokerCommon.PlayerObj;
 using PokerCommon.Util;
 namespace Happy_BuYu.Lobby{
 	public class UI_DayTask : BY_BasePanel
@@ -39,6 +38,13 @@ namespace Happy_BuYu.Lobby{
 
 		
 		public static UI_DayTask self;
+
+		/// <summary> Tab index (topBtnArr) of a task type; tab i shows sub_type i+1 </summary>
+		public class ETYPE
+		{
+			public const int DAYTASK = 0;
+			public const int GROWTASK = 2;
+		}
 		
 
 		private BY_LbPlayerNode lobbyPlayerNode;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using PokerCommon;
 using PokerCommon.Util;
-using PokerCommon.XCENT;
 using PokerCommon.Model.Msg;
 using UnityEngine;
 using System.Runtime.InteropServices;

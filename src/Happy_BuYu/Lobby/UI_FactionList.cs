@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PokerCommon.Model.Poker;
 using Sdk;
 using PokerCommon.Model.Msg;
 using PokerUtil;
@@ -384,7 +383,7 @@ namespace Happy_BuYu.Lobby
             spr_Adminsex.gameObject.SetActive(isShow);
         }
         // type:0 加入条件下显示的俱乐部列表，1：按ID搜索下显示的俱乐部列表
-        public void AddClubList(int type, List<Faction> clubList, int page)
+        public void AddClubList(int type, List<Faction> clubList, int page = 0)
         {
             // An empty list only shows the "no clubs" tip outside search state. In search state
             // the tip is left to the search reply handling.

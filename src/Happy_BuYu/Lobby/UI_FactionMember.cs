@@ -8,7 +8,6 @@ using Sdk;
 using PokerCommon;
 using PokerCommon.Util;
 using System.Collections.Generic;
-using ProtoBuf;
 using PokerUtil;
 using Happy_BuYu.UITool;
 using Happy_BuYu.Lobby;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PokerCommon.GlobalData;
 using PokerCommon.Msg;
 using PokerCommon.Util;
 using PokerCommon.Music;

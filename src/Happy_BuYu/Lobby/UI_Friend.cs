@@ -7,7 +7,6 @@ using PokerCommon.Util;
 using PokerCommon.Model.Msg;
 using Happy_BuYu.GlobalVO;
 using Happy_BuYu.UITool;
-using PokerCommon.Model.Singleton;
 
 namespace Happy_BuYu.Lobby
 {

@@ -40,6 +40,13 @@ namespace Happy_BuYu.Lobby
 
         public static List<NoticeSend> noticeSends = new List<NoticeSend>();
 
+        /// <summary> NoticeSend.type; 2 is the notice queued to pop up after login </summary>
+        public enum NOTICE_TYPE
+        {
+            NOTICE_DESC = 1,    //文字公告
+            NOTICE_H5 = 3,      //网页公告
+        }
+
 
         /// <summary>
         /// XConvert reads these fields in declaration order. Reordering them or changing a

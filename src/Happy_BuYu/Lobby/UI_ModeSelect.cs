@@ -4,7 +4,6 @@ using Happy_BuYu;
 using Happy_BuYu.GlobalVO;
 using Happy_BuYu.UITool;
 using Happy_BuYu.CustomActivity;
-using XLua;
 using PokerCommon.Util;
 using Happy_BuYus.Util;
 
@@ -30,6 +29,9 @@ namespace Happy_BuYu.Lobby
             Index_CopyMap = 3, //抓抓乐
             Index_Aquarium = 4, //水族箱
             Index_Activity = 5, //老玩家活动
+            Index_GameNull = Index_No, //未选模式
+            Index_Default = Index_No,
+            Index_ModeX = Index_No,
         }
 
         public static ModeIndex index_ModeSelected = ModeIndex.Index_No;

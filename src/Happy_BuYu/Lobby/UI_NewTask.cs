@@ -2,7 +2,6 @@ using UnityEngine;
 using PokerCommon.BaseBusiness;
 using PokerCommon.Model;
 using PokerCommon.Util;
-using StructGlobal;
 using Happy_BuYu.GlobalVO;
 using Happy_BuYu;
 using Sdk;

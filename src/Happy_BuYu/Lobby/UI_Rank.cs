@@ -1,4 +1,3 @@
-using Happy_BuYu.Scene;
 using Happy_BuYu.UITool;
 using PokerCommon.Model.Msg;
 using PokerUtil;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using PokerCommon.Util;
 using Happy_BuYu.UITool;
-using Happy_BuYu.EveryDayOption;
 using Happy_BuYus.Util;
 
 namespace Happy_BuYu.Lobby

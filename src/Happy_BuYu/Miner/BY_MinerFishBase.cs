@@ -2,7 +2,6 @@ using System;
 using PokerCommon.Util;
 using Happy_BuYu.Game;
 using UnityEngine;
-using Happy_BuYu.Xml;
 using PokerCommon.Net;
 using PokerUtil;
 
@@ -237,7 +236,7 @@ namespace Happy_BuYu.Miner
             }
 
             //克隆模型
-            GameObject fisheBodyInfo = Instantiate(assetObj) as GameObject;
+            GameObject fisheBodyInfo = GameObject.Instantiate(assetObj) as GameObject;
             if (fisheBodyInfo == null)
             {
                 UnityEngine.Debug.LogError("BY_MinerFishBase 克隆模型失败，路径=" + this.m_key);
@@ -580,7 +579,7 @@ namespace Happy_BuYu.Miner
 		public virtual void DestoryDelay()
         {
 			// Destroys the model first, then clears the animation manager's record of this fish.
-			Destroy(m_pFishBodyInfo);
+			GameObject.Destroy(m_pFishBodyInfo);
 			m_pFishBodyInfo = null;
 			
 			BY_MinerFishManage.m_animManage.Clear(this);

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Utilities;
+using PokerUtil;
 
 namespace Happy_BuYu.Miner
 {

@@ -1,6 +1,5 @@
 using PokerCommon.Net;
 using Happy_BuYu.Game;
-using PokerCommon.Net.CommunicationData;
 using UnityEngine;
 
 namespace Happy_BuYu.Miner

@@ -40,7 +40,8 @@ namespace Happy_BuYu.Miner
             GAME_OVER,
             GAME_TIMEOUT,
             GAME_STEPOUT,
-            GAME_REDAYGO
+            GAME_REDAYGO,
+            GAME_READY = GAME_INGAME // fish swim in this state
         }
 
         #endregion

@@ -6,7 +6,6 @@ using Happy_BuYu.UITool;
 using PokerCommon.Music;
 using Happy_BuYu.Lobby;
 using Sdk;
-using cfg;
 using Happy_BuYu.GlobalVO;
 
 namespace Happy_BuYu.Miner{

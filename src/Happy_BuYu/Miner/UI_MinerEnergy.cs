@@ -1,10 +1,7 @@
 using UnityEngine;
 using Happy_BuYu.GlobalVO;
-using PokerCommon.NetCmd;
 using PokerCommon.Util;
 using PokerCommon.Music;
-using Happy_BuYu.Logic;
-using PokerCommon.GlobalVO;
 
 namespace Happy_BuYu.Miner
 {

@@ -2,9 +2,6 @@ using System;
 using UnityEngine;
 using Happy_BuYu.GlobalVO;
 using Happy_BuYu.Lobby;
-using Happy_BuYu.Lobby.NetCmd;
-using PokerCommon.GlobalVO;
-using PokerCommon.NetCmd;
 using PokerCommon.Util;
 using Happy_BuYu.UITool;
 

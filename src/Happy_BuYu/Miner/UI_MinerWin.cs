@@ -1,6 +1,5 @@
 using UnityEngine;
 using Happy_BuYu.GlobalVO;
-using Happy_BuYu.Battle;
 using Happy_BuYu.Lobby;
 using PokerCommon.Music;
 

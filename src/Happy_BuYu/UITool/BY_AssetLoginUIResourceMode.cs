@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Happy_BuYu.GlobalVO;
 using PokerCommon.Resource;
-using PokerCommon.Parse;
 
 namespace Happy_BuYu.UITool
 {

@@ -58,6 +58,20 @@ namespace PokerCommon.BaseBusiness
 
         public const string ESCAPE_NOTICE_MSG = "escapeNoticeMsg";
 
+        // Link status names as BY_SimpleMsgDispatchCenter passes them on.
+        public const string SOCKET_LINK_SUCCESS = PokerCommon.Net.Interface.SocketStatusInfo.SOCKET_LINK_SUCCESS;
+
+        public const string SOCKET_NOT_LINK = PokerCommon.Net.Interface.SocketStatusInfo.SOCKET_NOT_LINK;
+
+        public const string SOCKET_ERROR = PokerCommon.Net.Interface.SocketStatusInfo.SOCKET_ERROR;
+
+        public const string BULL_MESSAGE = InsideMsgType.BULL_MESSAGE;
+
+        /// <summary>
+        /// Sent by BY_GameMain once the scene's assets are loaded.
+        /// </summary>
+        public const string RESOURECE_SUCCESS = "resourceSuccess";
+
         /// <summary>
         /// Set once the local player's own seat record has been filled from a player info notice.
         /// After that, InitPlayInfo leaves the local player's record alone.

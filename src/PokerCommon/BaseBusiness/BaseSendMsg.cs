@@ -1,7 +1,6 @@
 using Sdk;
 using System;
 using System.Net;
-using Sdk.Reflect;
 
 using PokerCommon.Model.GlobalData;
 using PokerCommon.Model.Msg;

@@ -1,11 +1,8 @@
 using Sdk;
 using System;
 using System.Collections.Generic;
-using Sdk.Reflect;
 
 using PokerUtil;
-using PokerCommon.Business.HandleMsg;
-using PokerCommon.Details.Process;
 using PokerCommon.MsgIntercept.Interface;
 using PokerCommon.Model.Msg;
 using PokerCommon.Util;

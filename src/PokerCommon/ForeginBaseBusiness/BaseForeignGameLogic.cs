@@ -1,14 +1,8 @@
 using UnityEngine;
 
 using Sdk;
-using Sdk.Reflect;
 
-using PokerCommon.Module.CommonTools;
-using PokerCommon.Module.CommonTools.Services;
-using PokerCommon.Details.Process;
 using PokerCommon.MsgIntercept.Interface;
-using PokerCommon.ForeginBusiness.HandleMsg;
-using PokerCommon.TemplateImplement;
 
 namespace PokerCommon.ForeginBaseBusiness
 {

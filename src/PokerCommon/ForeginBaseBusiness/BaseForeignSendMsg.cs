@@ -3,12 +3,8 @@ using PokerCommon.Model.Msg;
 using PokerCommon.Util;
 using UnityEngine;
 
-using Sdk.Reflect;
 
 using Sdk;
-using PokerCommon.Module.CommonTools;
-using PokerCommon.Module.CommonTools.Services;
-using PokerCommon.Details.Process;
 
 
 namespace PokerCommon.ForeginBaseBusiness

@@ -241,9 +241,9 @@ namespace PokerCommon.Net
         {
             AsyncLogic logic = new AsyncLogic(asyncSendHttp);
             AsyncCallback callback = new AsyncCallback(asyncCallbackMethod);
-            // The thread-pool delegate runs the request, and the callback calls EndInvoke so the
-            // async call is finished.
-            logic.BeginInvoke(url, callback, logic);
+            // The request runs on a thread-pool thread (delegate BeginInvoke, which the callback
+            // would end with EndInvoke, is not supported on .NET Core).
+            System.Threading.ThreadPool.QueueUserWorkItem(delegate { logic(url); });
             // The cancel flag is cleared only after the work has been queued, so a cancel made
             // just before is wiped out.
             m_bCancelAsync = false;

@@ -206,5 +206,28 @@ namespace PokerCommon.Util
 			Resources.UnloadUnusedAssets();	
 		}
         #endregion
+
+		/// <summary>
+		/// 资源来源
+		/// </summary>
+		public enum AssetFrom
+		{
+			Excel,
+		}
+
+		//捕鱼通用资源的类型（与公共资源同一类）
+		public static int BYASSETS = 0;
+
+		public static AssetFrom m_assetFrom = AssetFrom.Excel;
+
+		/// <summary>
+		/// Sets where assets come from and opens the common type bucket 0, so GetAsset(0, path)
+		/// loads from Resources on demand before any loader has run.
+		/// </summary>
+		public static void SetAsset(AssetFrom assetFrom)
+		{
+			m_assetFrom = assetFrom;
+			SetAsset(0, null, null);
+		}
 	}
 }

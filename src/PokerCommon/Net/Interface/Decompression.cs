@@ -21,7 +21,7 @@ namespace PokerCommon.Net.Interface
         public string errorContent = string.Empty;
         public string reqHttpStatus = string.Empty;
         public int reqType;
-        public SocketDetailInfo( string content , int reqType  , string reqHttpStatus )
+        public SocketDetailInfo( string content , int reqType = 0 , string reqHttpStatus = "" )
         {
             this.errorContent = content;
             this.reqType = reqType;

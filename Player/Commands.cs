@@ -1,0 +1,185 @@
+// The player's screen and touch: typed commands, one a line (click, type, key, wait, show, quit).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace Player
+{
+    public class Commands
+    {
+        private readonly TextWriter m_out;
+
+        /// <summary> When set, frames are paced to the wall clock, as a real player runs them. </summary>
+        public bool m_bRealTime = true;
+
+        public bool m_bQuit;
+
+        public Commands(TextWriter output)
+        {
+            m_out = output;
+        }
+
+        /// <summary> Runs one command line; unknown or malformed lines are reported, not fatal. </summary>
+        public void Run(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#"))
+            {
+                return;
+            }
+            string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            switch (parts[0])
+            {
+                case "click":
+                    Click(Arg(parts, 1));
+                    break;
+                case "type":
+                    TypeText(Arg(parts, 1), parts.Length > 2 ? parts[2] : string.Empty);
+                    break;
+                case "key":
+                    EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), Arg(parts, 1), true));
+                    Wait(EngineHost.FrameStep);
+                    break;
+                case "wait":
+                    Wait(float.Parse(Arg(parts, 1), CultureInfo.InvariantCulture));
+                    break;
+                case "show":
+                    m_out.Write(Show());
+                    break;
+                case "quit":
+                    EngineHost.Quit();
+                    m_bQuit = true;
+                    break;
+                default:
+                    m_out.WriteLine("unknown command: " + line);
+                    break;
+            }
+        }
+
+        static string Arg(string[] parts, int i)
+        {
+            if (parts.Length <= i)
+            {
+                throw new ArgumentException("missing argument to " + parts[0]);
+            }
+            return parts[i];
+        }
+
+        /// <summary> Runs frames until the virtual clock has advanced by the given seconds. </summary>
+        public void Wait(float seconds)
+        {
+            float end = Time.time + seconds - EngineHost.FrameStep / 2;
+            DateTime start = DateTime.UtcNow;
+            float startTime = Time.time;
+            do
+            {
+                EngineHost.Frame();
+                if (m_bRealTime)
+                {
+                    double ahead = (Time.time - startTime) - (DateTime.UtcNow - start).TotalSeconds;
+                    if (ahead > 0)
+                    {
+                        Thread.Sleep(TimeSpan.FromSeconds(ahead));
+                    }
+                }
+            } while (Time.time < end);
+        }
+
+        /// <summary> An NGUI touch on the object at that scene path: press, release, click; then a frame. </summary>
+        public void Click(string path)
+        {
+            GameObject go = Find(path);
+            UICamera.Notify(go, "OnPress", true);
+            UICamera.Notify(go, "OnPress", false);
+            UICamera.Notify(go, "OnClick", null);
+            Wait(EngineHost.FrameStep);
+        }
+
+        public void TypeText(string path, string text)
+        {
+            UIInput input = Find(path).GetComponent<UIInput>();
+            if (input == null)
+            {
+                throw new ArgumentException("no UIInput at " + path);
+            }
+            input.value = text;
+            Wait(EngineHost.FrameStep);
+        }
+
+        /// <summary> Finds an active object by its scene path from a root object ("Root/child/…"). </summary>
+        public static GameObject Find(string path)
+        {
+            string[] names = path.Split(new[] { '/' }, 2);
+            foreach (GameObject root in EngineHost.RootObjects())
+            {
+                if (root.name != names[0] || !root.activeInHierarchy)
+                {
+                    continue;
+                }
+                if (names.Length == 1)
+                {
+                    return root;
+                }
+                Transform t = root.transform.Find(names[1]);
+                if (t != null && t.gameObject.activeInHierarchy)
+                {
+                    return t.gameObject;
+                }
+            }
+            throw new ArgumentException("no active object at " + path);
+        }
+
+        /// <summary> Every active panel, by scene path, with the text of its active labels. </summary>
+        public static string Show()
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (GameObject root in EngineHost.RootObjects())
+            {
+                if (!root.activeInHierarchy)
+                {
+                    continue;
+                }
+                foreach (UIPanel panel in root.GetComponentsInChildren<UIPanel>())
+                {
+                    sb.Append("panel ").Append(PathOf(panel.transform)).Append('\n');
+                    foreach (UILabel label in panel.GetComponentsInChildren<UILabel>())
+                    {
+                        if (PanelOf(label.transform) == panel && label.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text))
+                        {
+                            sb.Append("  ").Append(label.name).Append(": ").Append(label.text.Replace("\n", "\\n")).Append('\n');
+                        }
+                    }
+                }
+            }
+            return sb.ToString();
+        }
+
+        static UIPanel PanelOf(Transform t)
+        {
+            for (; t != null; t = t.parent)
+            {
+                UIPanel panel = t.GetComponent<UIPanel>();
+                if (panel != null)
+                {
+                    return panel;
+                }
+            }
+            return null;
+        }
+
+        public static string PathOf(Transform t)
+        {
+            string path = t.name;
+            while (t.parent != null)
+            {
+                t = t.parent;
+                path = t.name + "/" + path;
+            }
+            return path;
+        }
+    }
+}

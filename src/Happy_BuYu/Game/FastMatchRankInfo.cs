@@ -1,0 +1,13 @@
+using System.Runtime.InteropServices;
+
+namespace Happy_BuYu.Game
+{
+    /// <summary>
+    /// Child-port fast-match ranking notice (16), shown by UI_FastMatchRanking.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public class FastMatchRankInfo
+    {
+        public byte cMsgType; // message id, written by BY_FishLogicDataPack
+    }
+}

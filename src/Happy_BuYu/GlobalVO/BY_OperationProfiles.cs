@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using Happy_BuYu.Data;
+
+namespace Happy_BuYu.GlobalVO
+{
+    /// <summary>
+    /// Operation settings: first-charge pack, month card, relief wait times and the first-charge
+    /// offer's days after registering.
+    /// </summary>
+    public class BY_OperationProfiles
+    {
+        public static List<OperationPropAttribute> m_lisFirstPackageAttri = new List<OperationPropAttribute>();
+        public static List<OperationPropAttribute> m_lisMonthCardAttri = new List<OperationPropAttribute>();
+        public static int m_iFirstChargeLimitDays = 0;
+        private static List<int> m_listReliefTime = new List<int>();
+
+        public static bool ParseConfig(BY_ConfGameData data)
+        {
+            m_lisFirstPackageAttri = data.m_lisFirstPackageAttri;
+            m_lisMonthCardAttri = data.m_lisMonthCardAttri;
+            m_listReliefTime = data.m_listReliefTime;
+            m_iFirstChargeLimitDays = data.m_iFirstChargeLimitDays;
+            return true;
+        }
+
+        /// <summary>
+        /// Seconds to wait for the iIndex-th relief (from 1); 0 outside the configured ones.
+        /// </summary>
+        public static int GetReliefTimeIndex(int iIndex)
+        {
+            if (iIndex < 1 || iIndex > m_listReliefTime.Count)
+            {
+                return 0;
+            }
+            return m_listReliefTime[iIndex - 1];
+        }
+    }
+}

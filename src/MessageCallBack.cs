@@ -1,0 +1,4 @@
+/// <summary>
+/// Parameterless callback used by alerts and panels.
+/// </summary>
+public delegate void MessageCallBack();

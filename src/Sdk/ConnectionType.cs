@@ -1,0 +1,11 @@
+namespace Sdk
+{
+    /// <summary>
+    /// HTTP method of a CSimpleHttp request.
+    /// </summary>
+    public enum ConnectionType
+    {
+        GET,
+        POST,
+    }
+}

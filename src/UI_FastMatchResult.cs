@@ -1,0 +1,81 @@
+using UnityEngine;
+using Happy_BuYu.UITool;
+using Happy_BuYu.GlobalVO;
+using Happy_BuYu.Game;
+using PokerCommon.Util;
+
+/// <summary>
+/// Final result of a fast match (160): the player's match points and shots left when the
+/// match ended; confirm leaves the room for the lobby.
+/// </summary>
+public class UI_FastMatchResult : BY_BasePanel
+{
+    private const string TAG = "UI_FastMatchResult ";
+    public static UI_FastMatchResult self = null;
+
+    public UIButton confirm_btn;
+    public UILabel lab_point;
+    public UILabel lab_shotNum;
+
+    /// <summary>
+    /// Creates the panel hidden, so the result can show at once when the match ends.
+    /// </summary>
+    public static void LoadUI()
+    {
+        if (self == null)
+        {
+            UIManager.OpenUI("160");
+        }
+        if (self != null)
+        {
+            self.gameObject.SetActive(false);
+        }
+    }
+
+    public override void Awake()
+    {
+        self = this;
+        base.Awake();
+    }
+
+    public void ShowResult(FastMatchResultInfo resultInfo)
+    {
+        BY_GamePlayerNode myPlay = GDUtil.myPlay as BY_GamePlayerNode;
+        if (myPlay != null)
+        {
+            if (lab_point != null)
+            {
+                lab_point.text = myPlay.m_iFastMatchPoint.ToString();
+            }
+            if (lab_shotNum != null)
+            {
+                lab_shotNum.text = myPlay.m_iFastMatchLeftShotNum.ToString();
+            }
+        }
+        gameObject.SetActive(true);
+        PlayUIOpenVClose(UIOpenClose.eOpen);
+    }
+
+    protected override void OnClick(GameObject go)
+    {
+        if (confirm_btn != null && go == confirm_btn.gameObject)
+        {
+            UIManager.HideUI(Num);
+            if (BY_GameMain.self != null)
+            {
+                BY_GameMain.self.ReturnLobby();
+            }
+        }
+    }
+
+    public override void HideUI()
+    {
+        base.HideUI();
+    }
+
+    public override void DestroyUI()
+    {
+        base.DestroyUI();
+        self = null;
+    }
+}
