@@ -72,21 +72,21 @@ namespace Player
         /// <summary> Runs frames until the virtual clock has advanced by the given seconds. </summary>
         public void Wait(float seconds)
         {
-            float end = Time.time + seconds - EngineHost.FrameStep / 2;
+            float startTime = Time.realtimeSinceStartup;
+            float end = startTime + seconds - EngineHost.FrameStep / 2;
             DateTime start = DateTime.UtcNow;
-            float startTime = Time.time;
             do
             {
                 EngineHost.Frame();
                 if (m_bRealTime)
                 {
-                    double ahead = (Time.time - startTime) - (DateTime.UtcNow - start).TotalSeconds;
+                    double ahead = (Time.realtimeSinceStartup - startTime) - (DateTime.UtcNow - start).TotalSeconds;
                     if (ahead > 0)
                     {
                         Thread.Sleep(TimeSpan.FromSeconds(ahead));
                     }
                 }
-            } while (Time.time < end);
+            } while (Time.realtimeSinceStartup < end);
         }
 
         /// <summary> An NGUI touch on the object at that scene path: press, release, click; then a frame. </summary>
@@ -133,7 +133,7 @@ namespace Player
             throw new ArgumentException("no active object at " + path);
         }
 
-        /// <summary> Every active panel, by scene path, with the text of its active labels. </summary>
+        /// <summary> Every active root object with its active children, then every active panel, by scene path, with the text of its active labels. </summary>
         public static string Show()
         {
             StringBuilder sb = new StringBuilder();
@@ -143,6 +143,15 @@ namespace Player
                 {
                     continue;
                 }
+                sb.Append("object ").Append(root.name).Append(':');
+                foreach (Transform child in root.transform)
+                {
+                    if (child.gameObject.activeSelf)
+                    {
+                        sb.Append(' ').Append(child.name);
+                    }
+                }
+                sb.Append('\n');
                 foreach (UIPanel panel in root.GetComponentsInChildren<UIPanel>())
                 {
                     sb.Append("panel ").Append(PathOf(panel.transform)).Append('\n');

@@ -15,12 +15,26 @@ namespace UnityEngine
         public static bool isMobilePlatform { get { return false; } }
 
         public static string dataPath { get { return EngineHost.DataPath; } }
-        public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
+        // Like Unity, the folder exists once asked for.
+        public static string persistentDataPath
+        {
+            get
+            {
+                string p = EngineHost.PersistentDataPath;
+                try { Directory.CreateDirectory(p); } catch (Exception) { }
+                return p;
+            }
+        }
         public static string streamingAssetsPath { get { return EngineHost.DataPath + "/StreamingAssets"; } }
 
         public static string temporaryCachePath
         {
-            get { return Path.Combine(Path.GetTempPath(), "UnityEngineStandIn", "Cache").Replace('\\', '/'); }
+            get
+            {
+                string p = Path.Combine(Path.GetTempPath(), "UnityEngineStandIn", "Cache").Replace('\\', '/');
+                try { Directory.CreateDirectory(p); } catch (Exception) { }
+                return p;
+            }
         }
 
         public static string version { get; set; } = "1.0";

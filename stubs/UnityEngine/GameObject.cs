@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool m_activeSelf = true;
         internal bool m_template;          // part of a loaded prefab (an asset, not in the scene)
         internal bool m_dontDestroyOnLoad;
-        internal bool m_pendingDestroy;
 
         public GameObject() : this("New Game Object") { }
 

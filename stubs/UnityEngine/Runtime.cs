@@ -62,8 +62,6 @@ namespace UnityEngine
             return Roots().IndexOf(go);
         }
 
-        internal static void ParentChanged(GameObject go) { }
-
         internal static void CollectTree(GameObject go, List<GameObject> list)
         {
             list.Add(go);
@@ -566,8 +564,6 @@ namespace UnityEngine
 
         internal static void QueueDestroy(Object obj, float t)
         {
-            GameObject go = obj as GameObject;
-            if (go != null) go.m_pendingDestroy = true;
             s_destroyQueue.Add(new DestroyEntry { obj = obj, due = Time.s_time + Math.Max(0f, t) });
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the screen-capture helper the scripts call as ScreenCapture: nothing is drawn, so a capture is a blank 1x1 PNG.
+// Stand-in for Unity's ScreenCapture (as the scripts call it, with a capture-by-rect helper): nothing is drawn, so a capture is a blank 1x1 PNG.
 using System;
 using System.Collections;
 using System.IO;

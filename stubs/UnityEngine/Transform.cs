@@ -221,7 +221,6 @@ namespace UnityEngine
             if (m_parent != null) m_parent.m_children.Remove(this);
             m_parent = p;
             if (p != null) p.m_children.Add(this);
-            Runtime.ParentChanged(go);
 
             if (worldPositionStays)
             {

@@ -34,9 +34,10 @@ namespace Happy_BuYu.Login
         {
             GDUtil.init(null, null, typeof(BY_LBGlobalParam), true);
 
-            // The web url comes from the centerManager file, which BY_LoadNetConf would read only
-            // later; both calls run once.
-            GameSet.CreateResPath();
+            // The web url and the infull type (which login panel opens) come from the centerManager
+            // file, which BY_LoadNetConf would read only later; LoadFile runs once. The developer
+            // files (GameSet.CreateResPath: config.txt sets useGuest) stay with BY_LoadNetConf,
+            // after the login panel's Awake.
             BY_CenterServerManage.LoadFile();
 
             SetRunData();
