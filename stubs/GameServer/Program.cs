@@ -1,0 +1,27 @@
+// Stand-in for the game's servers: `dotnet run --project stubs/GameServer` listens on 127.0.0.1 on
+// the ports the config files under Assets/ name, until stdin closes or Ctrl+C.
+using System;
+using System.Threading;
+
+namespace GameServer
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            using (Server server = new Server())
+            {
+                server.Start(Server.FindAssets());
+                Console.WriteLine("GameServer listening: lobby web API on 127.0.0.1:" + server.WebPort);
+                ManualResetEvent stop = new ManualResetEvent(false);
+                Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
+                if (Console.IsInputRedirected)
+                {
+                    new Thread(() => { Console.In.ReadToEnd(); stop.Set(); }) { IsBackground = true }.Start();
+                }
+                stop.WaitOne();
+            }
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,60 @@
+// Stand-in for the game's servers: starts one listener for each server the config files name.
+using System;
+using System.IO;
+using Utilities;
+
+namespace GameServer
+{
+    public class Server : IDisposable
+    {
+        /// <summary> Users, kept in memory for the server's lifetime. </summary>
+        public readonly Users m_users = new Users();
+
+        /// <summary>
+        /// What the version check answers: 0 accepts, a BY_LBGlobalParam.BaseErrorCode (maintenance,
+        /// version old or expired) refuses with that code.
+        /// </summary>
+        public int m_iVersionAnswer = 0;
+
+        /// <summary> What a login answers: 0 logs the user in, any other value refuses it with that result. </summary>
+        public int m_iLoginAnswer = 0;
+
+        public int WebPort { get; private set; }
+
+        private LobbyWeb m_web;
+
+        /// <summary> The nearest "Assets" folder walking up from the current directory. </summary>
+        public static string FindAssets()
+        {
+            for (DirectoryInfo d = new DirectoryInfo(Directory.GetCurrentDirectory()); d != null; d = d.Parent)
+            {
+                string p = Path.Combine(d.FullName, "Assets");
+                if (Directory.Exists(p))
+                {
+                    return p;
+                }
+            }
+            throw new DirectoryNotFoundException("no Assets folder above " + Directory.GetCurrentDirectory());
+        }
+
+        /// <summary> Reads the lobby web URL of the configured run type and listens on its port. </summary>
+        public void Start(string assetsDir)
+        {
+            ConfFileReader center = new ConfFileReader();
+            center.LoadStr(File.ReadAllText(Path.Combine(assetsDir, "Resources/BY/Common/Profiles/centerManager.txt")));
+            int runType = center.GetInt("run_type", "mb_run_type", 1);
+            Uri web = new Uri(center.GetString("web_url_" + runType, "url_1", string.Empty));
+            WebPort = web.Port;
+            m_web = new LobbyWeb(this, web.Port);
+            LoginApi.Register(this, m_web);
+        }
+
+        public void Dispose()
+        {
+            if (m_web != null)
+            {
+                m_web.Dispose();
+            }
+        }
+    }
+}
