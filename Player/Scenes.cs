@@ -15,7 +15,7 @@ namespace Player
             EngineHost.RegisterScene(Logo, BuildLogo);
             EngineHost.RegisterScene("BY_Lobby", () => BuildMain<BY_LobbyMain>("BY_Lobby"));
             EngineHost.RegisterScene("BY_Game", () => BuildMain<BY_GameMain>("BY_Game"));
-            EngineHost.RegisterScene("BY_TempLogin", () => BuildMain<BY_TempLogin>("BY_TempLogin"));
+            EngineHost.RegisterScene("BY_TempLogin", BuildTempLogin);
         }
 
         /// <summary> Logo scene: the God object with the logo splash script and its two logos, and a camera. </summary>
@@ -31,6 +31,22 @@ namespace Player
             root.kakaogame = kakaogame;
             root.brilevan = brilevan;
             god.SetActive(true);
+        }
+
+        /// <summary>
+        /// The developer's stand-alone login: the config loader starts first and, once the config
+        /// is loaded, activates the object holding the stand-alone login.
+        /// </summary>
+        static void BuildTempLogin()
+        {
+            AddCamera();
+            GameObject login = new GameObject("BY_TempLogin");
+            login.SetActive(false);
+            login.AddComponent<BY_TempLogin>();
+            GameObject conf = new GameObject("BY_LoadNetConf");
+            conf.SetActive(false);
+            conf.AddComponent<BY_LoadNetConf>().startGo = login;
+            conf.SetActive(true);
         }
 
         /// <summary> A scene whose root holds one main script, beside a camera. </summary>

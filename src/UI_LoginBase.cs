@@ -54,6 +54,8 @@ public class UI_LoginBase : BY_BasePanel
     public MyTimeManager.MyTime myTime_LoginFail_Jalbero;
 
     private string name_Record_LoginJalberoFailCount = "LoginJalberoFailCount";
+    private const int MAX_LoginFail_Jalbero = 5;//锁定前允许的失败次数
+    private const float LOCK_SECONDS_LoginFail_Jalbero = 600f;//锁定时长
     #endregion
 
     public enum State_Login
@@ -408,6 +410,13 @@ public class UI_LoginBase : BY_BasePanel
     #region 登陆失败记录
     public void DoLoginFailCount_Jalbero()
     {
+        count_LoginFail_Jalbero++;
+        SavePrefsData_LoginJalberoFailCount();
+        // Too many failures in a row lock the login for a while.
+        if (count_LoginFail_Jalbero >= MAX_LoginFail_Jalbero && (myTime_LoginFail_Jalbero == null || myTime_LoginFail_Jalbero.IsTimeOut))
+        {
+            myTime_LoginFail_Jalbero = MyTimeManager.AddTime(LOCK_SECONDS_LoginFail_Jalbero, MyTimeCallBack, null);
+        }
     }
 
     private void MyTimeCallBack(MyTimeManager.MyTime myTime, System.Object objEx)

@@ -21,7 +21,13 @@ namespace GameServer
 
         public int WebPort { get; private set; }
 
+        public int MessagePort { get; private set; }
+
+        /// <summary> The Assets folder the config files were read from. </summary>
+        public string AssetsDir { get; private set; }
+
         private LobbyWeb m_web;
+        private MessageServer m_message;
 
         /// <summary> The nearest "Assets" folder walking up from the current directory. </summary>
         public static string FindAssets()
@@ -40,6 +46,7 @@ namespace GameServer
         /// <summary> Reads the lobby web URL of the configured run type and listens on its port. </summary>
         public void Start(string assetsDir)
         {
+            AssetsDir = assetsDir;
             ConfFileReader center = new ConfFileReader();
             center.LoadStr(File.ReadAllText(Path.Combine(assetsDir, "Resources/BY/Common/Profiles/centerManager.txt")));
             int runType = center.GetInt("run_type", "mb_run_type", 1);
@@ -47,6 +54,12 @@ namespace GameServer
             WebPort = web.Port;
             m_web = new LobbyWeb(this, web.Port);
             LoginApi.Register(this, m_web);
+            LobbyApi.Register(this, m_web);
+
+            ConfFileReader servers = new ConfFileReader();
+            servers.LoadStr(File.ReadAllText(Path.Combine(assetsDir, "Resources/Txt/server.txt")));
+            m_message = new MessageServer(this, servers.GetInt("message_server_" + runType, "server_port", 5601));
+            MessagePort = m_message.Port;
         }
 
         public void Dispose()
@@ -54,6 +67,10 @@ namespace GameServer
             if (m_web != null)
             {
                 m_web.Dispose();
+            }
+            if (m_message != null)
+            {
+                m_message.Dispose();
             }
         }
     }

@@ -16,6 +16,20 @@ namespace GameServer
         public int m_iCoupon;
         public int m_iLevel = 1;
         public int m_iGunBetValue = 1;
+        /// <summary> Days the user has logged in on (the newbie pack's day), and in a row </summary>
+        public int m_iLoginDay;
+        public int m_iContinousLoginDays;
+        /// <summary> Date of the last authentication, to tell the day's first login </summary>
+        public DateTime m_dtLastAuthen;
+        /// <summary> Number of today's daily login reward (EDLoginData.num), 0 before the day's first login </summary>
+        public int m_iReceiveContinousLogin;
+        /// <summary> Daily login rewards given this week (Monday first), and that week's Monday </summary>
+        public List<byte> m_listEverydayLoginDNum = new List<byte>();
+        public DateTime m_dtEverydayLoginWeek;
+        /// <summary> Relief (daily alms) uses left today </summary>
+        public int m_iRemainReceiveTimes = 3;
+        /// <summary> Golden miner energy; full for a new player </summary>
+        public int m_iMinerEnergy = 30;
     }
 
     public class Users
@@ -63,6 +77,14 @@ namespace GameServer
                     return user;
                 }
                 return null;
+            }
+        }
+
+        public List<User> All()
+        {
+            lock (m_lock)
+            {
+                return new List<User>(m_byId.Values);
             }
         }
 

@@ -27,9 +27,10 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
+        // As in Unity, a component made with `new` (never attached to a GameObject) counts as null too.
         static bool IsNull(Object o)
         {
-            return ReferenceEquals(o, null) || o.m_destroyed;
+            return ReferenceEquals(o, null) || o.m_destroyed || (o is Component && ((Component)o).m_gameObject == null);
         }
 
         public static bool operator ==(Object x, Object y)

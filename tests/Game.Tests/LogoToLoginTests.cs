@@ -5,12 +5,13 @@ namespace Game.Tests
     public class LogoToLoginTests
     {
         [Fact]
-        public void LogoSwitchesAfterTwoSecondsThenTheLoginSceneStarts()
+        public void LogoSwitchesAfterTwoSecondsThenTheLoginPanelShowsItsText()
         {
-            string output = PlayerRun.Run(new[] { "wait 1", "show", "wait 1.5", "quit" });
-            int logo = output.IndexOf("GameLogo_Root_KK isLoading=False");
-            Assert.True(logo >= 0, output);
-            Assert.Contains("BY_SceneMainScript", output.Substring(logo));
+            string output = new PlayerRun().Run("wait 1", "show", "wait 5", "show", "quit");
+            int first = output.IndexOf("object God: kakaogame");
+            int second = output.IndexOf("object God: brilevan");
+            Assert.True(first >= 0 && second > first, output);
+            Assert.Contains("CenterAnchor/UI_Login\n  info: Checking version...", output.Substring(second));
         }
     }
 }

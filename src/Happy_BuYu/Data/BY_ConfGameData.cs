@@ -49,7 +49,8 @@ namespace Happy_BuYu.Data
         public List<SpecialGroundAttribute> m_listSpecialGroundAttri = new List<SpecialGroundAttribute>();
         public List<ActiveSkillAttribute> m_listActiveSkillAttri = new List<ActiveSkillAttribute>();
         public List<PassiveSkillAttribute> m_listPassiveSkillAttri = new List<PassiveSkillAttribute>();
-        public List<VipAttribute> m_listVipAttri = new List<VipAttribute>();
+        /// <summary> VIP tiers by rising charge (no config file holds them): level 0 from no charge </summary>
+        public List<VipAttribute> m_listVipAttri = new List<VipAttribute> { new VipAttribute { iVipLevel = 0, iChargeNum = 0 } };
         #endregion
 
         #region 鱼 等级 加载提示
@@ -67,8 +68,9 @@ namespace Happy_BuYu.Data
         public int m_iFirstChargeLimitDays = 0;
         public List<EDLoginData> m_listEDLoginDataAttri = new List<EDLoginData>();
         public List<EDLoginTData> m_listEDLoginTDataAttri = new List<EDLoginTData>();
-        public string m_szActivityStartTime = string.Empty;
-        public string m_szActivityEndTime = string.Empty;
+        /// <summary> Activity window (BY_ActivityProfiles.IsActivityTime parses both); none open by default </summary>
+        public string m_szActivityStartTime = "2000-01-01 00:00:00";
+        public string m_szActivityEndTime = "2000-01-01 00:00:00";
         public string m_szActivityURL = string.Empty;
         public List<string> m_lisQQGroupDes = new List<string>();
         #endregion

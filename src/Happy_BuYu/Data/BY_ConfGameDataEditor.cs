@@ -32,6 +32,7 @@ namespace Happy_BuYu.Data
             Task.LoadTaskData(new ConfFileReader(), data);
             AO_Data.LoadConfig(new ConfFileReader(), data);
             Happy_BuYu.Lobby.FactionData.LoadConfig(new ConfFileReader(), data);
+            EverydayLoginGiftData.LoadConfig(new ConfFileReader(), data);
 
             UnityEditor.AssetDatabase.CreateAsset(data, assetPath);
             Debug.Log(TAG + "Build() " + assetPath);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Happy_BuYu.Data;
 using Happy_BuYu.Game;
 using Happy_BuYu.Lobby;
@@ -7,6 +8,7 @@ using PokerCommon.Util;
 using PokerUtil;
 using Sdk;
 using UnityEngine;
+using Utilities;
 
 namespace Happy_BuYu.GlobalVO
 {
@@ -33,6 +35,37 @@ namespace Happy_BuYu.GlobalVO
             m_listEDLoginTDataAttri = data.m_listEDLoginTDataAttri;
 
             return true;
+        }
+
+        /// <summary>
+        /// Editor step: reads everydayLoginCof.xml, the daily rewards ([everydaylogin]) and the
+        /// cumulative login rewards ([continuelogin]), keys index_1 to index_100, one
+        /// tab-separated row each (EDLoginData.Init / EDLoginTData.Init).
+        /// </summary>
+        public static void LoadConfig(ConfFileReader m_pConfReader, BY_ConfGameData m_ConfGameData)
+        {
+            string text = File.ReadAllText(Application.dataPath + "/Games_Resource/BY/Common/config/everydayLoginCof.xml");
+            m_pConfReader.LoadStr(text);
+            for (int i = 1; i <= 100; i++)
+            {
+                string line = m_pConfReader.GetString("everydaylogin", "index_" + i, string.Empty);
+                if (!string.IsNullOrEmpty(line))
+                {
+                    EDLoginData edLoginData = new EDLoginData();
+                    edLoginData.Init(Tools.SplitToStrArr(line, '\t'));
+                    m_ConfGameData.m_listEDLoginDataAttri.Add(edLoginData);
+                }
+            }
+            for (int i = 1; i <= 100; i++)
+            {
+                string line = m_pConfReader.GetString("continuelogin", "index_" + i, string.Empty);
+                if (!string.IsNullOrEmpty(line))
+                {
+                    EDLoginTData edLoginTData = new EDLoginTData();
+                    edLoginTData.Init(Tools.SplitToStrArr(line, '\t'));
+                    m_ConfGameData.m_listEDLoginTDataAttri.Add(edLoginTData);
+                }
+            }
         }
 
         /// <summary>
@@ -63,7 +96,7 @@ namespace Happy_BuYu.GlobalVO
                 // Each week covers seven table rows. For example, _num = 10 gives _iIndex 1, so
                 // rows 7 to 13 are searched for num == 10. When _num is above zero it is matched
                 // as is, and the weekday is ignored.
-                _iIndex = (_num / 7);
+                _iIndex = ((_num - 1) / 7);
             }
             else{//   m_iReceiveContinousLogin == 0 时
                 if (_numArr.Length <= 0)

@@ -75,6 +75,8 @@ public class BY_LobbyMain : BY_SceneMainScript
 
         GDUtil.globalParams.m_iGameId = 249;
         GDUtil.globalParams.m_iServerId = 0;
+        GDUtil.globalParams.m_iUserId = BY_GlobalData.m_iUserId;
+        GDUtil.globalParams.m_strUserToken = BY_GlobalData.m_szUserToken;
         GDUtil.globalParams.SetGameInfo(BY_CenterServerManage.GetWebUrl(), BY_CenterServerManage.GetWebBackUrl());
         GDUtil.globalParams.m_strVersionNum = BY_CenterServerManage.m_szLobbyVersion;
     }

@@ -1,0 +1,101 @@
+using System.Linq;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary> The login jobs from the program's start, against the server stand-in on loopback. </summary>
+    public class LoginTests
+    {
+        const string Login = "MyRoot/UI_Root/Camera_UI_Info/CenterAnchor/UI_Login/stretch/login/";
+        const string AlertOk = "MyRoot/UI_Root/Camera_UI_Top/CenterAnchor/BY_AlertPanel/alert_confirm_btn";
+
+        static Server StartServer(PlayerRun run)
+        {
+            Server server = new Server();
+            server.Start(run.AssetsDir);
+            return server;
+        }
+
+        [Fact]
+        public void GuestLoginEntersTheLobbyAsTheServersUser()
+        {
+            PlayerRun run = new PlayerRun().DevConfig("useGuest=true\nisUseLogout=true");
+            using (Server server = StartServer(run))
+            {
+                string output = run.Run("wait 7", "click " + Login + "youkeBtn", "wait 3", "show", "quit");
+                User user = Assert.Single(server.m_users.All());
+                Assert.Contains("iUserID=" + user.m_iUserId, output);
+                Assert.Contains("object BY_Lobby:", output);
+            }
+        }
+
+        [Fact]
+        public void ObnenixLoginAfterTheProfileAlertEntersTheLobby()
+        {
+            PlayerRun run = new PlayerRun();
+            using (Server server = StartServer(run))
+            {
+                string output = run.Run("wait 7", "click " + Login + "obnenixBtn", "wait 1", "click " + AlertOk, "wait 3", "show", "quit");
+                User user = Assert.Single(server.m_users.All());
+                Assert.Equal("10001", user.m_szOpenId);
+                Assert.Contains("object BY_Lobby:", output);
+            }
+        }
+
+        [Fact]
+        public void LineAutoLoginWhileTheSessionIsValid()
+        {
+            PlayerRun run = new PlayerRun().Set("Resources/BY/Common/Profiles/centerManager.txt", "infull_type", "2");
+            using (Server server = StartServer(run))
+            {
+                string output = run.Run("wait 10", "show", "quit");
+                User user = Assert.Single(server.m_users.All());
+                Assert.StartsWith("U", user.m_szOpenId);
+                Assert.Contains("object BY_Lobby:", output);
+            }
+        }
+
+        [Fact]
+        public void RefusedVersionShowsTheServersReasonThroughTheAlert()
+        {
+            PlayerRun run = new PlayerRun();
+            using (Server server = StartServer(run))
+            {
+                server.m_iVersionAnswer = 94;
+                string output = run.Run("wait 7", "show", "quit");
+                Assert.Contains("messageContent: The server is under maintenance.", output);
+                Assert.DoesNotContain("object BY_Lobby:", output);
+            }
+        }
+
+        [Fact]
+        public void RefusedLoginsLockTheGuestLoginAfterFiveFailures()
+        {
+            PlayerRun run = new PlayerRun().DevConfig("useGuest=true");
+            using (Server server = StartServer(run))
+            {
+                server.m_iLoginAnswer = 1;
+                string[] tries = Enumerable.Range(0, 5).SelectMany(i => new[] { "click " + Login + "youkeBtn", "wait 1.5", "click " + AlertOk }).ToArray();
+                string output = run.Run(new[] { "wait 7" }.Concat(tries).Concat(new[] { "click " + Login + "youkeBtn", "wait 0.5", "show", "quit" }).ToArray());
+                Assert.Equal(5, output.Split("发送登录大厅请求").Length - 1);
+                Assert.Contains("messageContent: 登录失败次数过多", output);
+            }
+        }
+    
+        [Fact]
+        public void StandAloneLoginEntersTheLobbyWithTheTypedUser()
+        {
+            PlayerRun run = new PlayerRun().Args("--scene", "BY_TempLogin");
+            using (Server server = StartServer(run))
+            {
+                User user = server.m_users.Login(3, string.Empty, 0);
+                user.m_iMoney = 4321;
+                string output = run.Run("wait 1", "type BY_Standalone(Clone)/idInput " + user.m_iUserId,
+                    "type BY_Standalone(Clone)/tokenInput " + user.m_szToken, "click BY_Standalone(Clone)/starButton", "wait 4", "show", "quit");
+                Assert.Contains("object BY_Lobby:", output);
+                Assert.Contains("lab_Gold: 4321", output);
+            }
+        }
+    }
+}
