@@ -98,8 +98,13 @@ namespace GameServer
                     {
                         hex = hex.Substring(0, amp);
                     }
-                    byte[] reply = Handle(m_aesDec.Decrypt(m_hex.unPack(hex)));
-                    byte[] body = Encoding.ASCII.GetBytes(m_hex.Pack(m_aesDec.Encrypt(reply)));
+                    // Anything but a lobby API request (the analytics records) is taken with an empty reply.
+                    byte[] body = new byte[0];
+                    if (at >= 0)
+                    {
+                        byte[] reply = Handle(m_aesDec.Decrypt(m_hex.unPack(hex)));
+                        body = Encoding.ASCII.GetBytes(m_hex.Pack(m_aesDec.Encrypt(reply)));
+                    }
                     byte[] header = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/plain\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
                     stream.Write(header, 0, header.Length);
                     stream.Write(body, 0, body.Length);

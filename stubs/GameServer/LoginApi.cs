@@ -1,5 +1,5 @@
 // Stand-in for the game's lobby web API: what the login scene and the lobby's entry ask
-// (device active 1, version check 2, login 3, authentication 27, quit 50).
+// (device active 1, version check 2, login 3, quit 50).
 using System;
 using System.Collections.Generic;
 using Happy_BuYu.Lobby;
@@ -21,7 +21,6 @@ namespace GameServer
                 ? LobbyWeb.Refuse(server.m_iVersionAnswer)
                 : XConvert.ToByte(new VersionCheckResDef()));
             web.On(3, data => Login(server, XConvert.ToObject<UserLoginReqDef>(data)));
-            web.On(27, (user, data) => Authen(user));
             web.On(50, (user, data) => BitConverter.GetBytes(0));
         }
 
@@ -52,20 +51,6 @@ namespace GameServer
                 });
             }
             return LobbyWeb.Join(parts.ToArray());
-        }
-
-        private static byte[] Authen(User user)
-        {
-            return XConvert.ToByte(new UserAuthenInsideResDef
-            {
-                szNickName = user.m_szNickName,
-                szUserName = user.m_szNickName,
-                iMoney = user.m_iMoney,
-                iIntegral = user.m_iIntegral,
-                coupon = user.m_iCoupon,
-                iBuYuLevel = user.m_iLevel,
-                iGunBetValue = user.m_iGunBetValue,
-            });
         }
     }
 }

@@ -75,7 +75,6 @@ namespace GameServer
                     int read;
                     while ((read = stream.Read(buf, 0, buf.Length)) > 0)
                     {
-                        Console.WriteLine("MessageServer DEBUG read " + read);
                         int count = frames.PushData(buf, read);
                         if (count < 0)
                         {
@@ -86,7 +85,6 @@ namespace GameServer
                         {
                             byte[] body = AesCrypt.Decrypt(frames.GetData(), CLIENT_KEY);
                             int iMsgType = logic.UnPack(body);
-                            Console.WriteLine("MessageServer DEBUG msg " + iMsgType + " at " + DateTime.Now.ToString("HH:mm:ss.fff"));
                             object reply = Handle(iMsgType, body);
                             if (reply == null)
                             {
@@ -103,7 +101,6 @@ namespace GameServer
                 {
                     Console.WriteLine("MessageServer " + e.Message);
                 }
-                Console.WriteLine("MessageServer DEBUG end " + DateTime.Now.ToString("HH:mm:ss.fff"));
             }
         }
 

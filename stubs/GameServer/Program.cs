@@ -12,7 +12,7 @@ namespace GameServer
             using (Server server = new Server())
             {
                 server.Start(Server.FindAssets());
-                Console.WriteLine("GameServer listening: lobby web API on 127.0.0.1:" + server.WebPort);
+                Console.WriteLine("GameServer listening on 127.0.0.1: lobby web API " + server.WebPort + ", message server " + server.MessagePort);
                 ManualResetEvent stop = new ManualResetEvent(false);
                 Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
                 if (Console.IsInputRedirected)

@@ -23,10 +23,11 @@ namespace Game.Tests
             PlayerRun run = new PlayerRun().DevConfig("useGuest=true\nisUseLogout=true");
             using (Server server = StartServer(run))
             {
-                string output = run.Run("wait 7", "click " + Login + "youkeBtn", "wait 3", "show", "quit");
+                string output = run.Run("wait 7", "click " + Login + "youkeBtn", "wait 5", "show", "quit");
                 User user = Assert.Single(server.m_users.All());
                 Assert.Contains("iUserID=" + user.m_iUserId, output);
-                Assert.Contains("object BY_Lobby:", output);
+                // The lobby authenticated with the id and token the login gave it.
+                Assert.Contains("lab_Name: Guest", output);
             }
         }
 
