@@ -98,5 +98,21 @@ namespace Game.Tests
                 Assert.Contains("lab_Gold: 4321", output);
             }
         }
+    
+        [Fact]
+        public void BackToLoginFromTheLobbySettingsReloadsTheLoginScene()
+        {
+            PlayerRun run = new PlayerRun();
+            using (Server server = StartServer(run))
+            {
+                string output = run.Run("wait 7", "click " + Login + "obnenixBtn", "wait 1", "click " + AlertOk, "wait 6",
+                    "click MyRoot/UI_Root/Camera_UI_Bg/TopAnchor/UI_Lb_Top/btn_Setting", "wait 0.5",
+                    "click MyRoot/UI_Root/Camera_UI_Bg/TopAnchor/UI_Lb_Top3/btn_BackLogin", "wait 6", "show", "quit");
+                string after = output.Substring(output.IndexOf("UI_Lb_Top3 OnClick() go = btn_BackLogin"));
+                Assert.Contains("CenterAnchor/UI_Login\n", after);
+                Assert.DoesNotContain("TopAnchor/UI_Lb_Top\n", after);
+                Assert.DoesNotContain("object BY_Lobby:", after);
+            }
+        }
     }
 }
