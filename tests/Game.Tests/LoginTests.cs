@@ -87,18 +87,18 @@ namespace Game.Tests
         [Fact]
         public void StandAloneLoginEntersTheLobbyWithTheTypedUser()
         {
-            PlayerRun run = new PlayerRun().Args("--scene", "BY_TempLogin");
-            using (Server server = StartServer(run))
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
             {
-                User user = server.m_users.Login(3, string.Empty, 0);
+                User user = Lobby.NewUser(server);
                 user.m_iMoney = 4321;
-                string output = run.Run("wait 1", "type BY_Standalone(Clone)/idInput " + user.m_iUserId,
-                    "type BY_Standalone(Clone)/tokenInput " + user.m_szToken, "click BY_Standalone(Clone)/starButton", "wait 4", "show", "quit");
+                string output = run.Run(Lobby.Script(user, "show"));
                 Assert.Contains("object BY_Lobby:", output);
                 Assert.Contains("lab_Gold: 4321", output);
             }
         }
-    
+
         [Fact]
         public void BackToLoginFromTheLobbySettingsReloadsTheLoginScene()
         {
