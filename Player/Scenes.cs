@@ -14,7 +14,7 @@ namespace Player
         {
             EngineHost.RegisterScene(Logo, BuildLogo);
             EngineHost.RegisterScene("BY_Lobby", () => BuildMain<BY_LobbyMain>("BY_Lobby"));
-            EngineHost.RegisterScene("BY_Game", () => BuildMain<BY_GameMain>("BY_Game"));
+            EngineHost.RegisterScene("BY_Game", BuildGame);
             EngineHost.RegisterScene("BY_TempLogin", BuildTempLogin);
         }
 
@@ -47,6 +47,33 @@ namespace Player
             conf.SetActive(false);
             conf.AddComponent<BY_LoadNetConf>().startGo = login;
             conf.SetActive(true);
+        }
+
+        /// <summary>
+        /// The fishing room: the cameras the game looks up by name (the main one, which the game
+        /// reaches as Camera.main and places itself, the views of the level's layers and the boss,
+        /// and the gun camera over the guns), beside the root holding the scene's main script.
+        /// </summary>
+        static void BuildGame()
+        {
+            foreach (string name in new[] { "FishMainCamera", "FishThreeCamera", "FishFourCamera", "FishFiveCamera", "FishBossCamera", "FishGunCamera" })
+            {
+                GameObject cam = new GameObject(name);
+                Camera camera = cam.AddComponent<Camera>();
+                if (name == "FishMainCamera")
+                {
+                    cam.tag = "MainCamera";
+                }
+                else if (name == "FishGunCamera")
+                {
+                    // Looks straight down on the table, the near guns at the bottom of the screen.
+                    cam.transform.position = new Vector3(0, -90, 0);
+                    cam.transform.rotation = Quaternion.Euler(new Vector3(90, 0, 0));
+                    camera.orthographic = true;
+                    camera.orthographicSize = 6;
+                }
+            }
+            new GameObject("BY_Game").AddComponent<BY_GameMain>();
         }
 
         /// <summary> A scene whose root holds one main script, beside a camera. </summary>

@@ -48,10 +48,19 @@ public static class GameTools
     #region 奖励
     /// <summary>
     /// Credits a reward to the lobby player: id 0 gold, 1 diamonds, 2 coupons, any other id a
-    /// prop; the top bar shows the change. iFrom only tells where the reward came from.
+    /// prop; the top bar shows the change. iFrom tells where the reward came from: 2 is the
+    /// everyday login gift, which the server gave at the day's first authentication and the top
+    /// bar took off its display (EverydayLoginGiftData.PriorityReduceAward_TodayFirstLogin), so it
+    /// is only shown ("188"); that panel's confirm puts it back on the top bar
+    /// (UI_EverydayLoginGift.PlayLoginAwardAnim).
     /// </summary>
     public static void AddAward_lobby(int iGoodsId, int iCount, int iFrom = 0)
     {
+        if (iFrom == 2)
+        {
+            UIManager.OpenUI(UI_Id.UIId_Lb_ShowAwardUI03, iCount);
+            return;
+        }
         PokerCommon.Model.GlobalData.FactoryPlayerNode player = GDUtil.myPlay;
         if (iGoodsId == 0)
         {

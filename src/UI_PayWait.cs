@@ -395,12 +395,11 @@ public class UI_PayWait : BY_BasePanel
         {
             return;
         }
+        lbPlayerNode.m_iTotalInfullNum = msg.iTotalInfullNum;
+        BY_GlobalData.g_iTotalInfullNum = lbPlayerNode.m_iTotalInfullNum;
         // The deltas must be computed here, before SetMoneyOrPropEtc below overwrites the local
         // values. After that, every difference would be zero.
         OnInfullSuccess(msg.iMoneyNum - lbPlayerNode.m_iMoney, msg.iRedGemNum - lbPlayerNode.m_iIntegral, msg.coupon - lbPlayerNode.coupon);
-
-        lbPlayerNode.m_iTotalInfullNum = msg.iTotalInfullNum;
-        BY_GlobalData.g_iTotalInfullNum = lbPlayerNode.m_iTotalInfullNum;
 
         // Each AddMoneyEtc delta uses the old local value, so it has to run before the matching
         // SetMoneyOrPropEtc. For example, local gold 1000 and server gold 6000 animate +5000, then

@@ -2,7 +2,9 @@
 // (DataPackDefault) and logical header (LogicDataPackDefault, MsgHeadDef). The client encrypts
 // its bodies as AesDecDefault does (key "YOUR_AES_KEY") and decrypts ours with the empty key.
 // It answers the user registration and the chat-records request; keep-alives need no answer.
+// System broadcasts (Broadcast) go to every registered client as pinned notices.
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -20,6 +22,8 @@ namespace GameServer
 
         private readonly Server m_server;
         private readonly TcpListener m_listener;
+        /// <summary> The links of the registered users, which the system broadcasts reach </summary>
+        private readonly List<NetworkStream> m_registered = new List<NetworkStream>();
 
         public MessageServer(Server server, int port)
         {
@@ -66,9 +70,9 @@ namespace GameServer
         {
             using (client)
             {
+                NetworkStream stream = client.GetStream();
                 try
                 {
-                    NetworkStream stream = client.GetStream();
                     DataPackDefault frames = new DataPackDefault();
                     LogicDataPackDefault logic = new LogicDataPackDefault();
                     byte[] buf = new byte[4096];
@@ -90,10 +94,15 @@ namespace GameServer
                             {
                                 continue;
                             }
-                            byte[] data = XConvert.ToByte(reply);
-                            logic.Pack(data, iMsgType);
-                            byte[] frame = frames.Pack(AesCrypt.Encrypt(data, SERVER_KEY), true);
-                            stream.Write(frame, 0, frame.Length);
+                            Send(stream, iMsgType, reply);
+                            ClientUserRegResDef reg = reply as ClientUserRegResDef;
+                            if (reg != null && reg.iResult == 0)
+                            {
+                                lock (m_registered)
+                                {
+                                    m_registered.Add(stream);
+                                }
+                            }
                         }
                     }
                 }
@@ -101,7 +110,48 @@ namespace GameServer
                 {
                     Console.WriteLine("MessageServer " + e.Message);
                 }
+                finally
+                {
+                    lock (m_registered)
+                    {
+                        m_registered.Remove(stream);
+                    }
+                }
             }
+        }
+
+        /// <summary> One message to one link: the logical header, then the frame of the encrypted body. </summary>
+        private static void Send(NetworkStream stream, int iMsgType, object msg)
+        {
+            byte[] data = XConvert.ToByte(msg);
+            new LogicDataPackDefault().Pack(data, iMsgType);
+            byte[] frame = new DataPackDefault().Pack(AesCrypt.Encrypt(data, SERVER_KEY), true);
+            lock (stream)
+            {
+                stream.Write(frame, 0, frame.Length);
+            }
+        }
+
+        /// <summary> A system broadcast: a pinned notice from the system to every registered user; the users reached. </summary>
+        public int Broadcast(string szNickName, string szContent)
+        {
+            List<NetworkStream> streams;
+            lock (m_registered)
+            {
+                streams = new List<NetworkStream>(m_registered);
+            }
+            foreach (NetworkStream stream in streams)
+            {
+                try
+                {
+                    Send(stream, SocketMsgType.MESSAGE_USER_STICK_NOTICE, new ClientUserStickNoticeDef { szNickName = szNickName, szContent = szContent });
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("MessageServer broadcast " + e.Message);
+                }
+            }
+            return streams.Count;
         }
 
         /// <summary> The answer to one request, or null when it has none. </summary>

@@ -23,6 +23,9 @@ namespace GameServer
 
         public int MessagePort { get; private set; }
 
+        /// <summary> The message (chat) server, which pushes the system broadcasts. </summary>
+        public MessageServer Message { get { return m_message; } }
+
         /// <summary> The Assets folder the config files were read from. </summary>
         public string AssetsDir { get; private set; }
 
@@ -55,6 +58,12 @@ namespace GameServer
             m_web = new LobbyWeb(this, web.Port);
             LoginApi.Register(this, m_web);
             LobbyApi.Register(this, m_web);
+            ShopApi.Register(this, m_web);
+            RewardsApi.Register(this, m_web);
+            RoomApi.Register(this, m_web);
+            SocialApi.Register(this, m_web);
+            BagApi.Register(this, m_web);
+            ModesApi.Register(this, m_web);
 
             ConfFileReader servers = new ConfFileReader();
             servers.LoadStr(File.ReadAllText(Path.Combine(assetsDir, "Resources/Txt/server.txt")));
@@ -72,6 +81,7 @@ namespace GameServer
             {
                 m_message.Dispose();
             }
+            RoomApi.Stop(this);
         }
     }
 }

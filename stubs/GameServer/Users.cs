@@ -30,6 +30,86 @@ namespace GameServer
         public int m_iRemainReceiveTimes = 3;
         /// <summary> Golden miner energy; full for a new player </summary>
         public int m_iMinerEnergy = 30;
+
+        // Shop group (ShopApi): coupon orders waiting for their receipt (order number -> shop
+        // entry), the pay platform's orders already credited, the total top-up in fen, the month
+        // card's award days left and how often each shop entry was bought.
+        public Dictionary<string, int> m_dicPayOrders = new Dictionary<string, int>();
+        public HashSet<string> m_setPaidOrders = new HashSet<string>();
+        public int m_iTotalInfullNum;
+        public int m_iMonthCardDays;
+        public Dictionary<int, int> m_dicBuyTimes = new Dictionary<int, int>();
+
+        // Rewards group (RewardsApi): the continuous-login milestones given (EDLoginTData.num);
+        // the login notices popped up (notice id, times); the day the jump notices were handed
+        // out; the day tasks claimed today and the week tasks claimed this week (num, with the day
+        // and the week's Monday they count for); the grow task stages claimed (num, stages); the
+        // customized activity items claimed (activity id, item indexes).
+        public List<byte> m_listEverydayLoginCNum = new List<byte>();
+        public Dictionary<int, int> m_dicNoticeShown = new Dictionary<int, int>();
+        public DateTime m_dtJumpNoticeDay;
+        public List<int> m_listDayTaskGain = new List<int>();
+        public DateTime m_dtTaskDay;
+        public List<int> m_listWeekTaskGain = new List<int>();
+        public DateTime m_dtTaskWeek;
+        public Dictionary<int, int> m_dicGrowTaskStage = new Dictionary<int, int>();
+        public Dictionary<int, List<int>> m_dicActivityGain = new Dictionary<int, List<int>>();
+
+        // Social group (SocialApi): friends and the friend requests waiting for an answer, the
+        // gifts sent today (and their day), the gift records, the mails, the club the player is
+        // in and the club the player leads, the recommendations offered next, the timeline shares.
+        public List<int> m_listFriendIds = new List<int>();
+        public List<SocialApi.FriendApply> m_listFriendApplies = new List<SocialApi.FriendApply>();
+        public List<int> m_listGivenToday = new List<int>();
+        public DateTime m_dtGiveDay;
+        public List<SocialApi.Gift> m_listGifts = new List<SocialApi.Gift>();
+        public List<SocialApi.Mail> m_listMails = new List<SocialApi.Mail>();
+        public int m_iClubId;
+        public SocialApi.Club m_club;
+        public int m_iRecommendFrom;
+        public int m_iShareCount;
+        public string m_szLastShare;
+
+        // Bag group (BagApi): props by id and count; cannons (prop id up to 2000, the default
+        // cannon 1000 equipped) and fish scene skins (above 2000) by uuid; the equipped gun seat;
+        // the chance of a forge without essence.
+        public Dictionary<int, int> m_dicProps = new Dictionary<int, int>();
+        public List<Happy_BuYu.Lobby.EquipmentInfoDef> m_listEquipment = new List<Happy_BuYu.Lobby.EquipmentInfoDef>
+        {
+            new Happy_BuYu.Lobby.EquipmentInfoDef { iUUID = 1, iPropID = 1000, iPropNum = 1, iLevel = 1, iIsEquiped = 1 },
+        };
+        /// <summary> The uuid the next cannon or skin the player gets is given </summary>
+        public int m_iNextUUID = 2;
+        public int m_iEquipGunSeatId;
+        public Random m_rndForge = new Random();
+
+        // Room group (RoomApi, FishRooms): the game start the game server takes once, the
+        // experience of the player's level, the gun the last game ended with.
+        public bool m_bGameStarted;
+        public int m_iExp;
+        public int m_iGameEndGunId;
+
+        // Modes group (ModesApi): the fast match signed up for (room type, 0 none); the golden
+        // miner's energy clock (unix ms of the last point back, the energy itself is
+        // m_iMinerEnergy), the last level passed, each passed level's best score, the miner props
+        // (prop id, count), the level being played (0 none) and the extensions bought in it.
+        public int m_iFastMatchType;
+        public long m_lMinerEnergyStartTime;
+        public int m_iMinerMaxRound;
+        public Dictionary<int, int> m_dicMinerScore = new Dictionary<int, int>();
+        public Dictionary<int, int> m_dicMinerProps = new Dictionary<int, int>();
+        public int m_iMinerRound;
+        public int m_iMinerAddTimes;
+        // ... and the aquarium: its fish, the id of the last one, its experience and fish coins.
+        public List<ModesApi.AquaFish> m_listAquaFish = new List<ModesApi.AquaFish>();
+        public int m_iAquaFishNextId;
+        public int m_iAquaExp;
+        public int m_iFishCoin;
+        // ... and the miner map's strengthening levels (type 1..6), skill levels (type 1..4) and
+        // skill points (the beans are the bag prop 53).
+        public int[] m_arrAOStrengthen = new int[6];
+        public int[] m_arrAOSkill = new int[4];
+        public int m_iAOSkillPoint;
     }
 
     public class Users

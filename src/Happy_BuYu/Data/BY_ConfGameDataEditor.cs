@@ -33,6 +33,15 @@ namespace Happy_BuYu.Data
             AO_Data.LoadConfig(new ConfFileReader(), data);
             Happy_BuYu.Lobby.FactionData.LoadConfig(new ConfFileReader(), data);
             EverydayLoginGiftData.LoadConfig(new ConfFileReader(), data);
+            BY_VipProfiles.LoadConfig(new ConfFileReader(), data);
+            BY_ExchangeProfiles.LoadConfig(new ConfFileReader(), data);
+            BY_OperationProfiles.LoadConfig(new ConfFileReader(), data);
+            BY_SpeedMatchProfile.LoadConfig(new ConfFileReader(), data);
+            Happy_BuYu.Miner.BY_GoldenMinerData.LoadConfig(new ConfFileReader(), data);
+            AQ_Data.LoadConfig(new ConfFileReader(), data);
+            BY_MatchProfiles.LoadConfig(new ConfFileReader(), data);
+            BY_MatchProfiles.LoadConfig_Award(new ConfFileReader(), data);
+            BY_FishProfiles.LoadConfig(new ConfFileReader(), data);
 
             UnityEditor.AssetDatabase.CreateAsset(data, assetPath);
             Debug.Log(TAG + "Build() " + assetPath);

@@ -43,5 +43,26 @@ public class BY_ExchangeProfiles
         return null;
     }
 
+    /// <summary>
+    /// The goods of exchangeCof.xml: goods id, price, number given.
+    /// </summary>
+    public static void LoadConfig(Utilities.ConfFileReader m_pConfReader, Happy_BuYu.Data.BY_ConfGameData m_ConfGameData)
+    {
+        m_pConfReader.LoadStr(System.IO.File.ReadAllText(UnityEngine.Application.dataPath + "/Games_Resource/BY/Common/config/exchangeCof.xml"));
+        for (int i = 1; i <= 100; i++)
+        {
+            List<string> list_Info = Sdk.Tools.SplitToStrArr(m_pConfReader.GetString("info", "index_" + i, string.Empty), '\t');
+            if (list_Info == null || list_Info.Count < 3)
+            {
+                continue;
+            }
+            SysExchangeAttribute attri = new SysExchangeAttribute();
+            attri.m_iGoodsID = int.Parse(list_Info[0]);
+            attri.m_iExPrice = int.Parse(list_Info[1]);
+            attri.m_iExGroupNum = int.Parse(list_Info[2]);
+            m_ConfGameData.m_listSysExchangeAttri.Add(attri);
+        }
+    }
+
 }
 }

@@ -85,5 +85,32 @@ namespace Happy_BuYu.GlobalVO
             FishAttribute attri = GetFishAttri(iFishType);
             return attri == null ? 1f : attri.m_fChuansongScale;
         }
+
+        /// <summary>
+        /// Reads the fish table (fishCof.xml [info] index_1.., "type TAB name TAB gold multiple
+        /// TAB multiple before tax TAB red-packet tax percent TAB head picture TAB death sound").
+        /// </summary>
+        public static void LoadConfig(Utilities.ConfFileReader m_pConfReader, BY_ConfGameData m_ConfGameData)
+        {
+            m_pConfReader.LoadStr(System.IO.File.ReadAllText(UnityEngine.Application.dataPath + "/Games_Resource/BY/Common/config/fishCof.xml"));
+            for (int i = 1; i <= 200; i++)
+            {
+                string infoLine = m_pConfReader.GetString("info", "index_" + i, string.Empty);
+                if (string.IsNullOrEmpty(infoLine))
+                {
+                    continue;
+                }
+                string[] arr = infoLine.Split('\t');
+                FishAttribute attri = new FishAttribute();
+                attri.m_iFishType = int.Parse(arr[0]);
+                attri.m_szName = arr[1];
+                attri.m_iGoldNum = int.Parse(arr[2]);
+                attri.m_iGoldNumWithoutTax = int.Parse(arr[3]);
+                attri.m_iRedFishTaxPercent = int.Parse(arr[4]);
+                attri.m_szHeadCode = arr[5];
+                attri.m_szMusicDead = arr[6];
+                m_ConfGameData.m_listFishAttri.Add(attri);
+            }
+        }
     }
 }

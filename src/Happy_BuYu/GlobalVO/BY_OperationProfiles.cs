@@ -34,5 +34,27 @@ namespace Happy_BuYu.GlobalVO
             }
             return m_listReliefTime[iIndex - 1];
         }
+
+        /// <summary>
+        /// operationCof.xml: the days after registering before the first-charge offer shows, and
+        /// the month card's daily award (prop id, number).
+        /// </summary>
+        public static void LoadConfig(Utilities.ConfFileReader m_pConfReader, BY_ConfGameData m_ConfGameData)
+        {
+            m_pConfReader.LoadStr(System.IO.File.ReadAllText(UnityEngine.Application.dataPath + "/Games_Resource/BY/Common/config/operationCof.xml"));
+            m_ConfGameData.m_iFirstChargeLimitDays = m_pConfReader.GetInt("info", "firstChargeLimitDays", 0);
+            for (int i = 1; i <= 100; i++)
+            {
+                string[] arr = m_pConfReader.GetString("monthcard", "index_" + i, string.Empty).Split('\t');
+                if (arr.Length < 2)
+                {
+                    continue;
+                }
+                OperationPropAttribute attri = new OperationPropAttribute();
+                attri.iPropID = int.Parse(arr[0]);
+                attri.iPropNum = int.Parse(arr[1]);
+                m_ConfGameData.m_lisMonthCardAttri.Add(attri);
+            }
+        }
     }
 }

@@ -121,6 +121,47 @@ namespace Happy_BuYu.GlobalVO
             }
             return content;
         }
+
+        /// <summary>
+        /// speedMatchCof.xml: [info] the ranking and fill-time settings, [time] index_n
+        /// "start TAB end" (HH:mm), [match] index_n "room type TAB ticket prop TAB ticket price
+        /// TAB minimum gun bet TAB award ids (|) TAB award counts (|)".
+        /// </summary>
+        public static void LoadConfig(Utilities.ConfFileReader m_pConfReader, BY_ConfGameData m_ConfGameData)
+        {
+            m_pConfReader.LoadStr(System.IO.File.ReadAllText(Application.dataPath + "/Games_Resource/BY/Common/config/speedMatchCof.xml"));
+            m_ConfGameData.ranking_Last = m_pConfReader.GetInt("info", "ranking_Last", 0);
+            m_ConfGameData.ranking_Promotion = m_pConfReader.GetInt("info", "ranking_Promotion", 0);
+            m_ConfGameData.time_FastMatch = m_pConfReader.GetInt("info", "time_FastMatch", 300);
+            for (int i = 1; i <= 20; i++)
+            {
+                List<string> list_Info = Tools.SplitToStrArr(m_pConfReader.GetString("time", "index_" + i, string.Empty), '\t');
+                if (list_Info == null || list_Info.Count < 2)
+                {
+                    continue;
+                }
+                TimeIntervalAttri time = new TimeIntervalAttri();
+                time.szStartTime = list_Info[0];
+                time.szEndTime = list_Info[1];
+                m_ConfGameData.m_lisSpeedMatchTime.Add(time);
+            }
+            for (int i = 1; i <= 20; i++)
+            {
+                List<string> list_Info = Tools.SplitToStrArr(m_pConfReader.GetString("match", "index_" + i, string.Empty), '\t');
+                if (list_Info == null || list_Info.Count < 6)
+                {
+                    continue;
+                }
+                speedMatchAttri attri = new speedMatchAttri();
+                attri.iRoomType = int.Parse(list_Info[0]);
+                attri.iTicketPropId = int.Parse(list_Info[1]);
+                attri.iTicketPrice = int.Parse(list_Info[2]);
+                attri.iGunMinBet = int.Parse(list_Info[3]);
+                attri.lisAwardIDs.AddRange(Tools.splitStrToIntArr(list_Info[4], "|"));
+                attri.lisAwardNums.AddRange(Tools.splitStrToIntArr(list_Info[5], "|"));
+                m_ConfGameData.m_lisSpeedMatch.Add(attri);
+            }
+        }
     }
 
     [System.Serializable]

@@ -86,6 +86,32 @@ namespace Happy_BuYu.GlobalVO
             return false;
         }
     
+        /// <summary>
+        /// The tiers of vipCof.xml (level, charge in fen, cannon, skill, privilege and match
+        /// score text keys), rising; they replace the asset's default tier.
+        /// </summary>
+        public static void LoadConfig(Utilities.ConfFileReader m_pConfReader, BY_ConfGameData m_ConfGameData)
+        {
+            m_pConfReader.LoadStr(System.IO.File.ReadAllText(UnityEngine.Application.dataPath + "/Games_Resource/BY/Common/config/vipCof.xml"));
+            List<VipAttribute> list = new List<VipAttribute>();
+            for (int i = 1; i <= 100; i++)
+            {
+                List<string> list_Info = Tools.SplitToStrArr(m_pConfReader.GetString("info", "index_" + i, string.Empty), '\t');
+                if (list_Info == null || list_Info.Count < 6)
+                {
+                    continue;
+                }
+                VipAttribute attri = new VipAttribute();
+                attri.iVipLevel = int.Parse(list_Info[0]);
+                attri.iChargeNum = int.Parse(list_Info[1]);
+                attri.iGunID = int.Parse(list_Info[2]);
+                attri.iSkillId = int.Parse(list_Info[3]);
+                attri.szPrivilegeDes = list_Info[4];
+                attri.szMatchScoreDes = list_Info[5];
+                list.Add(attri);
+            }
+            m_ConfGameData.m_listVipAttri = list;
+        }
     }
 
     [System.Serializable]

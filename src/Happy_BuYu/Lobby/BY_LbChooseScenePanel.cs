@@ -107,6 +107,9 @@ namespace Happy_BuYu.Lobby
         {
             BuildSceneInfo();
             FindFitRoom(false);
+            // 选房 is offered when the login listed servers of the room whose table the player
+            // chooses (ROOM_ZHONGJI_CHOOSE, the servers UI_ChooseRoomPanel lists).
+            btn_ChooseRoom.gameObject.SetActive(BY_CenterServerManage.m_mapFishLobbyInfo.ContainsKey((int)BY_GlobalData.SERVER_ROOM_TYPE.ROOM_ZHONGJI_CHOOSE));
         }
 
         /// <summary>

@@ -109,7 +109,11 @@ namespace Happy_BuYu.Lobby
             {
                 CPrint.printString(TAG + "EnterLobby() 从渔场返回大厅");
                 BY_GlobalData.g_bReturnFromGame = true;
+                int iLastGunUUID = myPlay.m_iCurrentEquipUUID;
                 BY_GlobalData.LBGetGlobalDate(myPlay);
+                // 游戏结束: the lobby server learns the cannon the game ended with.
+                Happy_BuYu.Game.UserWeapon gun = BY_GlobalData.m_equipmentWeapons.Count > 0 ? BY_GlobalData.m_equipmentWeapons[0] : null;
+                BY_LbHttpMsgReq.SendGameEndReq(iLastGunUUID, myPlay.m_iCurrentEquipUUID, gun != null ? gun.sPropID : 0, gun != null ? gun.cLevelNum : 0);
                 BY_LbMainMediator.Instance.CallAuthenRes();
                 return;
             }

@@ -115,6 +115,7 @@ namespace Happy_BuYu.Lobby
 					break;
 				case "lbEquipMedal":
 					object[] arg = msgContent as object[];
+					myPlay.LoadEquipment((uint)arg[1]);
                     break;
 				case "lbOpenBoxFinal":
                     object[] arg1 = msgContent as object[];

@@ -6,7 +6,8 @@ namespace Happy_BuYu.Lobby
     /// Lobby web event ids routed by BY_LbMainMediator. As with PokerEProtocol, each value equals
     /// the type number its request is sent with, because an HTTP reply keeps its request's type;
     /// ids without a sender in the client have free numbers. FishNewRoomInfo is routed on the
-    /// room-list socket instead and equals the room authentication message id.
+    /// room-list socket instead and equals the tables' occupancy message id (the room-list
+    /// server's answer to the authentication and to each poll).
     /// </summary>
     public enum GD_Event_DefAll
     {
@@ -64,6 +65,6 @@ namespace Happy_BuYu.Lobby
         DetailInfo = 168,                           // AQ_FishInfo.SendFishUpLevel
         DetailInfoAnother = 170,                    // AQ_FishInfo_Storage.SendFreeFish
 
-        FishNewRoomInfo = PokerUtil.SocketMsgType.MESSAGE_ROOM_AUTH,   // room-list socket: reply to the room authentication
+        FishNewRoomInfo = PokerUtil.SocketMsgType.MESSAGE_ROOM_TABLESTATUS,   // room-list socket: the tables' occupancy
     }
 }

@@ -97,6 +97,11 @@ namespace Happy_BuYu.Lobby
             stick.iShowTime = STICK_SHOW_TIME;
             chatList.Add(stick);
             stickList.Add(stick);
+            // Pinned broadcasts also scroll in the lobby's marquee.
+            if (UI_RunningPackLlight.self != null)
+            {
+                UI_RunningPackLlight.self.MsgResult(1, msg.szNickName, msg.szContent);
+            }
             if (RefreshPanel())
             {
                 UI_MGMessage.self.ShowSprStick();

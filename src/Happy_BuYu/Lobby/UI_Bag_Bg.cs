@@ -22,6 +22,7 @@ namespace Happy_BuYu.Lobby
         private void Awake()
         {
             self = this;
+            Sdk.Tools.SetUIFieldValue(gameObject, this);
             AddClick(close_btn.gameObject);
             AddClick(btn_addMoney.gameObject);
             AddClick(btn_addDiamond.gameObject);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Happy_BuYu.Data;
@@ -117,6 +118,194 @@ namespace Happy_BuYu.Miner
             m_listStoreData = data.m_listMinerStoreData;
             m_listAddTimeData = data.m_listMinerAddTimeData;
             return true;
+        }
+
+        /// <summary>
+        /// minerCof.xml: [param] the game settings, then one TAB-separated row a record in
+        /// [level], [fish], [locus], [obstacle], [prop], [store] and [addtime] (index_1 up). Lists
+        /// inside a column are "a,b" and groups of lists "a,b|c,d"; positions are "x,y,z".
+        /// </summary>
+        public static void LoadConfig(Utilities.ConfFileReader m_pConfReader, BY_ConfGameData m_ConfGameData)
+        {
+            m_pConfReader.LoadStr(System.IO.File.ReadAllText(Application.dataPath + "/Games_Resource/BY/Common/config/minerCof.xml"));
+            m_ConfGameData.Miner_dragSpeed = m_pConfReader.GetFloat("param", "dragSpeed", 0f);
+            m_ConfGameData.Miner_graspSpeed = m_pConfReader.GetFloat("param", "graspSpeed", 0f);
+            m_ConfGameData.Miner_angleSpeed = m_pConfReader.GetFloat("param", "angleSpeed", 0f);
+            m_ConfGameData.Miner_angleValue = m_pConfReader.GetFloat("param", "angleValue", 0f);
+            m_ConfGameData.Miner_scoreLevelStr = m_pConfReader.GetString("param", "scoreLevel", string.Empty);
+            m_ConfGameData.Miner_extrPoint = m_pConfReader.GetInt("param", "extrPoint", 0);
+            m_ConfGameData.Miner_timeParam = m_pConfReader.GetInt("param", "timeParam", 0);
+            m_ConfGameData.Miner_stepParam = m_pConfReader.GetInt("param", "stepParam", 0);
+            m_ConfGameData.Miner_secondToScore = m_pConfReader.GetInt("param", "secondToScore", 0);
+            m_ConfGameData.Miner_stepToScore = m_pConfReader.GetInt("param", "stepToScore", 0);
+            m_ConfGameData.Miner_borderDistance = m_pConfReader.GetFloat("param", "borderDistance", 0f);
+            m_ConfGameData.Miner_obstacleDistance = m_pConfReader.GetFloat("param", "obstacleDistance", 0f);
+            m_ConfGameData.Miner_energyLimitMax = m_pConfReader.GetInt("param", "energyLimitMax", 0);
+            m_ConfGameData.Miner_buyEnergyLimitMax = m_pConfReader.GetInt("param", "buyEnergyLimitMax", 0);
+            m_ConfGameData.Miner_energyRecoverTime = m_pConfReader.GetInt("param", "energyRecoverTime", 0);
+            m_ConfGameData.Miner_pointXArrStr = m_pConfReader.GetString("param", "pointX", string.Empty);
+            m_ConfGameData.Miner_pointYArrStr = m_pConfReader.GetString("param", "pointY", string.Empty);
+
+            List<string[]> rows = ReadRows(m_pConfReader, "level", 18);
+            for (int i = 0; i < rows.Count; i++)
+            {
+                string[] r = rows[i];
+                MinerLevelData level = new MinerLevelData();
+                level.levelNum = int.Parse(r[0]);
+                level.openCondition = int.Parse(r[1]);
+                level.passLimitTypeArr = IntArr(r[2]);
+                level.starRatingArr = IntArr(r[3]);
+                level.consumeEnergy = int.Parse(r[4]);
+                level.propTypeCountUpperLimit = int.Parse(r[5]);
+                level.firstTimeObstacle = IntArr(r[6]);
+                level.targetFishArr = IntArr2(r[7]);
+                level.obstacleAreaArr = IntArr2(r[8]);
+                level.obstacleAreaCountArr = IntArr(r[9]);
+                level.levelFishArr = IntArr2(r[10]);
+                level.fishTrackNumArr = IntArr2(r[11]);
+                int[][] direction = IntArr2(r[12]);
+                level.fishDirectionArr = new byte[direction.Length][];
+                for (int j = 0; j < direction.Length; j++)
+                {
+                    level.fishDirectionArr[j] = Array.ConvertAll(direction[j], d => (byte)d);
+                }
+                level.fishCardCountUpperLimit = int.Parse(r[13]);
+                level.fillFish = byte.Parse(r[14]);
+                level.upperValue = byte.Parse(r[15]);
+                level.boxIcon = r[16];
+                level.playWay = (BY_MinerLevelBase.LevelPlayWay)int.Parse(r[17]);
+                m_ConfGameData.m_listMinerLevelData.Add(level);
+            }
+
+            rows = ReadRows(m_pConfReader, "fish", 8);
+            for (int i = 0; i < rows.Count; i++)
+            {
+                string[] r = rows[i];
+                MinerFishData fish = new MinerFishData();
+                fish.num = int.Parse(r[0]);
+                fish.fishType = int.Parse(r[1]);
+                fish.score = int.Parse(r[2]);
+                fish.swimSpeed = Float(r[3]);
+                fish.dragSpeedScale = Float(r[4]);
+                fish.markBodyScale = Float(r[5]);
+                fish.collisionSize = IntArr(r[6]);
+                fish.bodyScale = Float(r[7]);
+                m_ConfGameData.m_listMinerFishData.Add(fish);
+            }
+
+            rows = ReadRows(m_pConfReader, "locus", 4);
+            for (int i = 0; i < rows.Count; i++)
+            {
+                string[] r = rows[i];
+                MinerFishLocus locus = new MinerFishLocus();
+                locus.num = int.Parse(r[0]);
+                locus.layer = byte.Parse(r[1]);
+                locus.v3_startPos = Vec3(r[2]);
+                locus.StartPos_2D = Vec3(r[3]);
+                m_ConfGameData.m_listMinerFishLocus.Add(locus);
+            }
+
+            rows = ReadRows(m_pConfReader, "obstacle", 8);
+            for (int i = 0; i < rows.Count; i++)
+            {
+                string[] r = rows[i];
+                MinerObstacleData obstacle = new MinerObstacleData();
+                obstacle.num = int.Parse(r[0]);
+                obstacle.modelNum = int.Parse(r[1]);
+                obstacle.score = int.Parse(r[2]);
+                obstacle.collisionSize = IntArr(r[3]);
+                obstacle.dragSpeedScale = Float(r[4]);
+                obstacle.v3_startPos = Vec3(r[5]);
+                obstacle.StartPos_2D = Vec3(r[6]);
+                obstacle.bodyScale = Float(r[7]);
+                m_ConfGameData.m_listMinerObstacleData.Add(obstacle);
+            }
+
+            rows = ReadRows(m_pConfReader, "prop", 10);
+            for (int i = 0; i < rows.Count; i++)
+            {
+                string[] r = rows[i];
+                MinerPropData prop = new MinerPropData();
+                prop.num = int.Parse(r[0]);
+                prop.name = r[1];
+                prop.icon = r[2];
+                prop.note = r[3];
+                prop.multinationalName = r[4];
+                prop.effectType = (BY_MinerPropGoods.PropEffectType)int.Parse(r[5]);
+                prop.LimitCycle = int.Parse(r[6]);
+                prop.goldHandPierce = byte.Parse(r[7]);
+                prop.useType = (BY_MinerPropGoods.PropUseType)int.Parse(r[8]);
+                string[] groups = r[9].Split('|');
+                prop.effectParam = new float[groups.Length][];
+                for (int j = 0; j < groups.Length; j++)
+                {
+                    prop.effectParam[j] = Tools.splitStrToFloatArr(groups[j], ",", true) ?? new float[0];
+                }
+                m_ConfGameData.m_listMinerPropData.Add(prop);
+            }
+
+            rows = ReadRows(m_pConfReader, "store", 7);
+            for (int i = 0; i < rows.Count; i++)
+            {
+                string[] r = rows[i];
+                MinerStoreData store = new MinerStoreData();
+                store.num = int.Parse(r[0]);
+                store.type = (BY_MinerStoreItem.StoreType)int.Parse(r[1]);
+                store.price = IntArr(r[2]);
+                store.includeItemsArr = IntArr(r[3]);
+                store.showType = IntArr(r[4]);
+                store.icon = r[5];
+                store.note = r[6];
+                m_ConfGameData.m_listMinerStoreData.Add(store);
+            }
+
+            rows = ReadRows(m_pConfReader, "addtime", 2);
+            for (int i = 0; i < rows.Count; i++)
+            {
+                MinerAddTimeData addTime = new MinerAddTimeData();
+                addTime.BuyPrice = IntArr(rows[i][0]);
+                addTime.AddTimeOrStep = IntArr(rows[i][1]);
+                m_ConfGameData.m_listMinerAddTimeData.Add(addTime);
+            }
+        }
+
+        /// <summary>
+        /// The rows index_1, index_2 … of a section that have at least count columns.
+        /// </summary>
+        private static List<string[]> ReadRows(Utilities.ConfFileReader reader, string section, int count)
+        {
+            List<string[]> rows = new List<string[]>();
+            for (int i = 1; i <= 500; i++)
+            {
+                string line = reader.GetString(section, "index_" + i, string.Empty);
+                string[] r = line.Split('\t');
+                if (r.Length >= count)
+                {
+                    rows.Add(r);
+                }
+            }
+            return rows;
+        }
+
+        private static int[] IntArr(string str)
+        {
+            return Tools.splitStrToIntArr(str, ",", true) ?? new int[0];
+        }
+
+        private static int[][] IntArr2(string str)
+        {
+            return Tools.splitStrToIntArr2(str, "|", ",", true) ?? new int[0][];
+        }
+
+        private static float Float(string str)
+        {
+            return float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        private static Vector3 Vec3(string str)
+        {
+            float[] arr = Tools.splitStrToFloatArr(str, ",", true);
+            return new Vector3(arr[0], arr[1], arr.Length > 2 ? arr[2] : 0f);
         }
 
         public static List<MinerLevelData> GetAllLevelData()

@@ -55,6 +55,7 @@ namespace Happy_BuYu.Miner
 						// with 2 it is -180, 180.
 						pos.x = (BY_GoldenMinerData.m_FriendRankDataArr.Length - 1) * -180 + i * 360;
 						goArr_FriendsRank [i].transform.localPosition = pos;
+						goArr_FriendsRank [i].SetActive (true);
 						
 						UILabel lb_FriendLv = goArr_FriendsRank [i].transform.FindChild ("lb_FriendLv").GetComponent<UILabel> ();
 						UILabel lb_FriendName = goArr_FriendsRank [i].transform.FindChild ("lb_FriendName").GetComponent<UILabel> ();

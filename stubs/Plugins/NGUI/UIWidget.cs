@@ -88,7 +88,11 @@ public class UISprite : UIBasicSprite
 
 public class UITexture : UIBasicSprite
 {
-	public Texture mainTexture;
+	/// <summary>
+	/// The texture a prefab gives the widget is art, which is never shipped: it starts as a blank
+	/// placeholder (scripts read it, e.g. as the default head); scripts may replace it.
+	/// </summary>
+	public Texture mainTexture = new Texture2D();
 
 	/// <summary>
 	/// Made by NGUI only when the texture is rendered; nothing is rendered here, so it stays null.

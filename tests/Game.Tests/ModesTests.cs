@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The game modes of the lobby's mode tabs: the fast match sign-up (46) and the golden miner
+    /// (47), and the rules the server keeps for them.
+    /// </summary>
+    public class ModesTests
+    {
+        const string Modes = "click MyRoot/UI_Root/Camera_UI_Bg/RightAnchor/UI_ModeSelect/";
+        const string SignUp = Lobby.Info + "UI_FastMatchSignUp/";
+        const string Map = "MyRoot/UI_Root/Camera_UI_Bg/CenterAnchor/UI_MinerMap/";
+        const string Miner = Lobby.Info + "UI_GoldenMiner/";
+
+        static readonly string Assets = System.IO.Path.Combine(PlayerRun.RepoRoot(), "Assets");
+
+        /// <summary> A user of the stand-alone login whose lobby entry is not the day's first (no daily reward). </summary>
+        static User NewUser(Server server)
+        {
+            User user = Lobby.NewUser(server);
+            user.m_dtLastAuthen = DateTime.Now.Date;
+            user.m_iLoginDay = 1;
+            return user;
+        }
+
+        /// <summary> What each `show` printed, from the first on (index 1). </summary>
+        static string[] Shows(string output)
+        {
+            return output.Split("object MyRoot:");
+        }
+
+        /// <summary> From the mode tab to the first level of the golden miner started. </summary>
+        static readonly string[] PlayFirstLevel =
+        {
+            Modes + "btn_Mode3", "wait 2",
+            "click " + Map + "copymapTexture/tf_parent/point_0/go_Point", "wait 1",
+            "click " + Lobby.Info + "UI_MinerEntryAlert/panel_Ani/btn_start", "wait 1",
+            "click " + Lobby.Info + "UI_MinerChoiceProp/btn_start",
+        };
+
+        [Fact]
+        public void FastMatchSignUpPaysTheEntryFee()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = NewUser(server);
+                user.m_iMoney = 1200;
+                string output = run.Run(Lobby.Script(user, Modes + "btn_Mode2", "wait 1", "show",
+                    "click " + SignUp + "btn_SignUp", "wait 2"));
+                string[] shows = Shows(output);
+                // The beginner tier is chosen first: its cannon, fee and prizes.
+                Assert.Contains("lab_Multiple: 1\n", shows[1]);
+                Assert.Contains("lab_Cost: 500\n", shows[1]);
+                Assert.Contains("lab_Award2: 3000\n", shows[1]);
+                Assert.Contains("lab_Time: 00:00-23:59 daily\n", shows[1]);
+                // Signed up for the beginner match and paid for it.
+                Assert.Equal(20, user.m_iFastMatchType);
+                Assert.Equal(700, user.m_iMoney);
+            }
+        }
+
+        [Fact]
+        public void FastMatchSignUpNeedsTheTiersCannonAndFee()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = NewUser(server);
+                user.m_iMoney = 300;
+                user.m_iGunBetValue = 1;
+                string output = run.Run(Lobby.Script(user, Modes + "btn_Mode2", "wait 1",
+                    "click " + SignUp + "btn_Match2", "click " + SignUp + "btn_SignUp", "wait 0.5", "show",
+                    "click " + Lobby.AlertOk, "click " + SignUp + "btn_Match1", "click " + SignUp + "btn_SignUp", "wait 0.5", "show",
+                    "click " + Lobby.AlertOk, "click " + SignUp + "btn_Match4", "wait 0.5", "show"));
+                string[] shows = Shows(output);
+                Assert.Contains("messageContent: Unlock the 10x cannon to join this match.", shows[1]);
+                Assert.Contains("messageContent: You need 500 gold to sign up.", shows[2]);
+                // The elite tier is closed: the intermediate one stays chosen.
+                Assert.Contains("lab_Cost: 500\n", shows[3]);
+                Assert.DoesNotContain("lab_Cost: 30000", shows[3]);
+                Assert.Equal(0, user.m_iFastMatchType);
+                Assert.Equal(300, user.m_iMoney);
+            }
+        }
+
+        [Fact]
+        public void FastMatchServerSignsUpOnlyForAnOpenTierInItsHours()
+        {
+            ModesApi.FastMatchConf conf = new ModesApi.FastMatchConf(Assets);
+            User user = new User { m_iMoney = 40000, m_iGunBetValue = 100 };
+            DateTime noon = DateTime.Today.AddHours(12);
+            Assert.Equal(ModesApi.SIGNUP_CLOSED, ModesApi.SignUpFastMatch(conf, user, 20, DateTime.Today.AddMinutes(23 * 60 + 59.5)));
+            Assert.Equal(ModesApi.SIGNUP_CLOSED, ModesApi.SignUpFastMatch(conf, user, 23, noon));
+            Assert.Equal(ModesApi.SIGNUP_NO_MATCH, ModesApi.SignUpFastMatch(conf, user, 7, noon));
+            Assert.Equal(40000, user.m_iMoney);
+
+            Assert.Equal(ModesApi.SIGNUP_OK, ModesApi.SignUpFastMatch(conf, user, 22, noon));
+            // Signing up again for the same match costs nothing.
+            Assert.Equal(ModesApi.SIGNUP_OK, ModesApi.SignUpFastMatch(conf, user, 22, noon));
+            Assert.Equal(32000, user.m_iMoney);
+
+            User poor = new User { m_iMoney = 1999, m_iGunBetValue = 10 };
+            Assert.Equal(ModesApi.SIGNUP_GUN_BET, ModesApi.SignUpFastMatch(conf, poor, 22, noon));
+            Assert.Equal(ModesApi.SIGNUP_NO_MONEY, ModesApi.SignUpFastMatch(conf, poor, 21, noon));
+            Assert.Equal(1999, poor.m_iMoney);
+            Assert.Equal(0, poor.m_iFastMatchType);
+        }
+
+        [Fact]
+        public void GoldenMinerFirstLevelIsWonAndTheNextOpens()
+        {
+            Server server;
+            // The game's developer switch shows the one-key pass button in the level.
+            PlayerRun run = Lobby.Run(out server).DevConfig("isShowAdventureDebugBtn=true");
+            using (server)
+            {
+                User user = NewUser(server);
+                List<string> script = new List<string>(PlayFirstLevel);
+                script.AddRange(new[]
+                {
+                    "wait 4", "show",
+                    "click " + Miner + "trans_Normal/btn_OneKeyPass", "wait 3", "show",
+                    "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 4", "show",
+                });
+                string[] shows = Shows(run.Run(Lobby.Script(user, script.ToArray())));
+                // The level plays: one target fish, the clock running down from 8 s.
+                Assert.Contains("lb_Level: 1\n", shows[1]);
+                Assert.Contains("lb_RemainingTime: ", shows[1]);
+                Assert.DoesNotContain("lb_RemainingTime: 8\n", shows[1]);
+                // Won: the score (fish bonus for the time left) earns stars; the server keeps it.
+                Assert.Contains("lab_Next_libpub: Next level\n", shows[2]);
+                Assert.Equal(1, user.m_iMinerMaxRound);
+                Assert.True(user.m_dicMinerScore[1] >= 50);
+                Assert.Equal(25, user.m_iMinerEnergy);
+                Assert.Equal(0, user.m_iMinerRound);
+                // Back on the map the next level's entry opens: two target fish in 30 s.
+                Assert.Contains("lab_title_num: 2\n", shows[3]);
+                Assert.Contains("lb_CompletionTime: Catch the target fish within 30 seconds.\n", shows[3]);
+                Assert.Contains("lab_TiLi: 25\n", shows[3]);
+            }
+        }
+
+        [Fact]
+        public void GoldenMinerLevelFailsWhenTheTimeRunsOutAndMoreTimeIsRefused()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = NewUser(server);
+                List<string> script = new List<string>(PlayFirstLevel);
+                script.AddRange(new[]
+                {
+                    "wait 12", "show",
+                    "click " + Miner + "panel_Second/UI_MinerTimeRunningOut/btn_Buy", "wait 0.5", "show",
+                    "click " + Lobby.AlertOk, "click " + Miner + "panel_Second/UI_MinerTimeRunningOut/btn_Close", "wait 2", "show",
+                });
+                string[] shows = Shows(run.Run(Lobby.Script(user, script.ToArray())));
+                // Time is up while the target fish still swims: more time is offered for diamonds.
+                Assert.Contains("lab_Add: +10s\n", shows[1]);
+                Assert.Contains("lab_Price: 10\n", shows[1]);
+                Assert.Contains("messageContent: Not enough diamonds.", shows[2]);
+                // Given up: the level is lost, its energy spent and nothing kept.
+                Assert.Contains("lab_restart_libpub: Retry\n", shows[3]);
+                Assert.Equal(0, user.m_iMinerMaxRound);
+                Assert.Empty(user.m_dicMinerScore);
+                Assert.Equal(25, user.m_iMinerEnergy);
+                Assert.Equal(0, user.m_iMinerRound);
+            }
+        }
+
+        [Fact]
+        public void GoldenMinerLevelEntryRanksTheFriendsScores()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = NewUser(server);
+                User friend = Lobby.NewUser(server);
+                user.m_iMinerMaxRound = 1;
+                user.m_dicMinerScore[1] = 200;
+                friend.m_dicMinerScore[1] = 300;
+                user.m_listFriendIds.Add(friend.m_iUserId);
+                string output = run.Run(Lobby.Script(user, Modes + "btn_Mode3", "wait 2",
+                    "click " + Map + "copymapTexture/tf_parent/point_0/go_Point", "wait 1.5", "show"));
+                string shows = Shows(output)[1];
+                Assert.Contains("lab_title_num: 1\n", shows);
+                // The friend's best score and the player's own, with the friend's name asked for.
+                Assert.Contains("lb_FriendName: " + friend.m_szNickName + "\n", shows);
+                Assert.Contains("lb_FriendScore: 300\n", shows);
+                Assert.Contains("lb_FriendScore: 200\n", shows);
+            }
+        }
+
+        [Fact]
+        public void SkillsAreResetAndLearnedFromTheMinerMapsBottomBar()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server).DevConfig("isShowAdventureDebugBtn=true");
+            using (server)
+            {
+                User user = NewUser(server);
+                user.m_iIntegral = 60;
+                user.m_iAOSkillPoint = 1;
+                user.m_arrAOSkill[0] = 1;
+                const string Bar = "click " + Lobby.Bottom + "UI_Lb_Bottom/root_AO/";
+                const string Skill = Lobby.Info + "AO_SkillUI/";
+                List<string> script = new List<string>(PlayFirstLevel);
+                script.AddRange(new[]
+                {
+                    "wait 4", "click " + Miner + "trans_Normal/btn_OneKeyPass", "wait 3",
+                    "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 4",
+                    // Back on the map the bottom bar holds the strengthening and the skills.
+                    Bar + "btn_Skill", "wait 0.5",
+                    "click " + Skill + "btn_reset", "wait 1",
+                    "click " + Skill + "skill_2/btn_learn", "wait 1", "show",
+                    "click " + Skill + "btn_close", Bar + "btn_Strengthen", "wait 0.5", "show",
+                });
+                string[] shows = Shows(run.Run(Lobby.Script(user, script.ToArray())));
+                // The reset gave the learned level back for 50 diamonds; one point went to skill 2.
+                Assert.Contains("lab_point: 1\n", shows[1]);
+                Assert.Equal(new[] { 0, 1, 0, 0 }, user.m_arrAOSkill);
+                Assert.Equal(1, user.m_iAOSkillPoint);
+                Assert.Equal(10, user.m_iIntegral);
+                // The strengthening lists each kind's next level and its price in beans.
+                Assert.Contains("panel " + Lobby.Info + "AO_StrengthenUI\n", shows[2]);
+                Assert.Contains("lab_bean: 0\n", shows[2]);
+                Assert.Contains("lab_cost: 10\n", shows[2]);
+            }
+        }
+
+        [Fact]
+        public void AquariumOpensWithTheTankFishOfTheServer()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server).DevConfig("isUseLogout=true");
+            using (server)
+            {
+                User user = NewUser(server);
+                ModesApi.AquaConf conf = new ModesApi.AquaConf(Assets);
+                long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                ModesApi.AddAquaFish(conf, user, 1001, 1, now - 3600);
+                ModesApi.AddAquaFish(conf, user, 1002, 2, now);
+                ModesApi.AddAquaFish(conf, user, 1001, 1, now);
+                string output = run.Run(Lobby.Script(user, Modes + "btn_Mode4", "wait 2", "show"));
+                string[] shows = Shows(output);
+                Assert.Contains("object AQ_GameMain: CameraFish fishContain", shows[1]);
+                Assert.Contains("panel " + Lobby.Info + "AQ_FishTopUI\n", shows[1]);
+                // The tank's two fish swim in (the first one is due to produce); the stored one stays out.
+                Assert.Contains("1鱼产出时间02：-", output);
+                Assert.Contains("3鱼产出时间02：", output);
+                Assert.DoesNotContain("2鱼产出时间", output);
+            }
+        }
+
+        [Fact]
+        public void GoldenMinerServerKeepsLevelsEnergyAndProps()
+        {
+            ModesApi.MinerConf conf = new ModesApi.MinerConf(Assets);
+            long now = 1000000000000L;
+            User user = new User { m_iMinerEnergy = 6, m_lMinerEnergyStartTime = now };
+            // Level 2 is closed until level 1 is passed; a settlement needs a level being played.
+            Assert.Equal(ModesApi.REFUSED, ModesApi.MinerEnterRound(conf, user, 2, now));
+            Assert.False(ModesApi.MinerSettle(conf, user, 500, string.Empty, string.Empty));
+
+            Assert.Equal(0, ModesApi.MinerEnterRound(conf, user, 1, now));
+            Assert.Equal(1, user.m_iMinerEnergy);
+            // Props not owned can't be used up.
+            Assert.False(ModesApi.MinerSettle(conf, user, 200, "901,1", string.Empty));
+            Assert.True(ModesApi.MinerSettle(conf, user, 200, string.Empty, "901,2|1,3"));
+            Assert.Equal(200, user.m_dicMinerScore[1]);
+            Assert.Equal(1, user.m_iMinerMaxRound);
+            Assert.Equal(2, ModesApi.MinerStars(conf, user));
+            Assert.Equal(2, user.m_dicMinerProps[901]);
+            Assert.Equal(3, user.m_iIntegral);
+            Assert.False(ModesApi.MinerSettle(conf, user, 300, string.Empty, string.Empty));
+
+            // Level 2 is open now, but one energy point is not enough.
+            Assert.Equal(ModesApi.REFUSED, ModesApi.MinerEnterRound(conf, user, 2, now));
+            // Energy comes back one point each 5 minutes.
+            ModesApi.MinerRecover(conf, user, now + 4 * conf.m_lRecoverTime + 1000);
+            Assert.Equal(5, user.m_iMinerEnergy);
+            Assert.Equal(0, ModesApi.MinerEnterRound(conf, user, 2, now + 4 * conf.m_lRecoverTime + 1000));
+            // A worse score passes nothing new; the used prop is taken.
+            Assert.True(ModesApi.MinerSettle(conf, user, 90, "901,1", string.Empty));
+            Assert.False(user.m_dicMinerScore.ContainsKey(2));
+            Assert.Equal(1, user.m_dicMinerProps[901]);
+            Assert.Equal("200,0,0", ModesApi.MinerAreaScores(conf, user, 1));
+
+            // More time costs 10 diamonds, then 20; the shop's prop costs 10 diamonds.
+            user.m_iMinerRound = 2;
+            user.m_iIntegral = 25;
+            Assert.Equal(0, ModesApi.MinerAddTime(conf, user));
+            Assert.Equal(ModesApi.REFUSED, ModesApi.MinerAddTime(conf, user));
+            Assert.Equal(15, user.m_iIntegral);
+            Assert.Equal(0, ModesApi.MinerBuy(conf, user, 1, now));
+            Assert.Equal(ModesApi.REFUSED, ModesApi.MinerBuy(conf, user, 2, now));
+            Assert.Equal(5, user.m_iIntegral);
+            Assert.Equal(2, user.m_dicMinerProps[901]);
+        }
+    }
+}

@@ -1,0 +1,537 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Net;
+using System.Net.Sockets;
+using GameServer;
+using Happy_BuYu.Game;
+using Happy_BuYu.GlobalVO;
+using Happy_BuYu.Util;
+using PokerCommon.Model.Msg;
+using PokerCommon.Net.Defaultimpl;
+using PokerUtil;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary> The fishing room's jobs from the lobby, against the server stand-in on loopback. </summary>
+    public class RoomTests
+    {
+        const string ChooseRoom = Lobby.Info + "BY_LbChooseScenePanel/btn_ChooseRoom";
+        const string FirstTable = Lobby.Info + "UI_ChooseRoomPanel/roomShowPanel/roomTable/roomInfo(Clone)";
+        const string GoPlay = Lobby.Bottom + "UI_Lb_Bottom/root_LB/btn_GoPlay";
+        const string Pause = "HappyUI_li/Camera/TopRightAnchor/BY_OperationPanel/btn_Pause";
+        const string Leave = Lobby.Info + "UI_GamePause/btn_Leave";
+        const string Plane = "HappyUI_li/Camera/CenterAnchor/BY_PlaneInfoPanel/";
+        const string Skins = Lobby.Info + "UI_EquipmentGunSkinPanel/gunShowPanel/gunGrid/";
+        const string LockBet = "HappyUI_li/Camera/TopLeftAnchor/BY_LockBetPanel/control";
+
+        /// <summary>
+        /// A run with its server started on loopback, and the player it logs in as: the Obnenix
+        /// stand-in's user, known to the server beforehand so a test can set what the player has.
+        /// </summary>
+        static PlayerRun Run(out Server server, out User user)
+        {
+            PlayerRun run = new PlayerRun();
+            server = new Server();
+            server.Start(run.AssetsDir);
+            user = server.m_users.Login((int)BY_GlobalData.PidType.Type_ObneNix, "10001", 0);
+            return run;
+        }
+
+        /// <summary> The script: log in (the login lists the room's servers), then the given commands, then quit. </summary>
+        static string[] Script(params string[] then)
+        {
+            return new[] { "wait 7", "click " + Lobby.Info + "UI_Login/stretch/login/obnenixBtn", "wait 1", "click " + Lobby.AlertOk, "wait 5" }
+                .Concat(then).Concat(new[] { "quit" }).ToArray();
+        }
+
+        /// <summary>
+        /// Runs the script and, while it runs, waits until the user sits at a table with the
+        /// child port logged in and the place chosen (the program's quit ends the links and frees
+        /// the seat): that seat as it was then, or null.
+        /// </summary>
+        static FishTable.Seat RunSeated(PlayerRun run, Server server, User user, string[] script, out string output)
+        {
+            System.Threading.Tasks.Task<string> task = System.Threading.Tasks.Task.Run(() => run.Run(script));
+            FishTable.Seat seated = null;
+            while (!task.IsCompleted && seated == null)
+            {
+                Thread.Sleep(100);
+                lock (RoomApi.Rooms(server))
+                {
+                    FishTable.Seat seat = RoomApi.Rooms(server).SeatOf(user);
+                    if (seat != null && seat.m_child != null && seat.m_iDisplayPos >= 0)
+                    {
+                        seated = new FishTable.Seat { m_table = seat.m_table, m_iPos = seat.m_iPos, m_iDisplayPos = seat.m_iDisplayPos, m_user = seat.m_user, m_child = seat.m_child };
+                    }
+                }
+            }
+            output = task.Result;
+            return seated;
+        }
+
+        /// <summary> Seats another player at a table without a link (the room list counts it). </summary>
+        static void SeatOther(Server server, int iTableNum)
+        {
+            FishTable table = RoomApi.Rooms(server).Table(iTableNum);
+            table.m_seats[0] = new FishTable.Seat { m_table = table, m_iPos = 0, m_user = Lobby.NewUser(server) };
+        }
+
+        [Fact]
+        public void TheTableChosenInTheRoomListIsTheTableTheGameSeats()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                SeatOther(server, 2);
+                string output;
+                FishTable.Seat seat = RunSeated(run, server, user, Script("click " + ChooseRoom, "wait 2", "show", "click " + FirstTable, "wait 8", "show"), out output);
+                Assert.Contains("lab_name: Intermediate 1 server", output);
+                Assert.Contains("lab_roomNum: 2\n  lab_personCount: 1/4", output);
+                Assert.Equal(1, seat.m_table.m_iTableNum);
+                Assert.Contains("panel HappyUI_li/Camera/Anchor/BY_PlayMainPanel", output);
+            }
+        }
+
+        [Fact]
+        public void PlayEntersTheRoomAuthenticatesSitsDownAndJoinsTheChildPort()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                string output;
+                FishTable.Seat seat = RunSeated(run, server, user, Script("click " + GoPlay, "wait 8", "show"), out output);
+                Assert.Equal(seat.m_iPos, seat.m_iDisplayPos);
+                Assert.False(user.m_bGameStarted);
+                string game = output.Substring(output.IndexOf("object HappyUI_li:"));
+                Assert.Contains("gold_num_lab: " + user.m_iMoney, game);
+                Assert.Contains("gun_score_lab_0: 1", game);
+                Assert.Contains("object gunContain: gunPool gunShotClickArea gun_barrel_1000", game);
+            }
+        }
+
+        [Fact]
+        public void APlayerAlreadyAtTheTableShowsAndIsToldOfTheNewcomer()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            using (Link main = new Link(LoginApi.GAME_PORT, true))
+            using (Link child = new Link(LoginApi.GAME_PORT + 2, false))
+            {
+                User other = Lobby.NewUser(server);
+                other.m_iMoney = 7777;
+                other.m_bGameStarted = true;
+                main.Authen(other, other.m_szToken);
+                main.SitDown(1);
+                child.Send(1, new UdpLoginReqDef { iUserID = other.m_iUserId, iTableID = 0, szUserToken = other.m_szToken });
+                child.Receive(2);
+                child.Send(98, new SelectSeatReq { cPos = 0, cSelectSeat = 0 });
+                child.Receive(98);
+
+                string output;
+                FishTable.Seat seat = RunSeated(run, server, user, Script("click " + ChooseRoom, "wait 2", "click " + FirstTable, "wait 8", "show"), out output);
+                Assert.Equal(1, seat.m_iPos);
+                string game = output.Substring(output.IndexOf("object HappyUI_li:"));
+                Assert.Contains("gold_num_lab: 7777", game);
+                Assert.Contains("gold_num_lab: " + seat.m_user.m_iMoney, game);
+                PlayerExtraInfoNoticeDef info = XConvert.ToObject<PlayerExtraInfoNoticeDef>(child.Receive(10));
+                Assert.Equal((uint)seat.m_user.m_iUserId, info.iUserID);
+                SelectSeatReq place = XConvert.ToObject<SelectSeatReq>(child.Receive(98));
+                Assert.Equal(1, place.cPos);
+                Assert.Equal(1, place.cSelectSeat);
+            }
+        }
+
+        [Fact]
+        public void TheBetChangesWithinTheUnlockedOnesAndDiamondsUnlockTheNext()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                user.m_iGunBetValue = 10;
+                user.m_iIntegral = 100;
+                string output;
+                RunSeated(run, server, user, Script("click " + GoPlay, "wait 8", "click " + Plane + "minus_btn", "wait 1", "show",
+                    "click " + LockBet, "wait 0.5", "click " + LockBet, "wait 2", "show"), out output);
+                string game = output.Substring(output.IndexOf("object HappyUI_li:"));
+                Assert.Contains("gun_score_lab_0: 9", game);
+                Assert.Contains("gun_score_lab_0: 15", game.Substring(game.LastIndexOf("object HappyUI_li:")));
+                Assert.Equal(15, user.m_iGunBetValue);
+                Assert.Equal(100 - 15, user.m_iIntegral);
+            }
+        }
+
+        [Fact]
+        public void TheSkinPanelEquipsAnotherOwnedCannon()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                // VIP 1 (its top-up), which opens the skin panel's second row, and its cannon.
+                user.m_iTotalInfullNum = 600;
+                user.m_listEquipment.Add(new Happy_BuYu.Lobby.EquipmentInfoDef { iUUID = 2, iPropID = 1001, iPropNum = 1, iLevel = 1 });
+                string output;
+                RunSeated(run, server, user, Script("click " + GoPlay, "wait 8",
+                    "click " + Plane + "operate_button_obj/changeGun_btn", "wait 1", "show", "click " + Skins + "speGun_1001/op_btn", "wait 2", "show"), out output);
+                List<Happy_BuYu.Lobby.EquipmentInfoDef> guns = user.m_listEquipment;
+                Assert.Equal(1, guns.Find(e => e.iPropID == 1001).iIsEquiped);
+                Assert.Equal(0, guns.Find(e => e.iPropID == 1000).iIsEquiped);
+                string game = output.Substring(output.LastIndexOf("object HappyUI_li:"));
+                Assert.Contains("gun_barrel_1001", game);
+                Assert.Contains("lab_op_libpub: Equip", output);
+            }
+        }
+
+        /// <summary> Chance that always comes up: every fish hit is caught. </summary>
+        class Sure : Random
+        {
+            public override double NextDouble()
+            {
+                return 0;
+            }
+        }
+
+        [Fact]
+        public void AutoFireCatchesFishAndTheCatchPaysGold()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                // Auto fire comes with the month card.
+                user.m_iMonthCardDays = 30;
+                RoomApi.Rooms(server).m_rnd = new Sure();
+                string output;
+                FishTable.Seat seat = RunSeated(run, server, user, Script("click " + GoPlay, "wait 8", "click " + Plane + "operate_button_obj/shootAuto_btn", "wait 10", "show"), out output);
+                // Fish of types 1, 2 and 3 pay 2, 5 and 10 times the bet of 1.
+                FishTable table = seat.m_table;
+                Assert.NotEmpty(table.m_setCaught);
+                int iExp = 0;
+                foreach (int iMainID in table.m_setCaught)
+                {
+                    iExp += RoomApi.Rooms(server).m_level.Multiple(RoomApi.Rooms(server).m_level.m_lisFish.Find(f => f.iMainID == iMainID).iFishType);
+                }
+                Assert.Equal(iExp, user.m_iExp);
+                string game = output.Substring(output.LastIndexOf("object HappyUI_li:"));
+                Assert.Matches("goldNum\\(Clone\\): \\+(2|5|10)\n", game);
+                Assert.Contains("object fishContain: ", game);
+            }
+        }
+
+        [Fact]
+        public void LeavingFromThePauseMenuFreesTheSeatAndReturnsToTheLobby()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                string output = run.Run(Script("click " + GoPlay, "wait 8", "click " + Pause, "wait 0.5",
+                    "click " + Leave, "wait 0.5", "show", "click " + Lobby.AlertOk, "wait 5", "show"));
+                Assert.Contains("messageContent: Do you want to quit the game?", output);
+                string after = output.Substring(output.LastIndexOf("object MyRoot:"));
+                Assert.Contains("object BY_Lobby:", after);
+                Assert.Contains("panel " + "MyRoot/UI_Root/Camera_UI_Bg/RightAnchor/UI_ModeSelect\n", after);
+                Assert.Null(RoomApi.Rooms(server).SeatOf(user));
+                Assert.Equal(1000, user.m_iGameEndGunId);
+            }
+        }
+
+        [Fact]
+        public void AFullTableIsRefusedInTheRoomList()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                for (int i = 0; i < FishRooms.SEAT_NUM; i++)
+                {
+                    FishTable table = RoomApi.Rooms(server).Table(1);
+                    table.m_seats[i] = new FishTable.Seat { m_table = table, m_iPos = i, m_user = Lobby.NewUser(server) };
+                }
+                string output = run.Run(Script("click " + ChooseRoom, "wait 2", "click " + FirstTable, "wait 2", "show"));
+                Assert.Contains("lab_personCount: 4/4", output);
+                Assert.Contains("messageContent: This table is full. Please choose another table.", output);
+                Assert.False(user.m_bGameStarted);
+                Assert.Null(RoomApi.Rooms(server).SeatOf(user));
+            }
+        }
+
+        /// <summary> The game server's own rules, through links of its protocol. </summary>
+        [Fact]
+        public void TheGameServerTakesOnlyStartedGamesAndFreesTheSeatOfALeavingPlayer()
+        {
+            using (Server server = new Server())
+            {
+                server.Start(PlayerRun.RepoRoot() + "/Assets");
+                User a = Lobby.NewUser(server);
+                User b = Lobby.NewUser(server);
+
+                // A token that is not the lobby's, and a user who started no game, are refused.
+                Assert.Equal((byte)AckCode.FAIL_TOKEN, Authen(a, "wrong").cResult);
+                Assert.Equal((byte)AckCode.ERR_ILLEGAL, Authen(a, a.m_szToken).cResult);
+
+                a.m_bGameStarted = true;
+                b.m_bGameStarted = true;
+                using (Link linkA = new Link(LoginApi.GAME_PORT, true))
+                using (Link linkB = new Link(LoginApi.GAME_PORT, true))
+                {
+                    Assert.Equal((byte)AckCode.ERR_NO_ERR, linkA.Authen(a, a.m_szToken).cResult);
+                    // The game start is used up: a second entry needs a new one.
+                    Assert.Equal((byte)AckCode.ERR_ILLEGAL, Authen(a, a.m_szToken).cResult);
+                    Assert.Equal(5, linkA.SitDown(5).iTableNum);
+                    linkB.Authen(b, b.m_szToken);
+                    SitDownResDef sitB = linkB.SitDown(5);
+                    Assert.Equal(1, sitB.cTableNumExtra);
+
+                    // The child port of table 5 logs in only a player seated there.
+                    using (Link child = new Link(LoginApi.GAME_PORT + 2, false))
+                    {
+                        child.Send(1, new UdpLoginReqDef { iUserID = b.m_iUserId, iTableID = 5, szUserToken = b.m_szToken });
+                        Assert.Equal(0, XConvert.ToObject<UdpLoginResDef>(child.Receive(2)).cResutAndTGID & 3);
+                        child.Send(1, new UdpLoginReqDef { iUserID = b.m_iUserId, iTableID = 4, szUserToken = b.m_szToken });
+                        Assert.Equal(1, XConvert.ToObject<UdpLoginResDef>(child.Receive(2)).cResutAndTGID & 3);
+                    }
+
+                    // A leaving player frees the seat; the others at the table are told.
+                    linkA.Dispose();
+                    EscapeNoticeDef escape = XConvert.ToObject<EscapeNoticeDef>(linkB.Receive(MSG_TYPE.S2U_ESCAPE_NOTICE));
+                    Assert.Equal(a.m_iUserId, IPAddress.NetworkToHostOrder(escape.iUserID));
+                    Assert.Null(RoomApi.Rooms(server).SeatOf(a));
+                    Assert.Equal(1, RoomApi.Rooms(server).Table(5).PlayerCount);
+                }
+            }
+        }
+
+        /// <summary> The fish child server's rules for bets, cannons and places, through links of its protocol. </summary>
+        [Fact]
+        public void TheChildPortKeepsBetsWithinTheUnlockedCannonsToTheOwnedOnesAndPlacesApart()
+        {
+            using (Server server = new Server())
+            {
+                server.Start(PlayerRun.RepoRoot() + "/Assets");
+                User user = Lobby.NewUser(server);
+                user.m_bGameStarted = true;
+                user.m_iGunBetValue = 900;
+                using (Link main = new Link(LoginApi.GAME_PORT, true))
+                using (Link child = new Link(LoginApi.GAME_PORT + 2, false))
+                {
+                    main.Authen(user, user.m_szToken);
+                    main.SitDown(1);
+                    child.Send(1, new UdpLoginReqDef { iUserID = user.m_iUserId, iTableID = 0, szUserToken = user.m_szToken });
+                    MyselfExtraRes extra = XConvert.ToObject<MyselfExtraRes>(child.Receive(12));
+                    Assert.Equal(1000, extra.usNextBetValue);
+
+                    // A bet above the unlocked ones, or not one of the game's, keeps the bet.
+                    Assert.Equal(900u, ChangeBet(child, 900));
+                    Assert.Equal(900u, ChangeBet(child, 1000));
+                    Assert.Equal(900u, ChangeBet(child, 901));
+                    Assert.Equal(800u, ChangeBet(child, 800));
+
+                    // The next bet costs its diamonds; the highest bought one has no next.
+                    user.m_iIntegral = 999;
+                    Assert.Equal(1, Unlock(child).cResult);
+                    user.m_iIntegral = 1000;
+                    NextUnlockBetRes unlock = Unlock(child);
+                    Assert.Equal(0, unlock.cResult);
+                    Assert.Equal(0, unlock.usNextBetValue);
+                    Assert.Equal(1000, user.m_iGunBetValue);
+                    Assert.Equal(0, user.m_iIntegral);
+                    Assert.Equal(2, Unlock(child).cResult);
+                    Assert.Equal(1000u, ChangeBet(child, 1000));
+
+                    // Only an owned cannon is equipped.
+                    UseEquipmentReq change = new UseEquipmentReq { iUnUseEquipmentID = 1000, iUnUseEquipUWID = 1, iWillUseEquipmentID = 1001, iWillUseEquipUWID = 2 };
+                    child.Send(97, change);
+                    Assert.Equal(1, XConvert.ToObject<UseEquipmentReq>(child.Receive(97)).cErrorType);
+                    Assert.Equal(1, user.m_listEquipment.Find(e => e.iPropID == 1000).iIsEquiped);
+
+                    // A place another player's cannon shows at is refused.
+                    child.Send(98, new SelectSeatReq { cSelectSeat = 2 });
+                    Assert.Equal(0, XConvert.ToObject<SelectSeatReq>(child.Receive(98)).cCostMoney);
+                    User other = Lobby.NewUser(server);
+                    other.m_bGameStarted = true;
+                    using (Link otherMain = new Link(LoginApi.GAME_PORT, true))
+                    using (Link otherChild = new Link(LoginApi.GAME_PORT + 2, false))
+                    {
+                        otherMain.Authen(other, other.m_szToken);
+                        otherMain.SitDown(1);
+                        otherChild.Send(1, new UdpLoginReqDef { iUserID = other.m_iUserId, iTableID = 0, szUserToken = other.m_szToken });
+                        otherChild.Send(98, new SelectSeatReq { cSelectSeat = 2 });
+                        Assert.Equal(-1, XConvert.ToObject<SelectSeatReq>(otherChild.Receive(98)).cCostMoney);
+                        otherChild.Send(98, new SelectSeatReq { cSelectSeat = 1 });
+                        Assert.Equal(1, XConvert.ToObject<SelectSeatReq>(otherChild.Receive(98)).cSelectSeat);
+                    }
+                }
+            }
+        }
+
+        /// <summary> The fish child server's rules for shots and catches, through links of its protocol. </summary>
+        [Fact]
+        public void ShotsCostTheBetAndOnlyAFlyingShotCatchesSwimmingFishOnce()
+        {
+            using (Server server = new Server())
+            {
+                server.Start(PlayerRun.RepoRoot() + "/Assets");
+                FishRooms rooms = RoomApi.Rooms(server);
+                rooms.m_rnd = new Sure();
+                User user = Lobby.NewUser(server);
+                user.m_bGameStarted = true;
+                user.m_iGunBetValue = 10;
+                user.m_iMoney = 25;
+                using (Link main = new Link(LoginApi.GAME_PORT, true))
+                using (Link child = new Link(LoginApi.GAME_PORT + 2, false))
+                {
+                    main.Authen(user, user.m_szToken);
+                    main.SitDown(1);
+                    rooms.Table(1).RestartLevel();
+                    child.Send(1, new UdpLoginReqDef { iUserID = user.m_iUserId, iTableID = 0, szUserToken = user.m_szToken });
+                    Assert.Equal(10u, ChangeBet(child, 10));
+
+                    // A shot costs the bet; without the gold it is refused with the real gold.
+                    child.Send(5, new UdpShotReqDef { cShotID = 1, cShotLevel = 1, usBetValue = 10 });
+                    child.Receive(5);
+                    child.Send(5, new UdpShotReqDef { cShotID = 2, cShotLevel = 1, usBetValue = 10 });
+                    child.Receive(5);
+                    Assert.Equal(5, user.m_iMoney);
+                    child.Send(5, new UdpShotReqDef { cShotID = 3, cShotLevel = 1, usBetValue = 10 });
+                    Assert.Equal(5u, XConvert.ToObject<UdpShotFailNoticeDef>(child.Receive(4)).iRealMoney);
+
+                    // Fish 1 swims from the level's start, fish 60 enters much later: only the
+                    // first is caught, paying its multiple (2) times the bet.
+                    Assert.Equal(1, Hit(child, 1, 1, 60).cFishNum);
+                    Assert.Equal(5 + 2 * 10, user.m_iMoney);
+                    // A caught fish and a spent shot catch nothing more.
+                    Assert.Equal(0, Hit(child, 2, 1).cFishNum);
+                    Assert.Equal(0, Hit(child, 1, 2).cFishNum);
+                    Assert.Equal(5 + 2 * 10, user.m_iMoney);
+                    Assert.Equal(new[] { 1 }, rooms.Table(1).m_setCaught);
+                }
+            }
+        }
+
+        static UdpShotNetReqDef Hit(Link child, int iShotID, params int[] fish)
+        {
+            List<object> parts = new List<object> { new UdpShotNetReqDef { cShotID = (byte)iShotID, cFishNum = (byte)fish.Length } };
+            foreach (int iMainID in fish)
+            {
+                parts.Add(new UdpShotDeadFishInfoDef { iFishMainID = (uint)iMainID });
+            }
+            child.Send(6, parts);
+            return XConvert.ToObject<UdpShotNetReqDef>(child.Receive(6));
+        }
+
+        static uint ChangeBet(Link child, uint iBet)
+        {
+            child.Send(96, new ChangeBetReq { cBetValue = iBet });
+            return XConvert.ToObject<ChangeBetReq>(child.Receive(96)).cBetValue;
+        }
+
+        static NextUnlockBetRes Unlock(Link child)
+        {
+            child.Send(44, new NextUnlockBetReq());
+            return XConvert.ToObject<NextUnlockBetRes>(child.Receive(44));
+        }
+
+        static AuthenResBaseDef Authen(User user, string token)
+        {
+            using (Link link = new Link(LoginApi.GAME_PORT, true))
+            {
+                return link.Authen(user, token);
+            }
+        }
+
+        /// <summary> A client link of the game's protocol: the main port's codec, or the child port's. </summary>
+        class Link : IDisposable
+        {
+            private readonly TcpClient m_client = new TcpClient();
+            private readonly DataPackDefault m_frames = new DataPackDefault();
+            private readonly bool m_bMain;
+            private readonly System.Collections.Generic.Queue<byte[]> m_pending = new System.Collections.Generic.Queue<byte[]>();
+
+            public Link(int port, bool bMain)
+            {
+                m_bMain = bMain;
+                m_client.Connect(IPAddress.Loopback, port);
+                m_client.ReceiveTimeout = 5000;
+            }
+
+            /// <summary> A message class, or a list of them sent back to back as one message. </summary>
+            public void Send(int iType, object msg)
+            {
+                List<object> parts = msg as List<object>;
+                byte[] body = parts != null ? LobbyWeb.Join(parts.ToArray()) : XConvert.ToByte(msg);
+                if (m_bMain)
+                {
+                    new LogicDataPackDefault().Pack(body, iType);
+                    body = AesCrypt.Encrypt(body, "YOUR_AES_KEY");
+                }
+                else
+                {
+                    body[0] = (byte)iType;
+                }
+                byte[] frame = m_frames.Pack(body, m_bMain);
+                m_client.GetStream().Write(frame, 0, frame.Length);
+            }
+
+            /// <summary> The body of the next message of that type (others are skipped). </summary>
+            public byte[] Receive(int iType)
+            {
+                byte[] buf = new byte[4096];
+                while (true)
+                {
+                    while (m_pending.Count > 0)
+                    {
+                        byte[] body = m_pending.Dequeue();
+                        if (m_bMain)
+                        {
+                            body = AesCrypt.Decrypt(body, "");
+                        }
+                        if ((m_bMain ? new LogicDataPackDefault().UnPack(body) : body[0]) == iType)
+                        {
+                            return body;
+                        }
+                    }
+                    int read = m_client.GetStream().Read(buf, 0, buf.Length);
+                    Assert.True(read > 0, "link closed");
+                    int count = m_frames.PushData(buf, read);
+                    for (int i = 0; i < count; i++)
+                    {
+                        m_pending.Enqueue(m_frames.GetData());
+                    }
+                }
+            }
+
+            public AuthenResBaseDef Authen(User user, string token)
+            {
+                Send((int)SEND_MSG_TYPE.AUTHEN_REQ, new AuthenReqDef { iUserID = IPAddress.HostToNetworkOrder(user.m_iUserId), szUserToken = token });
+                return XConvert.ToObject<AuthenResBaseDef>(Receive(MSG_TYPE.S2U_LOGIN_AUTHENTICATION_RES));
+            }
+
+            public SitDownResDef SitDown(int iTableNum)
+            {
+                Send((int)SEND_MSG_TYPE.SITDOWN_REQ, new SitDownReqDef { iTableNum = iTableNum });
+                return XConvert.ToObject<SitDownResDef>(Receive(MSG_TYPE.S2U_SITDOWN_RES));
+            }
+
+            public void Dispose()
+            {
+                m_client.Close();
+            }
+        }
+    }
+}
