@@ -1,4 +1,4 @@
-// The player's screen and touch: typed commands, one a line (click, type, key, wait, show, quit).
+// The player's screen and touch: typed commands, one a line (click, type, touch, key, wait, show, quit).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -43,6 +43,9 @@ namespace Player
                 case "key":
                     EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), Arg(parts, 1), true));
                     Wait(EngineHost.FrameStep);
+                    break;
+                case "touch":
+                    Touch(parts.Length > 2 ? (parts[1] + " " + parts[2]).Split(' ') : parts);
                     break;
                 case "wait":
                     Wait(float.Parse(Arg(parts, 1), CultureInfo.InvariantCulture));
@@ -96,6 +99,20 @@ namespace Player
             UICamera.Notify(go, "OnPress", true);
             UICamera.Notify(go, "OnPress", false);
             UICamera.Notify(go, "OnClick", null);
+            Wait(EngineHost.FrameStep);
+        }
+
+        /// <summary> `touch X Y SECONDS`: the pointer held down at that screen point for that long, then released. </summary>
+        public void Touch(string[] args)
+        {
+            if (args.Length < 3)
+            {
+                throw new ArgumentException("touch X Y SECONDS");
+            }
+            Vector3 point = new Vector3(float.Parse(args[0], CultureInfo.InvariantCulture), float.Parse(args[1], CultureInfo.InvariantCulture), 0f);
+            EngineHost.Pointer(point, true);
+            Wait(float.Parse(args[2], CultureInfo.InvariantCulture));
+            EngineHost.Pointer(point, false);
             Wait(EngineHost.FrameStep);
         }
 

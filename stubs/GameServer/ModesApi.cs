@@ -382,7 +382,15 @@ namespace GameServer
             user.m_iMinerEnergy -= level.consumeEnergy;
             user.m_iMinerRound = num;
             user.m_iMinerAddTimes = 0;
+            user.m_iMinerPlayToday = MinerPlayedToday(user) + 1;
+            user.m_dtMinerPlayDay = DateTime.Now.Date;
             return 0;
+        }
+
+        /// <summary> The golden miner levels entered today (what a day task of type 14 counts). </summary>
+        public static int MinerPlayedToday(User user)
+        {
+            return user.m_dtMinerPlayDay == DateTime.Now.Date ? user.m_iMinerPlayToday : 0;
         }
 
         /// <summary>

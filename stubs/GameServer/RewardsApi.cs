@@ -282,8 +282,9 @@ namespace GameServer
 
         /// <summary>
         /// Where a task of a type stands for the player: the lobby knows the days logged in a row,
-        /// the level, the cannon bet and the gold. The other types count what happens in the
-        /// fishing rooms, which this stand-in does not play, so they stay at 0.
+        /// the level, the cannon bet and the gold; the modes the golden miner levels entered today.
+        /// The other types count what happens in the fishing rooms, which this stand-in does not
+        /// play, so they stay at 0.
         /// </summary>
         private static int Progress(User user, int iType)
         {
@@ -297,6 +298,8 @@ namespace GameServer
                     return user.m_iGunBetValue;
                 case Task.T_ExceedMoney:
                     return user.m_iMoney;
+                case Task.T_JoinAOGame_times:
+                    return ModesApi.MinerPlayedToday(user);
                 default:
                     return 0;
             }

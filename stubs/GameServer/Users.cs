@@ -110,6 +110,9 @@ namespace GameServer
         public int[] m_arrAOStrengthen = new int[6];
         public int[] m_arrAOSkill = new int[4];
         public int m_iAOSkillPoint;
+        // ... and the day the golden miner levels were last entered, with that day's count.
+        public DateTime m_dtMinerPlayDay;
+        public int m_iMinerPlayToday;
     }
 
     public class Users

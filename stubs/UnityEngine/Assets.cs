@@ -227,7 +227,7 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> m_props = new Dictionary<string, object>();
 
-        public Material() : this((Shader)null) { }
+        public Material() : this(Shader.Find("")) { }
 
         public Material(Shader shader)
         {

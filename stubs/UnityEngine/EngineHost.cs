@@ -89,6 +89,12 @@ namespace UnityEngine
             Input.Press(key);
         }
 
+        // Mouse button 0 held (down) or released at that screen position, from the next frame on.
+        public static void Pointer(Vector3 position, bool down)
+        {
+            Input.Pointer(position, down);
+        }
+
         // OnApplicationQuit to every script; PlayerPrefs are saved.
         public static void Quit()
         {

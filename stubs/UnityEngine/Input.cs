@@ -1,4 +1,5 @@
-// Stand-in for Unity's Input: keys pressed through EngineHost.PressKey are down during the next frame; no mouse or touch.
+// Stand-in for Unity's Input: keys pressed through EngineHost.PressKey are down during the next frame; the
+// pointer (mouse button 0) is held and released through EngineHost.Pointer; no touch.
 using System;
 using System.Collections.Generic;
 
@@ -10,7 +11,15 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_up = new HashSet<KeyCode>();
 
+        static bool s_pointerWanted, s_pointerHeld, s_pointerWasHeld;
+
         internal static void Press(KeyCode key) { s_pending.Add(key); }
+
+        internal static void Pointer(Vector3 position, bool down)
+        {
+            mousePosition = position;
+            s_pointerWanted = down;
+        }
 
         internal static void BeginFrame()
         {
@@ -20,6 +29,8 @@ namespace UnityEngine
             foreach (KeyCode k in s_pending) s_down.Add(k);
             s_pending.Clear();
             foreach (KeyCode k in s_down) s_up.Remove(k);
+            s_pointerWasHeld = s_pointerHeld;
+            s_pointerHeld = s_pointerWanted;
         }
 
         internal static void EndFrame() { }
@@ -29,6 +40,8 @@ namespace UnityEngine
             s_pending.Clear();
             s_down.Clear();
             s_up.Clear();
+            s_pointerWanted = s_pointerHeld = s_pointerWasHeld = false;
+            mousePosition = Vector3.zero;
         }
 
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
@@ -61,9 +74,9 @@ namespace UnityEngine
         public static bool anyKeyDown { get { return s_down.Count > 0; } }
         public static string inputString { get { return ""; } }
 
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetMouseButton(int button) { return button == 0 && s_pointerHeld; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && s_pointerHeld && !s_pointerWasHeld; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && !s_pointerHeld && s_pointerWasHeld; }
         public static Vector3 mousePosition { get; internal set; }
         public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
 

@@ -37,7 +37,8 @@ namespace UnityEngine
             {
                 if (m_instances == null)
                 {
-                    if (m_shared.Length == 0) m_shared = new[] { new Material((Shader)null) };
+                    // Art is never shipped: a renderer without material gets a blank one.
+                    if (m_shared.Length == 0) m_shared = new[] { new Material(Shader.Find("")) };
                     m_instances = new Material[m_shared.Length];
                     for (int i = 0; i < m_shared.Length; i++)
                     {

@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using GameServer;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// The game modes of the lobby's mode tabs: the fast match sign-up (46) and the golden miner
-    /// (47), and the rules the server keeps for them.
+    /// The game modes: the fast match sign-up of its mode tab (46); the golden miner (47), whose
+    /// tab is locked ("not open yet"), through its day task, with the strengthening and skills of
+    /// its map (31); the aquarium (48), locked with no other entry; and the rules the server keeps.
     /// </summary>
     public class ModesTests
     {
@@ -15,6 +18,7 @@ namespace Game.Tests
         const string SignUp = Lobby.Info + "UI_FastMatchSignUp/";
         const string Map = "MyRoot/UI_Root/Camera_UI_Bg/CenterAnchor/UI_MinerMap/";
         const string Miner = Lobby.Info + "UI_GoldenMiner/";
+        const string FirstTask = Lobby.Info + "UI_DayTask/listView/table/spr_Clone(Clone)/";
 
         static readonly string Assets = System.IO.Path.Combine(PlayerRun.RepoRoot(), "Assets");
 
@@ -27,16 +31,34 @@ namespace Game.Tests
             return user;
         }
 
+        /// <summary>
+        /// A user whose other day tasks are claimed today, so the golden miner's task heads the
+        /// day-task list (claimed ones sort last).
+        /// </summary>
+        static User MinerUser(Server server)
+        {
+            User user = NewUser(server);
+            user.m_dtTaskDay = DateTime.Now.Date;
+            user.m_listDayTaskGain.AddRange(new[] { 1, 2, 3 });
+            return user;
+        }
+
+        /// <summary> From the bottom menu's tasks to the golden miner's map through its task's go button. </summary>
+        static readonly string[] ToMinerMap =
+        {
+            "click " + Lobby.Bottom + "UI_Lb_Bottom/root_LB/btn_Task", "wait 1",
+            "click " + FirstTask + "btn_go", "wait 2",
+        };
+
         /// <summary> What each `show` printed, from the first on (index 1). </summary>
         static string[] Shows(string output)
         {
             return output.Split("object MyRoot:");
         }
 
-        /// <summary> From the mode tab to the first level of the golden miner started. </summary>
+        /// <summary> From the map to the first level of the golden miner started. </summary>
         static readonly string[] PlayFirstLevel =
         {
-            Modes + "btn_Mode3", "wait 2",
             "click " + Map + "copymapTexture/tf_parent/point_0/go_Point", "wait 1",
             "click " + Lobby.Info + "UI_MinerEntryAlert/panel_Ani/btn_start", "wait 1",
             "click " + Lobby.Info + "UI_MinerChoiceProp/btn_start",
@@ -121,8 +143,9 @@ namespace Game.Tests
             PlayerRun run = Lobby.Run(out server).DevConfig("isShowAdventureDebugBtn=true");
             using (server)
             {
-                User user = NewUser(server);
-                List<string> script = new List<string>(PlayFirstLevel);
+                User user = MinerUser(server);
+                List<string> script = new List<string>(ToMinerMap) { "show" };
+                script.AddRange(PlayFirstLevel);
                 script.AddRange(new[]
                 {
                     "wait 4", "show",
@@ -130,20 +153,23 @@ namespace Game.Tests
                     "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 4", "show",
                 });
                 string[] shows = Shows(run.Run(Lobby.Script(user, script.ToArray())));
+                // The map came up from the day task, which the level played counts for.
+                Assert.Contains("panel MyRoot/UI_Root/Camera_UI_Bg/CenterAnchor/UI_MinerMap\n", shows[1]);
+                Assert.Equal(1, ModesApi.MinerPlayedToday(user));
                 // The level plays: one target fish, the clock running down from 8 s.
-                Assert.Contains("lb_Level: 1\n", shows[1]);
-                Assert.Contains("lb_RemainingTime: ", shows[1]);
-                Assert.DoesNotContain("lb_RemainingTime: 8\n", shows[1]);
+                Assert.Contains("lb_Level: 1\n", shows[2]);
+                Assert.Contains("lb_RemainingTime: ", shows[2]);
+                Assert.DoesNotContain("lb_RemainingTime: 8\n", shows[2]);
                 // Won: the score (fish bonus for the time left) earns stars; the server keeps it.
-                Assert.Contains("lab_Next_libpub: Next level\n", shows[2]);
+                Assert.Contains("lab_Next_libpub: Next level\n", shows[3]);
                 Assert.Equal(1, user.m_iMinerMaxRound);
                 Assert.True(user.m_dicMinerScore[1] >= 50);
                 Assert.Equal(25, user.m_iMinerEnergy);
                 Assert.Equal(0, user.m_iMinerRound);
                 // Back on the map the next level's entry opens: two target fish in 30 s.
-                Assert.Contains("lab_title_num: 2\n", shows[3]);
-                Assert.Contains("lb_CompletionTime: Catch the target fish within 30 seconds.\n", shows[3]);
-                Assert.Contains("lab_TiLi: 25\n", shows[3]);
+                Assert.Contains("lab_title_num: 2\n", shows[4]);
+                Assert.Contains("lb_CompletionTime: Catch the target fish within 30 seconds.\n", shows[4]);
+                Assert.Contains("lab_TiLi: 25\n", shows[4]);
             }
         }
 
@@ -154,8 +180,9 @@ namespace Game.Tests
             PlayerRun run = Lobby.Run(out server);
             using (server)
             {
-                User user = NewUser(server);
-                List<string> script = new List<string>(PlayFirstLevel);
+                User user = MinerUser(server);
+                List<string> script = new List<string>(ToMinerMap);
+                script.AddRange(PlayFirstLevel);
                 script.AddRange(new[]
                 {
                     "wait 12", "show",
@@ -183,14 +210,15 @@ namespace Game.Tests
             PlayerRun run = Lobby.Run(out server);
             using (server)
             {
-                User user = NewUser(server);
+                User user = MinerUser(server);
                 User friend = Lobby.NewUser(server);
                 user.m_iMinerMaxRound = 1;
                 user.m_dicMinerScore[1] = 200;
                 friend.m_dicMinerScore[1] = 300;
                 user.m_listFriendIds.Add(friend.m_iUserId);
-                string output = run.Run(Lobby.Script(user, Modes + "btn_Mode3", "wait 2",
-                    "click " + Map + "copymapTexture/tf_parent/point_0/go_Point", "wait 1.5", "show"));
+                List<string> script = new List<string>(ToMinerMap);
+                script.AddRange(new[] { "click " + Map + "copymapTexture/tf_parent/point_0/go_Point", "wait 1.5", "show" });
+                string output = run.Run(Lobby.Script(user, script.ToArray()));
                 string shows = Shows(output)[1];
                 Assert.Contains("lab_title_num: 1\n", shows);
                 // The friend's best score and the player's own, with the friend's name asked for.
@@ -204,21 +232,19 @@ namespace Game.Tests
         public void SkillsAreResetAndLearnedFromTheMinerMapsBottomBar()
         {
             Server server;
-            PlayerRun run = Lobby.Run(out server).DevConfig("isShowAdventureDebugBtn=true");
+            PlayerRun run = Lobby.Run(out server);
             using (server)
             {
-                User user = NewUser(server);
+                User user = MinerUser(server);
                 user.m_iIntegral = 60;
                 user.m_iAOSkillPoint = 1;
                 user.m_arrAOSkill[0] = 1;
                 const string Bar = "click " + Lobby.Bottom + "UI_Lb_Bottom/root_AO/";
                 const string Skill = Lobby.Info + "AO_SkillUI/";
-                List<string> script = new List<string>(PlayFirstLevel);
+                List<string> script = new List<string>(ToMinerMap);
                 script.AddRange(new[]
                 {
-                    "wait 4", "click " + Miner + "trans_Normal/btn_OneKeyPass", "wait 3",
-                    "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 4",
-                    // Back on the map the bottom bar holds the strengthening and the skills.
+                    // On the map the bottom bar holds the strengthening and the skills.
                     Bar + "btn_Skill", "wait 0.5",
                     "click " + Skill + "btn_reset", "wait 1",
                     "click " + Skill + "skill_2/btn_learn", "wait 1", "show",
@@ -238,10 +264,42 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StrengtheningCostsBeansAndSkillsStopAtTheirTopLevel()
+        {
+            ModesApi.AOConf conf = new ModesApi.AOConf(Assets);
+            User user = new User { m_iIntegral = 40, m_iAOSkillPoint = 5 };
+            user.m_dicProps[ModesApi.PROP_BEAN] = 25;
+            // Levels 1 and 2 of the attack cost 10 and 20 beans: the second is out of reach.
+            Assert.Equal(0, PokerUtil.XConvert.ToObject<AO_StrengthenUI.MsgStrengthenResDef>(ModesApi.AOStrengthen(conf, user, 1)).iResult);
+            AO_StrengthenUI.MsgStrengthenResDef res = PokerUtil.XConvert.ToObject<AO_StrengthenUI.MsgStrengthenResDef>(ModesApi.AOStrengthen(conf, user, 1));
+            Assert.Equal(ModesApi.REFUSED, res.iResult);
+            Assert.Equal(1, res.iLv);
+            Assert.Equal(15, res.iBean);
+            Assert.Equal(ModesApi.REFUSED, PokerUtil.XConvert.ToObject<AO_StrengthenUI.MsgStrengthenResDef>(ModesApi.AOStrengthen(conf, user, 7)).iResult);
+
+            // A skill has three levels; the fourth point stays unspent.
+            for (int i = 0; i < 4; i++)
+            {
+                ModesApi.AOSkillLearn(conf, user, 2);
+            }
+            Assert.Equal(3, user.m_arrAOSkill[1]);
+            Assert.Equal(2, user.m_iAOSkillPoint);
+            // Without the reset's 50 diamonds nothing is given back.
+            AO_SkillUI.MsgSkillResetResDef reset = PokerUtil.XConvert.ToObject<AO_SkillUI.MsgSkillResetResDef>(ModesApi.AOSkillReset(user));
+            Assert.Equal(ModesApi.REFUSED, reset.iResult);
+            Assert.Equal(3, user.m_arrAOSkill[1]);
+            Assert.Equal(40, user.m_iIntegral);
+        }
+
+        /// <summary>
+        /// The aquarium's tab is locked ("not open yet") and nothing else opens it, so the test
+        /// calls the tab's own open in a lobby run in this process.
+        /// </summary>
+        [Fact]
         public void AquariumOpensWithTheTankFishOfTheServer()
         {
             Server server;
-            PlayerRun run = Lobby.Run(out server).DevConfig("isUseLogout=true");
+            PlayerRun run = Lobby.Run(out server);
             using (server)
             {
                 User user = NewUser(server);
@@ -250,14 +308,17 @@ namespace Game.Tests
                 ModesApi.AddAquaFish(conf, user, 1001, 1, now - 3600);
                 ModesApi.AddAquaFish(conf, user, 1002, 2, now);
                 ModesApi.AddAquaFish(conf, user, 1001, 1, now);
-                string output = run.Run(Lobby.Script(user, Modes + "btn_Mode4", "wait 2", "show"));
-                string[] shows = Shows(output);
-                Assert.Contains("object AQ_GameMain: CameraFish fishContain", shows[1]);
-                Assert.Contains("panel " + Lobby.Info + "AQ_FishTopUI\n", shows[1]);
-                // The tank's two fish swim in (the first one is due to produce); the stored one stays out.
-                Assert.Contains("1鱼产出时间02：-", output);
-                Assert.Contains("3鱼产出时间02：", output);
-                Assert.DoesNotContain("2鱼产出时间", output);
+                Player.Commands commands = ShopTests.InProcessLobby(run, user, new StringWriter());
+                AQ_GameMain.OpenAQ_Game();
+                commands.Run("wait 2");
+                string show = Player.Commands.Show();
+                Assert.Contains("object AQ_GameMain: CameraFish fishContain", show);
+                Assert.Contains("panel " + Lobby.Info + "AQ_FishTopUI\n", show);
+                // The tank's two fish swim in, the first one due to produce; the stored one stays out.
+                List<AQ_Fish> tank = AQ_Aquarium.aquarium.fishTankList;
+                Assert.Equal(new[] { 1, 3 }, tank.Select(f => f.id).ToArray());
+                Assert.Equal(new[] { AQ_Fish.STATE_PRODUCE, AQ_Fish.STATE_NORMAL }, tank.Select(f => f.state).ToArray());
+                Assert.True(tank.All(f => f.go_FishBody != null && f.go_FishBody.activeSelf));
             }
         }
 

@@ -24,7 +24,7 @@ namespace Game.Tests
         /// The program run in this process (for what only the test's own calls can reach): the
         /// stand-alone login scene over the run's Assets copy, then into the lobby as the user.
         /// </summary>
-        static Player.Commands InProcessLobby(PlayerRun run, User user, StringWriter output)
+        internal static Player.Commands InProcessLobby(PlayerRun run, User user, StringWriter output)
         {
             // A lobby an earlier run left in this process is logged out of, as switching accounts
             // does; the config files are read again and the lobby mediator made again, as at a start.

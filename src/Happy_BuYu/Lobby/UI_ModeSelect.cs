@@ -53,7 +53,7 @@ namespace Happy_BuYu.Lobby
         /// One entry per button in btnArr_Mode order; true locks the mode, and Logic_ClickModeBtn
         /// reads it through ModeIndex minus one.
         /// </summary>
-        public bool[] modeLockState = new bool[] { false, false, false, false, false }; //锁定状态
+        public bool[] modeLockState = new bool[] { false, false, true, true, false }; //锁定状态
         /// <summary>
         /// Slot 0 is classic and slot 1 quick match; FastMatchStartEff keeps exactly one of these
         /// two set.
