@@ -102,16 +102,23 @@ namespace Player
             Wait(EngineHost.FrameStep);
         }
 
-        /// <summary> `touch X Y SECONDS`: the pointer held down at that screen point for that long, then released. </summary>
+        /// <summary>
+        /// `touch X Y SECONDS [X2 Y2]`: the pointer held down at that screen point for that long,
+        /// then released there, or (a swipe) at the second point.
+        /// </summary>
         public void Touch(string[] args)
         {
             if (args.Length < 3)
             {
-                throw new ArgumentException("touch X Y SECONDS");
+                throw new ArgumentException("touch X Y SECONDS [X2 Y2]");
             }
             Vector3 point = new Vector3(float.Parse(args[0], CultureInfo.InvariantCulture), float.Parse(args[1], CultureInfo.InvariantCulture), 0f);
             EngineHost.Pointer(point, true);
             Wait(float.Parse(args[2], CultureInfo.InvariantCulture));
+            if (args.Length >= 5)
+            {
+                point = new Vector3(float.Parse(args[3], CultureInfo.InvariantCulture), float.Parse(args[4], CultureInfo.InvariantCulture), 0f);
+            }
             EngineHost.Pointer(point, false);
             Wait(EngineHost.FrameStep);
         }

@@ -13,7 +13,9 @@ namespace Player
         public static void Register()
         {
             EngineHost.RegisterScene(Logo, BuildLogo);
-            EngineHost.RegisterScene("BY_Lobby", () => BuildMain<BY_LobbyMain>("BY_Lobby"));
+            // The lobby's main script sits on the God object, as the login's does: the island
+            // lobby (BY_LbIslandMediator) adds its panel to GameObject.Find("God").
+            EngineHost.RegisterScene("BY_Lobby", () => BuildMain<BY_LobbyMain>("God"));
             EngineHost.RegisterScene("BY_Game", BuildGame);
             EngineHost.RegisterScene("BY_TempLogin", BuildTempLogin);
         }

@@ -2,10 +2,12 @@
 // - 1) / FishRooms.MAX_TABLE_FOR_ONE_PORT): the login of a seated player with the level and the
 // fish swimming, the players at the table and their cannons, the place a player takes, bets and
 // their unlocking, the cannon fired with, shots and the fish they catch, the heartbeat with the
-// level's frame (a level over starts again) and the player's level. Bodies are plain and start
+// level's frame (a level over starts again; a boss comes into each level) and the player's level;
+// props, skills, relief, the award pool's lottery and shouts. Bodies are plain and start
 // with their one-byte type; multi-byte fields are in host order.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Happy_BuYu.Game;
 using Happy_BuYu.GlobalVO;
@@ -36,6 +38,12 @@ namespace GameServer
         private const int HIT = (int)UdpMsgDef.UdpMsgNoteDef.SHOT_RESP;
         private const int SHOT_FAIL_NOTICE = (int)UdpMsgDef.UdpMsgNoteDef.SHOT_FAIL_NOTICE;
         private const int TOLL_GATE_NOTICE = 8;
+        /// <summary> A special fish (the boss) comes into the level: its type, main id (above the level's), track and frame </summary>
+        private const int SPE_FISH_CREATE = 21;
+        private const int BOSS_TYPE = 55;
+        private const int BOSS_MAIN_ID = 10001;
+        private const int BOSS_TRACK = 1;
+        private const int BOSS_FRAME = 200;
         /// <summary> UdpShotFailNoticeDef.cFailType: the shot is refused, the client shows the real gold </summary>
         private const byte SHOT_FAIL_RESYNC = 2;
         /// <summary> Experience a level takes </summary>
@@ -47,6 +55,66 @@ namespace GameServer
         private const sbyte UNLOCK_NO_MORE = 2;
         /// <summary> Gold an unlock gives for each point of the unlocked bet </summary>
         private const int UNLOCK_AWARD_PER_BET = 10;
+
+        // Props and skills (Play): the prop use (its reply goes to the table), the freeze shot an
+        // ice prop fires, the gourd thrown, a prop bought, a skill, an n-bomb's blast; the gun
+        // and fish statuses they bring.
+        private const int USE_PROP = 24;
+        private const int FREEZE = (int)UdpMsgDef.UdpMsgNoteDef.FREEZE_REQ;
+        private const int GOURD = (int)UdpMsgDef.UdpMsgNoteDef.USE_PROP_RES;
+        private const int BUY_PROP = (int)UdpMsgDef.UdpMsgNoteDef.BUY_PROP_RES;
+        private const int SKILL = (int)UdpMsgDef.UdpMsgNoteDef.SKILL_NOTICE;
+        private const int BOMB = (int)UdpMsgDef.UdpMsgNoteDef.SHOT_NET_ALL_RESP;
+        private const int GUN_STATUS_APPEAR = (int)UdpMsgDef.UdpMsgNoteDef.GUN_STATUS_APPEAR_NOTICE;
+        private const int FISH_STATUS_APPEAR = 55;
+        /// <summary> UsePropReq result (low nibble): none of the prop left; not usable now </summary>
+        private const int USE_NONE_LEFT = 1;
+        private const int USE_REFUSED = 3;
+        /// <summary> BuyPropReq.cErrorType: not sold here; too few diamonds </summary>
+        private const byte BUY_NOT_SOLD = 1;
+        private const byte BUY_NO_GEM = 2;
+        /// <summary> RealseFishReq.cErrorType: no gourd left; the throw points the client knows (BY_GunMediator) </summary>
+        private const byte GOURD_NONE_LEFT = 1;
+        private const int GOURD_THROW_POINTS = 5;
+        /// <summary> UseSkillNoticeDef.cMsgInfo: the skill is used and paid for (high nibble 1); refused </summary>
+        private const byte SKILL_PAID = 0x10;
+        private const byte SKILL_REFUSED = 0;
+        /// <summary> Seconds a lock, a skill and a freeze last </summary>
+        private const int LOCK_SECONDS = 10;
+        private const int SKILL_SECONDS = 10;
+        private const int FREEZE_SECONDS = 5;
+        /// <summary> FishSpeStatus.FREEZE_FISH_STATUS </summary>
+        private const uint FISH_FREEZE = 2;
+
+        // Relief (Play): a player's broke check, its relief.
+        private const int BROKE = 17;
+        private const int RELIEF = (int)UdpMsgDef.UdpMsgNoteDef.RELIEF_RES;
+        /// <summary> ReliefRes.cReliefType: gold given; refused </summary>
+        private const byte RELIEF_GIVEN = 2;
+        private const byte RELIEF_REFUSED = 0;
+        /// <summary> Reliefs a day (BY_PlaneInfoPanel counts the waits from 3 - uses left + 1) and the gold one gives </summary>
+        private const int RELIEF_TIMES = 3;
+        private const int RELIEF_GOLD = 2000;
+
+        // Award pool and free lottery (Play): the draw asked for, the card chosen.
+        private const int LOTTERY = 48;
+        private const int LOTTERY_CHOOSE = (int)UdpMsgDef.UdpMsgNoteDef.LOTTERY_CHOOSE_REQ;
+        /// <summary> Award fish a free lottery takes; a fish paying this multiple or more is an award fish </summary>
+        private const int AWARD_FISH_NEED = 5;
+        private const int AWARD_FISH_MULTIPLE = 10;
+        /// <summary> LotteryChooseReq result (low 6 bits): no draw to choose from </summary>
+        private const int LOTTERY_NO_DRAW = 1;
+
+        // Shouts (Play): a shout bought with diamonds, sent then on the game port.
+        private const int SHOUT = 9;
+        /// <summary> Diamonds a shout costs (MyselfExtraRes.cBuyShoutSecondMoney) </summary>
+        private const int SHOUT_PRICE = 5;
+        /// <summary> The newcomer's guide pauses the level (SuspendTollGateDef.cPause 1) or runs it on (0) </summary>
+        private const int SUSPEND = 71;
+
+        /// <summary> ShoutReq.cResult: too few diamonds; banned from chatting </summary>
+        private const byte SHOUT_NO_GEM = 1;
+        private const byte SHOUT_BANNED = 2;
 
         private readonly FishRooms m_rooms;
         /// <summary> Which of the child ports this is: it serves tables iIndex * MAX_TABLE_FOR_ONE_PORT + 1 .. </summary>
@@ -100,6 +168,42 @@ namespace GameServer
                     break;
                 case HIT:
                     Hit(conn, body);
+                    break;
+                case USE_PROP:
+                    UseProp(conn, XConvert.ToObject<UsePropReq>(body));
+                    break;
+                case FREEZE:
+                    Freeze(conn, XConvert.ToObject<UdpFreezeReqDef>(body));
+                    break;
+                case GOURD:
+                    Gourd(conn, XConvert.ToObject<RealseFishReq>(body));
+                    break;
+                case BUY_PROP:
+                    BuyProp(conn, XConvert.ToObject<BuyPropReq>(body));
+                    break;
+                case SKILL:
+                    Skill(conn, XConvert.ToObject<UseSkillReqDef>(body));
+                    break;
+                case BOMB:
+                    Bomb(conn, body);
+                    break;
+                case BROKE:
+                    Broke(conn);
+                    break;
+                case RELIEF:
+                    Relief(conn);
+                    break;
+                case LOTTERY:
+                    Lottery(conn, XConvert.ToObject<LotteryReq>(body));
+                    break;
+                case LOTTERY_CHOOSE:
+                    ChooseLottery(conn);
+                    break;
+                case SHOUT:
+                    Shout(conn);
+                    break;
+                case SUSPEND:
+                    Suspend(conn, XConvert.ToObject<SuspendTollGateDef>(body));
                     break;
                 default:
                     break;
@@ -170,7 +274,7 @@ namespace GameServer
             return 0;
         }
 
-        /// <summary> What only the player learns of itself: the bets it has and may unlock, its relief uses. </summary>
+        /// <summary> What only the player learns of itself: the bets it has and may unlock, its relief uses, its award pool. </summary>
         private static MyselfExtraRes MyselfExtra(User user)
         {
             int iNext = NextBet(user.m_iGunBetValue);
@@ -181,6 +285,10 @@ namespace GameServer
                 uiNextBetRedGem = (uint)iNext,
                 uiNextBetAwardGold = (uint)(iNext * UNLOCK_AWARD_PER_BET),
                 cCanReliefCount = (byte)user.m_iRemainReceiveTimes,
+                cPhoneAwardStepCatched = (byte)Math.Min(user.m_iAwardFish, AWARD_FISH_NEED),
+                cPhoneAwardStepNeedCatch = AWARD_FISH_NEED,
+                uiPhoneAwardPool = (uint)user.m_iAwardPool,
+                cBuyShoutSecondMoney = SHOUT_PRICE,
             };
         }
 
@@ -355,9 +463,9 @@ namespace GameServer
         {
             int iFrame = table.Frame();
             List<object> fish = new List<object>();
-            foreach (FishLevel.Fish f in m_rooms.m_level.m_lisFish)
+            foreach (FishLevel.Fish f in m_rooms.m_level.m_lisFish.Concat(table.m_lisBoss))
             {
-                if (fish.Count < 63 && m_rooms.m_level.Swimming(f.iMainID, iFrame) != null && !table.m_setCaught.Contains(f.iMainID))
+                if (fish.Count < 63 && Swimming(table, f.iMainID, iFrame) != null && !table.m_setCaught.Contains(f.iMainID))
                 {
                     fish.Add(new UdpFishInTollGateDef
                     {
@@ -396,6 +504,10 @@ namespace GameServer
                 return;
             }
             user.m_iMoney -= iCost;
+            if (user.m_iMoney < BY_GlobalData.m_allBet[0] && seat.m_dtBroke == DateTime.MinValue)
+            {
+                seat.m_dtBroke = DateTime.UtcNow;
+            }
             seat.m_dicShots[req.cShotID] = seat.m_iBet;
             req.cPos = (byte)seat.m_iPos;
             req.usBetValue = (ushort)seat.m_iBet;
@@ -421,11 +533,13 @@ namespace GameServer
             seat.m_dicShots.Remove(req.cShotID);
             FishTable table = seat.m_table;
             int iFrame = table.Frame();
+            int iAwardFish = seat.m_user.m_iAwardFish;
+            int iAwardPool = seat.m_user.m_iAwardPool;
             List<UdpShotDeadFishInfoDef> caught = new List<UdpShotDeadFishInfoDef>();
             for (int i = 0; i < req.cFishNum && bShot; i++)
             {
                 UdpShotDeadFishInfoDef info = XConvert.ToObject<UdpShotDeadFishInfoDef>(body, ref iOffset);
-                FishLevel.Fish fish = m_rooms.m_level.Swimming((int)info.iFishMainID, iFrame);
+                FishLevel.Fish fish = Swimming(table, (int)info.iFishMainID, iFrame);
                 if (fish == null || table.m_setCaught.Contains(fish.iMainID))
                 {
                     continue;
@@ -435,19 +549,15 @@ namespace GameServer
                 {
                     continue;
                 }
-                table.m_setCaught.Add(fish.iMainID);
-                User user = seat.m_user;
-                user.m_iMoney += iMultiple * iBet;
-                user.m_iExp += iMultiple;
-                user.m_iLevel = 1 + user.m_iExp / EXP_PER_LEVEL;
-                caught.Add(new UdpShotDeadFishInfoDef { iFishMainID = (uint)fish.iMainID, cFishSubID = info.cFishSubID, sFishType = (ushort)fish.iFishType });
+                caught.Add(Catch(seat, fish, info.cFishSubID, iBet));
             }
             if (caught.Count > 0)
             {
                 Console.WriteLine("FishChildServer user " + seat.m_user.m_iUserId + " catches " + caught.Count + " fish, gold " + seat.m_user.m_iMoney);
             }
             List<object> parts = new List<object>();
-            parts.Add(new UdpShotNetReqDef { cPos = (byte)seat.m_iPos, cShotID = req.cShotID, usBetValue = (ushort)iBet, cIsMatchShot = 1, cFishNum = (byte)caught.Count });
+            parts.Add(new UdpShotNetReqDef { cPos = (byte)seat.m_iPos, cShotID = req.cShotID, usBetValue = (ushort)iBet, cIsMatchShot = 1, cFishNum = (byte)caught.Count,
+                cPhoneAwardFishNumAdd = (byte)(seat.m_user.m_iAwardFish - iAwardFish), uiPhoneAwardPoolAdd = (uint)(seat.m_user.m_iAwardPool - iAwardPool) });
             parts.AddRange(caught.ConvertAll(c => (object)c));
             byte[] reply = LobbyWeb.Join(parts.ToArray());
             foreach (FishTable.Seat other in table.m_seats)
@@ -457,6 +567,406 @@ namespace GameServer
                     other.m_child.SendBytes(HIT, (byte[])reply.Clone());
                 }
             }
+        }
+
+        /// <summary>
+        /// The player catches the fish with a bet: it pays its multiple times the bet, and
+        /// experience; a big fish counts towards the free lottery, and the bet goes into the
+        /// player's award pool.
+        /// </summary>
+        private UdpShotDeadFishInfoDef Catch(FishTable.Seat seat, FishLevel.Fish fish, byte cSubID, int iBet)
+        {
+            int iMultiple = m_rooms.m_level.Multiple(fish.iFishType);
+            seat.m_table.m_setCaught.Add(fish.iMainID);
+            User user = seat.m_user;
+            user.m_iMoney += iMultiple * iBet;
+            seat.m_dtBroke = DateTime.MinValue;
+            if (iMultiple >= AWARD_FISH_MULTIPLE)
+            {
+                user.m_iAwardFish++;
+            }
+            user.m_iAwardPool += iBet;
+            user.m_iExp += iMultiple;
+            user.m_iLevel = 1 + user.m_iExp / EXP_PER_LEVEL;
+            return new UdpShotDeadFishInfoDef { iFishMainID = (uint)fish.iMainID, cFishSubID = cSubID, sFishType = (ushort)fish.iFishType };
+        }
+
+        /// <summary>
+        /// The player uses a prop it has (one is taken): everyone at the table sees it; a lock
+        /// locks the player's cannon on fish for a while, ice lets the player fire one freeze
+        /// shot, an n-bomb (VIP 2 and up) falls where the player aimed. Without the prop, or
+        /// for a prop not used this way, only the player is told.
+        /// </summary>
+        private void UseProp(Connection conn, UsePropReq req)
+        {
+            FishTable.Seat seat = SeatOf(conn);
+            if (seat == null)
+            {
+                return;
+            }
+            User user = seat.m_user;
+            int iResult = 0;
+            int iHave;
+            user.m_dicProps.TryGetValue(req.iPropID, out iHave);
+            if (req.iPropID != FishProps.LOCK && req.iPropID != FishProps.ICE && req.iPropID != FishProps.NBOMB)
+            {
+                iResult = USE_REFUSED;
+            }
+            else if (req.iPropID == FishProps.NBOMB && ShopApi.VipLevel(user.m_iTotalInfullNum) < FishProps.NBOMB_VIP)
+            {
+                iResult = USE_REFUSED;
+            }
+            else if (iHave <= 0)
+            {
+                iResult = USE_NONE_LEFT;
+            }
+            req.cPosResult = (byte)(seat.m_iPos << 4 | iResult);
+            if (iResult != 0)
+            {
+                conn.Send(USE_PROP, req);
+                return;
+            }
+            user.m_dicProps[req.iPropID] = iHave - 1;
+            Console.WriteLine("FishChildServer user " + user.m_iUserId + " uses prop " + req.iPropID + ", " + (iHave - 1) + " left");
+            if (req.iPropID == FishProps.NBOMB)
+            {
+                seat.m_queBombs.Enqueue(seat.m_iBet);
+                req.iExtraDataC = seat.m_iBet;
+            }
+            ToTable(seat.m_table, USE_PROP, req);
+            if (req.iPropID == FishProps.LOCK)
+            {
+                ToTable(seat.m_table, GUN_STATUS_APPEAR, GunStatus(seat, BY_GlobalData.GUN_STATUS_ACCRATE_LOCK, 10, LOCK_SECONDS));
+            }
+            else if (req.iPropID == FishProps.ICE)
+            {
+                seat.m_bFreezeDue = true;
+            }
+        }
+
+        /// <summary>
+        /// A gun status of the player's seat for some seconds: the player may still fire, change
+        /// the cannon and use props and skills; shots cost and pay the level (tenths) times the bet.
+        /// </summary>
+        private static GunStatusAppearNoticeDef GunStatus(FishTable.Seat seat, int iStatus, int iLevelTenths, int iSeconds)
+        {
+            uint iAll = 1u << 9 | 1u << 8 | 1u << 7 | 1u << 6;
+            return new GunStatusAppearNoticeDef
+            {
+                iExtraData = (uint)seat.m_iPos << 30 | (uint)iStatus << 23 | iAll | (uint)iLevelTenths,
+                cContinuedTime = (byte)iSeconds,
+            };
+        }
+
+        /// <summary>
+        /// The freeze shot of a used ice prop: everyone at the table sees it fired, and every fish
+        /// swimming (not caught) stops for a while. A freeze shot without an ice prop is dropped.
+        /// </summary>
+        private void Freeze(Connection conn, UdpFreezeReqDef req)
+        {
+            FishTable.Seat seat = SeatOf(conn);
+            if (seat == null || !seat.m_bFreezeDue)
+            {
+                return;
+            }
+            seat.m_bFreezeDue = false;
+            req.cPos = (byte)seat.m_iPos;
+            ToTable(seat.m_table, FREEZE, req);
+            FishTable table = seat.m_table;
+            int iFrame = table.Frame();
+            int iFrozen = 0;
+            foreach (FishLevel.Fish fish in m_rooms.m_level.m_lisFish.Concat(table.m_lisBoss))
+            {
+                if (Swimming(table, fish.iMainID, iFrame) != null && !table.m_setCaught.Contains(fish.iMainID))
+                {
+                    ToTable(table, FISH_STATUS_APPEAR, new FishStatusAppearNoticeDef { iMainID = (uint)fish.iMainID, cContinuedTime = FREEZE_SECONDS, iExtraData = FISH_FREEZE << 25 | 1u << 24 });
+                    iFrozen++;
+                }
+            }
+            Console.WriteLine("FishChildServer user " + seat.m_user.m_iUserId + " freezes " + iFrozen + " fish");
+        }
+
+        /// <summary>
+        /// The player throws a gourd it has (one is taken) at one of the throw points: everyone at
+        /// the table sees it. Without a gourd only the player is told.
+        /// </summary>
+        private void Gourd(Connection conn, RealseFishReq req)
+        {
+            FishTable.Seat seat = SeatOf(conn);
+            if (seat == null)
+            {
+                return;
+            }
+            User user = seat.m_user;
+            int iHave;
+            user.m_dicProps.TryGetValue(req.usUseID, out iHave);
+            req.cPos = (byte)seat.m_iPos;
+            if (req.usUseID != FishProps.GOURD || iHave <= 0)
+            {
+                req.cErrorType = GOURD_NONE_LEFT;
+                conn.Send(GOURD, req);
+                return;
+            }
+            user.m_dicProps[req.usUseID] = iHave - 1;
+            req.cErrorType = 0;
+            req.cThrowPoint = (byte)(1 + m_rooms.m_rnd.Next(GOURD_THROW_POINTS));
+            Console.WriteLine("FishChildServer user " + user.m_iUserId + " throws a gourd at point " + req.cThrowPoint);
+            ToTable(seat.m_table, GOURD, req);
+        }
+
+        /// <summary>
+        /// The player buys a prop the room sells with diamonds (the price a buy of the shop's
+        /// number): everyone at the table sees it. A prop not sold, or too few diamonds, is
+        /// refused to the player alone.
+        /// </summary>
+        private void BuyProp(Connection conn, BuyPropReq req)
+        {
+            FishTable.Seat seat = SeatOf(conn);
+            if (seat == null)
+            {
+                return;
+            }
+            User user = seat.m_user;
+            int[] entry = m_rooms.m_props.Shop(req.usBuyPropID);
+            req.cPos = (byte)seat.m_iPos;
+            req.cErrorType = entry == null ? BUY_NOT_SOLD : user.m_iIntegral < entry[0] ? BUY_NO_GEM : (byte)0;
+            if (req.cErrorType != 0)
+            {
+                conn.Send(BUY_PROP, req);
+                return;
+            }
+            user.m_iIntegral -= entry[0];
+            int iHave;
+            user.m_dicProps.TryGetValue(req.usBuyPropID, out iHave);
+            user.m_dicProps[req.usBuyPropID] = iHave + entry[1];
+            req.usBuyPropNum = (ushort)entry[1];
+            req.usCostMoney = (ushort)entry[0];
+            Console.WriteLine("FishChildServer user " + user.m_iUserId + " buys prop " + req.usBuyPropID + " for " + entry[0] + " diamonds");
+            ToTable(seat.m_table, BUY_PROP, req);
+        }
+
+        /// <summary>
+        /// The player uses a skill its VIP level gives (violent: its cannon's level times two or
+        /// three; avatar: penetrating shots) and pays its diamonds: everyone at the table sees it,
+        /// with the gun status it brings. A skill the player doesn't have, or can't pay, is
+        /// refused to the player alone.
+        /// </summary>
+        private void Skill(Connection conn, UseSkillReqDef req)
+        {
+            FishTable.Seat seat = SeatOf(conn);
+            if (seat == null)
+            {
+                return;
+            }
+            User user = seat.m_user;
+            int iVip = ShopApi.VipLevel(user.m_iTotalInfullNum);
+            int iSkill = req.cSkillId;
+            bool bViolent = iSkill >= 106 && iSkill <= FishProps.Violent(iVip);
+            bool bAvatar = iSkill >= 104 && iSkill <= 105 && iSkill <= FishProps.Avatar(iVip);
+            int iPrice = m_rooms.m_props.SkillPrice(iSkill);
+            UseSkillNoticeDef notice = new UseSkillNoticeDef { cPos = (byte)seat.m_iPos, SkillId = req.cSkillId, cMsgInfo = SKILL_REFUSED };
+            if (!(bViolent || bAvatar) || iPrice < 0 || user.m_iIntegral < iPrice)
+            {
+                conn.Send(SKILL, notice);
+                return;
+            }
+            user.m_iIntegral -= iPrice;
+            notice.cMsgInfo = SKILL_PAID;
+            Console.WriteLine("FishChildServer user " + user.m_iUserId + " uses skill " + iSkill + " for " + iPrice + " diamonds");
+            ToTable(seat.m_table, SKILL, notice);
+            ToTable(seat.m_table, GUN_STATUS_APPEAR, bViolent
+                ? GunStatus(seat, BY_GlobalData.GUN_STATUS_PLASMA, iSkill == 107 ? 30 : 20, SKILL_SECONDS)
+                : GunStatus(seat, BY_GlobalData.GUN_STATUS_PASSIVE_SKILL_TIMELESS, 10, SKILL_SECONDS));
+        }
+
+        /// <summary>
+        /// An n-bomb the player threw went off: each fish it names still swimming (not caught) is
+        /// caught and pays at the bet the bomb went off with. Everyone at the table sees the
+        /// catch; a blast without a thrown bomb catches nothing.
+        /// </summary>
+        private void Bomb(Connection conn, byte[] body)
+        {
+            FishTable.Seat seat = SeatOf(conn);
+            if (seat == null)
+            {
+                return;
+            }
+            int iOffset = 0;
+            BombFishReq req = XConvert.ToObject<BombFishReq>(body, ref iOffset);
+            bool bBomb = seat.m_queBombs.Count > 0;
+            int iBet = bBomb ? seat.m_queBombs.Dequeue() : 0;
+            FishTable table = seat.m_table;
+            int iFrame = table.Frame();
+            int iAwardFish = seat.m_user.m_iAwardFish;
+            int iAwardPool = seat.m_user.m_iAwardPool;
+            List<UdpShotDeadFishInfoDef> caught = new List<UdpShotDeadFishInfoDef>();
+            for (int i = 0; i < (req.cPosAndcNum & 0x1f) && bBomb; i++)
+            {
+                UdpShotDeadFishInfoDef info = XConvert.ToObject<UdpShotDeadFishInfoDef>(body, ref iOffset);
+                FishLevel.Fish fish = Swimming(table, (int)info.iFishMainID, iFrame);
+                if (fish != null && !table.m_setCaught.Contains(fish.iMainID))
+                {
+                    caught.Add(Catch(seat, fish, info.cFishSubID, iBet));
+                }
+            }
+            Console.WriteLine("FishChildServer user " + seat.m_user.m_iUserId + " bombs " + caught.Count + " fish, gold " + seat.m_user.m_iMoney);
+            List<object> parts = new List<object>();
+            parts.Add(new UdpShotNetReqDef { cPos = (byte)seat.m_iPos, cShotID = req.cShotId, usBetValue = (ushort)iBet, cIsMatchShot = 1, cFishNum = (byte)caught.Count,
+                cPhoneAwardFishNumAdd = (byte)(seat.m_user.m_iAwardFish - iAwardFish), uiPhoneAwardPoolAdd = (uint)(seat.m_user.m_iAwardPool - iAwardPool) });
+            parts.AddRange(caught.ConvertAll(c => (object)c));
+            byte[] reply = LobbyWeb.Join(parts.ToArray());
+            foreach (FishTable.Seat other in table.m_seats)
+            {
+                if (other != null && other.m_child != null)
+                {
+                    other.m_child.SendBytes(BOMB, (byte[])reply.Clone());
+                }
+            }
+        }
+
+        /// <summary> The player reports being broke: when it truly can't fire, everyone at the table is told. </summary>
+        private void Broke(Connection conn)
+        {
+            FishTable.Seat seat = SeatOf(conn);
+            if (seat == null || seat.m_user.m_iMoney >= BY_GlobalData.m_allBet[0])
+            {
+                return;
+            }
+            Console.WriteLine("FishChildServer user " + seat.m_user.m_iUserId + " is broke");
+            ToTable(seat.m_table, BROKE, new BrokeReq { cPos = (byte)seat.m_iPos });
+        }
+
+        /// <summary>
+        /// A broke player (it can't fire the smallest bet) with reliefs left today gets relief gold
+        /// once it has waited the relief's time since its last gold went (a second less, for the
+        /// link): everyone at the table sees it. Otherwise only the player is told no.
+        /// </summary>
+        private void Relief(Connection conn)
+        {
+            FishTable.Seat seat = SeatOf(conn);
+            if (seat == null)
+            {
+                return;
+            }
+            User user = seat.m_user;
+            int iWait = m_rooms.m_props.ReliefWait(RELIEF_TIMES - user.m_iRemainReceiveTimes + 1);
+            bool bBroke = user.m_iMoney < BY_GlobalData.m_allBet[0] && seat.m_dtBroke != DateTime.MinValue;
+            if (user.m_iRemainReceiveTimes <= 0 || !bBroke || (DateTime.UtcNow - seat.m_dtBroke).TotalSeconds < iWait - 1)
+            {
+                Console.WriteLine("FishChildServer user " + user.m_iUserId + " relief refused");
+                conn.Send(RELIEF, new ReliefRes { cPos = (byte)seat.m_iPos, cReliefType = RELIEF_REFUSED });
+                return;
+            }
+            user.m_iRemainReceiveTimes--;
+            user.m_iMoney += RELIEF_GOLD;
+            seat.m_dtBroke = DateTime.MinValue;
+            Console.WriteLine("FishChildServer user " + user.m_iUserId + " gets relief, " + user.m_iRemainReceiveTimes + " left");
+            ToTable(seat.m_table, RELIEF, new ReliefRes { cPos = (byte)seat.m_iPos, cReliefType = RELIEF_GIVEN, uiAddMoney = RELIEF_GOLD });
+        }
+
+        /// <summary>
+        /// A player with the award fish a lottery takes draws one of a level with prizes: the
+        /// others at the table see the player drawing. Otherwise nothing is drawn.
+        /// </summary>
+        private void Lottery(Connection conn, LotteryReq req)
+        {
+            FishTable.Seat seat = SeatOf(conn);
+            if (seat == null || seat.m_user.m_iAwardFish < AWARD_FISH_NEED || m_rooms.m_props.Lottery(req.cAwardLvl) == null)
+            {
+                return;
+            }
+            seat.m_user.m_iLotteryLvl = req.cAwardLvl;
+            Console.WriteLine("FishChildServer user " + seat.m_user.m_iUserId + " draws lottery " + req.cAwardLvl);
+            ToTable(seat.m_table, LOTTERY, new LotteryReadyNotice { cPos = (byte)seat.m_iPos });
+        }
+
+        /// <summary>
+        /// The player picks a card of its drawn lottery: chance decides which of the level's prizes
+        /// it is (gold, diamonds or a prop), the player gets it and starts collecting award fish
+        /// again. Everyone at the table sees the prize; without a draw only the player is told no.
+        /// </summary>
+        private void ChooseLottery(Connection conn)
+        {
+            FishTable.Seat seat = SeatOf(conn);
+            if (seat == null)
+            {
+                return;
+            }
+            User user = seat.m_user;
+            List<int[]> prizes = user.m_iLotteryLvl > 0 ? m_rooms.m_props.Lottery(user.m_iLotteryLvl) : null;
+            if (prizes == null)
+            {
+                conn.Send(LOTTERY_CHOOSE, new LotteryChooseReq { cPosResult = (byte)(seat.m_iPos << 6 | LOTTERY_NO_DRAW) });
+                return;
+            }
+            int iIndex = Math.Min(prizes.Count - 1, (int)(m_rooms.m_rnd.NextDouble() * prizes.Count));
+            int[] prize = prizes[iIndex];
+            if (prize[0] == 0)
+            {
+                user.m_iMoney += prize[1];
+            }
+            else if (prize[0] == 1)
+            {
+                user.m_iIntegral += prize[1];
+            }
+            else
+            {
+                int iHave;
+                user.m_dicProps.TryGetValue(prize[0], out iHave);
+                user.m_dicProps[prize[0]] = iHave + prize[1];
+            }
+            user.m_iLotteryLvl = 0;
+            user.m_iAwardFish = 0;
+            Console.WriteLine("FishChildServer user " + user.m_iUserId + " wins prize " + prize[0] + " x" + prize[1]);
+            ToTable(seat.m_table, LOTTERY_CHOOSE, new LotteryChooseReq
+            {
+                cPosResult = (byte)(seat.m_iPos << 6),
+                cLotteryResult = (byte)iIndex,
+                uiPropID = (uint)prize[0],
+                uiPropNum = (uint)prize[1],
+                cNeedFish = AWARD_FISH_NEED,
+                uiCurPoolAwardNum = (uint)user.m_iAwardPool,
+            });
+        }
+
+        /// <summary>
+        /// The player buys a shout with diamonds: everyone at the table sees it paid, and the game
+        /// port then sends the player's shout. Too few diamonds, or a chat ban, is refused to the
+        /// player alone.
+        /// </summary>
+        private void Shout(Connection conn)
+        {
+            FishTable.Seat seat = SeatOf(conn);
+            if (seat == null)
+            {
+                return;
+            }
+            User user = seat.m_user;
+            byte cResult = user.m_lBanMsgUntil > DateTimeOffset.UtcNow.ToUnixTimeSeconds() ? SHOUT_BANNED : user.m_iIntegral < SHOUT_PRICE ? SHOUT_NO_GEM : (byte)0;
+            if (cResult != 0)
+            {
+                conn.Send(SHOUT, new ShoutReq { cPos = (byte)seat.m_iPos, cResult = cResult });
+                return;
+            }
+            user.m_iIntegral -= SHOUT_PRICE;
+            user.m_iShoutsPaid++;
+            Console.WriteLine("FishChildServer user " + user.m_iUserId + " buys a shout");
+            ToTable(seat.m_table, SHOUT, new ShoutReq { cPos = (byte)seat.m_iPos });
+        }
+
+        /// <summary>
+        /// The newcomer's guide pauses the level while it talks, and runs it on after: only a
+        /// player alone at the table may, as the level is everyone's at the table.
+        /// </summary>
+        private void Suspend(Connection conn, SuspendTollGateDef req)
+        {
+            FishTable.Seat seat = SeatOf(conn);
+            if (seat == null || seat.m_table.PlayerCount > 1)
+            {
+                return;
+            }
+            seat.m_table.Pause(req.cPause == 1);
+            Console.WriteLine("FishChildServer user " + seat.m_user.m_iUserId + (req.cPause == 1 ? " pauses" : " resumes") + " the level at frame " + seat.m_table.Frame());
         }
 
         /// <summary>
@@ -474,6 +984,7 @@ namespace GameServer
                         continue;
                     }
                     RestartIfOver(table);
+                    SendBoss(table);
                     foreach (FishTable.Seat seat in table.m_seats)
                     {
                         if (seat != null && seat.m_child != null)
@@ -483,6 +994,24 @@ namespace GameServer
                     }
                 }
             }
+        }
+
+        /// <summary> Once the level reaches the boss's frame, the boss comes in; the table's players are told. </summary>
+        private void SendBoss(FishTable table)
+        {
+            if (table.m_lisBoss.Count > 0 || table.Frame() < BOSS_FRAME)
+            {
+                return;
+            }
+            table.m_lisBoss.Add(new FishLevel.Fish { iMainID = BOSS_MAIN_ID, iFishType = BOSS_TYPE, iTrackID = BOSS_TRACK, iFrame = BOSS_FRAME, iFrames = m_rooms.m_level.TrackFrames(BOSS_TRACK) });
+            ToTable(table, SPE_FISH_CREATE, new SpeFishCreateNoticeDef { iMainID = BOSS_MAIN_ID, sFishType = BOSS_TYPE, iCreateFrame = BOSS_FRAME, iTrackOrScript = BOSS_TRACK });
+        }
+
+        /// <summary> The fish of that main id swimming at the frame, of the level or the table's boss, or null. </summary>
+        private FishLevel.Fish Swimming(FishTable table, int iMainID, int iFrame)
+        {
+            FishLevel.Fish boss = table.m_lisBoss.Find(f => f.iMainID == iMainID && f.iFrame <= iFrame && iFrame < f.iFrame + f.iFrames);
+            return boss ?? m_rooms.m_level.Swimming(iMainID, iFrame);
         }
 
         /// <summary> A table whose level is over starts it again; its players are told. </summary>

@@ -27,6 +27,8 @@ namespace GameServer
 
         public readonly List<Fish> m_lisFish = new List<Fish>();
         private readonly Dictionary<int, int> m_dicMultiple = new Dictionary<int, int>();
+        /// <summary> Track id -> its frames </summary>
+        private readonly Dictionary<int, int> m_dicTrackFrames;
 
         /// <summary> Frames from the level's start until its last fish has swum off </summary>
         public int Length { get; private set; }
@@ -39,6 +41,7 @@ namespace GameServer
             {
                 trackFrames[line.Key] = line.Value.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Length;
             }
+            m_dicTrackFrames = trackFrames;
             foreach (KeyValuePair<int, string> line in Lines(Path.Combine(dir, "tollGate.txt")))
             {
                 if (line.Key != LEVEL_ID)
@@ -94,6 +97,13 @@ namespace GameServer
         {
             Fish fish = m_lisFish.Find(f => f.iMainID == iMainID);
             return fish != null && fish.iFrame <= iFrame && iFrame < fish.iFrame + fish.iFrames ? fish : null;
+        }
+
+        /// <summary> Frames a fish takes along the track, 0 for no such track. </summary>
+        public int TrackFrames(int iTrackID)
+        {
+            int iFrames;
+            return m_dicTrackFrames.TryGetValue(iTrackID, out iFrames) ? iFrames : 0;
         }
 
         /// <summary> Gold a catch of the fish type pays per bet point. </summary>

@@ -18,6 +18,8 @@ namespace GameServer
         public readonly FishTable[] m_tables = new FishTable[TABLE_NUM];
         /// <summary> The level every table plays </summary>
         public readonly FishLevel m_level;
+        /// <summary> What the room sells and its skills cost </summary>
+        public readonly FishProps m_props;
         /// <summary> Decides the catches </summary>
         public Random m_rnd = new Random();
         public readonly RoomListServer m_roomList;
@@ -27,6 +29,7 @@ namespace GameServer
         public FishRooms(Server server, int iGamePort)
         {
             m_level = new FishLevel(server.AssetsDir);
+            m_props = new FishProps(server.AssetsDir);
             for (int i = 0; i < TABLE_NUM; i++)
             {
                 m_tables[i] = new FishTable(i + 1);

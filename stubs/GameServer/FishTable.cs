@@ -22,6 +22,12 @@ namespace GameServer
             public int m_iBet = 1;
             /// <summary> Bullets flying (shot id -> bet they were paid with) </summary>
             public System.Collections.Generic.Dictionary<int, int> m_dicShots = new System.Collections.Generic.Dictionary<int, int>();
+            /// <summary> An ice prop used: the freeze shot it fires is due </summary>
+            public bool m_bFreezeDue;
+            /// <summary> N-bombs thrown whose blast the player has not reported yet (bet they go off with) </summary>
+            public System.Collections.Generic.Queue<int> m_queBombs = new System.Collections.Generic.Queue<int>();
+            /// <summary> When the player's shots spent its last gold, MinValue while it has gold </summary>
+            public DateTime m_dtBroke = DateTime.MinValue;
         }
 
         /// <summary> Table number, counted from 1 (the client's m_iTableNum) </summary>
@@ -32,23 +38,45 @@ namespace GameServer
         public DateTime m_dtLevelStart = DateTime.UtcNow;
         /// <summary> Fish of the running level caught already (main ids) </summary>
         public readonly System.Collections.Generic.HashSet<int> m_setCaught = new System.Collections.Generic.HashSet<int>();
+        /// <summary> The boss the server sent into the running level (the level's data doesn't hold it), if any </summary>
+        public readonly System.Collections.Generic.List<FishLevel.Fish> m_lisBoss = new System.Collections.Generic.List<FishLevel.Fish>();
 
         public FishTable(int iTableNum)
         {
             m_iTableNum = iTableNum;
         }
 
-        /// <summary> The level's current logic frame (50 ms each). </summary>
+        /// <summary> When a newcomer's guide paused the level, MinValue while it runs </summary>
+        public DateTime m_dtPaused = DateTime.MinValue;
+
+        /// <summary> The level's current logic frame (50 ms each); it stands still while the level is paused. </summary>
         public int Frame()
         {
-            return (int)((DateTime.UtcNow - m_dtLevelStart).TotalMilliseconds / FishChildServer.FRAME_MS);
+            DateTime now = m_dtPaused != DateTime.MinValue ? m_dtPaused : DateTime.UtcNow;
+            return (int)((now - m_dtLevelStart).TotalMilliseconds / FishChildServer.FRAME_MS);
+        }
+
+        /// <summary> Pauses the level, or runs it on from the frame it stood at. </summary>
+        public void Pause(bool bPause)
+        {
+            if (bPause && m_dtPaused == DateTime.MinValue)
+            {
+                m_dtPaused = DateTime.UtcNow;
+            }
+            else if (!bPause && m_dtPaused != DateTime.MinValue)
+            {
+                m_dtLevelStart += DateTime.UtcNow - m_dtPaused;
+                m_dtPaused = DateTime.MinValue;
+            }
         }
 
         /// <summary> The level starts again: its frames from 0, all its fish back. </summary>
         public void RestartLevel()
         {
             m_dtLevelStart = DateTime.UtcNow;
+            m_dtPaused = DateTime.MinValue;
             m_setCaught.Clear();
+            m_lisBoss.Clear();
         }
 
         public int PlayerCount

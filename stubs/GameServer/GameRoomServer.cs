@@ -1,6 +1,8 @@
 // Stand-in for the game's fishing-room server (the game port the login lists): authentication of
 // a user who started a game in the lobby, the room's extra data, sitting down at a table, the
-// table's roster, the latency probe and the player's leaving. Multi-byte fields of the base
+// table's roster, the latency probe and the player's leaving; the room's world chat and the
+// shouts (pinned notices) players paid for on the fish child port; the player's account as it is
+// now, which the client asks for after a purchase. Multi-byte fields of the base
 // messages (BaseGameLogic, BaseSendMsg) travel in network order; the fish game's own messages do
 // not.
 using System;
@@ -17,10 +19,23 @@ namespace GameServer
 {
     public class GameRoomServer : TcpFrameServer
     {
-        /// <summary> Seconds the client may stay away before it is kicked (ServerUdpInfoRes.iClientKickLimit) </summary>
-        private const uint CLIENT_KICK_LIMIT = 600;
+        /// <summary> Gold the client keeps back from firing (ServerUdpInfoRes.iClientKickLimit, which BY_GamePlayerNode takes off the gold it may spend): none </summary>
+        private const uint CLIENT_KICK_LIMIT = 0;
+
+        // World chat and shouts (Play): a chat line, the chat switched on or off (its reply lists
+        // the last lines), a shout and its notice.
+        private const int CHAT = 40;
+        private const int STICK_NOTICE = 41;
+        private const int WORLD_CHAT_ON_OFF = 42;
+        private const int STICK = (int)PlayerVOCore.MessageProto.C2GRP_Stick;
+        /// <summary> Chat lines a player switching the chat on is shown </summary>
+        private const int CHAT_RECORDS = 20;
 
         private readonly FishRooms m_rooms;
+        /// <summary> The links with the world chat on </summary>
+        private readonly List<Connection> m_listChatOn = new List<Connection>();
+        /// <summary> The last chat lines, oldest first </summary>
+        private readonly List<ChatRecordsDef> m_listChatRecords = new List<ChatRecordsDef>();
 
         public GameRoomServer(Server server, FishRooms rooms, int port)
             : base(server, rooms, port, "GameRoomServer", true)
@@ -44,6 +59,18 @@ namespace GameServer
                 case (int)SEND_MSG_TYPE.TEST_NET:
                     TestNet(conn, XConvert.ToObject<TestNetMsgDef>(body));
                     break;
+                case WORLD_CHAT_ON_OFF:
+                    WorldChatOnOff(conn, XConvert.ToObject<WorldChatOnOffMsgDef>(body));
+                    break;
+                case CHAT:
+                    Chat(conn, XConvert.ToObject<ClientUserChatMsgDef>(body));
+                    break;
+                case STICK:
+                    Stick(conn, XConvert.ToObject<PlayerVOCore.ClientUserStickMsgDef>(body));
+                    break;
+                case PokerData.MessageType.MSG_C2G_ASK_ACCOUNT_INFO_REQ:
+                    AccountInfo(conn);
+                    break;
                 default:
                     // KEEP_ALIVE, READY_REQ: no answer.
                     break;
@@ -52,6 +79,7 @@ namespace GameServer
 
         protected override void OnClose(Connection conn)
         {
+            m_listChatOn.Remove(conn);
             Leave(conn);
         }
 
@@ -94,6 +122,7 @@ namespace GameServer
             res.iServerTime = Net((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             res.iPropMaxNum = Net(99);
             res.coupon = Net(user.m_iCoupon);
+            res.banMsgTime = Net((int)user.m_lBanMsgUntil);
             conn.Send(MSG_TYPE.S2U_LOGIN_AUTHENTICATION_RES, res);
 
             conn.Send((int)BY_GameMsgType.DETAIL_INFO_BUYU_RES, new ServerUdpInfoRes { iMaxTableForOnePort = FishRooms.MAX_TABLE_FOR_ONE_PORT, iClientKickLimit = CLIENT_KICK_LIMIT });
@@ -234,6 +263,107 @@ namespace GameServer
                     other.m_main.Send(MSG_TYPE.S2U_ESCAPE_NOTICE, new EscapeNoticeDef { iUserID = Net(conn.m_user.m_iUserId), cTableNumExtra = (byte)seat.m_iPos });
                 }
             }
+        }
+
+        /// <summary> A player switches the world chat on (the reply lists the last lines) or off. </summary>
+        private void WorldChatOnOff(Connection conn, WorldChatOnOffMsgDef req)
+        {
+            if (conn.m_user == null)
+            {
+                return;
+            }
+            m_listChatOn.Remove(conn);
+            if (req.cStatus == 0)
+            {
+                return;
+            }
+            m_listChatOn.Add(conn);
+            List<object> parts = new List<object>();
+            parts.Add(new WorldChatOnOffMsgDef { cStatus = 1, cRecordNum = (byte)m_listChatRecords.Count });
+            parts.AddRange(m_listChatRecords.ConvertAll(r => (object)r));
+            conn.SendBytes(WORLD_CHAT_ON_OFF, LobbyWeb.Join(parts.ToArray()));
+        }
+
+        /// <summary>
+        /// A chat line of a player who is not banned from chatting (the line is the player's own,
+        /// whatever name the request gives): everyone with the chat on, and the speaker, get it.
+        /// </summary>
+        private void Chat(Connection conn, ClientUserChatMsgDef req)
+        {
+            User user = conn.m_user;
+            if (user == null || user.m_lBanMsgUntil > DateTimeOffset.UtcNow.ToUnixTimeSeconds())
+            {
+                return;
+            }
+            ClientUserChatMsgDef line = new ClientUserChatMsgDef { iUserID = user.m_iUserId, szNickName = user.m_szNickName, szHeadIconUrl = req.szHeadIconUrl, szContent = req.szContent, iVipLev = ShopApi.VipLevel(user.m_iTotalInfullNum) };
+            m_listChatRecords.Add(new ChatRecordsDef { iUserID = line.iUserID, cNickName = line.szNickName, cContent = line.szContent, iVipLev = line.iVipLev });
+            if (m_listChatRecords.Count > CHAT_RECORDS)
+            {
+                m_listChatRecords.RemoveAt(0);
+            }
+            Console.WriteLine("GameRoomServer chat user " + user.m_iUserId + ": " + line.szContent);
+            if (!m_listChatOn.Contains(conn))
+            {
+                conn.Send(CHAT, line);
+            }
+            foreach (Connection other in m_listChatOn)
+            {
+                other.Send(CHAT, line);
+            }
+        }
+
+        /// <summary>
+        /// A shout the player paid for on the fish child port (FishChildServer's shout): every
+        /// player in the room gets it as a pinned notice. An unpaid shout is dropped.
+        /// </summary>
+        private void Stick(Connection conn, PlayerVOCore.ClientUserStickMsgDef req)
+        {
+            User user = conn.m_user;
+            if (user == null || user.m_iShoutsPaid <= 0)
+            {
+                return;
+            }
+            user.m_iShoutsPaid--;
+            Console.WriteLine("GameRoomServer shout user " + user.m_iUserId + ": " + req.szContent);
+            ClientUserStickNoticeDef notice = new ClientUserStickNoticeDef { iUserID = user.m_iUserId, szNickName = user.m_szNickName, szHeadIconUrl = req.szHeadIconUrl, szContent = req.szContent, iVipLev = ShopApi.VipLevel(user.m_iTotalInfullNum) };
+            foreach (FishTable table in m_rooms.m_tables)
+            {
+                foreach (FishTable.Seat seat in table.m_seats)
+                {
+                    if (seat != null && seat.m_main != null)
+                    {
+                        seat.m_main.Send(STICK_NOTICE, notice);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The seated player's account as it is now (gold, diamonds, coupons, VIP, top-up total)
+        /// with its cannons: the client asks after a purchase until it sees the goods arrive.
+        /// </summary>
+        private void AccountInfo(Connection conn)
+        {
+            FishTable.Seat seat = conn.m_user != null ? m_rooms.SeatOf(conn.m_user) : null;
+            if (seat == null || seat.m_main != conn)
+            {
+                return;
+            }
+            User user = seat.m_user;
+            List<object> records = new List<object>();
+            List<UserWeapon> weapons = Weapons(user);
+            records.Add(new AskAccountInfoRes
+            {
+                cPos = (byte)seat.m_iPos,
+                uiMoney = (uint)user.m_iMoney,
+                uiRedGem = (uint)user.m_iIntegral,
+                coupon = user.m_iCoupon,
+                cVipType = (byte)ShopApi.VipLevel(user.m_iTotalInfullNum),
+                uiServerTotalInfullNum = (uint)user.m_iTotalInfullNum,
+                iEquipmentNum = (uint)weapons.Count,
+            });
+            records.AddRange(weapons.ConvertAll(w => (object)w));
+            SendFishMain(conn, BY_Commons.ASK_ACCOUNT_INFO_RES, records.ToArray());
         }
 
         /// <summary> Everyone at the table, to everyone at it. </summary>

@@ -74,6 +74,7 @@ namespace GameServer
                 }
             }
             int iMonthCardDays = ShopApi.MonthCardLogin(user, iTodayFirstLogin == 1);
+            IslandApi.SailGiftLogin(user, iTodayFirstLogin == 1);
             byte[] dNumArr = new byte[7];
             user.m_listEverydayLoginDNum.CopyTo(0, dNumArr, 0, Math.Min(7, user.m_listEverydayLoginDNum.Count));
             byte[] cNumArr = new byte[7];

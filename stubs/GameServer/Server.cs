@@ -64,6 +64,7 @@ namespace GameServer
             SocialApi.Register(this, m_web);
             BagApi.Register(this, m_web);
             ModesApi.Register(this, m_web);
+            IslandApi.Register(this, m_web);
 
             ConfFileReader servers = new ConfFileReader();
             servers.LoadStr(File.ReadAllText(Path.Combine(assetsDir, "Resources/Txt/server.txt")));

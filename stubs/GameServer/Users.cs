@@ -89,6 +89,15 @@ namespace GameServer
         public int m_iExp;
         public int m_iGameEndGunId;
 
+        // Play group (FishChildServer, GameRoomServer): the award fish caught towards the free
+        // lottery, the award pool's gold, the lottery level drawn and not chosen yet (0 none).
+        public int m_iAwardFish;
+        public int m_iAwardPool;
+        public int m_iLotteryLvl;
+        // ... the shouts paid for and not yet sent; the end of a chat ban (unix seconds, 0 none).
+        public int m_iShoutsPaid;
+        public long m_lBanMsgUntil;
+
         // Modes group (ModesApi): the fast match signed up for (room type, 0 none); the golden
         // miner's energy clock (unix ms of the last point back, the energy itself is
         // m_iMinerEnergy), the last level passed, each passed level's best score, the miner props

@@ -20,7 +20,8 @@ namespace UnityEngine
 
         public Material sharedMaterial
         {
-            get { return m_shared.Length > 0 ? m_shared[0] : null; }
+            // Art is never shipped: a renderer without material gets a blank one (as materials does).
+            get { if (m_shared.Length == 0) m_shared = new[] { new Material(Shader.Find("")) }; return m_shared[0]; }
             set { sharedMaterials = new[] { value }; }
         }
 

@@ -23,10 +23,15 @@ namespace Game.Tests
             return run;
         }
 
-        /// <summary> A guest the server knows, logged in (it has a token). </summary>
+        /// <summary>
+        /// A guest the server knows, logged in (it has a token), past the new player's first
+        /// entry (level 2): no sailing gift takes the place of the login pop-ups.
+        /// </summary>
         public static User NewUser(Server server)
         {
-            return server.m_users.Login(3, string.Empty, 0);
+            User user = server.m_users.Login(3, string.Empty, 0);
+            user.m_iLevel = 2;
+            return user;
         }
 
         /// <summary> The script: enter the lobby as the user, then the given commands, then quit. </summary>

@@ -40,7 +40,7 @@ namespace Game.Tests
                 string output = run.Run("wait 7", "click " + Login + "obnenixBtn", "wait 1", "click " + AlertOk, "wait 3", "show", "quit");
                 User user = Assert.Single(server.m_users.All());
                 Assert.Equal("10001", user.m_szOpenId);
-                Assert.Contains("object BY_Lobby:", output);
+                Assert.Contains("object God:\n", output);
             }
         }
 
@@ -53,7 +53,7 @@ namespace Game.Tests
                 string output = run.Run("wait 10", "show", "quit");
                 User user = Assert.Single(server.m_users.All());
                 Assert.StartsWith("U", user.m_szOpenId);
-                Assert.Contains("object BY_Lobby:", output);
+                Assert.Contains("object God:\n", output);
             }
         }
 
@@ -66,7 +66,7 @@ namespace Game.Tests
                 server.m_iVersionAnswer = 94;
                 string output = run.Run("wait 7", "show", "quit");
                 Assert.Contains("messageContent: The server is under maintenance.", output);
-                Assert.DoesNotContain("object BY_Lobby:", output);
+                Assert.DoesNotContain("object God:\n", output);
             }
         }
 
@@ -94,7 +94,7 @@ namespace Game.Tests
                 User user = Lobby.NewUser(server);
                 user.m_iMoney = 4321;
                 string output = run.Run(Lobby.Script(user, "show"));
-                Assert.Contains("object BY_Lobby:", output);
+                Assert.Contains("object God:\n", output);
                 Assert.Contains("lab_Gold: 4321", output);
             }
         }
@@ -111,7 +111,7 @@ namespace Game.Tests
                 string after = output.Substring(output.IndexOf("UI_Lb_Top3 OnClick() go = btn_BackLogin"));
                 Assert.Contains("CenterAnchor/UI_Login\n", after);
                 Assert.DoesNotContain("TopAnchor/UI_Lb_Top\n", after);
-                Assert.DoesNotContain("object BY_Lobby:", after);
+                Assert.DoesNotContain("object God:\n", after);
             }
         }
     }

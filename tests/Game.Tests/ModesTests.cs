@@ -144,7 +144,9 @@ namespace Game.Tests
             using (server)
             {
                 User user = MinerUser(server);
+                // Shows of the day-task list (before its go button) and of the map it opens.
                 List<string> script = new List<string>(ToMinerMap) { "show" };
+                script.Insert(2, "show");
                 script.AddRange(PlayFirstLevel);
                 script.AddRange(new[]
                 {
@@ -153,23 +155,24 @@ namespace Game.Tests
                     "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 4", "show",
                 });
                 string[] shows = Shows(run.Run(Lobby.Script(user, script.ToArray())));
-                // The map came up from the day task, which the level played counts for.
-                Assert.Contains("panel MyRoot/UI_Root/Camera_UI_Bg/CenterAnchor/UI_MinerMap\n", shows[1]);
+                // The golden miner's day task goes to the map; the level played counts for it.
+                Assert.Contains("lab_info: Play 1 golden miner level\n  lab_progress: 0/1\n  lab_count: 500\n", shows[1]);
+                Assert.Contains("panel MyRoot/UI_Root/Camera_UI_Bg/CenterAnchor/UI_MinerMap\n", shows[2]);
                 Assert.Equal(1, ModesApi.MinerPlayedToday(user));
                 // The level plays: one target fish, the clock running down from 8 s.
-                Assert.Contains("lb_Level: 1\n", shows[2]);
-                Assert.Contains("lb_RemainingTime: ", shows[2]);
-                Assert.DoesNotContain("lb_RemainingTime: 8\n", shows[2]);
+                Assert.Contains("lb_Level: 1\n", shows[3]);
+                Assert.Contains("lb_RemainingTime: ", shows[3]);
+                Assert.DoesNotContain("lb_RemainingTime: 8\n", shows[3]);
                 // Won: the score (fish bonus for the time left) earns stars; the server keeps it.
-                Assert.Contains("lab_Next_libpub: Next level\n", shows[3]);
+                Assert.Contains("lab_Next_libpub: Next level\n", shows[4]);
                 Assert.Equal(1, user.m_iMinerMaxRound);
                 Assert.True(user.m_dicMinerScore[1] >= 50);
                 Assert.Equal(25, user.m_iMinerEnergy);
                 Assert.Equal(0, user.m_iMinerRound);
                 // Back on the map the next level's entry opens: two target fish in 30 s.
-                Assert.Contains("lab_title_num: 2\n", shows[4]);
-                Assert.Contains("lb_CompletionTime: Catch the target fish within 30 seconds.\n", shows[4]);
-                Assert.Contains("lab_TiLi: 25\n", shows[4]);
+                Assert.Contains("lab_title_num: 2\n", shows[5]);
+                Assert.Contains("lb_CompletionTime: Catch the target fish within 30 seconds.\n", shows[5]);
+                Assert.Contains("lab_TiLi: 25\n", shows[5]);
             }
         }
 
@@ -232,7 +235,7 @@ namespace Game.Tests
         public void SkillsAreResetAndLearnedFromTheMinerMapsBottomBar()
         {
             Server server;
-            PlayerRun run = Lobby.Run(out server);
+            PlayerRun run = Lobby.Run(out server).DevConfig("isShowAdventureDebugBtn=true");
             using (server)
             {
                 User user = MinerUser(server);
@@ -242,9 +245,12 @@ namespace Game.Tests
                 const string Bar = "click " + Lobby.Bottom + "UI_Lb_Bottom/root_AO/";
                 const string Skill = Lobby.Info + "AO_SkillUI/";
                 List<string> script = new List<string>(ToMinerMap);
+                script.AddRange(PlayFirstLevel);
                 script.AddRange(new[]
                 {
-                    // On the map the bottom bar holds the strengthening and the skills.
+                    "wait 4", "click " + Miner + "trans_Normal/btn_OneKeyPass", "wait 3",
+                    "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 4",
+                    // Back on the map the bottom bar holds the strengthening and the skills.
                     Bar + "btn_Skill", "wait 0.5",
                     "click " + Skill + "btn_reset", "wait 1",
                     "click " + Skill + "skill_2/btn_learn", "wait 1", "show",
@@ -350,6 +356,8 @@ namespace Game.Tests
             ModesApi.MinerRecover(conf, user, now + 4 * conf.m_lRecoverTime + 1000);
             Assert.Equal(5, user.m_iMinerEnergy);
             Assert.Equal(0, ModesApi.MinerEnterRound(conf, user, 2, now + 4 * conf.m_lRecoverTime + 1000));
+            // Only the levels entered count for the day task, not the refused tries.
+            Assert.Equal(2, ModesApi.MinerPlayedToday(user));
             // A worse score passes nothing new; the used prop is taken.
             Assert.True(ModesApi.MinerSettle(conf, user, 90, "901,1", string.Empty));
             Assert.False(user.m_dicMinerScore.ContainsKey(2));

@@ -31,17 +31,19 @@ namespace Game.Tests
         /// A run with its server started on loopback, and the player it logs in as: the Obnenix
         /// stand-in's user, known to the server beforehand so a test can set what the player has.
         /// </summary>
-        static PlayerRun Run(out Server server, out User user)
+        internal static PlayerRun Run(out Server server, out User user)
         {
             PlayerRun run = new PlayerRun();
             server = new Server();
             server.Start(run.AssetsDir);
             user = server.m_users.Login((int)BY_GlobalData.PidType.Type_ObneNix, "10001", 0);
+            // Past the new player's first entry: no sailing gift.
+            user.m_iLevel = 2;
             return run;
         }
 
         /// <summary> The script: log in (the login lists the room's servers), then the given commands, then quit. </summary>
-        static string[] Script(params string[] then)
+        internal static string[] Script(params string[] then)
         {
             return new[] { "wait 7", "click " + Lobby.Info + "UI_Login/stretch/login/obnenixBtn", "wait 1", "click " + Lobby.AlertOk, "wait 5" }
                 .Concat(then).Concat(new[] { "quit" }).ToArray();
@@ -52,7 +54,7 @@ namespace Game.Tests
         /// child port logged in and the place chosen (the program's quit ends the links and frees
         /// the seat): that seat as it was then, or null.
         /// </summary>
-        static FishTable.Seat RunSeated(PlayerRun run, Server server, User user, string[] script, out string output)
+        internal static FishTable.Seat RunSeated(PlayerRun run, Server server, User user, string[] script, out string output)
         {
             System.Threading.Tasks.Task<string> task = System.Threading.Tasks.Task.Run(() => run.Run(script));
             FishTable.Seat seated = null;
@@ -195,7 +197,7 @@ namespace Game.Tests
         }
 
         /// <summary> Chance that always comes up: every fish hit is caught. </summary>
-        class Sure : Random
+        internal class Sure : Random
         {
             public override double NextDouble()
             {
@@ -243,7 +245,7 @@ namespace Game.Tests
                     "click " + Leave, "wait 0.5", "show", "click " + Lobby.AlertOk, "wait 5", "show"));
                 Assert.Contains("messageContent: Do you want to quit the game?", output);
                 string after = output.Substring(output.LastIndexOf("object MyRoot:"));
-                Assert.Contains("object BY_Lobby:", after);
+                Assert.Contains("object God:\n", after);
                 Assert.Contains("panel " + "MyRoot/UI_Root/Camera_UI_Bg/RightAnchor/UI_ModeSelect\n", after);
                 Assert.Null(RoomApi.Rooms(server).SeatOf(user));
                 Assert.Equal(1000, user.m_iGameEndGunId);
@@ -456,7 +458,7 @@ namespace Game.Tests
         }
 
         /// <summary> A client link of the game's protocol: the main port's codec, or the child port's. </summary>
-        class Link : IDisposable
+        internal class Link : IDisposable
         {
             private readonly TcpClient m_client = new TcpClient();
             private readonly DataPackDefault m_frames = new DataPackDefault();

@@ -169,13 +169,14 @@ namespace Game.Tests
                 string[] shows = output.Split("object MyRoot:");
                 Assert.Contains("lab_day: 3", shows[1]);
                 Assert.Contains("lab_gain_word: Claim", shows[1]);
-                // The day's award (20000 gold, 20 diamonds) was given with the login and shows once claimed.
-                Assert.Contains("lab_Gold: 4000", shows[1]);
-                Assert.Contains("lab_Gold: 24000", shows[2]);
-                Assert.Contains("lab_Diamond: 20", shows[2]);
+                // The day's award (20000 gold, 20 diamonds) was given with the login and shows once claimed
+                // (the login gift before it is the weekday's).
+                Assert.Contains("lab_Gold: " + (user.m_iMoney - 20000) + "\n", shows[1]);
+                Assert.Contains("lab_Gold: " + user.m_iMoney + "\n", shows[2]);
+                Assert.Contains("lab_Diamond: " + (user.m_iIntegral - 20) + "\n", shows[1]);
+                Assert.Contains("lab_Diamond: " + user.m_iIntegral + "\n", shows[2]);
                 Assert.DoesNotContain("UI_MonthCard", shows[2]);
                 Assert.Equal(2, user.m_iMonthCardDays);
-                Assert.Equal(24000, user.m_iMoney);
             }
         }
 

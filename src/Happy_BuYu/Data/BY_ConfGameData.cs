@@ -148,6 +148,10 @@ namespace Happy_BuYu.Data
         public List<AQ_Upgrade> m_listAQ_Upgrade = new List<AQ_Upgrade>();
         #endregion
 
+        #region 抽奖 (play helper)
+        public List<Happy_BuYu.GlobalVO.LotteryAwardAttribute> m_listLotteryAward = new List<Happy_BuYu.GlobalVO.LotteryAwardAttribute>();
+        #endregion
+
         #region 俱乐部 (social helper)
         public List<Happy_BuYu.Lobby.FactionData> m_listFactionData = new List<Happy_BuYu.Lobby.FactionData>();
         public List<Happy_BuYu.Lobby.FactionFlagData> m_listFactionFlagData = new List<Happy_BuYu.Lobby.FactionFlagData>();

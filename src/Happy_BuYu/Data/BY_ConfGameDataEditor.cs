@@ -42,6 +42,8 @@ namespace Happy_BuYu.Data
             BY_MatchProfiles.LoadConfig(new ConfFileReader(), data);
             BY_MatchProfiles.LoadConfig_Award(new ConfFileReader(), data);
             BY_FishProfiles.LoadConfig(new ConfFileReader(), data);
+            BY_SkillProfiles.LoadConfig(new ConfFileReader(), data);
+            BY_LotteryProfiles.LoadConfig(new ConfFileReader(), data);
 
             UnityEditor.AssetDatabase.CreateAsset(data, assetPath);
             Debug.Log(TAG + "Build() " + assetPath);

@@ -167,6 +167,11 @@ namespace Happy_BuYu.Game
                     m_bNotMoneySent = true;
                     InsideMsgUtil.SendInsideMsg(BY_UIMediator.NOT_MONEY, null, globalParams.m_strFishChildKey);
                 }
+                else if (Input.GetMouseButtonDown(0))
+                {
+                    // A new touch while broke asks for gold: the relief once it is ready, else the top-up.
+                    InsideMsgUtil.SendInsideMsg(BY_UIMediator.TRY_GET_MONEY, null, globalParams.m_strFishChildKey);
+                }
                 return;
             }
             m_bNotMoneySent = false;

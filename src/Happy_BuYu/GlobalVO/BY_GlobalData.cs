@@ -700,10 +700,10 @@ namespace Happy_BuYu.GlobalVO
         public enum SKILL_ID
         {
             SKILL_NULL = 0,
-            SKILL_VIOLENT_S = 1,            //狂暴炮
-            SKILL_VIOLENT_RB = 2,           //致命狂毒炮
-            SKILL_AVATAR = 3,               //阿凡达
-            SKILL_EYE = 4,                  //复仇之眼
+            SKILL_VIOLENT_S = 106,          //狂暴炮
+            SKILL_VIOLENT_RB = 107,         //致命狂毒炮
+            SKILL_AVATAR = 104,             //阿凡达
+            SKILL_EYE = 105,                //复仇之眼
             SKILL_PASSIVE_THUNDER = 101,    //被动技能 雷霆
         }
 

@@ -36,8 +36,9 @@ namespace Happy_BuYu.GlobalVO
         }
 
         /// <summary>
-        /// operationCof.xml: the days after registering before the first-charge offer shows, and
-        /// the month card's daily award (prop id, number).
+        /// operationCof.xml: the days after registering before the first-charge offer shows, the
+        /// month card's daily award (prop id, number) and the new player's sailing gift (起航礼包:
+        /// three goods a login day, prop id, number).
         /// </summary>
         public static void LoadConfig(Utilities.ConfFileReader m_pConfReader, BY_ConfGameData m_ConfGameData)
         {
@@ -54,6 +55,27 @@ namespace Happy_BuYu.GlobalVO
                 attri.iPropID = int.Parse(arr[0]);
                 attri.iPropNum = int.Parse(arr[1]);
                 m_ConfGameData.m_lisMonthCardAttri.Add(attri);
+            }
+            for (int i = 1; i <= 100; i++)
+            {
+                string[] arr = m_pConfReader.GetString("firstpackage", "index_" + i, string.Empty).Split('\t');
+                if (arr.Length < 2)
+                {
+                    continue;
+                }
+                OperationPropAttribute attri = new OperationPropAttribute();
+                attri.iPropID = int.Parse(arr[0]);
+                attri.iPropNum = int.Parse(arr[1]);
+                m_ConfGameData.m_lisFirstPackageAttri.Add(attri);
+            }
+            // The seconds a player waits for the first, second … relief of the day in the room.
+            for (int i = 1; i <= 10; i++)
+            {
+                int iSeconds = m_pConfReader.GetInt("relief", "index_" + i, -1);
+                if (iSeconds >= 0)
+                {
+                    m_ConfGameData.m_listReliefTime.Add(iSeconds);
+                }
             }
         }
     }

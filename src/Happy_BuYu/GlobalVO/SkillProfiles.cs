@@ -162,5 +162,29 @@ namespace Happy_BuYu.GlobalVO
 
             return null;
         }
+
+        /// <summary>
+        /// Reads the active skills (skillCof.xml, [active] index_1..index_20: type, name, cooldown
+        /// in milliseconds, price in diamonds) into the config data.
+        /// </summary>
+        public static void LoadConfig(ConfFileReader m_pConfReader, BY_ConfGameData m_ConfGameData)
+        {
+            m_pConfReader.LoadStr(System.IO.File.ReadAllText(Application.dataPath + "/Games_Resource/BY/Common/config/skillCof.xml"));
+            for (int i = 1; i <= 20; i++)
+            {
+                string infoLine = m_pConfReader.GetString("active", "index_" + i, string.Empty);
+                List<string> list_Info = string.IsNullOrEmpty(infoLine) ? null : Tools.SplitToStrArr(infoLine, '\t');
+                if (list_Info == null || list_Info.Count < 4)
+                {
+                    continue;
+                }
+                ActiveSkillAttribute attri = new ActiveSkillAttribute();
+                attri.m_iSkillType = int.Parse(list_Info[0]);
+                attri.m_strSkillName = list_Info[1];
+                attri.m_iCdTime = int.Parse(list_Info[2]);
+                attri.m_iPrice = int.Parse(list_Info[3]);
+                m_ConfGameData.m_listActiveSkillAttri.Add(attri);
+            }
+        }
     }
 }

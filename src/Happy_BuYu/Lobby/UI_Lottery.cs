@@ -90,7 +90,7 @@ namespace Happy_BuYu.Lobby
 			}
 			myPlay.LotteryReq(LOTTERY_LEVEL);
 			UIManager.HideUI(Num);
-			UIManager.OpenUI(UI_Id.UIId_Lb_ChooseLotteryPanel);
+			UIManager.OpenUI(UI_Id.UIId_Lb_ChooseLotteryPanel, BY_LotteryProfiles.GetAwards(LOTTERY_LEVEL));
 		}
 
 		protected override void OnClick(GameObject go)

@@ -1,0 +1,227 @@
+using System;
+using System.IO;
+using GameServer;
+using Happy_BuYu.GlobalVO;
+using Happy_BuYu.Lobby;
+using UnityEngine;
+using PokerCommon.Model.Msg;
+using PokerUtil;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The island lobby: the classic mode's islands (one a room), turned by a swipe, the room
+    /// entered from them; and the new player's sailing gift that sails to the islands' room.
+    /// </summary>
+    public class IslandTests
+    {
+        const string Classic = "MyRoot/UI_Root/Camera_UI_Bg/RightAnchor/UI_ModeSelect/btn_Mode1";
+        const string Back = Lobby.Top + "UI_Lb_Top/btn_Back";
+        const string GoPlay = Lobby.Bottom + "UI_Lb_Bottom/root_LB/btn_GoPlay";
+        const string Info = "CenterAnchor/UI_IslandInfo\n  lab_RoomName: ";
+        /// <summary> A swipe to the left, which brings the next island to the centre </summary>
+        const string SwipeLeft = "touch 700 360 0.2 400 360";
+
+        static string[] Shows(string output)
+        {
+            return output.Split("object MyRoot:");
+        }
+
+        [Fact]
+        public void TheIslandsShowTheRoomsTurnOnASwipeAndPlayEntersTheFittingRoom()
+        {
+            Server server;
+            User user;
+            PlayerRun run = RoomTests.Run(out server, out user);
+            run.DevConfig("isUseLogout=true");
+            using (server)
+            {
+                // Cannon bet 10 opens the intermediate room, whose recommended gold the player has.
+                user.m_iGunBetValue = 10;
+                user.m_iMoney = 30000;
+                string output;
+                FishTable.Seat seat = RoomTests.RunSeated(run, server, user, RoomTests.Script("click " + Classic, "wait 0.5", "show",
+                    SwipeLeft, "wait 1", "show", "click " + Back, "wait 0.5", SwipeLeft, "wait 0.3", "click " + Classic, "wait 0.5", "show",
+                    "click " + GoPlay, "wait 5", "show"), out output);
+                string[] shows = Shows(output);
+                // The islands open on the highest room the player may enter.
+                Assert.Contains(Info + "Intermediate room\n  lab_MinGun: 10\n", shows[1]);
+                Assert.Contains("object new_island_bg: tm_parent Camera\n", shows[1]);
+                // The next island is the advanced room, shown though its cannon bet is not reached.
+                Assert.Contains(Info + "Advanced room\n  lab_MinGun: 100\n", shows[2]);
+                // Hidden behind the mode select the islands take no swipe: back, they show the same one.
+                Assert.Contains(Info + "Advanced room\n  lab_MinGun: 100\n", shows[3]);
+                // Play turns to the fitting island and enters its room.
+                Assert.Contains("CallEnterGame() roomType=" + (int)BY_GlobalData.SERVER_ROOM_TYPE.ROOM_ZHONGJI + ",", output);
+                Assert.NotNull(seat);
+                Assert.Contains("object HappyUI_li:", shows[4]);
+                Assert.DoesNotContain("object God:", shows[4]);
+            }
+        }
+
+        [Fact]
+        public void ANewPlayersSailingGiftShowsOpenedGoesOnTheTopBarAndSailsToTheRoom()
+        {
+            PlayerRun run = new PlayerRun();
+            using (Server server = new Server())
+            {
+                server.Start(run.AssetsDir);
+                // A new player, known before the login: level 1, no experience, first login.
+                User user = server.m_users.Login((int)BY_GlobalData.PidType.Type_ObneNix, "10001", 0);
+                string output;
+                FishTable.Seat seat = RoomTests.RunSeated(run, server, user, RoomTests.Script("show",
+                    "click " + Lobby.Info + "UI_EverydayLoginGift/gain_btn", "wait 0.5", "show",
+                    "click " + Lobby.Info + "UI_SailShowAward/LbFirstPackage/popup/confirm_btn", "wait 2", "show",
+                    "click " + Lobby.AlertOk, "wait 5"), out output);
+                string[] shows = Shows(output);
+                // The server gave the first day's gift (3000 gold, 10 diamonds, 5 coupons) at the
+                // login; the top bar shows it once the gift is opened.
+                Assert.Equal(5, user.m_iCoupon);
+                Assert.Contains("lab_Gold: " + (user.m_iMoney - 3000) + "\n", shows[1]);
+                Assert.Contains("lab_Coupon: 0\n", shows[1]);
+                Assert.Contains("CenterAnchor/UI_EverydayLoginGift\n", shows[1]);
+                Assert.Contains("CenterAnchor/UI_SailPlayEffectPanel\n", shows[2]);
+                Assert.Contains("CenterAnchor/UI_SailShowAward\n  confirm_lab: Claim\n  goods_num0_lab: 3000\n  goods_num1_lab: 10\n  goods_num2_lab: 5\n", shows[2]);
+                Assert.Contains("lab_Gold: " + user.m_iMoney + "\n", shows[3]);
+                Assert.Contains("lab_Coupon: 5\n", shows[3]);
+                Assert.Contains("messageContent: Your sailing gifts are in your bag. Let's go fishing!", shows[3]);
+                // Its alert sails to the fitting room.
+                Assert.NotNull(seat);
+            }
+        }
+
+        /// <summary>
+        /// The player in this process, logged in through the Obnenix login (which lists the rooms'
+        /// servers), in the classic mode's islands.
+        /// </summary>
+        static Player.Commands InProcessIslands(PlayerRun run, StringWriter output)
+        {
+            // As ShopTests.InProcessLobby: an earlier lobby in this process is logged out of.
+            if (BY_AlertPanel.m_instance != null)
+            {
+                BY_GlobalData.Clear();
+            }
+            BY_CenterServerManage.m_bReadManConfFile = false;
+            BY_LbMainMediator.ReleaseInstance();
+            EngineHost.Reset();
+            EngineHost.DataPath = run.AssetsDir;
+            EngineHost.PersistentDataPath = Path.Combine(run.m_dir, "persistent");
+            Player.Commands commands = Player.Program.Start(Player.Scenes.Logo, output);
+            foreach (string line in RoomTests.Script("click " + Classic, "wait 0.5"))
+            {
+                if (line != "quit")
+                {
+                    commands.Run(line);
+                }
+            }
+            return commands;
+        }
+
+        [Fact]
+        public void ATapOnTheCentredIslandEntersItsRoomAndOnALockedOneTurnsToTheFittingOne()
+        {
+            PlayerRun run = new PlayerRun();
+            using (Server server = new Server())
+            {
+                server.Start(run.AssetsDir);
+                User user = server.m_users.Login((int)BY_GlobalData.PidType.Type_ObneNix, "10001", 0);
+                user.m_iLevel = 2;
+                user.m_iGunBetValue = 10;
+                user.m_iMoney = 30000;
+                Player.Commands commands = InProcessIslands(run, new StringWriter());
+                // The stand-in's camera picks nothing: the test calls what a tap on an island calls.
+                BY_LbIslandPanel islands = BY_LbIslandPanel.instance;
+
+                // Only the centred island (the intermediate room) takes a tap.
+                islands.ClickIsland(1);
+                commands.Run("wait 0.5");
+                Assert.DoesNotContain("messageContent:", Player.Commands.Show());
+
+                // The advanced island's cannon bet is not reached: the alert says so and turns the
+                // islands back to the fitting one.
+                commands.Run(SwipeLeft);
+                commands.Run("wait 1");
+                islands.ClickIsland(3);
+                commands.Run("wait 0.5");
+                Assert.Contains("messageContent: Unlock the 100x cannon to enter this room.", Player.Commands.Show());
+                commands.Run("click " + Lobby.AlertOk);
+                commands.Run("wait 1");
+                Assert.Contains(Info + "Intermediate room\n", Player.Commands.Show());
+
+                // The fitting one enters its room: the island info gives way to the entry.
+                islands.ClickIsland(2);
+                string entering = Player.Commands.Show();
+                Assert.Contains("CenterAnchor/UI_EnterFishSceneByIsland\n", entering);
+                Assert.DoesNotContain("UI_IslandInfo", entering);
+                commands.Run("wait 4");
+                Assert.NotNull(RoomApi.Rooms(server).SeatOf(user));
+                Assert.Equal((int)BY_GlobalData.SERVER_ROOM_TYPE.ROOM_ZHONGJI, (int)BY_GlobalData.m_serverRoomType);
+                Assert.Contains("object HappyUI_li:", Player.Commands.Show());
+            }
+        }
+
+        public class HeadOnly
+        {
+            public LBMsgHeadDef msgHead = new LBMsgHeadDef();
+        }
+
+        static void Authen(LobbyWeb web, User user)
+        {
+            HeadOnly req = new HeadOnly();
+            req.msgHead.iMsgType = 27;
+            req.msgHead.iUserID = user.m_iUserId;
+            req.msgHead.szUserToken = user.m_szToken;
+            Assert.Equal(0, XConvert.ToObject<UserAuthenInsideResDef>(web.Handle(XConvert.ToByte(req))).iResult);
+        }
+
+        /// <summary> The new player's gift less a player's who gets none: gold, diamonds, coupons. </summary>
+        static int[] Gift(User newer, User other)
+        {
+            return new[] { newer.m_iMoney - other.m_iMoney, newer.m_iIntegral - other.m_iIntegral, newer.m_iCoupon - other.m_iCoupon };
+        }
+
+        [Fact]
+        public void TheSailingGiftGoesToANewPlayerOnlyOnTheFirstLoginOfEachOfItsDays()
+        {
+            using (Server server = new Server())
+            {
+                server.Start(Path.Combine(PlayerRun.RepoRoot(), "Assets"));
+                using (LobbyWeb web = new LobbyWeb(server, 0))
+                {
+                    LobbyApi.Register(server, web);
+                    IslandApi.Register(server, web);
+                    User newer = server.m_users.Login(3, string.Empty, 0);
+                    User other = Lobby.NewUser(server);
+
+                    // Day 1, and a second login that day.
+                    Authen(web, newer);
+                    Authen(web, other);
+                    Assert.Equal(new[] { 3000, 10, 5 }, Gift(newer, other));
+                    Authen(web, newer);
+                    Assert.Equal(new[] { 3000, 10, 5 }, Gift(newer, other));
+
+                    // Day 2 gives its own goods; a player who has gained experience gets none.
+                    newer.m_dtLastAuthen = other.m_dtLastAuthen = DateTime.Now.Date.AddDays(-1);
+                    User played = server.m_users.Login(3, string.Empty, 0);
+                    played.m_iExp = 1;
+                    played.m_iLoginDay = 1;
+                    played.m_dtLastAuthen = newer.m_dtLastAuthen;
+                    played.m_iMoney = other.m_iMoney;
+                    Authen(web, newer);
+                    Authen(web, other);
+                    Authen(web, played);
+                    Assert.Equal(new[] { 8000, 30, 15 }, Gift(newer, other));
+                    Assert.Equal(other.m_iMoney, played.m_iMoney);
+
+                    // The gift has three days: the fourth gives nothing.
+                    newer.m_iLoginDay = other.m_iLoginDay = 3;
+                    newer.m_dtLastAuthen = other.m_dtLastAuthen = DateTime.Now.Date.AddDays(-1);
+                    Authen(web, newer);
+                    Authen(web, other);
+                    Assert.Equal(new[] { 8000, 30, 15 }, Gift(newer, other));
+                }
+            }
+        }
+    }
+}
