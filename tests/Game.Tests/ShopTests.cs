@@ -316,7 +316,11 @@ namespace Game.Tests
                 Assert.DoesNotContain("BY_AlertPanel", Player.Commands.Show());
                 Happy_BuYu.GlobalVO.UI_DebugInfo.isTest_KeyCodeEscape = true;
                 commands.Run("key Escape");
-                commands.Run("wait 0.5");
+                // (the alert waits for the server's answer to the relief check)
+                for (int i = 0; i < 10 && !Player.Commands.Show().Contains("BY_AlertPanel"); i++)
+                {
+                    commands.Run("wait 0.5");
+                }
                 Assert.Contains("messageContent: Free relief gold is waiting for you. Do you really want to leave now?", Player.Commands.Show());
                 commands.Run("click " + Lobby.AlertOk);
                 commands.Run("wait 1");
