@@ -3,8 +3,9 @@
 // fish swimming, the players at the table and their cannons, the place a player takes, bets and
 // their unlocking, the cannon fired with, shots and the fish they catch, the heartbeat with the
 // level's frame (a level over starts again; a boss comes into each level) and the player's level;
-// props, skills, relief, the award pool's lottery and shouts. Bodies are plain and start
-// with their one-byte type; multi-byte fields are in host order.
+// props, skills, relief, the award pool's lottery and shouts; a fast match's shots, points and
+// end (FastMatch). Bodies are plain and start with their one-byte type; multi-byte fields are in
+// host order.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,6 +47,8 @@ namespace GameServer
         private const int BOSS_FRAME = 200;
         /// <summary> UdpShotFailNoticeDef.cFailType: the shot is refused, the client shows the real gold </summary>
         private const byte SHOT_FAIL_RESYNC = 2;
+        /// <summary> UdpShotFailNoticeDef.cFailType: a match shot refused, none left; the client shows its shots </summary>
+        private const byte SHOT_FAIL_NO_SHOTS = 1;
         /// <summary> Experience a level takes </summary>
         private const int EXP_PER_LEVEL = 100;
         /// <summary> UseEquipmentReq.cErrorType: the cannon is not the player's, or the one taken off is not equipped </summary>
@@ -255,6 +258,7 @@ namespace GameServer
             }
             conn.Send(PLAYER_EXTRA_INFO_NOTICE, ExtraInfo(seat));
             conn.Send(EXTRA_INFO_RES, MyselfExtra(seat.m_user));
+            m_rooms.m_match.Seated(seat);
         }
 
         /// <summary>
@@ -377,7 +381,8 @@ namespace GameServer
             {
                 return;
             }
-            if (Array.IndexOf(BY_GlobalData.m_allBet, (int)req.cBetValue) >= 0 && req.cBetValue <= seat.m_user.m_iGunBetValue)
+            int iTurnBet = m_rooms.m_match.TurnBet(seat.m_user);
+            if (iTurnBet > 0 ? req.cBetValue == iTurnBet : Array.IndexOf(BY_GlobalData.m_allBet, (int)req.cBetValue) >= 0 && req.cBetValue <= seat.m_user.m_iGunBetValue)
             {
                 seat.m_iBet = (int)req.cBetValue;
             }
@@ -497,6 +502,20 @@ namespace GameServer
                 return;
             }
             User user = seat.m_user;
+            if (m_rooms.m_match.Of(user) != null)
+            {
+                // A match shot costs one of the match's shots, no gold.
+                if (!m_rooms.m_match.Fire(user))
+                {
+                    conn.Send(SHOT_FAIL_NOTICE, new UdpShotFailNoticeDef { cPos = (byte)seat.m_iPos, cShotID = req.cShotID, cFailType = SHOT_FAIL_NO_SHOTS });
+                    return;
+                }
+                seat.m_dicShots[req.cShotID] = seat.m_iBet;
+                req.cPos = (byte)seat.m_iPos;
+                req.usBetValue = (ushort)seat.m_iBet;
+                ToTable(seat.m_table, SHOT, req);
+                return;
+            }
             int iCost = seat.m_iBet * Math.Max(1, (int)req.cShotLevel) * Math.Max(1, (int)req.cPenetrateNum);
             if (user.m_iMoney < iCost)
             {
@@ -535,6 +554,8 @@ namespace GameServer
             int iFrame = table.Frame();
             int iAwardFish = seat.m_user.m_iAwardFish;
             int iAwardPool = seat.m_user.m_iAwardPool;
+            FastMatch.Match match = m_rooms.m_match.Of(seat.m_user);
+            int iPoint = match != null ? match.m_dicPoints[seat.m_user] : 0;
             List<UdpShotDeadFishInfoDef> caught = new List<UdpShotDeadFishInfoDef>();
             for (int i = 0; i < req.cFishNum && bShot; i++)
             {
@@ -555,9 +576,12 @@ namespace GameServer
             {
                 Console.WriteLine("FishChildServer user " + seat.m_user.m_iUserId + " catches " + caught.Count + " fish, gold " + seat.m_user.m_iMoney);
             }
+            // A match shot (cIsMatchShot 0) carries the points before its catch, which the client
+            // adds itself, and the shots left.
             List<object> parts = new List<object>();
-            parts.Add(new UdpShotNetReqDef { cPos = (byte)seat.m_iPos, cShotID = req.cShotID, usBetValue = (ushort)iBet, cIsMatchShot = 1, cFishNum = (byte)caught.Count,
-                cPhoneAwardFishNumAdd = (byte)(seat.m_user.m_iAwardFish - iAwardFish), uiPhoneAwardPoolAdd = (uint)(seat.m_user.m_iAwardPool - iAwardPool) });
+            parts.Add(new UdpShotNetReqDef { cPos = (byte)seat.m_iPos, cShotID = req.cShotID, usBetValue = (ushort)iBet, cIsMatchShot = (byte)(match != null ? 0 : 1), cFishNum = (byte)caught.Count,
+                cPhoneAwardFishNumAdd = (byte)(seat.m_user.m_iAwardFish - iAwardFish), uiPhoneAwardPoolAdd = (uint)(seat.m_user.m_iAwardPool - iAwardPool),
+                usCurMatchPoint = (ushort)iPoint, usCurMatchShotNum = (ushort)(match != null ? match.m_dicShots[seat.m_user] : 0) });
             parts.AddRange(caught.ConvertAll(c => (object)c));
             byte[] reply = LobbyWeb.Join(parts.ToArray());
             foreach (FishTable.Seat other in table.m_seats)
@@ -566,6 +590,10 @@ namespace GameServer
                 {
                     other.m_child.SendBytes(HIT, (byte[])reply.Clone());
                 }
+            }
+            if (match != null && caught.Count > 0)
+            {
+                m_rooms.m_match.Ranks(table);
             }
         }
 
@@ -579,6 +607,11 @@ namespace GameServer
             int iMultiple = m_rooms.m_level.Multiple(fish.iFishType);
             seat.m_table.m_setCaught.Add(fish.iMainID);
             User user = seat.m_user;
+            if (m_rooms.m_match.Score(user, iMultiple * iBet))
+            {
+                // In a match the catch scores points, no gold.
+                return new UdpShotDeadFishInfoDef { iFishMainID = (uint)fish.iMainID, cFishSubID = cSubID, sFishType = (ushort)fish.iFishType };
+            }
             user.m_iMoney += iMultiple * iBet;
             seat.m_dtBroke = DateTime.MinValue;
             if (iMultiple >= AWARD_FISH_MULTIPLE)
@@ -977,6 +1010,7 @@ namespace GameServer
         {
             lock (m_rooms)
             {
+                m_rooms.m_match.Tick();
                 foreach (FishTable table in m_rooms.m_tables)
                 {
                     if (!Serves(table))

@@ -1,7 +1,7 @@
-// Stand-in for the game's servers: the fishing room behind the game port the login lists. Its
-// tables are shared by the room-list server (one port below the game port), the game server (the
-// game port) and the fish child servers (game port + 2 + (table - 1) / MAX_TABLE_FOR_ONE_PORT),
-// as the client computes those ports.
+// Stand-in for the game's servers: the fishing room behind the game port the login lists, and
+// the fast matches played there. Its tables are shared by the room-list server (one port below
+// the game port), the game server (the game port) and the fish child servers (game port + 2 +
+// (table - 1) / MAX_TABLE_FOR_ONE_PORT), as the client computes those ports.
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +20,8 @@ namespace GameServer
         public readonly FishLevel m_level;
         /// <summary> What the room sells and its skills cost </summary>
         public readonly FishProps m_props;
+        /// <summary> The fast matches played in the room </summary>
+        public readonly FastMatch m_match;
         /// <summary> Decides the catches </summary>
         public Random m_rnd = new Random();
         public readonly RoomListServer m_roomList;
@@ -30,6 +32,7 @@ namespace GameServer
         {
             m_level = new FishLevel(server.AssetsDir);
             m_props = new FishProps(server.AssetsDir);
+            m_match = new FastMatch(this, server.AssetsDir);
             for (int i = 0; i < TABLE_NUM; i++)
             {
                 m_tables[i] = new FishTable(i + 1);

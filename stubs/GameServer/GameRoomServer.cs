@@ -1,5 +1,6 @@
 // Stand-in for the game's fishing-room server (the game port the login lists): authentication of
-// a user who started a game in the lobby, the room's extra data, sitting down at a table, the
+// a user who started a game in the lobby, the room's extra data (a player signed up for a fast
+// match learns its room type and waits for the match, FastMatch), sitting down at a table, the
 // table's roster, the latency probe and the player's leaving; the room's world chat and the
 // shouts (pinned notices) players paid for on the fish child port; the player's account as it is
 // now, which the client asks for after a purchase. Multi-byte fields of the base
@@ -80,6 +81,7 @@ namespace GameServer
         protected override void OnClose(Connection conn)
         {
             m_listChatOn.Remove(conn);
+            m_rooms.m_match.Leave(conn);
             Leave(conn);
         }
 
@@ -138,7 +140,16 @@ namespace GameServer
             }
             props.Insert(0, new BuYuUserPropInfoResDef { iAllPropNum = props.Count });
             conn.SendBytes(BY_Commons.ASK_USER_PROP_INFO_RES, LobbyWeb.Join(props.ToArray()));
+            if (user.m_iFastMatchType != 0)
+            {
+                // A signed-up player enters the fast match's room: it waits there for the match.
+                conn.Send(BY_Commons.FISH_MAIN_ADD_ON_RES, new ServerExtraInfoResDef { iGameRoomType = user.m_iFastMatchType });
+            }
             SendFishMain(conn, BY_Commons.ASK_PLAYER_EXTRA_INFO_RES);
+            if (user.m_iFastMatchType != 0)
+            {
+                m_rooms.m_match.Join(user, conn);
+            }
         }
 
         /// <summary> The user's cannons (the fish scene skins are not weapons), the equipped one marked used. </summary>
@@ -340,9 +351,10 @@ namespace GameServer
 
         /// <summary>
         /// The seated player's account as it is now (gold, diamonds, coupons, VIP, top-up total)
-        /// with its cannons: the client asks after a purchase until it sees the goods arrive.
+        /// with its cannons: the client asks after a purchase until it sees the goods arrive; a
+        /// fast match's prize is sent so.
         /// </summary>
-        private void AccountInfo(Connection conn)
+        public void AccountInfo(Connection conn)
         {
             FishTable.Seat seat = conn.m_user != null ? m_rooms.SeatOf(conn.m_user) : null;
             if (seat == null || seat.m_main != conn)

@@ -10,8 +10,8 @@ namespace GameServer
 {
     public static class LoginApi
     {
-        /// <summary> The fish-room servers the login reply lists: room type (sIfFreeRoom), room id. </summary>
-        private static readonly int[,] ROOMS = { { 4, 1 }, { 5, 2 }, { 6, 3 }, { 7, 4 }, { 10, 5 }, { 10, 6 } };
+        /// <summary> The fish-room servers the login reply lists: room type (sIfFreeRoom), room id; the fast match's tiers (20..23) too. </summary>
+        private static readonly int[,] ROOMS = { { 4, 1 }, { 5, 2 }, { 6, 3 }, { 7, 4 }, { 10, 5 }, { 10, 6 }, { 20, 7 }, { 21, 8 }, { 22, 9 }, { 23, 10 } };
         public const int GAME_PORT = 5701;
 
         public static void Register(Server server, LobbyWeb web)

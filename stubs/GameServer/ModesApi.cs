@@ -107,12 +107,15 @@ namespace GameServer
             public readonly List<TimeIntervalAttri> m_lisTime = new List<TimeIntervalAttri>();
             /// <summary> Room types the room table marks open </summary>
             public readonly List<int> m_lisOpenRoom = new List<int>();
+            /// <summary> Seconds a match runs (time_FastMatch) </summary>
+            public int m_iSeconds;
 
             public FastMatchConf(string assetsDir)
             {
                 string dir = Path.Combine(assetsDir, "Games_Resource/BY/Common/config");
                 ConfFileReader reader = new ConfFileReader();
                 reader.LoadStr(File.ReadAllText(Path.Combine(dir, "speedMatchCof.xml")));
+                m_iSeconds = reader.GetInt("info", "time_FastMatch", 300);
                 for (int i = 1; i <= 20; i++)
                 {
                     string[] time = reader.GetString("time", "index_" + i, string.Empty).Split('\t');
@@ -130,6 +133,11 @@ namespace GameServer
                             iTicketPrice = int.Parse(match[2]),
                             iGunMinBet = int.Parse(match[3]),
                         };
+                        if (match.Length >= 6)
+                        {
+                            attri.lisAwardIDs.AddRange(Array.ConvertAll(match[4].Split('|'), int.Parse));
+                            attri.lisAwardNums.AddRange(Array.ConvertAll(match[5].Split('|'), int.Parse));
+                        }
                         m_dicMatch[attri.iRoomType] = attri;
                     }
                 }

@@ -103,6 +103,9 @@ namespace GameServer
         // m_iMinerEnergy), the last level passed, each passed level's best score, the miner props
         // (prop id, count), the level being played (0 none) and the extensions bought in it.
         public int m_iFastMatchType;
+        /// <summary> The last fast match's points and rank </summary>
+        public int m_iFastMatchPoint;
+        public int m_iFastMatchRank;
         public long m_lMinerEnergyStartTime;
         public int m_iMinerMaxRound;
         public Dictionary<int, int> m_dicMinerScore = new Dictionary<int, int>();

@@ -2,15 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using GameServer;
+using Happy_BuYu.Game;
+using Happy_BuYu.Util;
+using PokerUtil;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// The game modes: the fast match sign-up of its mode tab (46); the golden miner (47), whose
-    /// tab is locked ("not open yet"), through its day task, with the strengthening and skills of
-    /// its map (31); the aquarium (48), locked with no other entry; and the rules the server keeps.
+    /// The game modes: the fast match (46), signed up for from its mode tab and played in the
+    /// fishing room; the golden miner (47), whose tab is locked ("not open yet"), through its day
+    /// task, with the strengthening and skills of its map (31); the aquarium (48), locked with no
+    /// other entry; and the rules the server keeps.
     /// </summary>
     public class ModesTests
     {
@@ -133,6 +138,115 @@ namespace Game.Tests
             Assert.Equal(ModesApi.SIGNUP_NO_MONEY, ModesApi.SignUpFastMatch(conf, poor, 21, noon));
             Assert.Equal(1999, poor.m_iMoney);
             Assert.Equal(0, poor.m_iFastMatchType);
+        }
+
+        [Fact]
+        public void FastMatchIsPlayedInTheRoomAndPaysItsRanks()
+        {
+            Server server;
+            User user;
+            PlayerRun run = RoomTests.Run(out server, out user);
+            using (server)
+            {
+                FishRooms rooms = RoomApi.Rooms(server);
+                rooms.m_rnd = new RoomTests.Sure();
+                rooms.m_match.m_iSeconds = 25;
+                user.m_iMoney = 1200;
+                // Not the day's first entry: no daily reward.
+                user.m_dtLastAuthen = DateTime.Now.Date;
+                user.m_iLoginDay = 1;
+                // Six players wait for the beginner match already.
+                lock (rooms)
+                {
+                    for (int i = 0; i < 6; i++)
+                    {
+                        rooms.m_match.Join(new User { m_iUserId = 900 + i, m_iFastMatchType = 20 }, null);
+                    }
+                }
+                System.Threading.Tasks.Task<string> task = System.Threading.Tasks.Task.Run(() => run.Run(RoomTests.Script(
+                    Modes + "btn_Mode2", "wait 1", "click " + SignUp + "btn_SignUp", "wait 7", "show",
+                    "wait 17", "touch 480 400 5", "wait 1", "show", "wait 10", "show",
+                    "click " + Lobby.Info + "UI_FastMatchResult/confirm_btn", "wait 5", "show")));
+                // The player waits a while, then the eighth player comes and the match starts.
+                while (!task.IsCompleted && !rooms.m_match.m_lisMatch.Exists(m => m.m_lisPlayers.Contains(user)))
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+                System.Threading.Thread.Sleep(9000);
+                int iMoney;
+                lock (rooms)
+                {
+                    iMoney = user.m_iMoney;
+                    rooms.m_match.Join(new User { m_iUserId = 906, m_iFastMatchType = 20 }, null);
+                }
+                string[] shows = Shows(task.Result);
+                Assert.Contains("lab_PeopleCount: 7/8\n", shows[1]);
+                // In the match: its bar counts the shots down from the turn's 1000 and the catches score.
+                Match bar = Regex.Match(shows[2], @"UI_FastMatchRanking\n  lab_rank: 1\n  lab_point: (\d+)\n  lab_shotNum: (\d+)\n");
+                Assert.True(bar.Success, "no match bar");
+                Assert.True(int.Parse(bar.Groups[1].Value) > 0 && int.Parse(bar.Groups[2].Value) < 1000, bar.Value);
+                // The match is over: first of eight, its points as the server counted them, and the
+                // beginner tier's first prize of 3000 gold, shown in the lobby it returns to.
+                Assert.Equal(1, user.m_iFastMatchRank);
+                Assert.Contains("UI_FastMatchResult\n  lab_point: " + user.m_iFastMatchPoint + "\n", shows[3]);
+                Assert.Equal(iMoney + 3000, user.m_iMoney);
+                Assert.Contains("lab_Gold: " + user.m_iMoney + "\n", shows[4]);
+                Assert.Contains("UI_ModeSelect", shows[4]);
+                Assert.Equal(0, user.m_iFastMatchType);
+            }
+        }
+
+        [Fact]
+        public void FastMatchServerStartsAFullMatchAndLimitsItsShots()
+        {
+            Server server = new Server();
+            server.Start(Assets);
+            using (server)
+            using (RoomTests.Link main = new RoomTests.Link(LoginApi.GAME_PORT, true))
+            using (RoomTests.Link child = new RoomTests.Link(LoginApi.GAME_PORT + 2, false))
+            {
+                FishRooms rooms = RoomApi.Rooms(server);
+                User user = NewUser(server);
+                user.m_iMoney = 1000;
+                user.m_iFastMatchType = 20;
+                user.m_bGameStarted = true;
+                List<User> others = new List<User>();
+                lock (rooms)
+                {
+                    for (int i = 0; i < 7; i++)
+                    {
+                        others.Add(new User { m_iUserId = 900 + i, m_iFastMatchType = 20 });
+                        rooms.m_match.Join(others[i], null);
+                    }
+                    Assert.Null(rooms.m_match.Of(others[0]));
+                }
+                // The eighth player fills the match: it starts, the player sits down with the turn's shots.
+                main.Authen(user, user.m_szToken);
+                main.Receive(9);
+                main.SitDown(0);
+                child.Send(1, new UdpLoginReqDef { iUserID = user.m_iUserId, iTableID = 0, szUserToken = user.m_szToken });
+                Assert.Equal(1000, XConvert.ToObject<QuickMatchExtraInfoNotice>(child.Receive(14)).usQuickMatchShotNum);
+
+                lock (rooms)
+                {
+                    rooms.m_match.Of(user).m_dicShots[user] = 1;
+                }
+                child.Send(5, new UdpShotReqDef { cShotID = 1 });
+                child.Receive(5);
+                child.Send(5, new UdpShotReqDef { cShotID = 2 });
+                Assert.Equal(1, XConvert.ToObject<UdpShotFailNoticeDef>(child.Receive(4)).cFailType);
+                Assert.Equal(1000, user.m_iMoney);
+
+                // Everyone has fired all the shots: the match ends, nobody scored, no prize.
+                lock (rooms)
+                {
+                    others.ForEach(o => rooms.m_match.Of(o).m_dicShots[o] = 0);
+                }
+                child.Receive(20);
+                Assert.Equal(8, user.m_iFastMatchRank);
+                Assert.Equal(0, user.m_iFastMatchType);
+                Assert.Equal(1000, user.m_iMoney);
+            }
         }
 
         [Fact]
