@@ -110,12 +110,30 @@ namespace Game.Tests
             Player.Commands commands = Player.Program.Start(Player.Scenes.Logo, output);
             foreach (string line in RoomTests.Script("click " + Classic, "wait 0.5"))
             {
+                // (what is clicked may wait for a server's answer)
+                for (int i = 0; i < 20 && line.StartsWith("click ") && !Shown(line.Substring(6)); i++)
+                {
+                    commands.Run("wait 0.5");
+                }
                 if (line != "quit")
                 {
                     commands.Run(line);
                 }
             }
             return commands;
+        }
+
+        static bool Shown(string path)
+        {
+            try
+            {
+                Player.Commands.Find(path);
+                return true;
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
         }
 
         [Fact]
