@@ -28,12 +28,6 @@ namespace Game.Tests
             return user.m_dicProps.TryGetValue(iPropId, out num) ? num : 0;
         }
 
-        /// <summary> What each `show` printed, from the first on (index 1). </summary>
-        static string[] Shows(string output)
-        {
-            return output.Split("object MyRoot:");
-        }
-
         [Fact]
         public void BagEquipsAGunSeatAndOpensABoxForGold()
         {
@@ -51,7 +45,7 @@ namespace Game.Tests
                 string output = run.Run(Lobby.Script(user, OpenBag, "wait 1",
                     "click " + Buttons + "BtnEquipGunSeat", "wait 1", "show",
                     "click " + Cell + "1", "click " + Buttons + "BtnSell", "wait 0.5", "click " + Lobby.AlertOk, "wait 1.5", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("goods_name_lab: Bronze Gun Seat\n", shows[1]);
                 Assert.Contains("lab_haveEquip: Equipped", shows[1]);
                 Assert.Equal(606, user.m_iEquipGunSeatId);
@@ -82,7 +76,7 @@ namespace Game.Tests
                 user.m_dicProps[354] = 50;
                 string output = run.Run(Lobby.Script(user, "click " + Lobby.Bottom + "UI_Lb_Bottom/root_LB/btn_Forge", "wait 1", "show",
                     "click " + Forge + "tick_spr_Bg", "click " + Forge + "6/forge_btn", "wait 3.5", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("lab_needMSuff: [ffc027]10[00feb3]/10[-]", shows[1]);
                 Assert.Contains("lab_needSuff: 50[ffeb00]/50[-]", shows[1]);
                 Assert.Contains("messageContent: Forge succeeded! Your cannon is now 1500x.", shows[2]);
@@ -103,7 +97,7 @@ namespace Game.Tests
                 User user = Lobby.NewUser(server);
                 user.m_listEquipment.Add(new EquipmentInfoDef { iUUID = 7, iPropID = 1001, iPropNum = 1, iLevel = 1 });
                 string output = run.Run(Lobby.Script(user, OpenBag, "wait 1", "show", "click " + Buttons + "BtnEquip", "wait 1", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("goods_name_lab: Flame Cannon", shows[1]);
                 Assert.DoesNotContain("lab_haveEquip", shows[1]);
                 Assert.Contains("lab_haveEquip: Equipped", shows[2]);
@@ -128,7 +122,7 @@ namespace Game.Tests
                     "click " + Buttons + "BtnPresent", "wait 0.5",
                     "type " + Give + "userid_input " + other.m_iUserId, "click " + Give + "confirm_btn", "wait 1", "show",
                     "click " + Lobby.AlertOk, "wait 1.5", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("messageContent: You cannot give items to yourself.", shows[1]);
                 Assert.Contains("messageContent: Give 10 Blue Crystal to " + other.m_szNickName + " (ID " + other.m_iUserId + ")?", shows[2]);
                 Assert.Equal(15, Count(user, 350));
@@ -150,7 +144,7 @@ namespace Game.Tests
                 // The bag closes behind the confirmation; the second try has 5 pieces left.
                 string output = run.Run(Lobby.Script(user, OpenBag, "wait 1", decompose, "click " + Lobby.AlertOk, "wait 1", "show", "click " + Lobby.AlertOk,
                     OpenBag, "wait 1", decompose, "click " + Lobby.AlertOk, "wait 1", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("messageContent: Decomposed! You received 30 crystal essence.", shows[1]);
                 Assert.DoesNotContain("Decomposed!", shows[2]);
                 Assert.Equal(5, Count(user, 352));

@@ -23,11 +23,6 @@ namespace Game.Tests
         /// <summary> A swipe to the left, which brings the next island to the centre </summary>
         const string SwipeLeft = "touch 700 360 0.2 400 360";
 
-        static string[] Shows(string output)
-        {
-            return output.Split("object MyRoot:");
-        }
-
         [Fact]
         public void TheIslandsShowTheRoomsTurnOnASwipeAndPlayEntersTheFittingRoom()
         {
@@ -44,7 +39,7 @@ namespace Game.Tests
                 FishTable.Seat seat = RoomTests.RunSeated(run, server, user, RoomTests.Script("click " + Classic, "wait 0.5", "show",
                     SwipeLeft, "wait 1", "show", "click " + Back, "wait 0.5", SwipeLeft, "wait 0.3", "click " + Classic, "wait 0.5", "show",
                     "click " + GoPlay, "wait 5", "show"), out output);
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 // The islands open on the highest room the player may enter.
                 Assert.Contains(Info + "Intermediate room\n  lab_MinGun: 10\n", shows[1]);
                 Assert.Contains("object new_island_bg: tm_parent Camera\n", shows[1]);
@@ -74,7 +69,7 @@ namespace Game.Tests
                     "click " + Lobby.Info + "UI_EverydayLoginGift/gain_btn", "wait 0.5", "show",
                     "click " + Lobby.Info + "UI_SailShowAward/LbFirstPackage/popup/confirm_btn", "wait 2", "show",
                     "click " + Lobby.AlertOk, "wait 5"), out output);
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 // The server gave the first day's gift (3000 gold, 10 diamonds, 5 coupons) at the
                 // login; the top bar shows it once the gift is opened.
                 Assert.Equal(5, user.m_iCoupon);
@@ -97,43 +92,7 @@ namespace Game.Tests
         /// </summary>
         static Player.Commands InProcessIslands(PlayerRun run, StringWriter output)
         {
-            // As ShopTests.InProcessLobby: an earlier lobby in this process is logged out of.
-            if (BY_AlertPanel.m_instance != null)
-            {
-                BY_GlobalData.Clear();
-            }
-            BY_CenterServerManage.m_bReadManConfFile = false;
-            BY_LbMainMediator.ReleaseInstance();
-            EngineHost.Reset();
-            EngineHost.DataPath = run.AssetsDir;
-            EngineHost.PersistentDataPath = Path.Combine(run.m_dir, "persistent");
-            Player.Commands commands = Player.Program.Start(Player.Scenes.Logo, output);
-            foreach (string line in RoomTests.Script("click " + Classic, "wait 0.5"))
-            {
-                // (what is clicked may wait for a server's answer)
-                for (int i = 0; i < 20 && line.StartsWith("click ") && !Shown(line.Substring(6)); i++)
-                {
-                    commands.Run("wait 0.5");
-                }
-                if (line != "quit")
-                {
-                    commands.Run(line);
-                }
-            }
-            return commands;
-        }
-
-        static bool Shown(string path)
-        {
-            try
-            {
-                Player.Commands.Find(path);
-                return true;
-            }
-            catch (ArgumentException)
-            {
-                return false;
-            }
+            return ShopTests.InProcess(run, Player.Scenes.Logo, RoomTests.Script("click " + Classic, "wait 0.5"), output);
         }
 
         [Fact]

@@ -46,5 +46,25 @@ namespace Game.Tests
                 "wait 5",
             }.Concat(then).Concat(new[] { "quit" }).ToArray();
         }
+
+        /// <summary> What each `show` printed, from the first on (index 1). </summary>
+        public static string[] Shows(string output)
+        {
+            return output.Split("object MyRoot:");
+        }
+
+        /// <summary> Whether an active object stands at that scene path (in this process). </summary>
+        public static bool IsShown(string path)
+        {
+            try
+            {
+                Player.Commands.Find(path);
+                return true;
+            }
+            catch (System.ArgumentException)
+            {
+                return false;
+            }
+        }
     }
 }

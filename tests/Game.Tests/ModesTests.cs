@@ -55,12 +55,6 @@ namespace Game.Tests
             "click " + FirstTask + "btn_go", "wait 2",
         };
 
-        /// <summary> What each `show` printed, from the first on (index 1). </summary>
-        static string[] Shows(string output)
-        {
-            return output.Split("object MyRoot:");
-        }
-
         /// <summary> From the map to the first level of the golden miner started. </summary>
         static readonly string[] PlayFirstLevel =
         {
@@ -80,7 +74,7 @@ namespace Game.Tests
                 user.m_iMoney = 1200;
                 string output = run.Run(Lobby.Script(user, Modes + "btn_Mode2", "wait 1", "show",
                     "click " + SignUp + "btn_SignUp", "wait 2"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 // The beginner tier is chosen first: its cannon, fee and prizes.
                 Assert.Contains("lab_Multiple: 1\n", shows[1]);
                 Assert.Contains("lab_Cost: 500\n", shows[1]);
@@ -106,7 +100,7 @@ namespace Game.Tests
                     "click " + SignUp + "btn_Match2", "click " + SignUp + "btn_SignUp", "wait 0.5", "show",
                     "click " + Lobby.AlertOk, "click " + SignUp + "btn_Match1", "click " + SignUp + "btn_SignUp", "wait 0.5", "show",
                     "click " + Lobby.AlertOk, "click " + SignUp + "btn_Match4", "wait 0.5", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("messageContent: Unlock the 10x cannon to join this match.", shows[1]);
                 Assert.Contains("messageContent: You need 500 gold to sign up.", shows[2]);
                 // The elite tier is closed: the intermediate one stays chosen.
@@ -179,7 +173,7 @@ namespace Game.Tests
                     iMoney = user.m_iMoney;
                     rooms.m_match.Join(new User { m_iUserId = 906, m_iFastMatchType = 20 }, null);
                 }
-                string[] shows = Shows(task.Result);
+                string[] shows = Lobby.Shows(task.Result);
                 Assert.Contains("lab_PeopleCount: 7/8\n", shows[1]);
                 // In the match: its bar counts the shots down from the turn's 1000 and the catches score.
                 Match bar = Regex.Match(shows[2], @"UI_FastMatchRanking\n  lab_rank: 1\n  lab_point: (\d+)\n  lab_shotNum: (\d+)\n");
@@ -268,7 +262,7 @@ namespace Game.Tests
                     "click " + Miner + "trans_Normal/btn_OneKeyPass", "wait 3", "show",
                     "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 4", "show",
                 });
-                string[] shows = Shows(run.Run(Lobby.Script(user, script.ToArray())));
+                string[] shows = Lobby.Shows(run.Run(Lobby.Script(user, script.ToArray())));
                 // The golden miner's day task goes to the map; the level played counts for it.
                 Assert.Contains("lab_info: Play 1 golden miner level\n  lab_progress: 0/1\n  lab_count: 500\n", shows[1]);
                 Assert.Contains("panel MyRoot/UI_Root/Camera_UI_Bg/CenterAnchor/UI_MinerMap\n", shows[2]);
@@ -306,7 +300,7 @@ namespace Game.Tests
                     "click " + Miner + "panel_Second/UI_MinerTimeRunningOut/btn_Buy", "wait 0.5", "show",
                     "click " + Lobby.AlertOk, "click " + Miner + "panel_Second/UI_MinerTimeRunningOut/btn_Close", "wait 2", "show",
                 });
-                string[] shows = Shows(run.Run(Lobby.Script(user, script.ToArray())));
+                string[] shows = Lobby.Shows(run.Run(Lobby.Script(user, script.ToArray())));
                 // Time is up while the target fish still swims: more time is offered for diamonds.
                 Assert.Contains("lab_Add: +10s\n", shows[1]);
                 Assert.Contains("lab_Price: 10\n", shows[1]);
@@ -336,7 +330,7 @@ namespace Game.Tests
                 List<string> script = new List<string>(ToMinerMap);
                 script.AddRange(new[] { "click " + Map + "copymapTexture/tf_parent/point_0/go_Point", "wait 1.5", "show" });
                 string output = run.Run(Lobby.Script(user, script.ToArray()));
-                string shows = Shows(output)[1];
+                string shows = Lobby.Shows(output)[1];
                 Assert.Contains("lab_title_num: 1\n", shows);
                 // The friend's best score and the player's own, with the friend's name asked for.
                 Assert.Contains("lb_FriendName: " + friend.m_szNickName + "\n", shows);
@@ -370,7 +364,7 @@ namespace Game.Tests
                     "click " + Skill + "skill_2/btn_learn", "wait 1", "show",
                     "click " + Skill + "btn_close", Bar + "btn_Strengthen", "wait 0.5", "show",
                 });
-                string[] shows = Shows(run.Run(Lobby.Script(user, script.ToArray())));
+                string[] shows = Lobby.Shows(run.Run(Lobby.Script(user, script.ToArray())));
                 // The reset gave the learned level back for 50 diamonds; one point went to skill 2.
                 Assert.Contains("lab_point: 1\n", shows[1]);
                 Assert.Equal(new[] { 0, 1, 0, 0 }, user.m_arrAOSkill);

@@ -25,12 +25,6 @@ namespace Game.Tests
         const string DayTask = Lobby.Info + "UI_DayTask/";
         const string Menu = Lobby.Bottom + "UI_Lb_Bottom/root_LB/";
 
-        /// <summary> What each `show` printed, from the first on (index 1). </summary>
-        static string[] Shows(string output)
-        {
-            return output.Split("object MyRoot:");
-        }
-
         /// <summary> A user past the newbie's first entry (level 1, no experience), for whom the login pop-ups run. </summary>
         static User Player(Server server)
         {
@@ -63,7 +57,7 @@ namespace Game.Tests
                 user.m_iContinousLoginDays = 2;
                 string output = run.Run(Lobby.Script(user, "show", "click " + Gift + "gain_btn", "wait 1", "show", AwardOk, "wait 1", "show",
                     "click " + Gift + "spr_barBg/spr_continue_1", "wait 1", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 int gold = user.m_iMoney - 2000;
                 // The server gave the day's gift at the login; the top bar shows it once claimed.
                 Assert.Contains("lab_Gold: 1000\n", shows[1]);
@@ -85,7 +79,7 @@ namespace Game.Tests
             {
                 User user = Player(server);
                 string output = run.Run(Lobby.Script(user, "show", "click " + Notice + "close_btn", "wait 1", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("lab_title: Welcome to the fishing lobby\n", shows[1]);
                 Assert.Contains("lab_content: Claim your login gift every day.\\nDaily tasks and activities pay out gold and diamonds.\n", shows[1]);
                 Assert.DoesNotContain("UI_LoginNotice", shows[2]);
@@ -106,7 +100,7 @@ namespace Game.Tests
                 string output = run.Run(Lobby.Script(user, "click " + Notice + "close_btn", "wait 1", "click " + Gift + "gain_btn", "wait 1", AwardOk, "wait 1",
                     "click " + Gift + "btn_close", "wait 1.5", "show", "click " + Lobby.Info + "UI_ActivityAdvertisement/btn_Close", "wait 1.5", "show",
                     "click " + Activity + "btn_Close", "wait 1.5", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("CenterAnchor/UI_ActivityAdvertisement\n", shows[1]);
                 Assert.Contains("lb_ActivityName: Login rewards\n", shows[2]);
                 // Poor on the day's first login: the last step asks for relief.
@@ -125,7 +119,7 @@ namespace Game.Tests
             {
                 User user = SeenToday(server);
                 string output = run.Run(Lobby.Script(user, "show", "click " + Lobby.Info + "UI_ActivityAdvertisement/btn_Close", "wait 1.5", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("CenterAnchor/UI_ActivityAdvertisement\n", shows[1]);
                 Assert.DoesNotContain("UI_EverydayLoginGift", shows[1]);
                 Assert.DoesNotContain("UI_ActivityAdvertisement", shows[2]);
@@ -146,7 +140,7 @@ namespace Game.Tests
                 int money = user.m_iMoney;
                 string output = run.Run(Lobby.Script(user, "click " + Menu + "btn_Task", "wait 1", "show",
                     "click " + DayTask + "listView/table/spr_Clone(Clone)/btn_gain", "wait 1", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("lab_info: Log in today\n  lab_progress: 1/1\n  lab_count: 300\n  lab_gain_word: Claim\n", shows[1]);
                 Assert.Contains("lab_info: Fire 200 shots\n  lab_progress: 0/200\n", shows[1]);
                 Assert.Equal(money + 300, user.m_iMoney);
@@ -167,7 +161,7 @@ namespace Game.Tests
                 int money = user.m_iMoney;
                 string output = run.Run(Lobby.Script(user, "click " + Menu + "btn_Activity", "wait 1.5", "show",
                     "click " + Activity + "scroll_List_Vertical/table_Vertical/VerticalItem_01/btn_Get", "wait 1", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("lb_Progress: 1/1\n  lb_ProgressNote: Log in on 1 days\n  lb_Count: 500\n  lab_Get_libpub: Claim\n", shows[1]);
                 Assert.Contains("UI_ShowAwardUI04\n  lb_Count: 500\n", shows[2]);
                 Assert.DoesNotContain("lab_Get_libpub", shows[2]);
@@ -196,7 +190,7 @@ namespace Game.Tests
                 push.Start();
                 string output = run.Run(Lobby.Script(user, "wait 2", "show"));
                 push.Join();
-                Assert.Contains("runningPackLlight_lab(Clone): System：Double gold starts now\n", Shows(output)[1]);
+                Assert.Contains("runningPackLlight_lab(Clone): System：Double gold starts now\n", Lobby.Shows(output)[1]);
             }
         }
 

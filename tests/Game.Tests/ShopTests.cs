@@ -26,6 +26,12 @@ namespace Game.Tests
         /// </summary>
         internal static Player.Commands InProcessLobby(PlayerRun run, User user, StringWriter output)
         {
+            return InProcess(run, "BY_TempLogin", Lobby.Script(user), output);
+        }
+
+        /// <summary> The program run in this process from that scene, through the script but its quit. </summary>
+        internal static Player.Commands InProcess(PlayerRun run, string scene, string[] script, StringWriter output)
+        {
             // A lobby an earlier run left in this process is logged out of, as switching accounts
             // does; the config files are read again and the lobby mediator made again, as at a start.
             if (BY_AlertPanel.m_instance != null)
@@ -37,28 +43,20 @@ namespace Game.Tests
             EngineHost.Reset();
             EngineHost.DataPath = run.AssetsDir;
             EngineHost.PersistentDataPath = Path.Combine(run.m_dir, "persistent");
-            Player.Commands commands = Player.Program.Start("BY_TempLogin", output);
-            foreach (string line in Lobby.Script(user))
+            Player.Commands commands = Player.Program.Start(scene, output);
+            foreach (string line in script)
             {
+                // (what is clicked may wait for a server's answer)
+                for (int i = 0; i < 20 && line.StartsWith("click ") && !Lobby.IsShown(line.Substring(6)); i++)
+                {
+                    commands.Run("wait 0.5");
+                }
                 if (line != "quit")
                 {
                     commands.Run(line);
                 }
             }
             return commands;
-        }
-
-        static bool IsShown(string path)
-        {
-            try
-            {
-                Player.Commands.Find(path);
-                return true;
-            }
-            catch (ArgumentException)
-            {
-                return false;
-            }
         }
 
         /// <summary> LINE pay (infull_type 2); the stand-in's LINE answers cancelled. </summary>
@@ -135,7 +133,7 @@ namespace Game.Tests
                     "click " + Gold10000, "wait 1", "show", "click " + Lobby.AlertOk,
                     "click " + Gold10000, "wait 1", "show", "click " + Lobby.AlertOk,
                     "click " + Gold10000, "wait 1", "show"));
-                string[] shows = output.Split("object MyRoot:");
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("messageContent: Exchange complete! You got [ffff00]15000 gold", shows[1]);
                 Assert.Contains("messageContent: Exchange complete! You got [ffff00]10000 gold", shows[2]);
                 // 5 coupons left: refused, and the coupon page opens instead.
@@ -166,7 +164,7 @@ namespace Game.Tests
                 User user = Lobby.NewUser(server);
                 user.m_iMonthCardDays = 3;
                 string output = run.Run(Lobby.Script(user, LoginPopUps.Concat(new[] { "show", "click " + Lobby.Info + "UI_MonthCard/btn_gain", "wait 0.5", "show" }).ToArray()));
-                string[] shows = output.Split("object MyRoot:");
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("lab_day: 3", shows[1]);
                 Assert.Contains("lab_gain_word: Claim", shows[1]);
                 // The day's award (20000 gold, 20 diamonds) was given with the login and shows once claimed
@@ -191,7 +189,7 @@ namespace Game.Tests
                 user.m_iTotalInfullNum = 3000;
                 string output = run.Run(Lobby.Script(user, "click " + TopBar + "btn_FirstPay", "wait 1", "show",
                     "click " + Lobby.Info + "UI_Vip/charge_btn", "wait 1", "show"));
-                string[] shows = output.Split("object MyRoot:");
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("lab_vip: 2", shows[1]);
                 Assert.Contains("lab_b_viplv_L: 2", shows[1]);
                 Assert.Contains("lab_b_exp: 3000/10000", shows[1]);
@@ -214,7 +212,7 @@ namespace Game.Tests
                 user.m_iGunBetValue = 50;
                 string output = run.Run(Lobby.Script(user, "click " + TopBar + "spr_HeadBg", "wait 0.5", "show",
                     "click " + TopBar + "spr_HeadBg", "wait 0.5", "show"));
-                string[] shows = output.Split("object MyRoot:");
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("lab_User: " + user.m_iUserId, shows[1]);
                 Assert.Contains("lab_Pao: 50", shows[1]);
                 Assert.DoesNotContain("UI_Lb_Top2", shows[2]);
@@ -304,7 +302,7 @@ namespace Game.Tests
                 string[] closers = { "UI_LoginNotice/close_btn", "UI_ActivityAdvertisement/btn_Close", "UI_CustomizeActivity/btn_Close" };
                 for (int i = 0; i < 10 && Happy_BuYu.GlobalVO.LoginGameOpenUI.isForbidClick; i++)
                 {
-                    foreach (string closer in closers.Where(c => IsShown(Lobby.Info + c)))
+                    foreach (string closer in closers.Where(c => Lobby.IsShown(Lobby.Info + c)))
                     {
                         commands.Run("click " + Lobby.Info + closer);
                     }

@@ -25,12 +25,6 @@ namespace Game.Tests
         const string OpenMail = "click " + Lobby.Top + "UI_Lb_Top/btn_Message";
         const string Login = Lobby.Info + "UI_Login/stretch/login/";
 
-        /// <summary> What each `show` printed, from the first on (index 1). </summary>
-        static string[] Shows(string output)
-        {
-            return output.Split("object MyRoot:");
-        }
-
         /// <summary> The gold the lobby's top bar shows. </summary>
         static int Gold(string show)
         {
@@ -66,7 +60,7 @@ namespace Game.Tests
                 friend.m_iMoney = 2500;
                 string give = "click " + Rank + "rankUI/rankPanel/table/Item_clone(Clone)/btnGive";
                 string output = run.Run(Lobby.Script(user, FriendTab, "wait 1", "show", give, "wait 1", "show", give, "wait 0.5", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 // Only the friend is listed, with the invite row after it.
                 Assert.Contains("name_lab: " + friend.m_szNickName + "\n  mo_lab: 2500\n", shows[1]);
                 Assert.Equal(1, shows[1].Split("name_lab: ").Length - 1);
@@ -96,7 +90,7 @@ namespace Game.Tests
                     FriendTab, "wait 1", "click " + Rank + "rankUI/rankPanel/table/item_clone_add", "wait 1", "show",
                     "type " + Search + "searchname " + other.m_iUserId, "click " + Search + "btn_search", "wait 1", "show",
                     "type " + Request + "yanzhenginput Hello there", "click " + Request + "btn_add", "wait 1", "show", "quit");
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("name_lab: " + other.m_szNickName + "\n", shows[1]);
                 Assert.Contains("name_lab: " + third.m_szNickName + "\n", shows[1]);
                 Assert.Contains("lab_name: Send a friend request to [ffff00]Guest10...[ffffff]?", shows[2]);
@@ -124,7 +118,7 @@ namespace Game.Tests
                 string output = run.Run(Lobby.Script(user, "show", OpenMail, "wait 1", "click " + Mail + "btn_2", "wait 1", "show",
                     "click " + MailRow, "wait 1", "show", "click " + Mail + "btn_3", "wait 1", "show",
                     "click " + Mail + "btn_close", "wait 1", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("lab_MessageCount: 1", shows[1]);
                 Assert.Contains("name_lab: Compensation\n  info_lab: Sorry for the downtime\n  lab_count: 300\n", shows[2]);
                 Assert.DoesNotContain("TopAnchor/UI_Lb_Top\n", shows[2]);
@@ -153,7 +147,7 @@ namespace Game.Tests
                 user.m_listMails.Add(SocialApi.Mail.ClubInvite(whales, server.m_users.All().Find(u => u.m_club == whales), "Join the Whales"));
                 string output = run.Run(Lobby.Script(user, OpenMail, "wait 1", "click " + Mail + "btn_2", "wait 1", "show",
                     "click " + MailRow + "/btn_refuse", "wait 1", "show", "click " + MailRow + "/btn_agree", "wait 1", "show"));
-                string[] shows = Shows(output);
+                string[] shows = Lobby.Shows(output);
                 Assert.Contains("info_lab: Join the Sharks\n", shows[1]);
                 Assert.Contains("info_lab: Join the Whales\n", shows[1]);
                 Assert.Contains("lab_tips: You declined the invitation of Sharks.", shows[2]);
