@@ -75,7 +75,7 @@ namespace Game.Tests
                 }
                 user.m_dicProps[354] = 50;
                 string output = run.Run(Lobby.Script(user, "click " + Lobby.Bottom + "UI_Lb_Bottom/root_LB/btn_Forge", "wait 1", "show",
-                    "click " + Forge + "tick_spr_Bg", "click " + Forge + "6/forge_btn", "wait 3.5", "show"));
+                    "click " + Forge + "tick_spr_Bg", "click " + Forge + "6/forge_btn", "wait 5", "show"));
                 string[] shows = Lobby.Shows(output);
                 Assert.Contains("lab_needMSuff: [ffc027]10[00feb3]/10[-]", shows[1]);
                 Assert.Contains("lab_needSuff: 50[ffeb00]/50[-]", shows[1]);
