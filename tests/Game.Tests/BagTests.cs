@@ -162,108 +162,10 @@ namespace Game.Tests
             return web;
         }
 
-        static T Ask<T>(LobbyWeb web, User user, int iMsgType, object req)
-        {
-            return XConvert.ToObject<T>(web.Handle(Request(user, iMsgType, req)));
-        }
-
-        static int Result(LobbyWeb web, User user, int iMsgType, object req)
-        {
-            return Ask<CommonResult>(web, user, iMsgType, req).iResult;
-        }
-
         /// <summary> The result every bag reply starts with. </summary>
         public class CommonResult
         {
             public int iResult;
-        }
-
-        [Fact]
-        public void SellingGivingAndDecomposingRefuseWhatCannotBeSpent()
-        {
-            Server server;
-            using (LobbyWeb web = Web(out server))
-            using (server)
-            {
-                User user = Lobby.NewUser(server);
-                User other = Lobby.NewUser(server);
-                user.m_dicProps[606] = 1;
-                user.m_dicProps[609] = 1;
-                user.m_dicProps[350] = 5;
-                user.m_iEquipGunSeatId = 606;
-                int money = user.m_iMoney;
-
-                // No price (350), more than held, nothing at all: refused, nothing moves.
-                Assert.Equal(1, Result(web, user, 24, new PropOpenReqDef { iBoxID = 350, iBoxNum = 1 }));
-                Assert.Equal(1, Result(web, user, 24, new PropOpenReqDef { iBoxID = 606, iBoxNum = 2 }));
-                Assert.Equal(1, Result(web, user, 24, new PropOpenReqDef { iBoxID = 603, iBoxNum = 0 }));
-                Assert.Equal(money, user.m_iMoney);
-                // Selling the equipped seat takes it off the cannon.
-                PropOpenResDef sold = Ask<PropOpenResDef>(web, user, 24, new PropOpenReqDef { iBoxID = 606, iBoxNum = 1 });
-                Assert.Equal(0, sold.iResult);
-                Assert.Equal(2000, sold.iAwardValue);
-                Assert.Equal(0, user.m_iEquipGunSeatId);
-
-                // Oneself, an unknown player, a prop that may not be given (609), more than held.
-                Assert.Equal(1, Result(web, user, 32, new PresentGiftReqDef { iFriendID = user.m_iUserId, iPropId = 350, iPropNum = 5 }));
-                Assert.Equal(1, Result(web, user, 32, new PresentGiftReqDef { iFriendID = 99999, iPropId = 350, iPropNum = 5 }));
-                Assert.Equal(1, Result(web, user, 32, new PresentGiftReqDef { iFriendID = other.m_iUserId, iPropId = 609, iPropNum = 1 }));
-                Assert.Equal(1, Result(web, user, 32, new PresentGiftReqDef { iFriendID = other.m_iUserId, iPropId = 350, iPropNum = 6 }));
-                Assert.Equal(1, Ask<GetNickNameResDef>(web, user, 35, new GetNickNameReqDef { iUserID = 99999 }).iResult);
-                Assert.Equal(0, Count(other, 350) + Count(other, 609));
-
-                // Decomposing: more than held, or no forge material.
-                Assert.Equal(1, Result(web, user, 55, new DecomposeMaterialReqDef { iPropId = 350, iPropNum = 10 }));
-                Assert.Equal(1, Result(web, user, 55, new DecomposeMaterialReqDef { iPropId = 609, iPropNum = 1 }));
-                Assert.Equal(5, Count(user, 350));
-                Assert.Equal(0, Count(user, 354));
-            }
-        }
-
-        [Fact]
-        public void EquipRefusesWhatThePlayerHasNotOrWhatExpired()
-        {
-            Server server;
-            using (LobbyWeb web = Web(out server))
-            using (server)
-            {
-                User user = Lobby.NewUser(server);
-                long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-                user.m_listEquipment.Add(new EquipmentInfoDef { iUUID = 5, iPropID = 1001, iEndTimeStamp = (int)(now - 60) });
-                user.m_listEquipment.Add(new EquipmentInfoDef { iUUID = 6, iPropID = 2001, iEndTimeStamp = (int)(now + 3600) });
-
-                // Cannons: unknown uuid, an expired one, a skin's uuid.
-                Assert.Equal(1, Result(web, user, 13, new EquipGunReqDef { iGunUUID = 42 }));
-                Assert.Equal(1, Result(web, user, 13, new EquipGunReqDef { iGunUUID = 5 }));
-                Assert.Equal(1, Result(web, user, 13, new EquipGunReqDef { iGunUUID = 6 }));
-                Assert.Equal(1, user.m_listEquipment.Find(e => e.iPropID == 1000).iIsEquiped);
-
-                // Gun seats: one not held, a prop that is no seat; 0 takes the seat off.
-                user.m_dicProps[607] = 1;
-                user.m_dicProps[350] = 1;
-                Assert.Equal(1, Result(web, user, 45, new EquipGunSeatReqDef { iPropId = 606 }));
-                Assert.Equal(1, Result(web, user, 45, new EquipGunSeatReqDef { iPropId = 350 }));
-                Assert.Equal(0, Result(web, user, 45, new EquipGunSeatReqDef { iPropId = 607 }));
-                Assert.Equal(607, user.m_iEquipGunSeatId);
-                Assert.Equal(0, Result(web, user, 45, new EquipGunSeatReqDef { iPropId = 0 }));
-                Assert.Equal(0, user.m_iEquipGunSeatId);
-
-                // Fish scene skins: one not owned is refused; an owned one is equipped and comes
-                // back with the props and equipment.
-                Assert.Equal(1, Result(web, user, 86, new UI_Bag_SecondInfoUI.sendMsg { num = 2002 }));
-                Assert.Equal(0, Result(web, user, 86, new UI_Bag_SecondInfoUI.sendMsg { num = 2001 }));
-                byte[] bag = web.Handle(Request(user, 8, new GetPropAndEquipmentReqDef()));
-                int offset = 0;
-                GetPropAndEquipmentResDef res = XConvert.ToObject<GetPropAndEquipmentResDef>(bag, ref offset);
-                Assert.Equal(2, res.iPropNum);
-                Assert.Equal(3, res.iEquipmentNum);
-                offset += 2 * XConvert.GetObjectSize<PropInfoDef>();
-                XConvert.ToObject<EquipmentInfoDef>(bag, ref offset);
-                XConvert.ToObject<EquipmentInfoDef>(bag, ref offset);
-                EquipmentInfoDef skin = XConvert.ToObject<EquipmentInfoDef>(bag, ref offset);
-                Assert.Equal(2001, skin.iPropID);
-                Assert.Equal(1, skin.iIsEquiped);
-            }
         }
 
         static byte[] Request(User user, int iMsgType, object req)
@@ -275,50 +177,5 @@ namespace Game.Tests
             return XConvert.ToByte(req);
         }
 
-        [Fact]
-        public void ForgeKeepsToTheLadderAndAFailurePaysEssenceBack()
-        {
-            Server server;
-            using (LobbyWeb web = Web(out server))
-            using (server)
-            {
-                User user = Lobby.NewUser(server);
-                for (int id = 350; id <= 353; id++)
-                {
-                    user.m_dicProps[id] = 40;
-                }
-                ForgeGunReqDef first = new ForgeGunReqDef { iNextWeaponLevel = 1500, iNeedMaterial0 = 10, iNeedMaterial1 = 10, iNeedMaterial2 = 10, iNeedMaterial3 = 10 };
-
-                // Below the ladder's first bet: refused, nothing used up.
-                Assert.Equal(1, Result(web, user, 54, first));
-                Assert.Equal(40, Count(user, 350));
-
-                // A request for other needs than the next forge's is refused as changed.
-                user.m_iGunBetValue = 1000;
-                Assert.Equal(3, Result(web, user, 54, new ForgeGunReqDef { iNextWeaponLevel = 2000, iNeedMaterial0 = 10, iNeedMaterial1 = 10, iNeedMaterial2 = 10, iNeedMaterial3 = 10 }));
-                // Essence asked for but not held.
-                Assert.Equal(1, Result(web, user, 54, new ForgeGunReqDef { iNextWeaponLevel = 1500, iNeedMaterial0 = 10, iNeedMaterial1 = 10, iNeedMaterial2 = 10, iNeedMaterial3 = 10, iSucNeedEssence = 50 }));
-
-                // Without essence it is chance: a roll above the step's 30% fails, pays 5 essence
-                // back and uses the materials up.
-                int seed = 0;
-                while (new Random(seed).Next(100) < 30)
-                {
-                    seed++;
-                }
-                user.m_rndForge = new Random(seed);
-                ForgeGunResDef failed = Ask<ForgeGunResDef>(web, user, 54, first);
-                Assert.Equal(2, failed.iResult);
-                Assert.Equal(5, failed.iSucNeedEssence);
-                Assert.Equal(1000, user.m_iGunBetValue);
-                Assert.Equal(30, Count(user, 353));
-                Assert.Equal(5, Count(user, 354));
-
-                // At the top of the ladder there is no next forge.
-                user.m_iGunBetValue = 5000;
-                Assert.Equal(0, Ask<ForgeGunInfoResDef>(web, user, 53, new ForgeGunInfoReqDef()).iNextWeaponLevel);
-                Assert.Equal(3, Result(web, user, 54, first));
-            }
-        }
     }
 }

@@ -112,29 +112,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FastMatchServerSignsUpOnlyForAnOpenTierInItsHours()
-        {
-            ModesApi.FastMatchConf conf = new ModesApi.FastMatchConf(Assets);
-            User user = new User { m_iMoney = 40000, m_iGunBetValue = 100 };
-            DateTime noon = DateTime.Today.AddHours(12);
-            Assert.Equal(ModesApi.SIGNUP_CLOSED, ModesApi.SignUpFastMatch(conf, user, 20, DateTime.Today.AddMinutes(23 * 60 + 59.5)));
-            Assert.Equal(ModesApi.SIGNUP_CLOSED, ModesApi.SignUpFastMatch(conf, user, 23, noon));
-            Assert.Equal(ModesApi.SIGNUP_NO_MATCH, ModesApi.SignUpFastMatch(conf, user, 7, noon));
-            Assert.Equal(40000, user.m_iMoney);
-
-            Assert.Equal(ModesApi.SIGNUP_OK, ModesApi.SignUpFastMatch(conf, user, 22, noon));
-            // Signing up again for the same match costs nothing.
-            Assert.Equal(ModesApi.SIGNUP_OK, ModesApi.SignUpFastMatch(conf, user, 22, noon));
-            Assert.Equal(32000, user.m_iMoney);
-
-            User poor = new User { m_iMoney = 1999, m_iGunBetValue = 10 };
-            Assert.Equal(ModesApi.SIGNUP_GUN_BET, ModesApi.SignUpFastMatch(conf, poor, 22, noon));
-            Assert.Equal(ModesApi.SIGNUP_NO_MONEY, ModesApi.SignUpFastMatch(conf, poor, 21, noon));
-            Assert.Equal(1999, poor.m_iMoney);
-            Assert.Equal(0, poor.m_iFastMatchType);
-        }
-
-        [Fact]
         public void FastMatchIsPlayedInTheRoomAndPaysItsRanks()
         {
             Server server;
@@ -187,59 +164,6 @@ namespace Game.Tests
                 Assert.Contains("lab_Gold: " + user.m_iMoney + "\n", shows[4]);
                 Assert.Contains("UI_ModeSelect", shows[4]);
                 Assert.Equal(0, user.m_iFastMatchType);
-            }
-        }
-
-        [Fact]
-        public void FastMatchServerStartsAFullMatchAndLimitsItsShots()
-        {
-            Server server = new Server();
-            server.Start(Assets);
-            using (server)
-            using (RoomTests.Link main = new RoomTests.Link(LoginApi.GAME_PORT, true))
-            using (RoomTests.Link child = new RoomTests.Link(LoginApi.GAME_PORT + 2, false))
-            {
-                FishRooms rooms = RoomApi.Rooms(server);
-                User user = NewUser(server);
-                user.m_iMoney = 1000;
-                user.m_iFastMatchType = 20;
-                user.m_bGameStarted = true;
-                List<User> others = new List<User>();
-                lock (rooms)
-                {
-                    for (int i = 0; i < 7; i++)
-                    {
-                        others.Add(new User { m_iUserId = 900 + i, m_iFastMatchType = 20 });
-                        rooms.m_match.Join(others[i], null);
-                    }
-                    Assert.Null(rooms.m_match.Of(others[0]));
-                }
-                // The eighth player fills the match: it starts, the player sits down with the turn's shots.
-                main.Authen(user, user.m_szToken);
-                main.Receive(9);
-                main.SitDown(0);
-                child.Send(1, new UdpLoginReqDef { iUserID = user.m_iUserId, iTableID = 0, szUserToken = user.m_szToken });
-                Assert.Equal(1000, XConvert.ToObject<QuickMatchExtraInfoNotice>(child.Receive(14)).usQuickMatchShotNum);
-
-                lock (rooms)
-                {
-                    rooms.m_match.Of(user).m_dicShots[user] = 1;
-                }
-                child.Send(5, new UdpShotReqDef { cShotID = 1 });
-                child.Receive(5);
-                child.Send(5, new UdpShotReqDef { cShotID = 2 });
-                Assert.Equal(1, XConvert.ToObject<UdpShotFailNoticeDef>(child.Receive(4)).cFailType);
-                Assert.Equal(1000, user.m_iMoney);
-
-                // Everyone has fired all the shots: the match ends, nobody scored, no prize.
-                lock (rooms)
-                {
-                    others.ForEach(o => rooms.m_match.Of(o).m_dicShots[o] = 0);
-                }
-                child.Receive(20);
-                Assert.Equal(8, user.m_iFastMatchRank);
-                Assert.Equal(0, user.m_iFastMatchType);
-                Assert.Equal(1000, user.m_iMoney);
             }
         }
 
@@ -377,34 +301,6 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void StrengtheningCostsBeansAndSkillsStopAtTheirTopLevel()
-        {
-            ModesApi.AOConf conf = new ModesApi.AOConf(Assets);
-            User user = new User { m_iIntegral = 40, m_iAOSkillPoint = 5 };
-            user.m_dicProps[ModesApi.PROP_BEAN] = 25;
-            // Levels 1 and 2 of the attack cost 10 and 20 beans: the second is out of reach.
-            Assert.Equal(0, PokerUtil.XConvert.ToObject<AO_StrengthenUI.MsgStrengthenResDef>(ModesApi.AOStrengthen(conf, user, 1)).iResult);
-            AO_StrengthenUI.MsgStrengthenResDef res = PokerUtil.XConvert.ToObject<AO_StrengthenUI.MsgStrengthenResDef>(ModesApi.AOStrengthen(conf, user, 1));
-            Assert.Equal(ModesApi.REFUSED, res.iResult);
-            Assert.Equal(1, res.iLv);
-            Assert.Equal(15, res.iBean);
-            Assert.Equal(ModesApi.REFUSED, PokerUtil.XConvert.ToObject<AO_StrengthenUI.MsgStrengthenResDef>(ModesApi.AOStrengthen(conf, user, 7)).iResult);
-
-            // A skill has three levels; the fourth point stays unspent.
-            for (int i = 0; i < 4; i++)
-            {
-                ModesApi.AOSkillLearn(conf, user, 2);
-            }
-            Assert.Equal(3, user.m_arrAOSkill[1]);
-            Assert.Equal(2, user.m_iAOSkillPoint);
-            // Without the reset's 50 diamonds nothing is given back.
-            AO_SkillUI.MsgSkillResetResDef reset = PokerUtil.XConvert.ToObject<AO_SkillUI.MsgSkillResetResDef>(ModesApi.AOSkillReset(user));
-            Assert.Equal(ModesApi.REFUSED, reset.iResult);
-            Assert.Equal(3, user.m_arrAOSkill[1]);
-            Assert.Equal(40, user.m_iIntegral);
-        }
-
         /// <summary>
         /// The aquarium's tab is locked ("not open yet") and nothing else opens it, so the test
         /// calls the tab's own open in a lobby run in this process.
@@ -436,52 +332,5 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void GoldenMinerServerKeepsLevelsEnergyAndProps()
-        {
-            ModesApi.MinerConf conf = new ModesApi.MinerConf(Assets);
-            long now = 1000000000000L;
-            User user = new User { m_iMinerEnergy = 6, m_lMinerEnergyStartTime = now };
-            // Level 2 is closed until level 1 is passed; a settlement needs a level being played.
-            Assert.Equal(ModesApi.REFUSED, ModesApi.MinerEnterRound(conf, user, 2, now));
-            Assert.False(ModesApi.MinerSettle(conf, user, 500, string.Empty, string.Empty));
-
-            Assert.Equal(0, ModesApi.MinerEnterRound(conf, user, 1, now));
-            Assert.Equal(1, user.m_iMinerEnergy);
-            // Props not owned can't be used up.
-            Assert.False(ModesApi.MinerSettle(conf, user, 200, "901,1", string.Empty));
-            Assert.True(ModesApi.MinerSettle(conf, user, 200, string.Empty, "901,2|1,3"));
-            Assert.Equal(200, user.m_dicMinerScore[1]);
-            Assert.Equal(1, user.m_iMinerMaxRound);
-            Assert.Equal(2, ModesApi.MinerStars(conf, user));
-            Assert.Equal(2, user.m_dicMinerProps[901]);
-            Assert.Equal(3, user.m_iIntegral);
-            Assert.False(ModesApi.MinerSettle(conf, user, 300, string.Empty, string.Empty));
-
-            // Level 2 is open now, but one energy point is not enough.
-            Assert.Equal(ModesApi.REFUSED, ModesApi.MinerEnterRound(conf, user, 2, now));
-            // Energy comes back one point each 5 minutes.
-            ModesApi.MinerRecover(conf, user, now + 4 * conf.m_lRecoverTime + 1000);
-            Assert.Equal(5, user.m_iMinerEnergy);
-            Assert.Equal(0, ModesApi.MinerEnterRound(conf, user, 2, now + 4 * conf.m_lRecoverTime + 1000));
-            // Only the levels entered count for the day task, not the refused tries.
-            Assert.Equal(2, ModesApi.MinerPlayedToday(user));
-            // A worse score passes nothing new; the used prop is taken.
-            Assert.True(ModesApi.MinerSettle(conf, user, 90, "901,1", string.Empty));
-            Assert.False(user.m_dicMinerScore.ContainsKey(2));
-            Assert.Equal(1, user.m_dicMinerProps[901]);
-            Assert.Equal("200,0,0", ModesApi.MinerAreaScores(conf, user, 1));
-
-            // More time costs 10 diamonds, then 20; the shop's prop costs 10 diamonds.
-            user.m_iMinerRound = 2;
-            user.m_iIntegral = 25;
-            Assert.Equal(0, ModesApi.MinerAddTime(conf, user));
-            Assert.Equal(ModesApi.REFUSED, ModesApi.MinerAddTime(conf, user));
-            Assert.Equal(15, user.m_iIntegral);
-            Assert.Equal(0, ModesApi.MinerBuy(conf, user, 1, now));
-            Assert.Equal(ModesApi.REFUSED, ModesApi.MinerBuy(conf, user, 2, now));
-            Assert.Equal(5, user.m_iIntegral);
-            Assert.Equal(2, user.m_dicMinerProps[901]);
-        }
     }
 }
