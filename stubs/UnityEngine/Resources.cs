@@ -142,12 +142,14 @@ namespace UnityEngine
     }
 
     // Prefab text: one GameObject a line, two spaces of indent a level, "name: Component, Component"; "-name" is inactive.
+    // "Component(field=path)" sets a field that the Inspector would: the object at that path under the prefab's root.
     internal static class PrefabText
     {
         internal static GameObject Load(string file, string fallbackName)
         {
             GameObject root = null;
             List<GameObject> stack = new List<GameObject>();
+            List<KeyValuePair<Component, string>> refs = new List<KeyValuePair<Component, string>>();
             int lineNo = 0;
             foreach (string raw in File.ReadAllLines(file))
             {
@@ -186,8 +188,14 @@ namespace UnityEngine
                 stack.Add(go);
                 foreach (string c in comps.Split(','))
                 {
-                    string cn = c.Trim();
+                    string cn = c.Trim(), fields = null;
                     if (cn.Length == 0) continue;
+                    int paren = cn.IndexOf('(');
+                    if (paren > 0 && cn.EndsWith(")", StringComparison.Ordinal))
+                    {
+                        fields = cn.Substring(paren + 1, cn.Length - paren - 2);
+                        cn = cn.Substring(0, paren).Trim();
+                    }
                     Type t = Runtime.FindComponentType(cn);
                     if (t == null || t.IsAbstract)
                     {
@@ -196,10 +204,29 @@ namespace UnityEngine
                     }
                     if (t == typeof(Transform) || go.GetComponent(t) != null && t.IsDefined(typeof(DisallowMultipleComponent), true)) continue;
                     AddTemplateComponent(go, t);
+                    if (fields != null) refs.Add(new KeyValuePair<Component, string>(go.GetComponent(t), fields));
                 }
             }
             if (root == null) root = new GameObject(fallbackName, true);
+            foreach (KeyValuePair<Component, string> r in refs) SetRefs(file, root, r.Key, r.Value);
             return root;
+        }
+
+        static void SetRefs(string file, GameObject root, Component comp, string fields)
+        {
+            foreach (string pair in fields.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] kv = pair.Split('=');
+                System.Reflection.FieldInfo f = comp.GetType().GetField(kv[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                Transform target = kv.Length == 2 ? root.m_transform.Find(kv[1]) : null;
+                if (f == null || target == null)
+                {
+                    Debug.LogWarning(file + ": cannot set " + pair + " of " + comp.GetType().Name);
+                    continue;
+                }
+                if (f.FieldType == typeof(GameObject)) f.SetValue(comp, target.m_gameObject);
+                else f.SetValue(comp, target.GetComponent(f.FieldType));
+            }
         }
 
         static void AddTemplateComponent(GameObject go, Type t)

@@ -209,6 +209,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GoldenMinerPropTakenIntoTheLevelIsUsed()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = MinerUser(server);
+                user.m_dicMinerProps[901] = 1;
+                List<string> script = new List<string>(ToMinerMap);
+                script.AddRange(PlayFirstLevel);
+                // The golden hook is taken into the level before its start.
+                script.Insert(script.Count - 1, "click " + Lobby.Info + "UI_MinerChoiceProp/trans_propList/choiceProp_0");
+                script.Insert(script.Count - 1, "wait 1");
+                script.AddRange(new[]
+                {
+                    "wait 4", "click " + Miner + "trans_Normal/trans_ActiveProp/ActiveProp2(Clone)", "wait 0.5", "show",
+                });
+                string[] shows = Lobby.Shows(run.Run(Lobby.Script(user, script.ToArray())));
+                // The hook works for its 10 s: its slot in the top row counts them down.
+                Assert.Contains("UI_GoldenMiner\n  lab_validTime: 10\n", shows[1]);
+            }
+        }
+
+        [Fact]
         public void GoldenMinerLevelFailsWhenTheTimeRunsOutAndMoreTimeIsRefused()
         {
             Server server;
