@@ -118,6 +118,7 @@ public class AO_SkillUI : BY_BasePanel
             }
             if (AO_Param.skillPoint <= 0)
             {
+                BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_701"));
                 return;
             }
             SendSkillLearn(i + 1);
@@ -177,6 +178,7 @@ public class AO_SkillUI : BY_BasePanel
         MsgSkillLearnResDef res = XConvert.ToObject<MsgSkillLearnResDef>(pMsg, ref iOffset);
         if (res.iResult != 0)
         {
+            BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_701"));
             return;
         }
         AO_Skill skill = AO_SkillData.GetSkillByType(res.iSkillType);
@@ -202,6 +204,7 @@ public class AO_SkillUI : BY_BasePanel
         MsgSkillResetResDef res = XConvert.ToObject<MsgSkillResetResDef>(pMsg, ref iOffset);
         if (res.iResult != 0)
         {
+            BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_101"));
             return;
         }
         for (int i = 0; i < AO_SkillData.m_listSkill.Count; i++)

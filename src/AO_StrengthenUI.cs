@@ -4,6 +4,7 @@ using Happy_BuYu.GlobalVO;
 using Happy_BuYu.Lobby;
 using Happy_BuYu.UITool;
 using PokerCommon.Model.Msg;
+using PokerCommon.Util;
 using PokerUtil;
 
 /// <summary>
@@ -60,6 +61,8 @@ public class AO_StrengthenUI : BY_BasePanel
     {
         base.ShowUI(objEx);
         isSending = false;
+        // The beans are prop 53 among the player's props.
+        AO_Param.bean_Cur = GDUtil.myPlay.GetPropNum(BY_PropManage.g_Bean);
         Refresh();
         PlayUIOpenVClose(0);
     }
@@ -95,8 +98,13 @@ public class AO_StrengthenUI : BY_BasePanel
             AO_StrengthenData.Type_AO_Strengthen type = (AO_StrengthenData.Type_AO_Strengthen)(i + 1);
             AO_StrengthenData next = AO_StrengthenDataConf.GetStrengthenData(type, AO_Param.lvArr_Strengthen[i] + 1);
             // At the top level there is nothing to buy, and beans are not lent.
-            if (next == null || AO_Param.bean_Cur < next.costBean)
+            if (next == null)
             {
+                return;
+            }
+            if (AO_Param.bean_Cur < next.costBean)
+            {
+                BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_700"));
                 return;
             }
             SendStrengthen(i + 1);
@@ -136,9 +144,11 @@ public class AO_StrengthenUI : BY_BasePanel
         MsgStrengthenResDef res = XConvert.ToObject<MsgStrengthenResDef>(pMsg, ref iOffset);
         if (res.iResult != 0 || res.iType < 1 || res.iType > TYPE_COUNT)
         {
+            BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_700"));
             return;
         }
         AO_Param.lvArr_Strengthen[res.iType - 1] = res.iLv;
+        GDUtil.myPlay.UseProp(BY_PropManage.g_Bean, AO_Param.bean_Cur - res.iBean);
         AO_Param.bean_Cur = res.iBean;
         if (UI_Lb_Top.self != null)
         {

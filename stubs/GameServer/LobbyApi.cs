@@ -99,6 +99,9 @@ namespace GameServer
                 iRemainReceiveTimes = user.m_iRemainReceiveTimes,
                 iTotalInfullNum = user.m_iTotalInfullNum,
                 iMonthCardRemainDays = iMonthCardDays,
+                iAOSkillPoint = user.m_iAOSkillPoint,
+                cAOSkillLvArr = Array.ConvertAll(user.m_arrAOSkill, lv => (byte)lv),
+                cAOStrengthenLvArr = Array.ConvertAll(user.m_arrAOStrengthen, lv => (byte)lv),
             });
         }
 

@@ -226,6 +226,8 @@ namespace GameServer
             /// <summary> Levels in config order (the map's order) </summary>
             public readonly List<Level> m_lisLevel = new List<Level>();
             public readonly List<Store> m_lisStore = new List<Store>();
+            /// <summary> Award of a level by its stars ("level,stars"): the props won, the box of its first pass </summary>
+            public readonly Dictionary<string, string[]> m_dicAward = new Dictionary<string, string[]>();
             /// <summary> Price (kind, amount) of the n-th extension of a level, the last one for later ones </summary>
             public readonly List<int[]> m_lisAddTimePrice = new List<int[]>();
             public int m_iEnergyMax;
@@ -262,6 +264,11 @@ namespace GameServer
                     if (addTime.Length >= 2)
                     {
                         m_lisAddTimePrice.Add(Ints(addTime[0]));
+                    }
+                    string[] award = reader.GetString("award", "index_" + i, string.Empty).Split('\t');
+                    if (award.Length >= 4)
+                    {
+                        m_dicAward[award[0] + "," + award[1]] = new[] { award[2], award[3] };
                     }
                 }
             }
@@ -404,21 +411,41 @@ namespace GameServer
         /// <summary>
         /// Settles the level being played: the props used are taken, the ones found in the level
         /// given; a score that earns a star passes the level and is kept when it is the best.
-        /// Then: the props won (none), the params and the box award (none).
+        /// Then: the props won, the params and the box award, both from the config's award of
+        /// the level and its stars (the box on the first pass only), given here.
         /// </summary>
         private static byte[] MinerPassRound(MinerConf conf, User user, BY_MinerNetSender.MsgMinerPassRoundReqDef req)
         {
+            MinerConf.Level level = conf.FindLevel(user.m_iMinerRound);
+            bool bFirst = level != null && !user.m_dicMinerScore.ContainsKey(level.num);
             if (!MinerSettle(conf, user, req.iScore, req.iConsumeProps, req.iAddProps))
             {
                 return BitConverter.GetBytes(REFUSED);
             }
+            string[] award;
+            if (!conf.m_dicAward.TryGetValue(level.num + "," + conf.Stars(level, req.iScore), out award))
+            {
+                award = new[] { string.Empty, string.Empty };
+            }
+            List<int[]> props = PropList(award[0]);
             MemoryStream ms = new MemoryStream();
             BinaryWriter w = new BinaryWriter(ms);
             w.Write(0);
-            w.Write((byte)0);
+            w.Write((byte)props.Count);
+            foreach (int[] prop in props)
+            {
+                GiveMiner(user, prop[0], prop[1]);
+                w.Write(prop[0]);
+                w.Write(prop[1]);
+            }
             w.Write(Encoding.UTF8.GetBytes("{}"));
             w.Write(new byte[256 - 2]);
-            w.Write(new byte[64]);
+            string box = bFirst ? award[1] : string.Empty;
+            foreach (int[] prop in PropList(box))
+            {
+                GiveMiner(user, prop[0], prop[1], user.m_dicProps);
+            }
+            w.Write(Fixed(box, 64));
             w.Flush();
             return ms.ToArray();
         }
@@ -480,8 +507,8 @@ namespace GameServer
             return list;
         }
 
-        /// <summary> Gold (0), diamonds (1), coupons (2), otherwise a miner prop. </summary>
-        private static void GiveMiner(User user, int id, int count)
+        /// <summary> Gold (0), diamonds (1), coupons (2), otherwise a miner prop (or a prop of the given bag). </summary>
+        private static void GiveMiner(User user, int id, int count, Dictionary<int, int> dicProps = null)
         {
             if (id == 0)
             {
@@ -497,9 +524,10 @@ namespace GameServer
             }
             else
             {
+                dicProps = dicProps ?? user.m_dicMinerProps;
                 int have;
-                user.m_dicMinerProps.TryGetValue(id, out have);
-                user.m_dicMinerProps[id] = have + count;
+                dicProps.TryGetValue(id, out have);
+                dicProps[id] = have + count;
             }
         }
 

@@ -184,7 +184,9 @@ namespace Game.Tests
                 {
                     "wait 4", "show",
                     "click " + Miner + "trans_Normal/btn_OneKeyPass", "wait 3", "show",
-                    "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 4", "show",
+                    "wait 2", "click " + Lobby.Info + "UI_ShowAwardUI04/btn_Ok", "wait 1", "show",
+                    "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 5", "show",
+                    "click " + Lobby.Info + "UI_ShowBoxAward/LbFirstPackage/popup/confirm_btn", "wait 1", "show",
                 });
                 string[] shows = Lobby.Shows(run.Run(Lobby.Script(user, script.ToArray())));
                 // The golden miner's day task goes to the map; the level played counts for it.
@@ -195,16 +197,22 @@ namespace Game.Tests
                 Assert.Contains("lb_Level: 1\n", shows[3]);
                 Assert.Contains("lb_RemainingTime: ", shows[3]);
                 Assert.DoesNotContain("lb_RemainingTime: 8\n", shows[3]);
-                // Won: the score (fish bonus for the time left) earns stars; the server keeps it.
-                Assert.Contains("lab_Next_libpub: Next level\n", shows[4]);
+                // Won: the score (fish bonus for the time left) earns one star, whose award (a
+                // golden hook) shows first; the server keeps the score.
+                Assert.Contains("UI_ShowAwardUI04\n  lb_Count: 1\n", shows[4]);
+                Assert.Contains("lab_Next_libpub: Next level\n", shows[5]);
                 Assert.Equal(1, user.m_iMinerMaxRound);
-                Assert.True(user.m_dicMinerScore[1] >= 50);
+                Assert.True(user.m_dicMinerScore[1] >= 50 && user.m_dicMinerScore[1] < 150);
                 Assert.Equal(25, user.m_iMinerEnergy);
                 Assert.Equal(0, user.m_iMinerRound);
-                // Back on the map the next level's entry opens: two target fish in 30 s.
-                Assert.Contains("lab_title_num: 2\n", shows[5]);
-                Assert.Contains("lb_CompletionTime: Catch the target fish within 30 seconds.\n", shows[5]);
-                Assert.Contains("lab_TiLi: 25\n", shows[5]);
+                Assert.Equal(1, user.m_dicMinerProps[901]);
+                // Back on the map the first pass's box: 500 gold and 20 beans.
+                Assert.Contains("UI_ShowBoxAward\n  confirm_lab: Claim\n  lab_Count: 500\n  lab_Count: 20\n", shows[6]);
+                Assert.Equal(20, user.m_dicProps[53]);
+                // Then the next level's entry opens: two target fish in 30 s.
+                Assert.Contains("lab_title_num: 2\n", shows[7]);
+                Assert.Contains("lb_CompletionTime: Catch the target fish within 30 seconds.\n", shows[7]);
+                Assert.Contains("lab_TiLi: 25\n", shows[7]);
             }
         }
 
@@ -288,7 +296,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SkillsAreResetAndLearnedFromTheMinerMapsBottomBar()
+        public void StrengtheningAndSkillsFromTheMinerMapsBottomBar()
         {
             Server server;
             PlayerRun run = Lobby.Run(out server).DevConfig("isShowAdventureDebugBtn=true");
@@ -296,32 +304,46 @@ namespace Game.Tests
             {
                 User user = MinerUser(server);
                 user.m_iIntegral = 60;
+                // 15 beans, and 20 more from the first level's box.
+                user.m_dicProps[53] = 15;
                 user.m_iAOSkillPoint = 1;
                 user.m_arrAOSkill[0] = 1;
                 const string Bar = "click " + Lobby.Bottom + "UI_Lb_Bottom/root_AO/";
-                const string Skill = Lobby.Info + "AO_SkillUI/";
+                const string Up = "click " + Lobby.Info + "AO_StrengthenUI/row_1/btn_up";
+                const string Skill = "click " + Lobby.Info + "AO_SkillUI/";
                 List<string> script = new List<string>(ToMinerMap);
                 script.AddRange(PlayFirstLevel);
                 script.AddRange(new[]
                 {
-                    "wait 4", "click " + Miner + "trans_Normal/btn_OneKeyPass", "wait 3",
-                    "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 4",
+                    "wait 4", "click " + Miner + "trans_Normal/btn_OneKeyPass", "wait 5",
+                    "click " + Lobby.Info + "UI_ShowAwardUI04/btn_Ok", "wait 1",
+                    "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 5",
+                    "click " + Lobby.Info + "UI_ShowBoxAward/LbFirstPackage/popup/confirm_btn", "wait 1",
                     // Back on the map the bottom bar holds the strengthening and the skills.
-                    Bar + "btn_Skill", "wait 0.5",
-                    "click " + Skill + "btn_reset", "wait 1",
-                    "click " + Skill + "skill_2/btn_learn", "wait 1", "show",
-                    "click " + Skill + "btn_close", Bar + "btn_Strengthen", "wait 0.5", "show",
+                    Bar + "btn_Strengthen", "wait 0.5", "show",
+                    Up, "wait 1", Up, "wait 1", "show", Up, "wait 0.5", "show",
+                    "click " + Lobby.AlertOk, "click " + Lobby.Info + "AO_StrengthenUI/btn_close",
+                    Bar + "btn_Skill", "wait 0.5", "show",
+                    Skill + "skill_2/btn_learn", "wait 1", Skill + "skill_2/btn_learn", "wait 0.5", "show",
+                    "click " + Lobby.AlertOk, Skill + "btn_reset", "wait 1", "show",
                 });
                 string[] shows = Lobby.Shows(run.Run(Lobby.Script(user, script.ToArray())));
-                // The reset gave the learned level back for 50 diamonds; one point went to skill 2.
-                Assert.Contains("lab_point: 1\n", shows[1]);
-                Assert.Equal(new[] { 0, 1, 0, 0 }, user.m_arrAOSkill);
-                Assert.Equal(1, user.m_iAOSkillPoint);
+                // The beans held and the first kind's next level for 10 of them.
+                Assert.Contains("AO_StrengthenUI\n  lab_bean: 35\n  lab_lv: 0\n  lab_cost: 10\n", shows[1]);
+                // Twice up: 10 and 20 beans; the third level's 40 are refused.
+                Assert.Contains("AO_StrengthenUI\n  lab_bean: 5\n  lab_lv: 2\n  lab_cost: 40\n", shows[2]);
+                Assert.Contains("messageContent: Not enough beans.", shows[3]);
+                Assert.Equal(2, user.m_arrAOStrengthen[0]);
+                Assert.Equal(5, user.m_dicProps[53]);
+                // The skill point and the learned level of the login; the point goes to skill 2,
+                // then none is left.
+                Assert.Contains("AO_SkillUI\n  lab_point: 1\n  lab_lv: 1\n  lab_lv: 0\n", shows[4]);
+                Assert.Contains("messageContent: No skill points left.", shows[5]);
+                // The reset gives both learned levels back for 50 diamonds.
+                Assert.Contains("AO_SkillUI\n  lab_point: 2\n  lab_lv: 0\n  lab_lv: 0\n", shows[6]);
+                Assert.Equal(new[] { 0, 0, 0, 0 }, user.m_arrAOSkill);
+                Assert.Equal(2, user.m_iAOSkillPoint);
                 Assert.Equal(10, user.m_iIntegral);
-                // The strengthening lists each kind's next level and its price in beans.
-                Assert.Contains("panel " + Lobby.Info + "AO_StrengthenUI\n", shows[2]);
-                Assert.Contains("lab_bean: 0\n", shows[2]);
-                Assert.Contains("lab_cost: 10\n", shows[2]);
             }
         }
 

@@ -164,6 +164,15 @@ namespace Happy_BuYu.Lobby
                 myPlay.m_iRemainReceiveTimes = res.iRemainReceiveTimes;
                 myPlay.havePresentCount = res.iHavePresentCount;
                 myPlay.havePresentCount_max = res.iHavePresentCountMax;
+                AO_Param.skillPoint = res.iAOSkillPoint;
+                for (int i = 0; i < AO_Param.lvArr_Strengthen.Length; i++)
+                {
+                    AO_Param.lvArr_Strengthen[i] = res.cAOStrengthenLvArr[i];
+                }
+                foreach (AO_Skill skill in AO_SkillData.m_listSkill)
+                {
+                    skill.lv = res.cAOSkillLvArr[skill.type - 1];
+                }
 
                 ReadPropAndEquipment(myPlay, pMsg, offset, res.iPropNum, res.iEquipmentNum);
                 myPlay.SetEquipFishSceneBgNum(res.iEquipFishSceneBg);

@@ -45,6 +45,11 @@ namespace Happy_BuYu.Lobby
         public int iRemainReceiveTimes;         // 剩余救济次数
         public int iHavePresentCount;
         public int iHavePresentCountMax;
+        public int iAOSkillPoint;               // 技能点
+        [MyAttribute(4)]
+        public byte[] cAOSkillLvArr;            // 技能等级, 按类型 1..4
+        [MyAttribute(6)]
+        public byte[] cAOStrengthenLvArr;       // 强化等级, 按类型 1..6
         public int iPropNum;
         public int iEquipmentNum;
     }
