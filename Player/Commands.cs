@@ -137,24 +137,44 @@ namespace Player
         /// <summary> Finds an active object by its scene path from a root object ("Root/child/…"). </summary>
         public static GameObject Find(string path)
         {
-            string[] names = path.Split(new[] { '/' }, 2);
+            string[] names = path.Split('/');
             foreach (GameObject root in EngineHost.RootObjects())
             {
                 if (root.name != names[0] || !root.activeInHierarchy)
                 {
                     continue;
                 }
-                if (names.Length == 1)
+                Transform t = root.transform;
+                for (int i = 1; i < names.Length && t != null; i++)
                 {
-                    return root;
+                    t = Step(t, names[i]);
                 }
-                Transform t = root.transform.Find(names[1]);
                 if (t != null && t.gameObject.activeInHierarchy)
                 {
                     return t.gameObject;
                 }
             }
             throw new ArgumentException("no active object at " + path);
+        }
+
+        /// <summary> One step of a path: the child of that name, or with NAME#N the Nth active child of that name (from 0, in child order). </summary>
+        static Transform Step(Transform parent, string step)
+        {
+            int hash = step.LastIndexOf('#');
+            if (hash < 0)
+            {
+                return parent.Find(step);
+            }
+            string name = step.Substring(0, hash);
+            int n = int.Parse(step.Substring(hash + 1));
+            foreach (Transform child in parent)
+            {
+                if (child.name == name && child.gameObject.activeSelf && n-- == 0)
+                {
+                    return child;
+                }
+            }
+            return null;
         }
 
         /// <summary> Every active root object with its active children, then every active panel, by scene path, with the text of its active labels. </summary>

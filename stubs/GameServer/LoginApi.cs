@@ -2,6 +2,7 @@
 // (device active 1, version check 2, login 3, quit 50).
 using System;
 using System.Collections.Generic;
+using System.Text.Json;
 using Happy_BuYu.Lobby;
 using Happy_BuYu.Login;
 using PokerUtil;
@@ -17,21 +18,48 @@ namespace GameServer
         public static void Register(Server server, LobbyWeb web)
         {
             web.On(1, data => BitConverter.GetBytes(0));
-            web.On(2, data => server.m_iVersionAnswer != 0
-                ? LobbyWeb.Refuse(server.m_iVersionAnswer)
-                : XConvert.ToByte(new VersionCheckResDef()));
+            web.On(2, data => VersionCheck(server, XConvert.ToObject<VersionCheckReqDef>(data).szVersion));
             web.On(3, data => Login(server, XConvert.ToObject<UserLoginReqDef>(data)));
             web.On(50, (user, data) => BitConverter.GetBytes(0));
         }
 
-        /// <summary> The user and token, then the fish-room servers; a refused login answers its result code alone. </summary>
+        /// <summary> Maintenance, or a client version below the world file's lowest, refuses; else the login may go on. </summary>
+        private static byte[] VersionCheck(Server server, string szVersion)
+        {
+            if (server.m_bMaintenance)
+            {
+                return LobbyWeb.Refuse((int)BY_LBGlobalParam.BaseErrorCode.MAINTANCE);
+            }
+            if (server.m_szMinVersion != null && Compare(szVersion, server.m_szMinVersion) < 0)
+            {
+                return LobbyWeb.Refuse((int)BY_LBGlobalParam.BaseErrorCode.VERSION_OLD);
+            }
+            return XConvert.ToByte(new VersionCheckResDef());
+        }
+
+        /// <summary> Compares two versions ("V2.0", "2.0.1") by their numbers in turn. </summary>
+        private static int Compare(string a, string b)
+        {
+            string[] x = a.TrimStart('V', 'v').Split('.'), y = b.TrimStart('V', 'v').Split('.');
+            for (int i = 0; i < Math.Max(x.Length, y.Length); i++)
+            {
+                int c = (i < x.Length ? int.Parse(x[i]) : 0).CompareTo(i < y.Length ? int.Parse(y[i]) : 0);
+                if (c != 0)
+                {
+                    return c;
+                }
+            }
+            return 0;
+        }
+
+        /// <summary> The user and token, then the fish-room servers; a banned user's login is refused. </summary>
         private static byte[] Login(Server server, UserLoginReqDef req)
         {
-            if (server.m_iLoginAnswer != 0)
+            User user = server.m_users.Login(req.iPid, req.szQQOpenId, req.guestUserId, LoginName(req.szQQOpenKey));
+            if (user == null)
             {
-                return XConvert.ToByte(new UserLoginResDef { iResult = server.m_iLoginAnswer });
+                return XConvert.ToByte(new UserLoginResDef { iResult = (int)BY_LBGlobalParam.BaseErrorCode.COMMON_ERROR });
             }
-            User user = server.m_users.Login(req.iPid, req.szQQOpenId, req.guestUserId);
             Console.WriteLine("LobbyWeb login pid " + req.iPid + " -> user " + user.m_iUserId);
             List<object> parts = new List<object>();
             parts.Add(new UserLoginResDef { iUserID = user.m_iUserId, szUserToken = user.m_szToken, iLobbyServerNum = ROOMS.GetLength(0) });
@@ -51,6 +79,12 @@ namespace GameServer
                 });
             }
             return LobbyWeb.Join(parts.ToArray());
+        }
+
+        /// <summary> The name an Obnenix login sends: its open key is the JSON array [name, picture]. </summary>
+        private static string LoginName(string szOpenKey)
+        {
+            return szOpenKey != null && szOpenKey.StartsWith("[") ? JsonDocument.Parse(szOpenKey).RootElement[0].GetString() : null;
         }
     }
 }

@@ -1,5 +1,6 @@
-// Stand-in for the game's servers: `dotnet run --project stubs/GameServer` listens on 127.0.0.1 on
-// the ports the config files under Assets/ name, until stdin closes or Ctrl+C.
+// Stand-in for the game's servers: `dotnet run --project stubs/GameServer [-- --world FILE]` reads
+// the world file's starting state (World.cs), then listens on 127.0.0.1 on the ports the config
+// files under Assets/ name, until stdin closes or Ctrl+C.
 using System;
 using System.Threading;
 
@@ -11,6 +12,11 @@ namespace GameServer
         {
             using (Server server = new Server())
             {
+                int iWorld = Array.IndexOf(args, "--world");
+                if (iWorld >= 0)
+                {
+                    World.Load(server, args[iWorld + 1]);
+                }
                 server.Start(Server.FindAssets());
                 Console.WriteLine("GameServer listening on 127.0.0.1: lobby web API " + server.WebPort + ", message server " + server.MessagePort);
                 ManualResetEvent stop = new ManualResetEvent(false);

@@ -10,14 +10,9 @@ namespace GameServer
         /// <summary> Users, kept in memory for the server's lifetime. </summary>
         public readonly Users m_users = new Users();
 
-        /// <summary>
-        /// What the version check answers: 0 accepts, a BY_LBGlobalParam.BaseErrorCode (maintenance,
-        /// version old or expired) refuses with that code.
-        /// </summary>
-        public int m_iVersionAnswer = 0;
-
-        /// <summary> What a login answers: 0 logs the user in, any other value refuses it with that result. </summary>
-        public int m_iLoginAnswer = 0;
+        /// <summary> The world file's answers to the version check: the lowest client version it takes (null any), and maintenance. </summary>
+        public string m_szMinVersion;
+        public bool m_bMaintenance;
 
         public int WebPort { get; private set; }
 

@@ -133,13 +133,19 @@ namespace GameServer
         private readonly object m_lock = new object();
         private readonly Dictionary<int, User> m_byId = new Dictionary<int, User>();
         private readonly Dictionary<string, User> m_byOpenId = new Dictionary<string, User>();
+        /// <summary> The world file's users not yet logged in: by the open id an SDK signs in, and the guests in turn </summary>
+        private readonly Dictionary<string, User> m_worldByOpenId = new Dictionary<string, User>();
+        private readonly List<User> m_listWorldGuests = new List<User>();
+        /// <summary> The user ids whose login is refused (the world file's bans) </summary>
+        public readonly HashSet<int> m_setBanned = new HashSet<int>();
         private int m_iNextId = 10000;
 
         /// <summary>
-        /// A guest comes back with the id the device kept (0 the first time); any other platform
-        /// user by its open id. Each login gets a new token.
+        /// A guest comes back with the id the device kept (0 the first time: the world file's next
+        /// guest, or a new one); any other platform user by its open id (named by the login's name
+        /// the first time). Each login gets a new token; a banned user gets null.
         /// </summary>
-        public User Login(int iPid, string szOpenId, int guestUserId)
+        public User Login(int iPid, string szOpenId, int guestUserId, string szName = null)
         {
             lock (m_lock)
             {
@@ -148,15 +154,47 @@ namespace GameServer
                 {
                     if (guestUserId == 0 || !m_byId.TryGetValue(guestUserId, out user) || user.m_iPid != GUEST_PID)
                     {
-                        user = Create(iPid, string.Empty, "Guest");
+                        user = m_listWorldGuests.Count > 0 ? m_listWorldGuests[0] : Create(iPid, string.Empty);
+                        user.m_szNickName = user.m_szNickName ?? "Guest" + user.m_iUserId;
                     }
                 }
                 else if (!m_byOpenId.TryGetValue(iPid + ":" + szOpenId, out user))
                 {
-                    user = Create(iPid, szOpenId, "Player");
+                    if (!m_worldByOpenId.Remove(szOpenId, out user))
+                    {
+                        user = Create(iPid, szOpenId);
+                    }
+                    user.m_iPid = iPid;
+                    user.m_szNickName = user.m_szNickName ?? szName ?? "Player" + user.m_iUserId;
                     m_byOpenId[iPid + ":" + szOpenId] = user;
                 }
+                if (m_setBanned.Contains(user.m_iUserId))
+                {
+                    return null;
+                }
+                m_listWorldGuests.Remove(user);
                 user.m_szToken = Guid.NewGuid().ToString("N");
+                return user;
+            }
+        }
+
+        /// <summary> A user of the world file: signed in by that open id, or the next guest, or with its token alone. </summary>
+        public User Add(int iUserId, string szOpenId, bool bGuest)
+        {
+            lock (m_lock)
+            {
+                User user = new User { m_iUserId = iUserId, m_iPid = bGuest ? GUEST_PID : 0, m_szOpenId = szOpenId ?? string.Empty };
+                user.m_szNickName = szOpenId == null && !bGuest ? "Player" + iUserId : null;
+                m_byId[iUserId] = user;
+                m_iNextId = Math.Max(m_iNextId, iUserId);
+                if (szOpenId != null)
+                {
+                    m_worldByOpenId[szOpenId] = user;
+                }
+                if (bGuest)
+                {
+                    m_listWorldGuests.Add(user);
+                }
                 return user;
             }
         }
@@ -183,10 +221,9 @@ namespace GameServer
             }
         }
 
-        private User Create(int iPid, string szOpenId, string name)
+        private User Create(int iPid, string szOpenId)
         {
             User user = new User { m_iUserId = ++m_iNextId, m_iPid = iPid, m_szOpenId = szOpenId };
-            user.m_szNickName = name + user.m_iUserId;
             m_byId[user.m_iUserId] = user;
             return user;
         }

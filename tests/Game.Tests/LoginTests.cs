@@ -10,9 +10,13 @@ namespace Game.Tests
         const string Login = "MyRoot/UI_Root/Camera_UI_Info/CenterAnchor/UI_Login/stretch/login/";
         const string AlertOk = "MyRoot/UI_Root/Camera_UI_Top/CenterAnchor/BY_AlertPanel/alert_confirm_btn";
 
-        static Server StartServer(PlayerRun run)
+        /// <summary> The server stand-in, started as `--world FILE` starts it with those lines. </summary>
+        static Server StartServer(PlayerRun run, params string[] world)
         {
             Server server = new Server();
+            string file = System.IO.Path.Combine(run.m_dir, "world.txt");
+            System.IO.File.WriteAllLines(file, world);
+            World.Load(server, file);
             server.Start(run.AssetsDir);
             return server;
         }
@@ -35,12 +39,12 @@ namespace Game.Tests
         public void ObnenixLoginAfterTheProfileAlertEntersTheLobby()
         {
             PlayerRun run = new PlayerRun();
-            using (Server server = StartServer(run))
+            using (Server server = StartServer(run, "user 10001 openid=10001 level=2 gold=2345"))
             {
                 string output = run.Run("wait 7", "click " + Login + "obnenixBtn", "wait 1", "click " + AlertOk, "wait 3", "show", "quit");
                 User user = Assert.Single(server.m_users.All());
-                Assert.Equal("10001", user.m_szOpenId);
-                Assert.Contains("object God:\n", output);
+                Assert.Equal("Obnenix User", user.m_szNickName);
+                Assert.Contains("lab_Gold: 2345", output);
             }
         }
 
@@ -61,11 +65,10 @@ namespace Game.Tests
         public void RefusedVersionShowsTheServersReasonThroughTheAlert()
         {
             PlayerRun run = new PlayerRun();
-            using (Server server = StartServer(run))
+            using (Server server = StartServer(run, "version min=V2.1"))
             {
-                server.m_iVersionAnswer = 94;
                 string output = run.Run("wait 7", "show", "quit");
-                Assert.Contains("messageContent: The server is under maintenance.", output);
+                Assert.Contains("messageContent: This version is out of date. Please update the game.", output);
                 Assert.DoesNotContain("object God:\n", output);
             }
         }
@@ -74,9 +77,8 @@ namespace Game.Tests
         public void RefusedLoginsLockTheGuestLoginAfterFiveFailures()
         {
             PlayerRun run = new PlayerRun().DevConfig("useGuest=true");
-            using (Server server = StartServer(run))
+            using (Server server = StartServer(run, "user 10005 guest", "ban 10005"))
             {
-                server.m_iLoginAnswer = 1;
                 string[] tries = Enumerable.Range(0, 5).SelectMany(i => new[] { "click " + Login + "youkeBtn", "wait 1.5", "click " + AlertOk }).ToArray();
                 string output = run.Run(new[] { "wait 7" }.Concat(tries).Concat(new[] { "click " + Login + "youkeBtn", "wait 0.5", "show", "quit" }).ToArray());
                 Assert.Equal(5, output.Split("发送登录大厅请求").Length - 1);
@@ -87,13 +89,10 @@ namespace Game.Tests
         [Fact]
         public void StandAloneLoginEntersTheLobbyWithTheTypedUser()
         {
-            Server server;
-            PlayerRun run = Lobby.Run(out server);
-            using (server)
+            PlayerRun run = new PlayerRun().Args("--scene", "BY_TempLogin");
+            using (Server server = StartServer(run, "user 10042 token=abc level=2 gold=4321"))
             {
-                User user = Lobby.NewUser(server);
-                user.m_iMoney = 4321;
-                string output = run.Run(Lobby.Script(user, "show"));
+                string output = run.Run(Lobby.Script(server.m_users.Find(10042, "abc"), "show"));
                 Assert.Contains("object God:\n", output);
                 Assert.Contains("lab_Gold: 4321", output);
             }

@@ -453,6 +453,7 @@ namespace Happy_BuYu.Lobby
                 Debug.Log(TAG + "SendVersionCheckReq() 版本校验 " + BY_CenterServerManage.m_szLobbyVersion + "," + GDUtil.globalParams.m_strVersionNum);
             }
             VersionCheckReqDef cSendObj = new VersionCheckReqDef();
+            cSendObj.szVersion = BY_CenterServerManage.m_szLobbyVersion;
             HttpSendMsg(2, cSendObj);
         }
 

@@ -214,6 +214,9 @@ namespace Happy_BuYu.Lobby
                     BY_AlertPanel.m_instance.Display(TextLib.GetText("login_version_old"), TextLib.GetText("alert_001"),
                         BY_LoginMain.QuitGame, false, null, 0, null, 1);
                     break;
+                case (int)BY_LBGlobalParam.BaseErrorCode.TOKEN_EXPIRY:
+                    HandleReqFail(ei.reqType, TextLib.GetText("alert_466"));
+                    break;
                 default:
                     HandleReqFail(ei.reqType, TextLib.GetText("login_fail"));
                     break;

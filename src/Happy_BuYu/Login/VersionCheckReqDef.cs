@@ -10,5 +10,7 @@ namespace Happy_BuYu.Login
     public class VersionCheckReqDef
     {
         public LBMsgHeadDef msgHead = new LBMsgHeadDef();
+        [MyAttribute(32)]
+        public string szVersion;                // 大厅版本
     }
 }
