@@ -23,7 +23,8 @@ namespace Game.Tests
         const string SignUp = Lobby.Info + "UI_FastMatchSignUp/";
         const string Map = "MyRoot/UI_Root/Camera_UI_Bg/CenterAnchor/UI_MinerMap/";
         const string Miner = Lobby.Info + "UI_GoldenMiner/";
-        const string FirstTask = Lobby.Info + "UI_DayTask/listView/table/spr_Clone(Clone)/";
+        /// <summary> The golden miner's day task, the fourth row </summary>
+        const string MinerTask = Lobby.Info + "UI_DayTask/listView/table/spr_Clone(Clone)#3/";
 
         static readonly string Assets = System.IO.Path.Combine(PlayerRun.RepoRoot(), "Assets");
 
@@ -36,23 +37,11 @@ namespace Game.Tests
             return user;
         }
 
-        /// <summary>
-        /// A user whose other day tasks are claimed today, so the golden miner's task heads the
-        /// day-task list (claimed ones sort last).
-        /// </summary>
-        static User MinerUser(Server server)
-        {
-            User user = NewUser(server);
-            user.m_dtTaskDay = DateTime.Now.Date;
-            user.m_listDayTaskGain.AddRange(new[] { 1, 2, 3 });
-            return user;
-        }
-
         /// <summary> From the bottom menu's tasks to the golden miner's map through its task's go button. </summary>
         static readonly string[] ToMinerMap =
         {
             "click " + Lobby.Bottom + "UI_Lb_Bottom/root_LB/btn_Task", "wait 1",
-            "click " + FirstTask + "btn_go", "wait 2",
+            "click " + MinerTask + "btn_go", "wait 2",
         };
 
         /// <summary> From the map to the first level of the golden miner started. </summary>
@@ -175,7 +164,7 @@ namespace Game.Tests
             PlayerRun run = Lobby.Run(out server).DevConfig("isShowAdventureDebugBtn=true");
             using (server)
             {
-                User user = MinerUser(server);
+                User user = NewUser(server);
                 // Shows of the day-task list (before its go button) and of the map it opens.
                 List<string> script = new List<string>(ToMinerMap) { "show" };
                 script.Insert(2, "show");
@@ -215,7 +204,7 @@ namespace Game.Tests
             PlayerRun run = Lobby.Run(out server);
             using (server)
             {
-                User user = MinerUser(server);
+                User user = NewUser(server);
                 List<string> script = new List<string>(ToMinerMap);
                 script.AddRange(PlayFirstLevel);
                 script.AddRange(new[]
@@ -245,7 +234,7 @@ namespace Game.Tests
             PlayerRun run = Lobby.Run(out server);
             using (server)
             {
-                User user = MinerUser(server);
+                User user = NewUser(server);
                 User friend = Lobby.NewUser(server);
                 user.m_iMinerMaxRound = 1;
                 user.m_dicMinerScore[1] = 200;
@@ -270,7 +259,7 @@ namespace Game.Tests
             PlayerRun run = Lobby.Run(out server).DevConfig("isShowAdventureDebugBtn=true");
             using (server)
             {
-                User user = MinerUser(server);
+                User user = NewUser(server);
                 user.m_iIntegral = 60;
                 user.m_iAOSkillPoint = 1;
                 user.m_arrAOSkill[0] = 1;
