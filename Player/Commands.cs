@@ -1,4 +1,4 @@
-// The player's screen and touch: typed commands, one a line (click, type, touch, key, wait, show, quit).
+// The player's screen and touch: typed commands, one a line (click, type, touch, key, press, wait, show, quit).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -46,6 +46,14 @@ namespace Player
                     break;
                 case "touch":
                     Touch(parts.Length > 2 ? (parts[1] + " " + parts[2]).Split(' ') : parts);
+                    break;
+                case "press":
+                    // An OnGUI button of the last frame, by its text (which may hold spaces).
+                    if (!EngineHost.PressButton(line.Substring(parts[0].Length).Trim()))
+                    {
+                        throw new ArgumentException("no GUI button drawn: " + line.Substring(parts[0].Length).Trim());
+                    }
+                    Wait(EngineHost.FrameStep);
                     break;
                 case "wait":
                     Wait(float.Parse(Arg(parts, 1), CultureInfo.InvariantCulture));
@@ -113,13 +121,19 @@ namespace Player
                 throw new ArgumentException("touch X Y SECONDS [X2 Y2]");
             }
             Vector3 point = new Vector3(float.Parse(args[0], CultureInfo.InvariantCulture), float.Parse(args[1], CultureInfo.InvariantCulture), 0f);
-            EngineHost.Pointer(point, true);
-            Wait(float.Parse(args[2], CultureInfo.InvariantCulture));
+            Vector3 to = point;
             if (args.Length >= 5)
             {
-                point = new Vector3(float.Parse(args[3], CultureInfo.InvariantCulture), float.Parse(args[4], CultureInfo.InvariantCulture), 0f);
+                to = new Vector3(float.Parse(args[3], CultureInfo.InvariantCulture), float.Parse(args[4], CultureInfo.InvariantCulture), 0f);
             }
-            EngineHost.Pointer(point, false);
+            // The pointer moves from the first point to the second during the hold, a step a frame.
+            int frames = Math.Max(1, (int)Math.Round(float.Parse(args[2], CultureInfo.InvariantCulture) / EngineHost.FrameStep));
+            for (int i = 0; i < frames; i++)
+            {
+                EngineHost.Pointer(Vector3.Lerp(point, to, (float)i / frames), true);
+                Wait(EngineHost.FrameStep);
+            }
+            EngineHost.Pointer(to, false);
             Wait(EngineHost.FrameStep);
         }
 
@@ -187,6 +201,17 @@ namespace Player
                         }
                     }
                 }
+            }
+            // The labels OnGUI drew in the last frame, under the object of the script that drew them.
+            GameObject drawer = null;
+            foreach (KeyValuePair<GameObject, string> label in EngineHost.GuiLabels())
+            {
+                if (label.Key != drawer)
+                {
+                    drawer = label.Key;
+                    sb.Append("gui ").Append(PathOf(drawer.transform)).Append('\n');
+                }
+                sb.Append("  label: ").Append(label.Value.Replace("\n", "\\n")).Append('\n');
             }
             return sb.ToString();
         }

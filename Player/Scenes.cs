@@ -3,6 +3,7 @@
 using UnityEngine;
 using Happy_BuYu.Lobby;
 using Happy_BuYu.Game;
+using System.Collections.Generic;
 
 namespace Player
 {
@@ -18,6 +19,8 @@ namespace Player
             EngineHost.RegisterScene("BY_Lobby", () => BuildMain<BY_LobbyMain>("God"));
             EngineHost.RegisterScene("BY_Game", BuildGame);
             EngineHost.RegisterScene("BY_TempLogin", BuildTempLogin);
+            EngineHost.RegisterScene("CVRoot", BuildViewer);
+            EngineHost.RegisterScene("Demo", BuildDemo);
         }
 
         /// <summary> Logo scene: the God object with the logo splash script and its two logos, and a camera. </summary>
@@ -49,6 +52,46 @@ namespace Player
             conf.SetActive(false);
             conf.AddComponent<BY_LoadNetConf>().startGo = login;
             conf.SetActive(true);
+        }
+
+        /// <summary>
+        /// The fish model viewer (a tool scene): the main camera orbiting the origin, the role root
+        /// the fish are put under, and CVRoot with its role list (the baked-mesh fish models), the
+        /// first one selected, and its UI: the prev/next fish and action buttons and the fish,
+        /// action and animation-type labels.
+        /// </summary>
+        static void BuildViewer()
+        {
+            GameObject cam = new GameObject("Main Camera");
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
+            cam.AddComponent<CAMViewer>();
+            new GameObject("role");
+            GameObject ui = new GameObject("UI");
+            ui.AddComponent<UIPanel>();
+            foreach (string name in new[] { "btnPreFish", "btnNextFish", "btnPreAct", "btnNextAct" })
+            {
+                Child(ui, name).AddComponent<UIButton>();
+            }
+            foreach (string name in new[] { "label_fish", "label_act", "label_aniType" })
+            {
+                Child(ui, name).AddComponent<UILabel>();
+            }
+            GameObject root = new GameObject("CVRoot");
+            root.SetActive(false);
+            CVRoot cv = root.AddComponent<CVRoot>();
+            cv._RoleList = new List<string> { "4", "5" };
+            cv._roleSel = 0;
+            cv.uiGO = ui;
+            root.SetActive(true);
+        }
+
+        /// <summary> The account SDK's test screen (a tool scene): Demo, beside the SDK's pump and a camera. </summary>
+        static void BuildDemo()
+        {
+            AddCamera();
+            new GameObject("Demo").AddComponent<Demo>();
+            new GameObject("MsgProcessor").AddComponent<LGCoreLite.MsgProcessor>();
         }
 
         /// <summary>

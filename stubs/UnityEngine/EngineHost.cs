@@ -95,6 +95,18 @@ namespace UnityEngine
             Input.Pointer(position, down);
         }
 
+        // Presses the OnGUI button with that text drawn in the last frame (read in the next frame); false if none was drawn.
+        public static bool PressButton(string text)
+        {
+            return GUI.Press(text);
+        }
+
+        // The labels OnGUI drew in the last frame, with the object of the script that drew each.
+        public static IEnumerable<KeyValuePair<GameObject, string>> GuiLabels()
+        {
+            return GUI.LastLabels();
+        }
+
         // OnApplicationQuit to every script; PlayerPrefs are saved.
         public static void Quit()
         {
@@ -115,6 +127,7 @@ namespace UnityEngine
             Resources.ClearCache();
             Time.Reset();
             Input.Reset();
+            GUI.Reset();
             Random.Reset();
             Screen.Reset();
             Camera.s_current = null;

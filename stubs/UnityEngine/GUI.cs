@@ -1,4 +1,7 @@
-// Stand-in for Unity's immediate-mode GUI: nothing is drawn and no button is ever pressed.
+// Stand-in for Unity's immediate-mode GUI: nothing is drawn; the engine calls OnGUI once a frame, the
+// labels and buttons drawn in the last frame are kept, and a button of the last frame is pressed by its text.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class GUIContent
@@ -49,15 +52,69 @@ namespace UnityEngine
         public static int depth { get; set; }
         public static GUISkin skin { get; set; } = new GUISkin();
 
-        public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
+        // The script whose OnGUI runs; the labels and button texts it draws this frame, and the last frame's.
+        internal static MonoBehaviour s_drawing;
+        static List<KeyValuePair<GameObject, string>> s_labels = new List<KeyValuePair<GameObject, string>>();
+        static List<KeyValuePair<GameObject, string>> s_lastLabels = new List<KeyValuePair<GameObject, string>>();
+        static List<string> s_buttons = new List<string>();
+        static List<string> s_lastButtons = new List<string>();
+        static string s_pressed;
+
+        internal static void BeginFrame()
+        {
+            s_labels = new List<KeyValuePair<GameObject, string>>();
+            s_buttons = new List<string>();
+        }
+
+        internal static void EndFrame()
+        {
+            s_drawing = null;
+            s_pressed = null;
+            s_lastLabels = s_labels;
+            s_lastButtons = s_buttons;
+        }
+
+        internal static void Reset()
+        {
+            BeginFrame();
+            EndFrame();
+        }
+
+        // The button with that text, drawn in the last frame, reads as pressed in the next frame's OnGUI.
+        internal static bool Press(string text)
+        {
+            if (!s_lastButtons.Contains(text)) return false;
+            s_pressed = text;
+            return true;
+        }
+
+        internal static bool Pressing() { return s_pressed != null; }
+
+        internal static IEnumerable<KeyValuePair<GameObject, string>> LastLabels() { return s_lastLabels; }
+
+        internal static void DrawLabel(string text)
+        {
+            if (s_drawing != null && !string.IsNullOrEmpty(text)) s_labels.Add(new KeyValuePair<GameObject, string>(s_drawing.gameObject, text));
+        }
+
+        internal static bool DrawButton(string text)
+        {
+            if (text == null) return false;
+            s_buttons.Add(text);
+            if (text != s_pressed) return false;
+            s_pressed = null;
+            return true;
+        }
+
+        public static void Label(Rect position, string text) { DrawLabel(text); }
+        public static void Label(Rect position, string text, GUIStyle style) { DrawLabel(text); }
         public static void Label(Rect position, Texture image) { }
-        public static void Label(Rect position, GUIContent content) { }
-        public static void Box(Rect position, string text) { }
-        public static bool Button(Rect position, string text) { return false; }
-        public static bool Button(Rect position, string text, GUIStyle style) { return false; }
+        public static void Label(Rect position, GUIContent content) { DrawLabel(content.text); }
+        public static void Box(Rect position, string text) { DrawLabel(text); }
+        public static bool Button(Rect position, string text) { return DrawButton(text); }
+        public static bool Button(Rect position, string text, GUIStyle style) { return DrawButton(text); }
         public static bool Button(Rect position, Texture image) { return false; }
-        public static bool Button(Rect position, GUIContent content) { return false; }
+        public static bool Button(Rect position, GUIContent content) { return DrawButton(content.text); }
         public static string TextField(Rect position, string text) { return text; }
         public static string TextArea(Rect position, string text) { return text; }
         public static bool Toggle(Rect position, bool value, string text) { return value; }
@@ -75,11 +132,11 @@ namespace UnityEngine
         public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(); }
         public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption(); }
 
-        public static void Label(string text, params GUILayoutOption[] options) { }
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
+        public static void Label(string text, params GUILayoutOption[] options) { GUI.DrawLabel(text); }
+        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.DrawLabel(text); }
         public static void Label(Texture image, params GUILayoutOption[] options) { }
-        public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
+        public static bool Button(string text, params GUILayoutOption[] options) { return GUI.DrawButton(text); }
+        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.DrawButton(text); }
         public static string TextField(string text, params GUILayoutOption[] options) { return text; }
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
         public static void Space(float pixels) { }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's Input: keys pressed through EngineHost.PressKey are down during the next frame; the
-// pointer (mouse button 0) is held and released through EngineHost.Pointer; no touch.
+// pointer (mouse button 0) is held, moved and released through EngineHost.Pointer; while it is held its motion
+// gives the mouse axes, its vertical motion the scroll wheel; no touch.
 using System;
 using System.Collections.Generic;
 
@@ -12,6 +13,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_up = new HashSet<KeyCode>();
 
         static bool s_pointerWanted, s_pointerHeld, s_pointerWasHeld;
+        static Vector3 s_lastMouse, s_motion;
 
         internal static void Press(KeyCode key) { s_pending.Add(key); }
 
@@ -31,6 +33,8 @@ namespace UnityEngine
             foreach (KeyCode k in s_down) s_up.Remove(k);
             s_pointerWasHeld = s_pointerHeld;
             s_pointerHeld = s_pointerWanted;
+            s_motion = s_pointerHeld && s_pointerWasHeld ? mousePosition - s_lastMouse : Vector3.zero;
+            s_lastMouse = mousePosition;
         }
 
         internal static void EndFrame() { }
@@ -41,7 +45,7 @@ namespace UnityEngine
             s_down.Clear();
             s_up.Clear();
             s_pointerWanted = s_pointerHeld = s_pointerWasHeld = false;
-            mousePosition = Vector3.zero;
+            mousePosition = s_lastMouse = s_motion = Vector3.zero;
         }
 
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
@@ -80,8 +84,18 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; internal set; }
         public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
 
-        public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
+        // Unity's default axes: 0.1 a pixel of motion; a wheel notch (0.1) per 10 pixels up.
+        public static float GetAxis(string axisName)
+        {
+            switch (axisName)
+            {
+                case "Mouse X": return s_motion.x * 0.1f;
+                case "Mouse Y": return s_motion.y * 0.1f;
+                case "Mouse ScrollWheel": return s_motion.y * 0.01f;
+            }
+            return 0f;
+        }
+        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
         public static bool GetButton(string buttonName) { return false; }
         public static bool GetButtonDown(string buttonName) { return false; }
         public static bool GetButtonUp(string buttonName) { return false; }

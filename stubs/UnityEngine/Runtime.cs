@@ -664,6 +664,21 @@ namespace UnityEngine
             {
                 if (mb.m_startCalled && Runnable(mb)) Call(mb, "LateUpdate");
             }
+            // OnGUI after the frame's updates (the GUI stand-in keeps what it draws): once for a
+            // pending button press and again to repaint, else once to repaint.
+            for (int pass = GUI.Pressing() ? 2 : 1; pass > 0; pass--)
+            {
+                GUI.BeginFrame();
+                foreach (MonoBehaviour mb in s_behaviours.ToArray())
+                {
+                    if (mb.m_startCalled && Runnable(mb) && HasMethod(mb, "OnGUI"))
+                    {
+                        GUI.s_drawing = mb;
+                        Call(mb, "OnGUI");
+                    }
+                }
+            }
+            GUI.EndFrame();
 
             // end of frame
             RunCoroutines(true);
