@@ -49,9 +49,10 @@ namespace Player
                     break;
                 case "press":
                     // An OnGUI button of the last frame, by its text (which may hold spaces).
-                    if (!EngineHost.PressButton(line.Substring(parts[0].Length).Trim()))
+                    string button = line.Substring(parts[0].Length).Trim();
+                    if (!EngineHost.PressButton(button))
                     {
-                        throw new ArgumentException("no GUI button drawn: " + line.Substring(parts[0].Length).Trim());
+                        throw new ArgumentException("no GUI button drawn: " + button);
                     }
                     Wait(EngineHost.FrameStep);
                     break;
