@@ -3,6 +3,7 @@
 // One line each, `#` a comment:
 //   user ID [openid=X] [guest] [token=T] [name=N] [gold=N] [diamonds=N] [coupons=N] [level=N]
 //        [exp=N] [props=ID:N,…] [topup=FEN] [monthcard=DAYS] [loginrow=N] [lastlogin=YYYY-MM-DD]
+//        [skillpoints=N]
 //   friends ID ID
 //   mail ID gold=N|diamonds=N|coupons=N|prop=ID:N [name=FROM] [text=the rest of the line]
 //   club ID NAME OWNER
@@ -110,6 +111,7 @@ namespace GameServer
             user.m_iTotalInfullNum = Int(keys, "topup", user.m_iTotalInfullNum);
             user.m_iMonthCardDays = Int(keys, "monthcard", user.m_iMonthCardDays);
             user.m_iContinousLoginDays = Int(keys, "loginrow", user.m_iContinousLoginDays);
+            user.m_iAOSkillPoint = Int(keys, "skillpoints", user.m_iAOSkillPoint);
             if (keys.ContainsKey("lastlogin"))
             {
                 user.m_dtLastAuthen = DateTime.ParseExact(keys["lastlogin"], "yyyy-MM-dd", CultureInfo.InvariantCulture);

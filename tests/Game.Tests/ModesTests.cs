@@ -212,7 +212,7 @@ namespace Game.Tests
             PlayerRun run = Lobby.Run(out server);
             using (server)
             {
-                User user = MinerUser(server);
+                User user = NewUser(server);
                 user.m_dicMinerProps[901] = 1;
                 List<string> script = new List<string>(ToMinerMap);
                 script.AddRange(PlayFirstLevel);
