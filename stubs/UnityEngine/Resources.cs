@@ -141,15 +141,16 @@ namespace UnityEngine
         public Object asset { get { return m_asset; } }
     }
 
-    // Prefab text: one GameObject a line, two spaces of indent a level, "name: Component, Component"; "-name" is inactive.
-    // "Component(field=path)" sets a field that the Inspector would: the object at that path under the prefab's root.
+    // Prefab text: one GameObject a line, two spaces of indent a level, "name: Component, Component"; "-name" is inactive;
+    // "Component(property=value; …)" sets values of the component: a number, a vector "x y z", or (as the Inspector
+    // does) the object at a path under the prefab's root for a GameObject or component field.
     internal static class PrefabText
     {
         internal static GameObject Load(string file, string fallbackName)
         {
             GameObject root = null;
             List<GameObject> stack = new List<GameObject>();
-            List<KeyValuePair<Component, string>> refs = new List<KeyValuePair<Component, string>>();
+            List<KeyValuePair<Component, string>> settings = new List<KeyValuePair<Component, string>>();
             int lineNo = 0;
             foreach (string raw in File.ReadAllLines(file))
             {
@@ -188,12 +189,14 @@ namespace UnityEngine
                 stack.Add(go);
                 foreach (string c in comps.Split(','))
                 {
-                    string cn = c.Trim(), fields = null;
+                    string cn = c.Trim();
                     if (cn.Length == 0) continue;
+                    // "Camera(cullingMask=UI_Bg)": a value the prefab sets (a mask by its layers' names, joined by '|')
+                    string setting = null;
                     int paren = cn.IndexOf('(');
                     if (paren > 0 && cn.EndsWith(")", StringComparison.Ordinal))
                     {
-                        fields = cn.Substring(paren + 1, cn.Length - paren - 2);
+                        setting = cn.Substring(paren + 1, cn.Length - paren - 2);
                         cn = cn.Substring(0, paren).Trim();
                     }
                     Type t = Runtime.FindComponentType(cn);
@@ -203,33 +206,56 @@ namespace UnityEngine
                         continue;
                     }
                     if (t == typeof(Transform) || go.GetComponent(t) != null && t.IsDefined(typeof(DisallowMultipleComponent), true)) continue;
-                    AddTemplateComponent(go, t);
-                    if (fields != null) refs.Add(new KeyValuePair<Component, string>(go.GetComponent(t), fields));
+                    Component added = AddTemplateComponent(go, t);
+                    if (setting != null) settings.Add(new KeyValuePair<Component, string>(added, setting));
                 }
             }
             if (root == null) root = new GameObject(fallbackName, true);
-            foreach (KeyValuePair<Component, string> r in refs) SetRefs(file, root, r.Key, r.Value);
+            // set once the tree is whole, so that a path may name any object of the prefab
+            foreach (KeyValuePair<Component, string> s in settings)
+            {
+                foreach (string one in s.Value.Split(';')) Set(root, s.Key, one.Trim(), file);
+            }
             return root;
         }
 
-        static void SetRefs(string file, GameObject root, Component comp, string fields)
+        static void Set(GameObject root, Component comp, string setting, string where)
         {
-            foreach (string pair in fields.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            int eq = setting.IndexOf('=');
+            string name = eq > 0 ? setting.Substring(0, eq).Trim() : setting;
+            System.Reflection.PropertyInfo p = comp.GetType().GetProperty(name);
+            System.Reflection.FieldInfo f = p == null ? comp.GetType().GetField(name) : null;
+            Type type = p != null && p.CanWrite ? p.PropertyType : f != null ? f.FieldType : null;
+            if (eq <= 0 || type == null)
             {
-                string[] kv = pair.Split('=');
-                System.Reflection.FieldInfo f = comp.GetType().GetField(kv[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-                Transform target = kv.Length == 2 ? root.m_transform.Find(kv[1]) : null;
-                if (f == null || target == null)
-                {
-                    Debug.LogWarning(file + ": cannot set " + pair + " of " + comp.GetType().Name);
-                    continue;
-                }
-                if (f.FieldType == typeof(GameObject)) f.SetValue(comp, target.m_gameObject);
-                else f.SetValue(comp, target.GetComponent(f.FieldType));
+                Debug.LogWarning(where + ": no settable " + setting);
+                return;
             }
+            string v = setting.Substring(eq + 1).Trim();
+            object value;
+            int n;
+            if (type == typeof(int) && !int.TryParse(v, out n)) value = LayerMask.GetMask(v.Split('|'));
+            else if (type == typeof(Vector3))
+            {
+                float[] xyz = Array.ConvertAll(v.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
+                value = new Vector3(xyz[0], xyz[1], xyz[2]);
+            }
+            else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                Transform target = root.m_transform.Find(v);
+                if (target == null)
+                {
+                    Debug.LogWarning(where + ": no object " + v + " for " + setting);
+                    return;
+                }
+                value = type == typeof(GameObject) ? (object)target.m_gameObject : target.GetComponent(type);
+            }
+            else value = Convert.ChangeType(v, type, System.Globalization.CultureInfo.InvariantCulture);
+            if (p != null) p.SetValue(comp, value);
+            else f.SetValue(comp, value);
         }
 
-        static void AddTemplateComponent(GameObject go, Type t)
+        static Component AddTemplateComponent(GameObject go, Type t)
         {
             foreach (RequireComponent req in t.GetCustomAttributes(typeof(RequireComponent), true))
             {
@@ -238,7 +264,7 @@ namespace UnityEngine
                     if (rt != null && rt != typeof(Transform) && !rt.IsAbstract && go.GetComponent(rt) == null) AddTemplateComponent(go, rt);
                 }
             }
-            Runtime.Attach(go, t);
+            return Runtime.Attach(go, t);
         }
     }
 }
