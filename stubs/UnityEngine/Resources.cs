@@ -205,6 +205,7 @@ namespace UnityEngine
                         Debug.LogWarning(file + ":" + lineNo + ": no component type named " + cn);
                         continue;
                     }
+                    if (t == typeof(Transform) && setting != null) settings.Add(new KeyValuePair<Component, string>(go.m_transform, setting));
                     if (t == typeof(Transform) || go.GetComponent(t) != null && t.IsDefined(typeof(DisallowMultipleComponent), true)) continue;
                     Component added = AddTemplateComponent(go, t);
                     if (setting != null) settings.Add(new KeyValuePair<Component, string>(added, setting));
