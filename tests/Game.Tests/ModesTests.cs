@@ -206,6 +206,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GoldenMinerTappedHookCatchesAFish()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = NewUser(server);
+                user.m_iIntegral = 10;
+                List<string> script = new List<string>(ToMinerMap);
+                script.AddRange(PlayFirstLevel);
+                script.AddRange(new[]
+                {
+                    // The first level aims the hook at the tap: ahead of the fish swimming back
+                    // from the left edge. Reeling it in outlasts the 8 s, so 10 s more are bought.
+                    "wait 4.5", "touch 6 212 0.1", "click " + Miner + "Background", "wait 6",
+                    "click " + Miner + "panel_Second/UI_MinerTimeRunningOut/btn_Buy", "wait 6", "show",
+                });
+                string[] shows = Lobby.Shows(run.Run(Lobby.Script(user, script.ToArray())));
+                // The fish caught is the level's target: won, its score counted and kept.
+                Assert.Contains("lb_Level: 1\n  lb_Score: 100\n", shows[1]);
+                Assert.True(user.m_dicMinerScore[1] >= 50);
+            }
+        }
+
+        [Fact]
         public void GoldenMinerPropTakenIntoTheLevelIsUsed()
         {
             Server server;
