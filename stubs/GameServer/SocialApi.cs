@@ -18,8 +18,8 @@ namespace GameServer
 {
     public static class SocialApi
     {
-        /// <summary> Entries the world ranking lists at most </summary>
-        private const int RANK_MAX = 50;
+        /// <summary> Entries a page of the world ranking lists (the client shows the last ten it holds) </summary>
+        private const int RANK_PAGE = 10;
         /// <summary> Players one recommendation offers at most </summary>
         private const int RECOMMEND_MAX = 5;
         /// <summary> Gifts a player may send a day (the client's limit, UI_Friend.isHaveCount) </summary>
@@ -88,7 +88,7 @@ namespace GameServer
             Dictionary<int, int> clubSizes = ReadClubSizes(server.AssetsDir);
             // Requests that change two players are done one at a time.
             object social = new object();
-            web.On((int)PokerEProtocol.CLIENT_RANK_INFO, (user, data) => Ranking(server));
+            web.On((int)PokerEProtocol.CLIENT_RANK_INFO, (user, data) => Ranking(server, XConvert.ToObject<UI_RankingPanel.sendRank>(data).page));
             web.On((int)PokerEProtocol.CLIENT_UPDATE_TOP_10, (user, data) => FriendRanking(server, user));
             web.On((int)PokerEProtocol.FUND_FRIEND_MATE_LIST, (user, data) => Recommend(server, user));
             web.On((int)PokerEProtocol.FUND_FRIEND_CANABLE_SEND_FUND_LIST, (user, data) => Search(server, user, data));
@@ -150,22 +150,20 @@ namespace GameServer
 
         #region rankings
         /// <summary>
-        /// The richest players: the header, the records, then each record's sex byte, then each
-        /// record's VIP byte and head-url length.
+        /// The richest players, page p (from 1) the ranks 10(p-1)+1 .. 10p: the header, the
+        /// records, then each record's sex byte, then each record's VIP byte and head-url length.
         /// </summary>
-        private static byte[] Ranking(Server server)
+        private static byte[] Ranking(Server server, int iPage)
         {
             List<User> users = server.m_users.All();
             users.Sort((a, b) => b.m_iMoney != a.m_iMoney ? b.m_iMoney.CompareTo(a.m_iMoney) : a.m_iUserId.CompareTo(b.m_iUserId));
-            if (users.Count > RANK_MAX)
-            {
-                users.RemoveRange(RANK_MAX, users.Count - RANK_MAX);
-            }
+            int iFirst = Math.Min(users.Count, Math.Max(0, (iPage - 1) * RANK_PAGE));
+            users = users.GetRange(iFirst, Math.Min(RANK_PAGE, users.Count - iFirst));
             List<object> parts = new List<object>();
             parts.Add(new UI_RankingPanel.Msg_result { mCount = users.Count });
             for (int i = 0; i < users.Count; i++)
             {
-                parts.Add(new UI_RankingPanel.Ranking { rankNum = i + 1, money = users[i].m_iMoney, lv = users[i].m_iLevel, nameAndSex = users[i].m_szNickName });
+                parts.Add(new UI_RankingPanel.Ranking { rankNum = iFirst + i + 1, money = users[i].m_iMoney, lv = users[i].m_iLevel, nameAndSex = users[i].m_szNickName });
             }
             MemoryStream ms = new MemoryStream();
             byte[] head = LobbyWeb.Join(parts.ToArray());

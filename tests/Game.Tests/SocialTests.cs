@@ -47,6 +47,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WorldRankingShowsTheTopTenOfTwelvePlayers()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User[] users = Enumerable.Range(1, 12).Select(i => Lobby.NewUser(server)).ToArray();
+                for (int i = 0; i < 12; i++)
+                {
+                    users[i].m_iMoney = 20000 - 1000 * i;
+                }
+                string show = Lobby.Shows(run.Run(Lobby.Script(users[11], "wait 1", "show")))[1];
+                // The top first, down to rank 10; ranks 11 and 12 are the next page's.
+                Assert.Contains("rankPanel\n  name_lab: " + users[0].m_szNickName + "\n  mo_lab: 2万\n", show);
+                Assert.Contains("rank_lab: 10\n  name_lab: " + users[9].m_szNickName + "\n", show);
+                Assert.DoesNotContain(users[10].m_szNickName, show);
+                Assert.DoesNotContain(users[11].m_szNickName, show);
+            }
+        }
+
+        [Fact]
         public void FriendRankingListsTheFriendsAndAGiftGivesOneOfThemGold()
         {
             Server server;
