@@ -182,5 +182,33 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void ChatLineAndBroadcastFromTheMailPanelReachTheOtherPlayer()
+        {
+            Server server;
+            PlayerRun runA = Lobby.Run(out server);
+            PlayerRun runB = new PlayerRun().Args("--scene", "BY_TempLogin");
+            using (server)
+            {
+                User a = Lobby.NewUser(server);
+                User b = Lobby.NewUser(server);
+                a.m_iIntegral = 20;
+                System.Threading.Tasks.Task<string> other = System.Threading.Tasks.Task.Run(() => runB.Run(Lobby.Script(b, "wait 12", "show", OpenMail, "wait 1", "show")));
+                string output = runA.Run(Lobby.Script(a, OpenMail, "wait 3", "type " + Mail + "spr_Input/input_chat Hello all",
+                    "click " + Mail + "spr_Input/send_chat_btn", "wait 1", "click " + Mail + "spr_Input/stick_btn",
+                    "type " + Mail + "stickView/input_stick Big catch", "click " + Mail + "stickView/send_stick_btn", "wait 1", "show", "click " + Mail + "btn_close", "wait 1", "show"));
+                string[] showsA = Lobby.Shows(output);
+                string[] showsB = Lobby.Shows(other.Result);
+                string lines = "name_lab: " + a.m_szNickName + "\n  info_lab: Hello all\n  name_lab: " + a.m_szNickName + "\n  info_lab: Big catch\n";
+                Assert.Contains(lines, showsA[1]);
+                // The broadcast's price is taken; it scrolls in both marquees.
+                Assert.Equal(15, a.m_iIntegral);
+                Assert.Contains("lab_Diamond: 15\n", showsA[2]);
+                string marquee = "runningPackLlight_lab(Clone): " + a.m_szNickName + "：Big catch";
+                Assert.Contains(marquee, showsA[2]);
+                Assert.Contains(marquee, showsB[1]);
+                Assert.Contains(lines, showsB[2]);
+            }
+        }
     }
 }
