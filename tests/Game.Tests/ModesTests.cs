@@ -209,6 +209,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GoldenMinerThreeStarWinIsSharedByALinePlayer()
+        {
+            // The LINE panel logs the stand-in's LINE user in by itself.
+            PlayerRun run = new PlayerRun().Set("Resources/BY/Common/Profiles/centerManager.txt", "infull_type", "2").DevConfig("isShowAdventureDebugBtn=true");
+            using (Server server = new Server())
+            {
+                server.Start(run.AssetsDir);
+                User user = server.m_users.Login(4, "U00000000000000000000000000000001", 0);
+                user.m_iLevel = 2;
+                user.m_dtLastAuthen = DateTime.Now.Date;
+                user.m_iLoginDay = 1;
+                user.m_dtTaskDay = DateTime.Now.Date;
+                user.m_listDayTaskGain.AddRange(new[] { 1, 2, 3 });
+                List<string> script = new List<string> { "wait 10" };
+                script.AddRange(ToMinerMap);
+                script.AddRange(PlayFirstLevel);
+                script.AddRange(new[]
+                {
+                    "wait 4", "click " + Miner + "trans_Normal/btn_OneKeyPass", "wait 3", "show",
+                    "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Share", "wait 0.5", "show", "quit",
+                });
+                string[] shows = Lobby.Shows(run.Run(script.ToArray()));
+                // The first level's one-key pass scores three stars: the win offers the share.
+                Assert.Contains("lab_Share_libpub: Share\n  click_tips_lab: Share your three stars with friends!\n", shows[1]);
+                Assert.Contains("lab_tips: Shared on your LINE timeline.", shows[2]);
+                Assert.DoesNotContain("lab_Share_libpub", shows[2]);
+                Assert.Equal(1, user.m_iShareCount);
+                Assert.Equal("Three stars in the golden miner! Come and play with me!", user.m_szLastShare);
+            }
+        }
+
+        [Fact]
         public void GoldenMinerLevelFailsWhenTheTimeRunsOutAndMoreTimeIsRefused()
         {
             Server server;
