@@ -1,5 +1,5 @@
 // Stand-in for the game's lobby web API, the social requests: the world and friend rankings (69,
-// 71), friends (recommendations 112, search 115, friend request 116, gift 114), mail (system mails
+// 71), friends (recommendations 112, search 115, friend request 116, gift 114, LINE invite 119), mail (system mails
 // 64 and their awards 68, gift records 67, club invitations accepted 149 or refused 150) and the
 // timeline share (9).
 using System;
@@ -30,6 +30,8 @@ namespace GameServer
         private const string GIFT_ITEM_NAME = "friend_gift_gold";
         /// <summary> mailType of a club invitation (SystemMsg) </summary>
         public const int MAIL_CLUB = 1;
+        /// <summary> Days a LINE invite of one friend counts (the client's, UI_Friend.IsHaveInvited) </summary>
+        private const int INVITE_DAYS = 30;
 
         private static int m_iNextMailId = 0;
 
@@ -94,6 +96,7 @@ namespace GameServer
             web.On((int)PokerEProtocol.FUND_FRIEND_CANABLE_SEND_FUND_LIST, (user, data) => Search(server, user, data));
             web.On((int)COMMON_PROTOCOL.Akt_ApplyAddFriend, (user, data) => { lock (social) { return ApplyFriend(server, user, data); } });
             web.On((int)COMMON_PROTOCOL.Akt_Present, (user, data) => { lock (social) { return Present(server, user, data); } });
+            web.On((int)COMMON_PROTOCOL.Akt_SendInviteInfo, (user, data) => Invite(server, user, data));
             web.On((int)PokerEProtocol.MSG_PERSONALMSG, (user, data) => MailList(user));
             web.On((int)PokerEProtocol.MSG_RECEIPT, (user, data) => ClaimMail(user, data));
             web.On((int)PokerEProtocol.MSG_DELETE, (user, data) => { lock (social) { return GiftList(user); } });
@@ -272,6 +275,23 @@ namespace GameServer
             Gift gift = new Gift { m_iSendId = user.m_iUserId, m_szSendName = user.m_szNickName, m_szReceiveName = friend.m_szNickName, m_iCount = GIFT_GOLD, m_dtTime = DateTime.Now };
             user.m_listGifts.Insert(0, gift);
             friend.m_listGifts.Insert(0, gift);
+            return Result(0);
+        }
+
+        /// <summary>
+        /// A LINE invite of a friend (by open id) who has not played yet: counted; result 1 for a
+        /// player who is not the user's friend or was invited in the last INVITE_DAYS days.
+        /// </summary>
+        private static byte[] Invite(Server server, User user, byte[] data)
+        {
+            string szOpenId = (string)ReadPrivate(typeof(UI_Friend), "sendMsg_SendInviteInfo", data)["friendId"];
+            DateTime dtLast;
+            if (!server.m_users.All().Exists(u => u.m_szOpenId == szOpenId && user.m_listFriendIds.Contains(u.m_iUserId))
+                || user.m_dicInvited.TryGetValue(szOpenId, out dtLast) && dtLast.AddDays(INVITE_DAYS) > DateTime.Now)
+            {
+                return Result(1);
+            }
+            user.m_dicInvited[szOpenId] = DateTime.Now;
             return Result(0);
         }
         #endregion

@@ -57,7 +57,8 @@ namespace GameServer
 
         // Social group (SocialApi): friends and the friend requests waiting for an answer, the
         // gifts sent today (and their day), the gift records, the mails, the club the player is
-        // in and the club the player leads, the recommendations offered next, the timeline shares.
+        // in and the club the player leads, the recommendations offered next, the timeline shares,
+        // the LINE invites sent (open id, time).
         public List<int> m_listFriendIds = new List<int>();
         public List<SocialApi.FriendApply> m_listFriendApplies = new List<SocialApi.FriendApply>();
         public List<int> m_listGivenToday = new List<int>();
@@ -69,6 +70,7 @@ namespace GameServer
         public int m_iRecommendFrom;
         public int m_iShareCount;
         public string m_szLastShare;
+        public Dictionary<string, DateTime> m_dicInvited = new Dictionary<string, DateTime>();
 
         // Bag group (BagApi): props by id and count; cannons (prop id up to 2000, the default
         // cannon 1000 equipped) and fish scene skins (above 2000) by uuid; the equipped gun seat;
