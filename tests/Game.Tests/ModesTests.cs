@@ -296,6 +296,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GoldenMinerLevelEntryRanksAFriendBeforeThePlayerHasPlayed()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = MinerUser(server);
+                User friend = Lobby.NewUser(server);
+                friend.m_dicMinerScore[1] = 110;
+                user.m_listFriendIds.Add(friend.m_iUserId);
+                List<string> script = new List<string>(ToMinerMap);
+                script.AddRange(new[] { "click " + Map + "copymapTexture/tf_parent/point_0/go_Point", "wait 1.5", "show" });
+                string shows = Lobby.Shows(run.Run(Lobby.Script(user, script.ToArray())))[1];
+                // The friend alone is ranked, the name asked for.
+                Assert.Contains("UI_MinerFriendsRank\n  lb_FriendLv: Lv.2\n  lb_FriendName: " + friend.m_szNickName + "\n  lb_FriendScore: 110\n", shows);
+            }
+        }
+
+        [Fact]
         public void SkillsAreResetAndLearnedFromTheMinerMapsBottomBar()
         {
             Server server;

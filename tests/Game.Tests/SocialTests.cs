@@ -97,6 +97,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FriendWhoHasNotPlayedIsInvitedOnLineFromTheFriendRanking()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = Lobby.NewUser(server);
+                // A LINE friend with no game level yet.
+                User friend = server.m_users.Add(30001, "Ufriend", false);
+                friend.m_iLevel = 0;
+                MakeFriends(user, friend);
+                string invite = "click " + Rank + "rankUI/rankPanel/table/Item_clone(Clone)/btnGive";
+                string output = run.Run(Lobby.Script(user, FriendTab, "wait 1", invite, "wait 0.5", "show", "click " + Lobby.AlertOk, "wait 1", "show"));
+                string[] shows = Lobby.Shows(output);
+                Assert.Contains("messageContent: Tell your friend on LINE?", shows[1]);
+                Assert.Contains("LineSdk SendMessage to=Ufriend,text=Come and play the fishing game with me!", output);
+                Assert.Contains("lab_tips: Invitation sent!", shows[2]);
+                Assert.DoesNotContain("btnGive", shows[2]);
+                Assert.True(user.m_dicInvited.ContainsKey("Ufriend"));
+            }
+        }
+
+        [Fact]
         public void FriendRequestFromTheRankingsInviteRowReachesThePlayerSearchedFor()
         {
             PlayerRun run = new PlayerRun();

@@ -605,10 +605,10 @@ namespace Happy_BuYu.Miner
 					
 					CPrint.printError("发请求获取好友信息的字符串：" + strId);
 					CPrint.printError("发请求获取好友信息list_friendData.Count：" + list_friendData.Count);
-					// The rank screen opens straight away when no lookup is needed or fewer than
-					// two entries remain. Otherwise it opens only after the friend-info reply
-					// arrives.
-					if (strId.Equals(string.Empty) || list_friendData.Count < 2)
+					// The rank screen opens straight away when no lookup is needed or the only
+					// entry is the player's own. Otherwise it opens only after the friend-info
+					// reply arrives.
+					if (strId.Equals(string.Empty) || (list_friendData.Count < 2 && list_friendData[0][0] == GDUtil.globalParams.m_iUserId))
 					{
                         UIManager.OpenUI("207", null, 0f, 0f);
                     }
