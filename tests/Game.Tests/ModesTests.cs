@@ -209,8 +209,6 @@ namespace Game.Tests
                 user.m_iLevel = 2;
                 user.m_dtLastAuthen = DateTime.Now.Date;
                 user.m_iLoginDay = 1;
-                user.m_dtTaskDay = DateTime.Now.Date;
-                user.m_listDayTaskGain.AddRange(new[] { 1, 2, 3 });
                 List<string> script = new List<string> { "wait 10" };
                 script.AddRange(ToMinerMap);
                 script.AddRange(PlayFirstLevel);
@@ -291,7 +289,7 @@ namespace Game.Tests
             PlayerRun run = Lobby.Run(out server);
             using (server)
             {
-                User user = MinerUser(server);
+                User user = NewUser(server);
                 User friend = Lobby.NewUser(server);
                 friend.m_dicMinerScore[1] = 110;
                 user.m_listFriendIds.Add(friend.m_iUserId);
