@@ -2,7 +2,8 @@
 // notice board (62), the everyday login gift's continuous-login milestones (85; the day's gift
 // itself is given at the day's first authentication, LobbyApi), relief gold (36), the day, week
 // and grow tasks (87 claim, 88 progress), the jump notices (90) and the customized activities
-// (91 list, 92 claim). What the operators post (notices, jump notices, activities) is this
+// (91 list, 92 claim, 93 prop exchange, 95 share/comment, 97 and 98 the wish pool's info and
+// draw, 60 the exchange shop that the lottery exchange buys through). What the operators post (notices, jump notices, activities) is this
 // server's own data below; the gifts and tasks come from the client's config files.
 using System;
 using System.Collections.Generic;
@@ -87,7 +88,9 @@ namespace GameServer
 
         /// <summary>
         /// A customized activity: its items are "condition#goods,count|goods,count" and its
-        /// progress is the player's own state (days logged in, cannon bet).
+        /// progress is the player's own state (days logged in, cannon bet, comments, draws). A prop
+        /// exchange's items are "cost#goods,count#prop"; a lottery exchange's "price#exchange shop
+        /// goods#goods,count[#limit#day limit]" (with limits, claimed once); a wish pool's "draws".
         /// </summary>
         private class Activity
         {
@@ -97,6 +100,7 @@ namespace GameServer
             public string m_szNote;
             public string m_szTitlePic;
             public int m_iGoNum;
+            public string m_szMainPic = string.Empty;
             public string[] m_items;
         }
 
@@ -104,7 +108,17 @@ namespace GameServer
         {
             new Activity { m_iId = 1, m_szName = "Login rewards", m_type = CustomizeActivity.ActivityType.CA_AccumulativeLogin, m_szNote = "Log in on more days to collect more gifts.", m_szTitlePic = "by_hd_login#act_login", m_items = new[] { "1#0,500", "3#0,1000|1,5", "7#1,20" } },
             new Activity { m_iId = 2, m_szName = "Cannon growth", m_type = CustomizeActivity.ActivityType.CA_GunRatioRise, m_szNote = "Raise your cannon bet to earn diamonds.", m_szTitlePic = "by_hd_gun#act_gun", m_iGoNum = 203, m_items = new[] { "10#1,10", "50#1,30", "100#1,80" } },
+            new Activity { m_iId = 3, m_szName = "Daily tickets", m_type = CustomizeActivity.ActivityType.CA_ContinuousLogin, m_szNote = "Log in today for lottery tickets.", m_szTitlePic = "by_hd_ticket#act_ticket", m_items = new[] { "1#51,30" } },
+            new Activity { m_iId = 4, m_szName = "Ticket exchange", m_type = CustomizeActivity.ActivityType.CA_ActivityPropExchange, m_szNote = "Trade lottery tickets for diamonds.", m_szTitlePic = "by_hd_exchange#act_exchange", m_items = new[] { "5#1,20#51" } },
+            new Activity { m_iId = 5, m_szName = "Lottery shop", m_type = CustomizeActivity.ActivityType.CA_LotteryExchange, m_szNote = "Spend lottery tickets in the exchange shop.", m_szTitlePic = "by_hd_lottery#act_lottery", m_items = new[] { "5#1#1,10", "10#604#604,1#1#1" } },
+            new Activity { m_iId = 6, m_szName = "Rate us", m_type = CustomizeActivity.ActivityType.CA_Comment, m_szNote = "Rate the game in the store.", m_szTitlePic = "by_hd_comment#act_comment", m_szMainPic = "act_comment_main", m_items = new[] { "1#1,20" } },
+            new Activity { m_iId = 7, m_szName = "Wish pool", m_type = CustomizeActivity.ActivityType.CA_LotteryLuck, m_szNote = "Draw with tickets; the pool's prize is drawn at the end.", m_szTitlePic = "by_hd_wish#act_wish", m_szMainPic = "act_wish_main", m_items = new[] { "1" } },
         };
+
+        /// <summary> The wish pool: tickets a draw costs, and draws the pool takes from all players </summary>
+        private const int WISH_COST = 5;
+        private const int WISH_QUOTA = 100;
+        private static int s_iWishDraws;
 
         /// <summary> Days an activity runs from the server's start </summary>
         private const int ACTIVITY_DAYS = 30;
@@ -123,6 +137,12 @@ namespace GameServer
             web.On(BY_LbMsgType.GET_JUMP_NOTICE, (user, data) => JumpNotices(user));
             web.On(BY_LbMsgType.GET_CUSTOM_ACTI_GET_INFO, (user, data) => Activities(user, lActivityStart));
             web.On(BY_LbMsgType.GET_CUSTOM_ACTI_GET_AWARD, (user, data) => ActivityAward(user, XConvert.ToObject<CustomizeActivityNetSender.MsgGetAwardReqDef>(data)));
+            web.On(BY_LbMsgType.HANDLE_CUSTOM_ACTI_EXCHANGE, (user, data) => ActivityExchange(user, XConvert.ToObject<CustomizeActivityNetSender.MsgGetAwardReqDef>(data)));
+            web.On(BY_LbMsgType.HANDLE_CUSTOM_ACTI_SHARE, (user, data) => ActivityShare(user, XConvert.ToObject<CustomizeActivityNetSender.MsgGetActivityShareStateReqDef>(data).iActType));
+            web.On(BY_LbMsgType.HANDLE_DB_ACTI_GET_INFO, (user, data) => WishPool(user, XConvert.ToObject<CustomizeActivityNetSender.MsgDBGetInfoReqDef>(data).iActiId, lActivityStart));
+            web.On(BY_LbMsgType.HANDLE_DB_ACTI_LOTTERY, (user, data) => WishDraw(user, XConvert.ToObject<CustomizeActivityNetSender.MsgDBLotteryReqDef>(data).iActiId, lActivityStart));
+            ConfFileReader exchange = ReadConfig(server.AssetsDir, "exchangeCof.xml");
+            web.On((int)PokerEProtocol.FISH_GET_EXCHANGE_SHOP, (user, data) => ExchangeShop(user, exchange, XConvert.ToObject<UI_ExchangeShop.MsgSend_Exchange>(data).iGoodsID));
         }
 
         /// <summary> Gold (0), diamonds (1) or coupons (2). </summary>
@@ -427,7 +447,49 @@ namespace GameServer
             {
                 return user.m_iLoginDay;
             }
+            if (activity.m_type == CustomizeActivity.ActivityType.CA_ContinuousLogin)
+            {
+                return user.m_iContinousLoginDays;
+            }
+            if (activity.m_type == CustomizeActivity.ActivityType.CA_LotteryExchange)
+            {
+                return Tickets(user);
+            }
+            if (activity.m_type == CustomizeActivity.ActivityType.CA_Comment || activity.m_type == CustomizeActivity.ActivityType.CA_LotteryLuck)
+            {
+                int iDone;
+                user.m_dicActivityDone.TryGetValue(activity.m_iId, out iDone);
+                return iDone;
+            }
             return user.m_iGunBetValue;
+        }
+
+        /// <summary> The lottery tickets (prop 51) the player holds </summary>
+        private static int Tickets(User user)
+        {
+            int iNum;
+            user.m_dicProps.TryGetValue(51, out iNum);
+            return iNum;
+        }
+
+        /// <summary> Gold, diamonds, coupons (0-2) or a prop. </summary>
+        private static void GiveGoods(User user, string goods)
+        {
+            foreach (string one in goods.Split('|'))
+            {
+                string[] pair = one.Split(',');
+                int iId = int.Parse(pair[0]);
+                if (iId <= 2)
+                {
+                    Give(user, iId, int.Parse(pair[1]));
+                }
+                else
+                {
+                    int iNum;
+                    user.m_dicProps.TryGetValue(iId, out iNum);
+                    user.m_dicProps[iId] = iNum + int.Parse(pair[1]);
+                }
+            }
         }
 
         private static List<int> ActivityGain(User user, int iId)
@@ -471,7 +533,7 @@ namespace GameServer
                     iEndTime = lStart + ACTIVITY_DAYS * 24L * 3600 * 1000,
                     iNote = activity.m_szNote,
                     iParam = string.Join("##", activity.m_items),
-                    iMainPic = string.Empty,
+                    iMainPic = activity.m_szMainPic,
                     iTitlePic = activity.m_szTitlePic,
                     iProgress = string.Join(",", progress),
                     iGetAward = string.Join(",", got),
@@ -491,17 +553,110 @@ namespace GameServer
             }
             string[] item = activity.m_items[req.iIndex].Split('#');
             List<int> gain = ActivityGain(user, activity.m_iId);
-            if (gain.Contains(req.iIndex) || ActivityProgress(user, activity) < int.Parse(item[0]))
+            bool bExchange = activity.m_type == CustomizeActivity.ActivityType.CA_LotteryExchange;
+            if (gain.Contains(req.iIndex) || ActivityProgress(user, activity) < int.Parse(item[0]) || (bExchange && item.Length < 5))
             {
                 return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef { iResult = 1 });
             }
             gain.Add(req.iIndex);
-            foreach (string goods in item[1].Split('|'))
+            // A lottery exchange's claim only books it: the exchange shop (60) that follows pays.
+            if (!bExchange)
             {
-                string[] pair = goods.Split(',');
-                Give(user, int.Parse(pair[0]), int.Parse(pair[1]));
+                GiveGoods(user, item[1]);
             }
             return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef());
+        }
+
+        /// <summary> A prop exchange: the item's cost in its prop is taken and its goods given, while the player holds enough. </summary>
+        private static byte[] ActivityExchange(User user, CustomizeActivityNetSender.MsgGetAwardReqDef req)
+        {
+            Activity activity = Array.Find(ACTIVITIES, a => a.m_iId == req.iId && a.m_type == CustomizeActivity.ActivityType.CA_ActivityPropExchange);
+            string[] item = activity != null && req.iIndex >= 0 && req.iIndex < activity.m_items.Length ? activity.m_items[req.iIndex].Split('#') : null;
+            int iHave = 0;
+            if (item != null)
+            {
+                user.m_dicProps.TryGetValue(int.Parse(item[2]), out iHave);
+            }
+            if (item == null || iHave < int.Parse(item[0]))
+            {
+                return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef { iResult = 1 });
+            }
+            user.m_dicProps[int.Parse(item[2])] = iHave - int.Parse(item[0]);
+            GiveGoods(user, item[1]);
+            return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef());
+        }
+
+        /// <summary> The player came back from the store page (13) or a share (15): the activity of that type counts it. </summary>
+        private static byte[] ActivityShare(User user, int iActType)
+        {
+            Activity activity = Array.Find(ACTIVITIES, a => (int)a.m_type == iActType);
+            if (activity == null)
+            {
+                return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef { iResult = 1 });
+            }
+            user.m_dicActivityDone[activity.m_iId] = ActivityProgress(user, activity) + 1;
+            return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef());
+        }
+
+        /// <summary> The wish pool's state: its time (the draw at its end), quota, what a draw costs; no winner yet. </summary>
+        private static byte[] WishPool(User user, int iActiId, long lStart)
+        {
+            Activity activity = Array.Find(ACTIVITIES, a => a.m_iId == iActiId && a.m_type == CustomizeActivity.ActivityType.CA_LotteryLuck);
+            if (activity == null)
+            {
+                return XConvert.ToByte(new CustomizeActivityNetSender.MsgDBGetInfoResDef { iResult = 1 });
+            }
+            long lEnd = lStart + ACTIVITY_DAYS * 24L * 3600 * 1000;
+            return XConvert.ToByte(new CustomizeActivityNetSender.MsgDBGetInfoResDef
+            {
+                iActiId = iActiId,
+                iStartTime = lStart,
+                iEndTime = lEnd,
+                iLotteryTime = lEnd,
+                iQuota = WISH_QUOTA,
+                iLaveQuota = WISH_QUOTA - s_iWishDraws,
+                iIntegral = WISH_COST,
+            });
+        }
+
+        /// <summary> A draw: while the player has draws left (the item's count), the tickets and the pool's quota. </summary>
+        private static byte[] WishDraw(User user, int iActiId, long lStart)
+        {
+            Activity activity = Array.Find(ACTIVITIES, a => a.m_iId == iActiId && a.m_type == CustomizeActivity.ActivityType.CA_LotteryLuck);
+            if (activity == null || ActivityProgress(user, activity) >= int.Parse(activity.m_items[activity.m_items.Length - 1]) || Tickets(user) < WISH_COST || s_iWishDraws >= WISH_QUOTA)
+            {
+                return XConvert.ToByte(new CustomizeActivityNetSender.MsgDBLotteryResDef { iResult = 1 });
+            }
+            user.m_dicProps[51] = Tickets(user) - WISH_COST;
+            user.m_dicActivityDone[iActiId] = ActivityProgress(user, activity) + 1;
+            s_iWishDraws++;
+            CustomizeActivityNetSender.MsgDBGetInfoResDef info = XConvert.ToObject<CustomizeActivityNetSender.MsgDBGetInfoResDef>(WishPool(user, iActiId, lStart));
+            return XConvert.ToByte(new CustomizeActivityNetSender.MsgDBLotteryResDef
+            {
+                iActiId = iActiId,
+                iStartTime = info.iStartTime,
+                iEndTime = info.iEndTime,
+                iLotteryTime = info.iLotteryTime,
+                iQuota = info.iQuota,
+                iLaveQuota = info.iLaveQuota,
+                iIntegral = WISH_COST,
+            });
+        }
+
+        /// <summary> The exchange shop (exchangeCof.xml: goods, price in tickets, number given). </summary>
+        private static byte[] ExchangeShop(User user, ConfFileReader exchange, int iGoodsId)
+        {
+            for (int i = 1; i <= 100; i++)
+            {
+                string[] row = exchange.GetString("info", "index_" + i, string.Empty).Split('\t');
+                if (row.Length >= 3 && int.Parse(row[0]) == iGoodsId && Tickets(user) >= int.Parse(row[1]))
+                {
+                    user.m_dicProps[51] = Tickets(user) - int.Parse(row[1]);
+                    GiveGoods(user, row[0] + "," + row[2]);
+                    return XConvert.ToByte(new UI_ExchangeShop.MsgResult());
+                }
+            }
+            return XConvert.ToByte(new UI_ExchangeShop.MsgResult { iResult = 1 });
         }
         #endregion
     }

@@ -54,6 +54,8 @@ namespace GameServer
         public DateTime m_dtTaskWeek;
         public Dictionary<int, int> m_dicGrowTaskStage = new Dictionary<int, int>();
         public Dictionary<int, List<int>> m_dicActivityGain = new Dictionary<int, List<int>>();
+        /// <summary> Per activity: the comments or wish-pool draws the player has made </summary>
+        public Dictionary<int, int> m_dicActivityDone = new Dictionary<int, int>();
 
         // Social group (SocialApi): friends and the friend requests waiting for an answer, the
         // gifts sent today (and their day), the gift records, the mails, the club the player is

@@ -541,6 +541,12 @@ namespace Happy_BuYu.CustomActivity
                     sendActivityItemExchange = activity_Ordinary;
                     CustomizeActivityNetSender.SendActivityExchange(activity_Ordinary.itemPropExchange.mBelongActivity.mId, activity_Ordinary.itemPropExchange.mIndex);
                 }
+                else if (go.transform.parent.GetComponent<Link>().LinkObject is ActivityItem_Lottery)
+                {
+                    // A lottery-exchange row: its exchange goes through LotteryExchangeCallBack.
+                    sendActivityItemLottery = (ActivityItem_Lottery)go.transform.parent.GetComponent<Link>().LinkObject;
+                    LotteryExchangeCallBack();
+                }
                 return;
             }
 
@@ -1274,14 +1280,15 @@ namespace Happy_BuYu.CustomActivity
             // why vertical and exchange rows are kept in separate pools.
             if (CustomizeActivityManage.self.curActivity.mType == CustomizeActivity.ActivityType.CA_LotteryExchange)
             {
-                if (go.GetComponent<Link>() != null)
+                if (go.GetComponent<Link>() != null && go.GetComponent<Link>().LinkObject is ActivityItem_Lottery)
                 {
                     ((ActivityItem_Lottery)go.GetComponent<Link>().LinkObject).SetShow((CustomizeActivityItemExChange)activityItem);
                 }
                 else
                 {
+                    // The vertical rows are shared with the progress activities, so a row may hold one of theirs.
                     ActivityItem_Lottery actItem_Ordinary = new ActivityItem_Lottery(go, (CustomizeActivityItemExChange)activityItem);
-                    go.AddComponent<Link>().LinkObject = actItem_Ordinary;
+                    (go.GetComponent<Link>() ?? go.AddComponent<Link>()).LinkObject = actItem_Ordinary;
                 }
             }
             else if (CustomizeActivityManage.self.curActivity.mType == CustomizeActivity.ActivityType.CA_ActivityPropExchange)
@@ -1299,14 +1306,14 @@ namespace Happy_BuYu.CustomActivity
             }
             else
             {
-                if (go.GetComponent<Link>() != null)
+                if (go.GetComponent<Link>() != null && go.GetComponent<Link>().LinkObject is ActivityItem_Ordinary)
                 {
                     ((ActivityItem_Ordinary)go.GetComponent<Link>().LinkObject).SetShow((CustomizeActivityItemProgress)activityItem);
                 }
                 else
                 {
                     ActivityItem_Ordinary actItem_Ordinary = new ActivityItem_Ordinary(go, (CustomizeActivityItemProgress)activityItem);
-                    go.AddComponent<Link>().LinkObject = actItem_Ordinary;
+                    (go.GetComponent<Link>() ?? go.AddComponent<Link>()).LinkObject = actItem_Ordinary;
                 }
             }
             go.SetActive(true);
@@ -1364,7 +1371,7 @@ namespace Happy_BuYu.CustomActivity
         public static int GetSortValue(GameObject go)
         {
             int sortValue = 0;
-            if (go.gameObject.GetComponent<Link>() != null)
+            if (go.gameObject.GetComponent<Link>() != null && go.GetComponent<Link>().LinkObject is ActivityItem_Ordinary)
             {
                 // This cast assumes the row is linked to an ActivityItem_Ordinary. Callers only
                 // sort when the activity is neither a lottery-exchange nor a prop-exchange, so

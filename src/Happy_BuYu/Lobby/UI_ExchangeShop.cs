@@ -58,6 +58,12 @@ namespace Happy_BuYu.Lobby
             int pos = 0;
             MsgResult result = XConvert.ToObject<MsgResult>(pMsg, ref pos);
             CPrint.printString(TAG + "HandleInfoRes() result=" + result.iResult + ",awardID=" + awardID);
+            // An activity's SHRECT claim (isSendBill) ends with this exchange: its items are received.
+            if (CustomizeActivityManage.self != null && CustomizeActivityManage.self.isSendBill)
+            {
+                CustomizeActivityManage.self.isSendBill = false;
+                CustomizeActivityManage.self.UpdateBillExChangeState(Happy_BuYu.CustomActivity.CustomizeActivity.ActivityType.CA_LotteryExchange);
+            }
             if (result.iResult != 0)
             {
                 return;

@@ -23,6 +23,17 @@ internal class NativeCallbacks : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Runs the action on the first frame after that many seconds of wall-clock time.
+	/// </summary>
+	public static void PostAfter(double seconds, Action action)
+	{
+		DateTime due = DateTime.UtcNow.AddSeconds(seconds);
+		Post(delegate { s_later.Add(new KeyValuePair<DateTime, Action>(due, action)); });
+	}
+
+	private static readonly List<KeyValuePair<DateTime, Action>> s_later = new List<KeyValuePair<DateTime, Action>>();
+
+	/// <summary>
 	/// Sends "method" with the text to the object named objName, the way a native plug-in answers
 	/// (UnitySendMessage); nothing happens if that object is gone by then.
 	/// </summary>
@@ -47,6 +58,15 @@ internal class NativeCallbacks : MonoBehaviour
 		{
 			s_queue.Dequeue()();
 		}
+		for (int i = 0; i < s_later.Count; i++)
+		{
+			if (s_later[i].Key <= DateTime.UtcNow)
+			{
+				Action action = s_later[i].Value;
+				s_later.RemoveAt(i--);
+				action();
+			}
+		}
 	}
 
 	void OnDestroy()
@@ -55,6 +75,7 @@ internal class NativeCallbacks : MonoBehaviour
 		{
 			s_runner = null;
 			s_queue.Clear();
+			s_later.Clear();
 		}
 	}
 }

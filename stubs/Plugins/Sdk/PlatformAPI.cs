@@ -1,4 +1,4 @@
-// Stand-in for the native platform bridge (PlatformAPI, PlatformAPI_Android): web views, browser, app links, vibration and notifications are logged; device queries answer plain fixed values.
+// Stand-in for the native platform bridge (PlatformAPI, PlatformAPI_Android): web views, browser, app links, vibration and notifications are logged (the player leaves a page after a few seconds, and the game hears it closed); device queries answer plain fixed values.
 using UnityEngine;
 
 public class PlatformAPI
@@ -18,22 +18,42 @@ public class PlatformAPI
 		Debug.Log(TAG + "SetCallBack " + objName + "." + method);
 	}
 
+	/// <summary> Wall-clock seconds the player stays on a page (web view, browser, app) before coming back </summary>
+	private const double PAGE_SECONDS = 6;
+
 	/// <summary>
 	/// An in-app web page: there is no screen for it, so it is only logged.
 	/// </summary>
 	public static void OpenWebView(string url, string title, bool showClose, string extra)
 	{
 		Debug.Log(TAG + "OpenWebView url=" + url + ",title=" + title + ",showClose=" + showClose + ",extra=" + extra);
+		ClosePageLater();
 	}
 
 	public static void OpenBrowser(string url)
 	{
 		Debug.Log(TAG + "OpenBrowser " + url);
+		ClosePageLater();
 	}
 
 	public static void OpenApp(string url)
 	{
 		Debug.Log(TAG + "OpenApp " + url);
+		ClosePageLater();
+	}
+
+	/// <summary> The player comes back from the page: the native side tells MyRoot (WebViewClose). </summary>
+	private static void ClosePageLater()
+	{
+		NativeCallbacks.PostAfter(PAGE_SECONDS, delegate
+		{
+			Debug.Log(TAG + "page closed");
+			GameObject go = GameObject.Find("MyRoot");
+			if (go != null)
+			{
+				go.SendMessage("WebViewClose", SendMessageOptions.DontRequireReceiver);
+			}
+		});
 	}
 
 	public static void StartVibrator(int milliseconds)
