@@ -171,6 +171,62 @@ namespace Game.Tests
             }
         }
 
+        const string Tab = Activity + "scroll_List_Tab/grid_Tab/ActivityTab_0";
+        const string Row = Activity + "scroll_List_Vertical/table_Vertical/VerticalItem_0";
+
+        [Fact]
+        public void ActivityExchangesTakeTicketsAndTheShopItemIsClaimedOnce()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = SeenToday(server);
+                user.m_dicProps[51] = 20;
+                int diamonds = user.m_iIntegral;
+                string output = run.Run(Lobby.Script(user, "click " + Menu + "btn_Activity", "wait 1.5",
+                    "click " + Tab + "3", "wait 0.5", "click " + Activity + "scroll_List_Exchange/table_Exchange/ExchangeItem_01/btn_Exchange", "wait 1", "show",
+                    "click " + Lobby.Info + "UI_ShowAwardUI04/btn_Ok", "click " + Tab + "4", "wait 0.5", "show",
+                    "click " + Row + "1/btn_Exchange", "wait 1", "click " + Row + "2/btn_Exchange", "wait 1", "click " + Row + "2/btn_Exchange", "wait 1"));
+                string[] shows = Lobby.Shows(output);
+                Assert.Contains("lb_Count: 15/5\n  lb_Count: 20\n", shows[1]);
+                Assert.Contains("UI_ShowAwardUI04\n  lb_Count: 20\n", shows[1]);
+                Assert.Contains("lb_NeedCount: 10\n  lb_ExchangeValue: Silver Chest×1\n", shows[2]);
+                Assert.Equal(diamonds + 20 + 10, user.m_iIntegral);
+                Assert.Equal(0, user.m_dicProps[51]);
+                Assert.Equal(1, user.m_dicProps[604]);
+                Assert.Equal(new[] { 1 }, user.m_dicActivityGain[5].ToArray());
+            }
+        }
+
+        [Fact]
+        public void WishPoolAndRatingPayOnceAndTheNoticeTabOpensItsLink()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = SeenToday(server);
+                user.m_dicProps[51] = 5;
+                int diamonds = user.m_iIntegral;
+                string output = run.Run(Lobby.Script(user, "click " + Menu + "btn_Activity", "wait 1.5",
+                    "click " + Tab + "6", "wait 1", "click " + Activity + "trans_LotteryLuck/btn_Luck", "wait 0.5", "click " + Lobby.AlertOk, "wait 1", "show",
+                    "click " + Activity + "trans_LotteryLuck/btn_Luck", "click " + Tab + "5", "wait 0.5", "click " + Activity + "trans_Comment/comment_btn", "wait 8", "show",
+                    "click " + Lobby.Info + "UI_ShowAwardUI04/btn_Ok", "click " + Activity + "btn_New", "wait 1", "click " + Activity + "trans_Notice/btn_Go", "wait 0.5", "show"));
+                string[] shows = Lobby.Shows(output);
+                Assert.Contains("lb_LaveQuota: 1/100\n", shows[1]);
+                Assert.DoesNotContain("lb_Luck", shows[1]);
+                Assert.Contains("no active object at " + Activity + "trans_LotteryLuck/btn_Luck", output);
+                Assert.Contains("PlatformAPI OpenBrowser https://play.google.com/", output);
+                Assert.Contains("UI_ShowAwardUI04\n  lb_Count: 20\n", shows[2]);
+                Assert.DoesNotContain("lb_ActivityName: Rate us", shows[2]);
+                Assert.Equal(diamonds + 20, user.m_iIntegral);
+                Assert.Equal(0, user.m_dicProps[51]);
+                Assert.Contains("lab_NoticeTitle: Welcome to the fishing lobby\n", shows[3]);
+                Assert.Contains("PlatformAPI OpenBrowser https://www.example.com/news", output);
+            }
+        }
+
         [Fact]
         public void SystemBroadcastScrollsInTheMarquee()
         {
