@@ -110,7 +110,7 @@ namespace GameServer
             new Activity { m_iId = 2, m_szName = "Cannon growth", m_type = CustomizeActivity.ActivityType.CA_GunRatioRise, m_szNote = "Raise your cannon bet to earn diamonds.", m_szTitlePic = "by_hd_gun#act_gun", m_iGoNum = 203, m_items = new[] { "10#1,10", "50#1,30", "100#1,80" } },
             new Activity { m_iId = 3, m_szName = "Daily tickets", m_type = CustomizeActivity.ActivityType.CA_ContinuousLogin, m_szNote = "Log in today for lottery tickets.", m_szTitlePic = "by_hd_ticket#act_ticket", m_items = new[] { "1#51,30" } },
             new Activity { m_iId = 4, m_szName = "Ticket exchange", m_type = CustomizeActivity.ActivityType.CA_ActivityPropExchange, m_szNote = "Trade lottery tickets for diamonds.", m_szTitlePic = "by_hd_exchange#act_exchange", m_items = new[] { "5#1,20#51" } },
-            new Activity { m_iId = 5, m_szName = "Lottery shop", m_type = CustomizeActivity.ActivityType.CA_LotteryExchange, m_szNote = "Spend lottery tickets in the exchange shop.", m_szTitlePic = "by_hd_lottery#act_lottery", m_items = new[] { "5#1#1,10", "10#604#604,1#1#1" } },
+            new Activity { m_iId = 5, m_szName = "Lottery shop", m_type = CustomizeActivity.ActivityType.CA_LotteryExchange, m_szNote = "Spend lottery tickets in the exchange shop.", m_szTitlePic = "by_hd_lottery#act_lottery", m_items = new[] { "5#1#1,10", "10#401#401,1#1#1" } },
             new Activity { m_iId = 6, m_szName = "Rate us", m_type = CustomizeActivity.ActivityType.CA_Comment, m_szNote = "Rate the game in the store.", m_szTitlePic = "by_hd_comment#act_comment", m_szMainPic = "act_comment_main", m_items = new[] { "1#1,20" } },
             new Activity { m_iId = 7, m_szName = "Wish pool", m_type = CustomizeActivity.ActivityType.CA_LotteryLuck, m_szNote = "Draw with tickets; the pool's prize is drawn at the end.", m_szTitlePic = "by_hd_wish#act_wish", m_szMainPic = "act_wish_main", m_items = new[] { "1" } },
         };
@@ -141,6 +141,7 @@ namespace GameServer
             web.On(BY_LbMsgType.HANDLE_CUSTOM_ACTI_SHARE, (user, data) => ActivityShare(user, XConvert.ToObject<CustomizeActivityNetSender.MsgGetActivityShareStateReqDef>(data).iActType));
             web.On(BY_LbMsgType.HANDLE_DB_ACTI_GET_INFO, (user, data) => WishPool(user, XConvert.ToObject<CustomizeActivityNetSender.MsgDBGetInfoReqDef>(data).iActiId, lActivityStart));
             web.On(BY_LbMsgType.HANDLE_DB_ACTI_LOTTERY, (user, data) => WishDraw(user, XConvert.ToObject<CustomizeActivityNetSender.MsgDBLotteryReqDef>(data).iActiId, lActivityStart));
+            web.On(BY_LbMsgType.GET_CUSTOM_ACTI_GET_AWARD_STATUS, (user, data) => ActivityAwardStatus(user, XConvert.ToObject<CustomizeActivityNetSender.MsgGetActivityAwardStatusReqDef>(data)));
             ConfFileReader exchange = ReadConfig(server.AssetsDir, "exchangeCof.xml");
             web.On((int)PokerEProtocol.FISH_GET_EXCHANGE_SHOP, (user, data) => ExchangeShop(user, exchange, XConvert.ToObject<UI_ExchangeShop.MsgSend_Exchange>(data).iGoodsID));
         }
@@ -565,6 +566,18 @@ namespace GameServer
                 GiveGoods(user, item[1]);
             }
             return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef());
+        }
+
+        /// <summary> An item's state for the player: 0 not reached, 1 can be claimed, 2 claimed. </summary>
+        private static byte[] ActivityAwardStatus(User user, CustomizeActivityNetSender.MsgGetActivityAwardStatusReqDef req)
+        {
+            Activity activity = Array.Find(ACTIVITIES, a => a.m_iId == req.iId);
+            if (activity == null || req.iIndex < 0 || req.iIndex >= activity.m_items.Length)
+            {
+                return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetActivityAwardStateResDef { iResult = 1, sNote = string.Empty });
+            }
+            int iState = ActivityGain(user, activity.m_iId).Contains(req.iIndex) ? 2 : ActivityProgress(user, activity) >= int.Parse(activity.m_items[req.iIndex].Split('#')[0]) ? 1 : 0;
+            return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetActivityAwardStateResDef { iState = iState, sNote = iState == 2 ? "Claimed" : "One a player", iAmount = iState == 2 ? 0 : 1 });
         }
 
         /// <summary> A prop exchange: the item's cost in its prop is taken and its goods given, while the player holds enough. </summary>

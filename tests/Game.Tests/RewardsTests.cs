@@ -175,7 +175,7 @@ namespace Game.Tests
         const string Row = Activity + "scroll_List_Vertical/table_Vertical/VerticalItem_0";
 
         [Fact]
-        public void ActivityExchangesTakeTicketsAndTheShopItemIsClaimedOnce()
+        public void ActivityExchangesTakeTicketsAndTheCallCardIsClaimedOnce()
         {
             Server server;
             PlayerRun run = Lobby.Run(out server);
@@ -187,14 +187,15 @@ namespace Game.Tests
                 string output = run.Run(Lobby.Script(user, "click " + Menu + "btn_Activity", "wait 1.5",
                     "click " + Tab + "3", "wait 0.5", "click " + Activity + "scroll_List_Exchange/table_Exchange/ExchangeItem_01/btn_Exchange", "wait 1", "show",
                     "click " + Lobby.Info + "UI_ShowAwardUI04/btn_Ok", "click " + Tab + "4", "wait 0.5", "show",
-                    "click " + Row + "1/btn_Exchange", "wait 1", "click " + Row + "2/btn_Exchange", "wait 1", "click " + Row + "2/btn_Exchange", "wait 1"));
+                    "click " + Row + "1/btn_Exchange", "wait 1", "click " + Row + "2/btn_Exchange", "wait 1", "click " + Row + "2/btn_Exchange", "wait 1", "show"));
                 string[] shows = Lobby.Shows(output);
                 Assert.Contains("lb_Count: 15/5\n  lb_Count: 20\n", shows[1]);
                 Assert.Contains("UI_ShowAwardUI04\n  lb_Count: 20\n", shows[1]);
-                Assert.Contains("lb_NeedCount: 10\n  lb_ExchangeValue: Silver Chest×1\n", shows[2]);
+                Assert.Contains("lb_NeedCount: 10\n  lb_ExchangeValue: 50 Call Card\n  lb_Tips: One a player\n", shows[2]);
+                Assert.Contains("lb_ExchangeValue: 50 Call Card\n  lb_Tips: Claimed\n", shows[3]);
                 Assert.Equal(diamonds + 20 + 10, user.m_iIntegral);
                 Assert.Equal(0, user.m_dicProps[51]);
-                Assert.Equal(1, user.m_dicProps[604]);
+                Assert.Equal(1, user.m_dicProps[401]);
                 Assert.Equal(new[] { 1 }, user.m_dicActivityGain[5].ToArray());
             }
         }

@@ -423,6 +423,17 @@ namespace Happy_BuYu.CustomActivity
 					}
 
 
+				} else if (type == (int)BY_LbMsgType.GET_CUSTOM_ACTI_GET_AWARD_STATUS) {
+					int begin = 0;
+					MsgGetActivityAwardStateResDef msgStateRes = XConvert.ToObject<MsgGetActivityAwardStateResDef> (pMsg, ref begin);
+					// The reply belongs to the 401 row that sent it (ActivityItem_Lottery); its note shows under it.
+					if (msgStateRes.iResult == 0 && UI_CustomizeActivity.sendActivityItemLottery != null) {
+						if (msgStateRes.iState == 2) {
+							UI_CustomizeActivity.sendActivityItemLottery.itemExChange.mState = CustomizeActivityItemBase.ActivityState.State_AlreadyReceive;
+						}
+						UI_CustomizeActivity.sendActivityItemLottery.lb_Tips.text = msgStateRes.sNote;
+						UI_CustomizeActivity.sendActivityItemLottery.lb_Tips.gameObject.SetActive (!string.IsNullOrEmpty (msgStateRes.sNote));
+					}
 				}else if (type == (int)BY_LbMsgType.GET_CUSTOM_ACTI_GET_INFO) {//获取活动信息
 					CPrint.printWarning (TAG + "HandleInfoRes---BY_LbMsgType.HANDLE_CUSTOM_ACTI_GET_INFO");
 

@@ -63,6 +63,10 @@ namespace Happy_BuYu.Lobby
             {
                 CustomizeActivityManage.self.isSendBill = false;
                 CustomizeActivityManage.self.UpdateBillExChangeState(Happy_BuYu.CustomActivity.CustomizeActivity.ActivityType.CA_LotteryExchange);
+                if (Happy_BuYu.CustomActivity.UI_CustomizeActivity.self != null && Happy_BuYu.CustomActivity.UI_CustomizeActivity.sendActivityItemLottery != null)
+                {
+                    Happy_BuYu.CustomActivity.UI_CustomizeActivity.self.SendGetActivityAwardStatus();
+                }
             }
             if (result.iResult != 0)
             {
