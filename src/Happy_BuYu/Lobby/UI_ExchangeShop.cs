@@ -5,6 +5,7 @@ using PokerCommon.Util;
 using PokerUtil;
 using Happy_BuYu.UITool;
 using Happy_BuYu.GlobalVO;
+using Happy_BuYu.CustomActivity;
 
 namespace Happy_BuYu.Lobby
 {
@@ -62,10 +63,10 @@ namespace Happy_BuYu.Lobby
             if (CustomizeActivityManage.self != null && CustomizeActivityManage.self.isSendBill)
             {
                 CustomizeActivityManage.self.isSendBill = false;
-                CustomizeActivityManage.self.UpdateBillExChangeState(Happy_BuYu.CustomActivity.CustomizeActivity.ActivityType.CA_LotteryExchange);
-                if (Happy_BuYu.CustomActivity.UI_CustomizeActivity.self != null && Happy_BuYu.CustomActivity.UI_CustomizeActivity.sendActivityItemLottery != null)
+                CustomizeActivityManage.self.UpdateBillExChangeState(CustomizeActivity.ActivityType.CA_LotteryExchange);
+                if (UI_CustomizeActivity.self != null && UI_CustomizeActivity.sendActivityItemLottery != null)
                 {
-                    Happy_BuYu.CustomActivity.UI_CustomizeActivity.self.SendGetActivityAwardStatus();
+                    UI_CustomizeActivity.self.SendGetActivityAwardStatus();
                 }
             }
             if (result.iResult != 0)
