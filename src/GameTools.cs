@@ -37,11 +37,12 @@ public static class GameTools
     }
 
     /// <summary>
-    /// [0] the goods name, [1] its icon picture number.
+    /// [0] the goods name, [1] its icon picture number, [2] its description (as the bag shows it).
     /// </summary>
     public static string[] GetGoodsInfoStrArrByNumId(int iGoodsId)
     {
-        return new string[] { BY_PropManage.GetPropName(iGoodsId), BY_PropManage.GetPropIconName(iGoodsId) };
+        PropDescription prop = BY_PropManage.GetPropDes(iGoodsId);
+        return new string[] { BY_PropManage.GetPropName(iGoodsId), BY_PropManage.GetPropIconName(iGoodsId), prop == null ? string.Empty : prop.GetNoteByIndex(1) };
     }
     #endregion
 

@@ -58,7 +58,7 @@ namespace Game.Tests
         [Fact]
         public void ANewPlayersSailingGiftShowsOpenedGoesOnTheTopBarAndSailsToTheRoom()
         {
-            PlayerRun run = new PlayerRun();
+            PlayerRun run = new PlayerRun().Obnenix();
             using (Server server = new Server())
             {
                 server.Start(run.AssetsDir);
@@ -98,7 +98,7 @@ namespace Game.Tests
         [Fact]
         public void ATapOnTheCentredIslandEntersItsRoomAndOnALockedOneTurnsToTheFittingOne()
         {
-            PlayerRun run = new PlayerRun();
+            PlayerRun run = new PlayerRun().Obnenix();
             using (Server server = new Server())
             {
                 server.Start(run.AssetsDir);

@@ -20,7 +20,7 @@ namespace Game.Tests
         [Fact]
         public void GuestLoginEntersTheLobbyAsTheServersUser()
         {
-            PlayerRun run = new PlayerRun().DevConfig("useGuest=true\nisUseLogout=true");
+            PlayerRun run = new PlayerRun().Obnenix().DevConfig("useGuest=true\nisUseLogout=true");
             using (Server server = StartServer(run))
             {
                 string output = run.Run("wait 7", "click " + Login + "youkeBtn", "wait 5", "show", "quit");
@@ -34,7 +34,7 @@ namespace Game.Tests
         [Fact]
         public void ObnenixLoginAfterTheProfileAlertEntersTheLobby()
         {
-            PlayerRun run = new PlayerRun();
+            PlayerRun run = new PlayerRun().Obnenix();
             using (Server server = StartServer(run))
             {
                 string output = run.Run("wait 7", "click " + Login + "obnenixBtn", "wait 1", "click " + AlertOk, "wait 3", "show", "quit");
@@ -47,7 +47,7 @@ namespace Game.Tests
         [Fact]
         public void LineAutoLoginWhileTheSessionIsValid()
         {
-            PlayerRun run = new PlayerRun().Set("Resources/BY/Common/Profiles/centerManager.txt", "infull_type", "2");
+            PlayerRun run = new PlayerRun();
             using (Server server = StartServer(run))
             {
                 string output = run.Run("wait 10", "show", "quit");
@@ -73,7 +73,7 @@ namespace Game.Tests
         [Fact]
         public void RefusedLoginsLockTheGuestLoginAfterFiveFailures()
         {
-            PlayerRun run = new PlayerRun().DevConfig("useGuest=true");
+            PlayerRun run = new PlayerRun().Obnenix().DevConfig("useGuest=true");
             using (Server server = StartServer(run))
             {
                 server.m_iLoginAnswer = 1;
@@ -102,7 +102,7 @@ namespace Game.Tests
         [Fact]
         public void BackToLoginFromTheLobbySettingsReloadsTheLoginScene()
         {
-            PlayerRun run = new PlayerRun();
+            PlayerRun run = new PlayerRun().Obnenix();
             using (Server server = StartServer(run))
             {
                 string output = run.Run("wait 7", "click " + Login + "obnenixBtn", "wait 1", "click " + AlertOk, "wait 6",

@@ -49,6 +49,12 @@ namespace Game.Tests
             return this;
         }
 
+        /// <summary> The Obnenix login panel (infull_type 0); the shipped config takes the LINE type. </summary>
+        public PlayerRun Obnenix()
+        {
+            return Set("Resources/BY/Common/Profiles/centerManager.txt", "infull_type", "0");
+        }
+
         /// <summary> Replaces one key's value in a config file of the copy. </summary>
         public PlayerRun Set(string assetsFile, string key, string value)
         {

@@ -33,7 +33,7 @@ namespace Game.Tests
         /// </summary>
         internal static PlayerRun Run(out Server server, out User user)
         {
-            PlayerRun run = new PlayerRun();
+            PlayerRun run = new PlayerRun().Obnenix();
             server = new Server();
             server.Start(run.AssetsDir);
             user = server.m_users.Login((int)BY_GlobalData.PidType.Type_ObneNix, "10001", 0);

@@ -59,10 +59,10 @@ namespace Game.Tests
             return commands;
         }
 
-        /// <summary> LINE pay (infull_type 2); the stand-in's LINE answers cancelled. </summary>
+        /// <summary> LINE pay (infull_type 2, the shipped config); the stand-in's LINE answers cancelled. </summary>
         static PlayerRun LineRun(out Server server)
         {
-            return Lobby.Run(out server).Set("Resources/BY/Common/Profiles/centerManager.txt", "infull_type", "2");
+            return Lobby.Run(out server);
         }
 
         [Fact]

@@ -78,7 +78,7 @@ namespace Game.Tests
         [Fact]
         public void FriendRequestFromTheRankingsInviteRowReachesThePlayerSearchedFor()
         {
-            PlayerRun run = new PlayerRun();
+            PlayerRun run = new PlayerRun().Obnenix();
             using (Server server = new Server())
             {
                 server.Start(run.AssetsDir);
