@@ -528,6 +528,7 @@ namespace GameServer
                 seat.m_dtBroke = DateTime.UtcNow;
             }
             seat.m_dicShots[req.cShotID] = seat.m_iBet;
+            RewardsApi.CountRoomPlay(user, Task.T_Shoot_times);
             req.cPos = (byte)seat.m_iPos;
             req.usBetValue = (ushort)seat.m_iBet;
             ToTable(seat.m_table, SHOT, req);
@@ -613,6 +614,7 @@ namespace GameServer
                 return new UdpShotDeadFishInfoDef { iFishMainID = (uint)fish.iMainID, cFishSubID = cSubID, sFishType = (ushort)fish.iFishType };
             }
             user.m_iMoney += iMultiple * iBet;
+            RewardsApi.CountRoomPlay(user, Task.T_KillFish_Bei_amount, iMultiple);
             seat.m_dtBroke = DateTime.MinValue;
             if (iMultiple >= AWARD_FISH_MULTIPLE)
             {
@@ -950,6 +952,7 @@ namespace GameServer
             }
             user.m_iLotteryLvl = 0;
             user.m_iAwardFish = 0;
+            RewardsApi.CountRoomPlay(user, Task.T_Lottery_times);
             Console.WriteLine("FishChildServer user " + user.m_iUserId + " wins prize " + prize[0] + " x" + prize[1]);
             ToTable(seat.m_table, LOTTERY_CHOOSE, new LotteryChooseReq
             {

@@ -282,14 +282,32 @@ namespace GameServer
 
         /// <summary>
         /// Where a task of a type stands for the player: the lobby knows the days logged in a row,
-        /// the level, the cannon bet and the gold; the modes the golden miner levels entered today.
-        /// The other types count what happens in the fishing rooms, which this stand-in does not
-        /// play, so they stay at 0.
+        /// the level, the cannon bet and the gold; the modes the golden miner levels entered today;
+        /// the fishing room counts the shots, the catches of fish of at least the condition's
+        /// multiple and the lottery draws of the task's period (room: the day's or the week's
+        /// counts; none for the grow tasks). Other types stay at 0.
         /// </summary>
-        private static int Progress(User user, int iType)
+        private static int Progress(User user, int iType, int[] conditionArr, Dictionary<int, int> room)
         {
+            int iCount = 0;
             switch (iType)
             {
+                case Task.T_Shoot_times:
+                case Task.T_Lottery_times:
+                    if (room != null)
+                    {
+                        room.TryGetValue(iType * ROOM_KEY, out iCount);
+                    }
+                    return iCount;
+                case Task.T_KillFish_Bei_amount:
+                    foreach (KeyValuePair<int, int> count in room ?? new Dictionary<int, int>())
+                    {
+                        if (count.Key / ROOM_KEY == iType && count.Key % ROOM_KEY >= conditionArr[0])
+                        {
+                            iCount += count.Value;
+                        }
+                    }
+                    return iCount;
                 case Task.T_LoginContinue_Day:
                     return user.m_iContinousLoginDays;
                 case Task.T_Lv:
@@ -305,7 +323,7 @@ namespace GameServer
             }
         }
 
-        /// <summary> Day tasks claimed count for today, week tasks for the week from Monday. </summary>
+        /// <summary> Day tasks claimed (and the room's counts) count for today, week tasks for the week from Monday. </summary>
         private static void ResetTaskClaims(User user)
         {
             DateTime today = DateTime.Now.Date;
@@ -313,6 +331,7 @@ namespace GameServer
             {
                 user.m_dtTaskDay = today;
                 user.m_listDayTaskGain.Clear();
+                user.m_dicRoomDay.Clear();
             }
             int iWeekDay = today.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)today.DayOfWeek;
             DateTime monday = today.AddDays(1 - iWeekDay);
@@ -320,7 +339,26 @@ namespace GameServer
             {
                 user.m_dtTaskWeek = monday;
                 user.m_listWeekTaskGain.Clear();
+                user.m_dicRoomWeek.Clear();
             }
+        }
+
+        /// <summary> A room count's key: the task type times this, plus the fish's multiple for a catch. </summary>
+        private const int ROOM_KEY = 10000;
+
+        /// <summary>
+        /// The fishing room counts a shot, a catch (iMultiple the fish's) or a lottery draw (Task
+        /// types) towards the day's and the week's tasks.
+        /// </summary>
+        public static void CountRoomPlay(User user, int iType, int iMultiple = 0)
+        {
+            ResetTaskClaims(user);
+            int iKey = iType * ROOM_KEY + iMultiple;
+            int iCount;
+            user.m_dicRoomDay.TryGetValue(iKey, out iCount);
+            user.m_dicRoomDay[iKey] = iCount + 1;
+            user.m_dicRoomWeek.TryGetValue(iKey, out iCount);
+            user.m_dicRoomWeek[iKey] = iCount + 1;
         }
 
         private static int Target(int[] conditionArr)
@@ -339,13 +377,13 @@ namespace GameServer
             DTask day = tasks.m_day.Find(t => t.num == iNum);
             WTask week = tasks.m_week.Find(t => t.num == iNum);
             GTask grow = tasks.m_grow.Find(t => t.num == iNum);
-            if (day != null && !user.m_listDayTaskGain.Contains(iNum) && Progress(user, day.type) >= Target(day.conditionArr))
+            if (day != null && !user.m_listDayTaskGain.Contains(iNum) && Progress(user, day.type, day.conditionArr, user.m_dicRoomDay) >= Target(day.conditionArr))
             {
                 user.m_listDayTaskGain.Add(iNum);
                 Give(user, day.awardArr[0], day.awardArr[1]);
                 return BitConverter.GetBytes(0);
             }
-            if (week != null && !user.m_listWeekTaskGain.Contains(iNum) && Progress(user, week.type) >= Target(week.conditionArr))
+            if (week != null && !user.m_listWeekTaskGain.Contains(iNum) && Progress(user, week.type, week.conditionArr, user.m_dicRoomWeek) >= Target(week.conditionArr))
             {
                 user.m_listWeekTaskGain.Add(iNum);
                 Give(user, week.awardArr[0], week.awardArr[1]);
@@ -356,7 +394,7 @@ namespace GameServer
                 int iClaimed;
                 user.m_dicGrowTaskStage.TryGetValue(iNum, out iClaimed);
                 int iStage = iClaimed + 1;
-                if (iStage < grow.condition2Arr.Length && Progress(user, grow.type) >= Target(grow.condition2Arr[iStage]))
+                if (iStage < grow.condition2Arr.Length && Progress(user, grow.type, null, null) >= Target(grow.condition2Arr[iStage]))
                 {
                     user.m_dicGrowTaskStage[iNum] = iStage;
                     Give(user, grow.awardArr[0], grow.awardArr[iStage]);
@@ -383,7 +421,7 @@ namespace GameServer
             foreach (DTask task in tasks.m_day)
             {
                 w.Write(task.num);
-                w.Write(Progress(user, task.type));
+                w.Write(Progress(user, task.type, task.conditionArr, user.m_dicRoomDay));
             }
             w.Write(user.m_iGunBetValue);
             w.Write((byte)user.m_listDayTaskGain.Count);
@@ -395,7 +433,7 @@ namespace GameServer
             foreach (WTask task in tasks.m_week)
             {
                 w.Write(task.num);
-                w.Write(Progress(user, task.type));
+                w.Write(Progress(user, task.type, task.conditionArr, user.m_dicRoomWeek));
             }
             w.Write((byte)user.m_listWeekTaskGain.Count);
             foreach (int iNum in user.m_listWeekTaskGain)
@@ -406,7 +444,7 @@ namespace GameServer
             foreach (GTask task in tasks.m_grow)
             {
                 w.Write(task.num);
-                w.Write(Progress(user, task.type));
+                w.Write(Progress(user, task.type, null, null));
             }
             w.Write((byte)user.m_dicGrowTaskStage.Count);
             foreach (KeyValuePair<int, int> stage in user.m_dicGrowTaskStage)

@@ -54,6 +54,9 @@ namespace GameServer
         public DateTime m_dtTaskWeek;
         public Dictionary<int, int> m_dicGrowTaskStage = new Dictionary<int, int>();
         public Dictionary<int, List<int>> m_dicActivityGain = new Dictionary<int, List<int>>();
+        // The fishing room's play that the day's and the week's tasks count (RewardsApi.CountRoomPlay).
+        public Dictionary<int, int> m_dicRoomDay = new Dictionary<int, int>();
+        public Dictionary<int, int> m_dicRoomWeek = new Dictionary<int, int>();
 
         // Social group (SocialApi): friends and the friend requests waiting for an answer, the
         // gifts sent today (and their day), the gift records, the mails, the club the player is
