@@ -111,6 +111,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MonthCardClaimShowsItsAwardThenTheAdFollows()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = Player(server);
+                user.m_dicNoticeShown[1] = 1;
+                user.m_iMonthCardDays = 20;
+                string output = run.Run(Lobby.Script(user, "click " + Gift + "gain_btn", "wait 1", AwardOk, "wait 1", "click " + Gift + "btn_close", "wait 1.5",
+                    "click " + Lobby.Info + "UI_MonthCard/btn_gain", "wait 1", "show", "click " + Lobby.Info + "UI_ShowAwardUI08/confirm_btn", "wait 1.5", "show"));
+                string[] shows = Lobby.Shows(output);
+                Assert.Contains("UI_ShowAwardUI08\n  lab_title: Month card reward\n  lab_count: 20000\n  lab_count: 20\n", shows[1]);
+                Assert.DoesNotContain("UI_ShowAwardUI08", shows[2]);
+                Assert.Contains("CenterAnchor/UI_ActivityAdvertisement\n", shows[2]);
+            }
+        }
+
+        [Fact]
         public void JumpNoticeOpensOnTheDaysNextLoginAndLeadsToTheActivities()
         {
             Server server;

@@ -253,6 +253,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TwoHundredShotsInTheRoomFinishTheDayTaskWhichPaysOnce()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                // Today's login task claimed already: the first claimable task is the shots'.
+                user.m_dtTaskDay = DateTime.Now.Date;
+                user.m_listDayTaskGain.Add(1);
+                const string Task = Lobby.Info + "UI_DayTask/listView/table/spr_Clone(Clone)#0/btn_gain";
+                string output = run.Run(Script("click " + GoPlay, "wait 8", "touch 640 500 60", "click " + Pause, "wait 0.5", "click " + Leave, "wait 0.5",
+                    "click " + Lobby.AlertOk, "wait 6", "click " + Lobby.Bottom + "UI_Lb_Bottom/root_LB/btn_Task", "wait 1", "show", "click " + Task, "wait 1", "show"));
+                string[] shows = Lobby.Shows(output);
+                Assert.Contains("lab_info: Fire 200 shots\n  lab_progress: 200/200\n  lab_count: 500\n  lab_gain_word: Claim\n", shows[shows.Length - 2]);
+                Assert.DoesNotContain("lab_count: 500\n  lab_gain_word: Claim\n", shows[shows.Length - 1]);
+                Assert.Contains(2, user.m_listDayTaskGain);
+            }
+        }
+
+        [Fact]
         public void AFullTableIsRefusedInTheRoomList()
         {
             Server server;
