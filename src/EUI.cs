@@ -9,7 +9,8 @@ public sealed class EUI
     public static readonly EUI UI_Lb_Top = new EUI(UI_Id.UIId_Lb_Top);
     public static readonly EUI UI_Lb_Top2 = new EUI(UI_Id.UIId_Lb_Top2);
     public static readonly EUI UI_Lb_Top3 = new EUI(UI_Id.UIId_Lb_Top3);
-    public static readonly EUI UI_PayWait = new EUI(UI_Id.UIId_PayWait);
+    /// <summary> The first-charge pack, opened with the shop to go on to (UI_Lb_Top's gold, diamonds and first-pay buttons) </summary>
+    public static readonly EUI UI_PayWait = new EUI(UI_Id.UIId_Lb_FirstRecharge);
     public static readonly EUI UI_Lb_Message = new EUI(UI_Id.UIId_Lb_MGMessage);
     /// <summary> VIP panel (UI_Lb_Top opens it from the VIP badge, OpenVipUIByCallBack) </summary>
     public static readonly EUI UI_Lb_Aquarium = new EUI(UI_Id.UIId_Lb_Vip);

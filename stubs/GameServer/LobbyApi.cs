@@ -91,6 +91,7 @@ namespace GameServer
                 iTodayFirstLogin = iTodayFirstLogin,
                 iContinousLoginDays = user.m_iContinousLoginDays,
                 iLoginDay = user.m_iLoginDay,
+                iRegisterDays = (today - user.m_dtRegistered).Days + 1,
                 iReceiveContinousLogin = user.m_iReceiveContinousLogin,
                 iEverydayLoginDNum = user.m_listEverydayLoginDNum.Count,
                 cEverydayLoginDNumArr = dNumArr,

@@ -23,6 +23,8 @@ namespace GameServer
         private const int FAIL = 1;
         /// <summary> The month card's shop entry (Conf_Money.confData_Month) and the days one buys </summary>
         public const int MONTH_CARD_ID = 50;
+        /// <summary> The first-charge pack's shop entry: its gold (count_Get) and diamonds (count_Ex), once </summary>
+        public const int FIRST_PAY_ID = 49;
         public const int MONTH_CARD_DAYS = 30;
         /// <summary> Exchange tickets: what the exchange page pays with </summary>
         public const int EXCHANGE_PROP_ID = 51;
@@ -182,20 +184,20 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Gold, diamonds or the month card for coupons: the price is taken, the goods given (the
-        /// gold bonus on an entry's first purchase only, the diamond bonus always); too few coupons
-        /// or an entry not sold for coupons is refused.
+        /// Gold, diamonds, the month card or the first-charge pack (once) for coupons: the price is
+        /// taken, the goods given (the gold bonus on an entry's first purchase only, the diamond
+        /// bonus always); too few coupons or an entry not sold for coupons is refused.
         /// </summary>
         private static byte[] CouponExchange(User user, CouponExchangeReqDef req)
         {
             ConfInfo_Money info = Entry(req.iPayId);
-            bool bGoods = info != null && (info.typeBuy == ConfInfo_Money.Type_Buy.Type_1 || info.typeBuy == ConfInfo_Money.Type_Buy.Type_2 || info.id == MONTH_CARD_ID);
+            int iTimes;
+            user.m_dicBuyTimes.TryGetValue(req.iPayId, out iTimes);
+            bool bGoods = info != null && (info.typeBuy == ConfInfo_Money.Type_Buy.Type_1 || info.typeBuy == ConfInfo_Money.Type_Buy.Type_2 || info.id == MONTH_CARD_ID || (info.id == FIRST_PAY_ID && iTimes == 0));
             if (!bGoods || user.m_iCoupon < (int)info.price)
             {
                 return XConvert.ToByte(new CouponExchangeResDef { iResult = FAIL, iPayId = req.iPayId, iMoneyNum = user.m_iMoney, iRedGemNum = user.m_iIntegral, coupon = user.m_iCoupon });
             }
-            int iTimes;
-            user.m_dicBuyTimes.TryGetValue(info.id, out iTimes);
             user.m_iCoupon -= (int)info.price;
             if (info.typeBuy == ConfInfo_Money.Type_Buy.Type_1)
             {
@@ -204,6 +206,11 @@ namespace GameServer
             else if (info.typeBuy == ConfInfo_Money.Type_Buy.Type_2)
             {
                 user.m_iIntegral += info.count_Get + info.count_Ex;
+            }
+            else if (info.id == FIRST_PAY_ID)
+            {
+                user.m_iMoney += info.count_Get;
+                user.m_iIntegral += info.count_Ex;
             }
             else
             {

@@ -18,6 +18,8 @@ namespace GameServer
         public int m_iGunBetValue = 1;
         /// <summary> Days the user has logged in on (the newbie pack's day), and in a row </summary>
         public int m_iLoginDay;
+        /// <summary> The day the user registered (a new user today; the world file's registered=) </summary>
+        public DateTime m_dtRegistered = DateTime.Now.Date;
         public int m_iContinousLoginDays;
         /// <summary> Date of the last authentication, to tell the day's first login </summary>
         public DateTime m_dtLastAuthen;

@@ -3,6 +3,7 @@
 // One line each, `#` a comment:
 //   user ID [openid=X] [guest] [token=T] [name=N] [gold=N] [diamonds=N] [coupons=N] [level=N]
 //        [exp=N] [props=ID:N,…] [topup=FEN] [monthcard=DAYS] [loginrow=N] [lastlogin=YYYY-MM-DD]
+//        [registered=YYYY-MM-DD]
 //   friends ID ID
 //   mail ID gold=N|diamonds=N|coupons=N|prop=ID:N [name=FROM] [text=the rest of the line]
 //   club ID NAME OWNER
@@ -110,6 +111,10 @@ namespace GameServer
             user.m_iTotalInfullNum = Int(keys, "topup", user.m_iTotalInfullNum);
             user.m_iMonthCardDays = Int(keys, "monthcard", user.m_iMonthCardDays);
             user.m_iContinousLoginDays = Int(keys, "loginrow", user.m_iContinousLoginDays);
+            if (keys.ContainsKey("registered"))
+            {
+                user.m_dtRegistered = DateTime.ParseExact(keys["registered"], "yyyy-MM-dd", CultureInfo.InvariantCulture);
+            }
             if (keys.ContainsKey("lastlogin"))
             {
                 user.m_dtLastAuthen = DateTime.ParseExact(keys["lastlogin"], "yyyy-MM-dd", CultureInfo.InvariantCulture);

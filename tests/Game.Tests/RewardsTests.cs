@@ -56,7 +56,7 @@ namespace Game.Tests
                 user.m_dtLastAuthen = DateTime.Now.Date.AddDays(-1);
                 user.m_iContinousLoginDays = 2;
                 string output = run.Run(Lobby.Script(user, "show", "click " + Gift + "gain_btn", "wait 1", "show", AwardOk, "wait 1", "show",
-                    "click " + Gift + "spr_barBg/spr_continue_1", "wait 1", "show"));
+                    "click " + Gift + "spr_barBg/spr_continue_1", "wait 1", "show", "click " + Gift + "spr_barBg/spr_continue_2", "wait 1", "show"));
                 string[] shows = Lobby.Shows(output);
                 int gold = user.m_iMoney - 2000;
                 // The server gave the day's gift at the login; the top bar shows it once claimed.
@@ -67,6 +67,8 @@ namespace Game.Tests
                 Assert.Contains("lab_Diamond: " + user.m_iIntegral + "\n", shows[3]);
                 Assert.Equal(new byte[] { 1 }, user.m_listEverydayLoginCNum.ToArray());
                 Assert.Contains("lab_Gold: " + user.m_iMoney + "\n", shows[4]);
+                // A milestone not reached yet shows its goods.
+                Assert.Contains("UI_Bag_SecondInfoUI\n", shows[5]);
             }
         }
 
@@ -107,25 +109,6 @@ namespace Game.Tests
                 Assert.Contains("messageContent: You received 2000 gold in relief.", shows[3]);
                 Assert.Equal(2, user.m_iRemainReceiveTimes);
                 Assert.Contains("lab_Gold: " + user.m_iMoney + "\n", shows[3]);
-            }
-        }
-
-        [Fact]
-        public void MonthCardClaimShowsItsAwardThenTheAdFollows()
-        {
-            Server server;
-            PlayerRun run = Lobby.Run(out server);
-            using (server)
-            {
-                User user = Player(server);
-                user.m_dicNoticeShown[1] = 1;
-                user.m_iMonthCardDays = 20;
-                string output = run.Run(Lobby.Script(user, "click " + Gift + "gain_btn", "wait 1", AwardOk, "wait 1", "click " + Gift + "btn_close", "wait 1.5",
-                    "click " + Lobby.Info + "UI_MonthCard/btn_gain", "wait 1", "show", "click " + Lobby.Info + "UI_ShowAwardUI08/confirm_btn", "wait 1.5", "show"));
-                string[] shows = Lobby.Shows(output);
-                Assert.Contains("UI_ShowAwardUI08\n  lab_title: Month card reward\n  lab_count: 20000\n  lab_count: 20\n", shows[1]);
-                Assert.DoesNotContain("UI_ShowAwardUI08", shows[2]);
-                Assert.Contains("CenterAnchor/UI_ActivityAdvertisement\n", shows[2]);
             }
         }
 

@@ -155,7 +155,7 @@ namespace Game.Tests
         };
 
         [Fact]
-        public void MonthCardAwardIsClaimedOnTheDaysFirstLogin()
+        public void MonthCardAwardIsClaimedOnTheDaysFirstLoginAndShownThenTheAdFollows()
         {
             Server server;
             PlayerRun run = Lobby.Run(out server);
@@ -163,7 +163,8 @@ namespace Game.Tests
             {
                 User user = Lobby.NewUser(server);
                 user.m_iMonthCardDays = 3;
-                string output = run.Run(Lobby.Script(user, LoginPopUps.Concat(new[] { "show", "click " + Lobby.Info + "UI_MonthCard/btn_gain", "wait 0.5", "show" }).ToArray()));
+                string output = run.Run(Lobby.Script(user, LoginPopUps.Concat(new[] { "show", "click " + Lobby.Info + "UI_MonthCard/btn_gain", "wait 0.5", "show",
+                    "click " + Lobby.Info + "UI_ShowAwardUI08/confirm_btn", "wait 1.5", "show" }).ToArray()));
                 string[] shows = Lobby.Shows(output);
                 Assert.Contains("lab_day: 3", shows[1]);
                 Assert.Contains("lab_gain_word: Claim", shows[1]);
@@ -174,7 +175,32 @@ namespace Game.Tests
                 Assert.Contains("lab_Diamond: " + (user.m_iIntegral - 20) + "\n", shows[1]);
                 Assert.Contains("lab_Diamond: " + user.m_iIntegral + "\n", shows[2]);
                 Assert.DoesNotContain("UI_MonthCard", shows[2]);
+                Assert.Contains("UI_ShowAwardUI08\n  lab_title: Month card reward\n  lab_count: 20000\n  lab_count: 20\n", shows[2]);
                 Assert.Equal(2, user.m_iMonthCardDays);
+                // Its confirm goes on with the login pop-ups: the ad.
+                Assert.DoesNotContain("UI_ShowAwardUI08", shows[3]);
+                Assert.Contains("CenterAnchor/UI_ActivityAdvertisement\n", shows[3]);
+            }
+        }
+
+        [Fact]
+        public void FirstChargePackFromTheGoldBuysThroughTheCouponTopUp()
+        {
+            Server server;
+            PlayerRun run = LineRun(out server);
+            using (server)
+            {
+                User user = Lobby.NewUser(server);
+                // The pack shows from the registration's third day (firstChargeLimitDays).
+                user.m_dtRegistered = DateTime.Now.Date.AddDays(-2);
+                string output = run.Run(Lobby.Script(user, "click " + TopBar + "spr_GoldBg/btn_PayGold", "wait 1", "show",
+                    "click " + Lobby.Info + "UI_FirstRecharge/btn_buy", "wait 1", "show", "click " + Lobby.AlertOk, "click " + Coupon60, "wait 1.5", "show"));
+                string[] shows = Lobby.Shows(output);
+                Assert.Contains("UI_FirstRecharge\n  lab_name: First charge pack\n  lab_gold: 30000\n  lab_diamond: 30\n  lab_price: 6\n  lab_buy_word: Buy\n", shows[1]);
+                // 0 coupons: the coupon page, whose LINE pay answers cancelled.
+                Assert.Contains("messageContent: Not enough coupons. Please top up coupons first.", shows[2]);
+                Assert.Contains("messageContent: The payment was cancelled.", shows[3]);
+                Assert.False(user.m_dicBuyTimes.ContainsKey(49));
             }
         }
 

@@ -156,6 +156,7 @@ namespace Happy_BuYu.Lobby
                 myPlay.m_iTodayFirstLogin = res.iTodayFirstLogin;
                 myPlay.m_iContinousLoginDays = res.iContinousLoginDays;
                 myPlay.loginDay = res.iLoginDay;
+                BY_GlobalData.g_iRegisterDays = res.iRegisterDays;
                 myPlay.m_iReceiveContinousLogin = res.iReceiveContinousLogin;
                 myPlay.everydayLoginDNumArr = TakeDays(res.cEverydayLoginDNumArr, res.iEverydayLoginDNum);
                 myPlay.everydayLoginCNumArr = TakeDays(res.cEverydayLoginCNumArr, res.iEverydayLoginCNum);

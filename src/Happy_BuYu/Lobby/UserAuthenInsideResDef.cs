@@ -32,6 +32,7 @@ namespace Happy_BuYu.Lobby
         public int iTodayFirstLogin;            // 1 当天第一次登录
         public int iContinousLoginDays;
         public int iLoginDay;                   // 新手礼包第几天
+        public int iRegisterDays;               // 注册第几天 (1 the day of registering)
         public int iReceiveContinousLogin;
         public int iEverydayLoginDNum;
         [MyAttribute(7)]
