@@ -3,7 +3,7 @@
 // match learns its room type and waits for the match, FastMatch), sitting down at a table, the
 // table's roster, the latency probe and the player's leaving; the room's world chat and the
 // shouts (pinned notices) players paid for on the fish child port; the player's account as it is
-// now, which the client asks for after a purchase. Multi-byte fields of the base
+// now, which the client asks for after a purchase; the newbie tasks' awards. Multi-byte fields of the base
 // messages (BaseGameLogic, BaseSendMsg) travel in network order; the fish game's own messages do
 // not.
 using System;
@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using Happy_BuYu.Game;
+using Happy_BuYu.GlobalVO;
 using Happy_BuYu.Lobby;
 using Happy_BuYus.Util;
 using PokerCommon.Model.Msg;
@@ -33,6 +34,8 @@ namespace GameServer
         private const int CHAT_RECORDS = 20;
 
         private readonly FishRooms m_rooms;
+        /// <summary> The newbie tasks (task.xml) the room pays </summary>
+        private readonly List<NTask> m_listNewbieTasks;
         /// <summary> The links with the world chat on </summary>
         private readonly List<Connection> m_listChatOn = new List<Connection>();
         /// <summary> The last chat lines, oldest first </summary>
@@ -42,6 +45,7 @@ namespace GameServer
             : base(server, rooms, port, "GameRoomServer", true)
         {
             m_rooms = rooms;
+            m_listNewbieTasks = RewardsApi.ReadNewbieTasks(server.AssetsDir);
         }
 
         protected override void OnMessage(Connection conn, int iMsgType, byte[] body)
@@ -71,6 +75,9 @@ namespace GameServer
                     break;
                 case PokerData.MessageType.MSG_C2G_ASK_ACCOUNT_INFO_REQ:
                     AccountInfo(conn);
+                    break;
+                case BY_Commons.NEW_PLAYER_TASK_RES:
+                    NewbieTask(conn, XConvert.ToObject<NewPlayerTaskMsg>(body));
                     break;
                 default:
                     // KEEP_ALIVE, READY_REQ: no answer.
@@ -277,6 +284,23 @@ namespace GameServer
         }
 
         /// <summary> A player switches the world chat on (the reply lists the last lines) or off. </summary>
+        /// <summary>
+        /// A newbie task the client counted finished: when it is the user's next, its award is
+        /// given (cResult 0, the client shows it), then cResult 1 names the task finished before
+        /// it, from which the panel marks the one after (this one) finished and goes on to the
+        /// next (BY_GameLogicCommand, UI_NewTask.EnterIntoNextTask); any other is not answered.
+        /// </summary>
+        private void NewbieTask(Connection conn, NewPlayerTaskMsg req)
+        {
+            int iDoneBefore = conn.m_user != null ? conn.m_user.m_iNewTaskDone : 0;
+            if (conn.m_user == null || !RewardsApi.NewbieTaskAward(conn.m_user, m_listNewbieTasks, req.iTaskID))
+            {
+                return;
+            }
+            conn.Send(BY_Commons.NEW_PLAYER_TASK_RES, new NewPlayerTaskMsg { iUserID = conn.m_user.m_iUserId, cResult = 0, iTaskID = req.iTaskID });
+            conn.Send(BY_Commons.NEW_PLAYER_TASK_RES, new NewPlayerTaskMsg { iUserID = conn.m_user.m_iUserId, cResult = 1, iTaskID = iDoneBefore });
+        }
+
         private void WorldChatOnOff(Connection conn, WorldChatOnOffMsgDef req)
         {
             if (conn.m_user == null)

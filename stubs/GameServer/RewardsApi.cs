@@ -343,6 +343,51 @@ namespace GameServer
             }
         }
 
+        /// <summary> The newbie tasks of the client's config (task.xml), in their order. </summary>
+        public static List<NTask> ReadNewbieTasks(string assetsDir)
+        {
+            List<NTask> tasks = new List<NTask>();
+            ConfFileReader reader = ReadConfig(assetsDir, "task.xml");
+            for (int i = 1; i <= 100; i++)
+            {
+                string line = reader.GetString("newbietaskdata", i.ToString(), string.Empty);
+                if (!string.IsNullOrEmpty(line))
+                {
+                    NTask task = new NTask();
+                    task.Init(new List<string>(line.Split('\t')));
+                    tasks.Add(task);
+                }
+            }
+            return tasks;
+        }
+
+        /// <summary>
+        /// The newbie task the room's client counted finished pays its award (gold, diamonds,
+        /// coupons or a prop; -1 none) when it is the one after the last the user finished; false
+        /// for any other.
+        /// </summary>
+        public static bool NewbieTaskAward(User user, List<NTask> tasks, int iTaskID)
+        {
+            int iNext = tasks.FindIndex(t => t.num > user.m_iNewTaskDone);
+            if (iNext < 0 || tasks[iNext].num != iTaskID)
+            {
+                return false;
+            }
+            int[] awardArr = tasks[iNext].awardArr;
+            if (awardArr.Length > 1 && awardArr[0] <= 2)
+            {
+                Give(user, awardArr[0], awardArr[1]);
+            }
+            else if (awardArr.Length > 1)
+            {
+                int iHave;
+                user.m_dicProps.TryGetValue(awardArr[0], out iHave);
+                user.m_dicProps[awardArr[0]] = iHave + awardArr[1];
+            }
+            user.m_iNewTaskDone = iTaskID;
+            return true;
+        }
+
         /// <summary> A room count's key: the task type times this, plus the fish's multiple for a catch. </summary>
         private const int ROOM_KEY = 10000;
 
@@ -409,7 +454,7 @@ namespace GameServer
         /// day's cannon bet, the day tasks claimed (a byte count of byte nums); the week tasks the
         /// same way (their claimed nums ints); each grow task's progress, then the grow tasks'
         /// stages claimed (a byte count of num and stage); last the newbie task finished last,
-        /// which the fishing rooms count (none here).
+        /// which the fishing room pays (NewbieTaskAward).
         /// </summary>
         private static byte[] TaskProgress(User user, Tasks tasks)
         {
@@ -452,7 +497,7 @@ namespace GameServer
                 w.Write(stage.Key);
                 w.Write(stage.Value);
             }
-            w.Write(0);
+            w.Write(user.m_iNewTaskDone);
             w.Flush();
             return ms.ToArray();
         }

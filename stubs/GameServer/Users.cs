@@ -59,6 +59,8 @@ namespace GameServer
         // The fishing room's play that the day's and the week's tasks count (RewardsApi.CountRoomPlay).
         public Dictionary<int, int> m_dicRoomDay = new Dictionary<int, int>();
         public Dictionary<int, int> m_dicRoomWeek = new Dictionary<int, int>();
+        // The last newbie task (NTask.num) the fishing room paid, 0 none.
+        public int m_iNewTaskDone;
 
         // Social group (SocialApi): friends and the friend requests waiting for an answer, the
         // gifts sent today (and their day), the gift records, the mails, the club the player is

@@ -274,6 +274,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NewbieTasksOpenInTheRoomAndPayTheCatches()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                RoomApi.Rooms(server).m_rnd = new Sure();
+                string output;
+                RunSeated(run, server, user, Script("click " + GoPlay, "wait 8", "show", "touch 640 500 8", "show"), out output);
+                string[] shows = Lobby.Shows(output);
+                Assert.Contains("UI_NewTask\n  lab_jianzhou_di_jl: Reward\n  1: 0\n  2: 0\n  lab_maxCount: 5\n  Label: 500\n", shows[shows.Length - 2]);
+                Assert.Contains("lab_info: Catch 5 fish\n  lab_progress: 0/5\n  lab_count: 500\n", shows[shows.Length - 2]);
+                // Five catches finish the first task: the room pays it and shows the award.
+                Assert.Contains("CenterAnchor/UI_ShowAwardUI\n  lab_num: ", shows[shows.Length - 1]);
+                Assert.True(user.m_iNewTaskDone >= 701);
+            }
+        }
+
+        [Fact]
         public void AFullTableIsRefusedInTheRoomList()
         {
             Server server;
