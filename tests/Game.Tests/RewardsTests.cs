@@ -68,7 +68,7 @@ namespace Game.Tests
                 Assert.Equal(new byte[] { 1 }, user.m_listEverydayLoginCNum.ToArray());
                 Assert.Contains("lab_Gold: " + user.m_iMoney + "\n", shows[4]);
                 // A milestone not reached yet shows its goods.
-                Assert.Contains("UI_Bag_SecondInfoUI\n", shows[5]);
+                Assert.Contains("UI_Bag_SecondInfoUI\n  goods_name_lab: Diamonds\n", shows[5]);
             }
         }
 
