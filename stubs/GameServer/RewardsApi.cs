@@ -303,14 +303,32 @@ namespace GameServer
 
         /// <summary>
         /// Where a task of a type stands for the player: the lobby knows the days logged in a row,
-        /// the level, the cannon bet and the gold; the modes the golden miner levels entered today.
-        /// The other types count what happens in the fishing rooms, which this stand-in does not
-        /// play, so they stay at 0.
+        /// the level, the cannon bet and the gold; the modes the golden miner levels entered today;
+        /// the fishing room counts the shots, the catches of fish of at least the condition's
+        /// multiple and the lottery draws of the task's period (room: the day's or the week's
+        /// counts; none for the grow tasks). Other types stay at 0.
         /// </summary>
-        private static int Progress(User user, int iType)
+        private static int Progress(User user, int iType, int[] conditionArr, Dictionary<int, int> room)
         {
+            int iCount = 0;
             switch (iType)
             {
+                case Task.T_Shoot_times:
+                case Task.T_Lottery_times:
+                    if (room != null)
+                    {
+                        room.TryGetValue(iType * ROOM_KEY, out iCount);
+                    }
+                    return iCount;
+                case Task.T_KillFish_Bei_amount:
+                    foreach (KeyValuePair<int, int> count in room ?? new Dictionary<int, int>())
+                    {
+                        if (count.Key / ROOM_KEY == iType && count.Key % ROOM_KEY >= conditionArr[0])
+                        {
+                            iCount += count.Value;
+                        }
+                    }
+                    return iCount;
                 case Task.T_LoginContinue_Day:
                     return user.m_iContinousLoginDays;
                 case Task.T_Lv:
@@ -326,7 +344,7 @@ namespace GameServer
             }
         }
 
-        /// <summary> Day tasks claimed count for today, week tasks for the week from Monday. </summary>
+        /// <summary> Day tasks claimed (and the room's counts) count for today, week tasks for the week from Monday. </summary>
         private static void ResetTaskClaims(User user)
         {
             DateTime today = DateTime.Now.Date;
@@ -334,6 +352,7 @@ namespace GameServer
             {
                 user.m_dtTaskDay = today;
                 user.m_listDayTaskGain.Clear();
+                user.m_dicRoomDay.Clear();
             }
             int iWeekDay = today.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)today.DayOfWeek;
             DateTime monday = today.AddDays(1 - iWeekDay);
@@ -341,7 +360,71 @@ namespace GameServer
             {
                 user.m_dtTaskWeek = monday;
                 user.m_listWeekTaskGain.Clear();
+                user.m_dicRoomWeek.Clear();
             }
+        }
+
+        /// <summary> The newbie tasks of the client's config (task.xml), in their order. </summary>
+        public static List<NTask> ReadNewbieTasks(string assetsDir)
+        {
+            List<NTask> tasks = new List<NTask>();
+            ConfFileReader reader = ReadConfig(assetsDir, "task.xml");
+            for (int i = 1; i <= 100; i++)
+            {
+                string line = reader.GetString("newbietaskdata", i.ToString(), string.Empty);
+                if (!string.IsNullOrEmpty(line))
+                {
+                    NTask task = new NTask();
+                    task.Init(new List<string>(line.Split('\t')));
+                    tasks.Add(task);
+                }
+            }
+            return tasks;
+        }
+
+        /// <summary>
+        /// The newbie task the room's client counted finished pays its award (gold, diamonds,
+        /// coupons or a prop; -1 none) when it is the one after the last the user finished; false
+        /// for any other.
+        /// </summary>
+        public static bool NewbieTaskAward(User user, List<NTask> tasks, int iTaskID)
+        {
+            int iNext = tasks.FindIndex(t => t.num > user.m_iNewTaskDone);
+            if (iNext < 0 || tasks[iNext].num != iTaskID)
+            {
+                return false;
+            }
+            int[] awardArr = tasks[iNext].awardArr;
+            if (awardArr.Length > 1 && awardArr[0] <= 2)
+            {
+                Give(user, awardArr[0], awardArr[1]);
+            }
+            else if (awardArr.Length > 1)
+            {
+                int iHave;
+                user.m_dicProps.TryGetValue(awardArr[0], out iHave);
+                user.m_dicProps[awardArr[0]] = iHave + awardArr[1];
+            }
+            user.m_iNewTaskDone = iTaskID;
+            return true;
+        }
+
+        /// <summary> A room count's key: the task type times this, plus the fish's multiple for a catch. </summary>
+        private const int ROOM_KEY = 10000;
+
+        /// <summary>
+        /// The fishing room counts a shot, a catch (iMultiple the fish's) or a lottery draw (Task
+        /// types) towards the day's and the week's tasks.
+        /// </summary>
+        public static void CountRoomPlay(User user, int iType, int iMultiple = 0)
+        {
+            ResetTaskClaims(user);
+            int iKey = iType * ROOM_KEY + iMultiple;
+            int iCount;
+            user.m_dicRoomDay.TryGetValue(iKey, out iCount);
+            user.m_dicRoomDay[iKey] = iCount + 1;
+            user.m_dicRoomWeek.TryGetValue(iKey, out iCount);
+            user.m_dicRoomWeek[iKey] = iCount + 1;
         }
 
         private static int Target(int[] conditionArr)
@@ -360,13 +443,13 @@ namespace GameServer
             DTask day = tasks.m_day.Find(t => t.num == iNum);
             WTask week = tasks.m_week.Find(t => t.num == iNum);
             GTask grow = tasks.m_grow.Find(t => t.num == iNum);
-            if (day != null && !user.m_listDayTaskGain.Contains(iNum) && Progress(user, day.type) >= Target(day.conditionArr))
+            if (day != null && !user.m_listDayTaskGain.Contains(iNum) && Progress(user, day.type, day.conditionArr, user.m_dicRoomDay) >= Target(day.conditionArr))
             {
                 user.m_listDayTaskGain.Add(iNum);
                 Give(user, day.awardArr[0], day.awardArr[1]);
                 return BitConverter.GetBytes(0);
             }
-            if (week != null && !user.m_listWeekTaskGain.Contains(iNum) && Progress(user, week.type) >= Target(week.conditionArr))
+            if (week != null && !user.m_listWeekTaskGain.Contains(iNum) && Progress(user, week.type, week.conditionArr, user.m_dicRoomWeek) >= Target(week.conditionArr))
             {
                 user.m_listWeekTaskGain.Add(iNum);
                 Give(user, week.awardArr[0], week.awardArr[1]);
@@ -377,7 +460,7 @@ namespace GameServer
                 int iClaimed;
                 user.m_dicGrowTaskStage.TryGetValue(iNum, out iClaimed);
                 int iStage = iClaimed + 1;
-                if (iStage < grow.condition2Arr.Length && Progress(user, grow.type) >= Target(grow.condition2Arr[iStage]))
+                if (iStage < grow.condition2Arr.Length && Progress(user, grow.type, null, null) >= Target(grow.condition2Arr[iStage]))
                 {
                     user.m_dicGrowTaskStage[iNum] = iStage;
                     Give(user, grow.awardArr[0], grow.awardArr[iStage]);
@@ -392,7 +475,7 @@ namespace GameServer
         /// day's cannon bet, the day tasks claimed (a byte count of byte nums); the week tasks the
         /// same way (their claimed nums ints); each grow task's progress, then the grow tasks'
         /// stages claimed (a byte count of num and stage); last the newbie task finished last,
-        /// which the fishing rooms count (none here).
+        /// which the fishing room pays (NewbieTaskAward).
         /// </summary>
         private static byte[] TaskProgress(User user, Tasks tasks)
         {
@@ -404,7 +487,7 @@ namespace GameServer
             foreach (DTask task in tasks.m_day)
             {
                 w.Write(task.num);
-                w.Write(Progress(user, task.type));
+                w.Write(Progress(user, task.type, task.conditionArr, user.m_dicRoomDay));
             }
             w.Write(user.m_iGunBetValue);
             w.Write((byte)user.m_listDayTaskGain.Count);
@@ -416,7 +499,7 @@ namespace GameServer
             foreach (WTask task in tasks.m_week)
             {
                 w.Write(task.num);
-                w.Write(Progress(user, task.type));
+                w.Write(Progress(user, task.type, task.conditionArr, user.m_dicRoomWeek));
             }
             w.Write((byte)user.m_listWeekTaskGain.Count);
             foreach (int iNum in user.m_listWeekTaskGain)
@@ -427,7 +510,7 @@ namespace GameServer
             foreach (GTask task in tasks.m_grow)
             {
                 w.Write(task.num);
-                w.Write(Progress(user, task.type));
+                w.Write(Progress(user, task.type, null, null));
             }
             w.Write((byte)user.m_dicGrowTaskStage.Count);
             foreach (KeyValuePair<int, int> stage in user.m_dicGrowTaskStage)
@@ -435,7 +518,7 @@ namespace GameServer
                 w.Write(stage.Key);
                 w.Write(stage.Value);
             }
-            w.Write(0);
+            w.Write(user.m_iNewTaskDone);
             w.Flush();
             return ms.ToArray();
         }

@@ -56,7 +56,7 @@ namespace Game.Tests
                 user.m_dtLastAuthen = DateTime.Now.Date.AddDays(-1);
                 user.m_iContinousLoginDays = 2;
                 string output = run.Run(Lobby.Script(user, "show", "click " + Gift + "gain_btn", "wait 1", "show", AwardOk, "wait 1", "show",
-                    "click " + Gift + "spr_barBg/spr_continue_1", "wait 1", "show"));
+                    "click " + Gift + "spr_barBg/spr_continue_1", "wait 1", "show", "click " + Gift + "spr_barBg/spr_continue_2", "wait 1", "show"));
                 string[] shows = Lobby.Shows(output);
                 int gold = user.m_iMoney - 2000;
                 // The server gave the day's gift at the login; the top bar shows it once claimed.
@@ -67,6 +67,8 @@ namespace Game.Tests
                 Assert.Contains("lab_Diamond: " + user.m_iIntegral + "\n", shows[3]);
                 Assert.Equal(new byte[] { 1 }, user.m_listEverydayLoginCNum.ToArray());
                 Assert.Contains("lab_Gold: " + user.m_iMoney + "\n", shows[4]);
+                // A milestone not reached yet shows its goods.
+                Assert.Contains("UI_Bag_SecondInfoUI\n  goods_name_lab: Diamonds\n", shows[5]);
             }
         }
 
