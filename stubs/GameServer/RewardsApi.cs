@@ -2,7 +2,8 @@
 // notice board (62), the everyday login gift's continuous-login milestones (85; the day's gift
 // itself is given at the day's first authentication, LobbyApi), relief gold (36), the day, week
 // and grow tasks (87 claim, 88 progress), the jump notices (90) and the customized activities
-// (91 list, 92 claim). What the operators post (notices, jump notices, activities) is this
+// (91 list, 92 claim, 93 prop exchange, 95 share/comment, 97 and 98 the wish pool's info and
+// draw, 60 the exchange shop that the lottery exchange buys through). What the operators post (notices, jump notices, activities) is this
 // server's own data below; the gifts and tasks come from the client's config files.
 using System;
 using System.Collections.Generic;
@@ -87,7 +88,9 @@ namespace GameServer
 
         /// <summary>
         /// A customized activity: its items are "condition#goods,count|goods,count" and its
-        /// progress is the player's own state (days logged in, cannon bet).
+        /// progress is the player's own state (days logged in, cannon bet, comments, draws). A prop
+        /// exchange's items are "cost#goods,count#prop"; a lottery exchange's "price#exchange shop
+        /// goods#goods,count[#limit#day limit]" (with limits, claimed once); a wish pool's "draws".
         /// </summary>
         private class Activity
         {
@@ -97,6 +100,7 @@ namespace GameServer
             public string m_szNote;
             public string m_szTitlePic;
             public int m_iGoNum;
+            public string m_szMainPic = string.Empty;
             public string[] m_items;
         }
 
@@ -104,7 +108,17 @@ namespace GameServer
         {
             new Activity { m_iId = 1, m_szName = "Login rewards", m_type = CustomizeActivity.ActivityType.CA_AccumulativeLogin, m_szNote = "Log in on more days to collect more gifts.", m_szTitlePic = "by_hd_login#act_login", m_items = new[] { "1#0,500", "3#0,1000|1,5", "7#1,20" } },
             new Activity { m_iId = 2, m_szName = "Cannon growth", m_type = CustomizeActivity.ActivityType.CA_GunRatioRise, m_szNote = "Raise your cannon bet to earn diamonds.", m_szTitlePic = "by_hd_gun#act_gun", m_iGoNum = 203, m_items = new[] { "10#1,10", "50#1,30", "100#1,80" } },
+            new Activity { m_iId = 3, m_szName = "Daily tickets", m_type = CustomizeActivity.ActivityType.CA_ContinuousLogin, m_szNote = "Log in today for lottery tickets.", m_szTitlePic = "by_hd_ticket#act_ticket", m_items = new[] { "1#51,30" } },
+            new Activity { m_iId = 4, m_szName = "Ticket exchange", m_type = CustomizeActivity.ActivityType.CA_ActivityPropExchange, m_szNote = "Trade lottery tickets for diamonds.", m_szTitlePic = "by_hd_exchange#act_exchange", m_items = new[] { "5#1,20#51" } },
+            new Activity { m_iId = 5, m_szName = "Lottery shop", m_type = CustomizeActivity.ActivityType.CA_LotteryExchange, m_szNote = "Spend lottery tickets in the exchange shop.", m_szTitlePic = "by_hd_lottery#act_lottery", m_items = new[] { "5#1#1,10", "10#401#401,1#1#1" } },
+            new Activity { m_iId = 6, m_szName = "Rate us", m_type = CustomizeActivity.ActivityType.CA_Comment, m_szNote = "Rate the game in the store.", m_szTitlePic = "by_hd_comment#act_comment", m_szMainPic = "act_comment_main", m_items = new[] { "1#1,20" } },
+            new Activity { m_iId = 7, m_szName = "Wish pool", m_type = CustomizeActivity.ActivityType.CA_LotteryLuck, m_szNote = "Draw with tickets; the pool's prize is drawn at the end.", m_szTitlePic = "by_hd_wish#act_wish", m_szMainPic = "act_wish_main", m_items = new[] { "1" } },
         };
+
+        /// <summary> The wish pool: tickets a draw costs, and draws the pool takes from all players </summary>
+        private const int WISH_COST = 5;
+        private const int WISH_QUOTA = 100;
+        private static int s_iWishDraws;
 
         /// <summary> Days an activity runs from the server's start </summary>
         private const int ACTIVITY_DAYS = 30;
@@ -123,6 +137,13 @@ namespace GameServer
             web.On(BY_LbMsgType.GET_JUMP_NOTICE, (user, data) => JumpNotices(user));
             web.On(BY_LbMsgType.GET_CUSTOM_ACTI_GET_INFO, (user, data) => Activities(user, lActivityStart));
             web.On(BY_LbMsgType.GET_CUSTOM_ACTI_GET_AWARD, (user, data) => ActivityAward(user, XConvert.ToObject<CustomizeActivityNetSender.MsgGetAwardReqDef>(data)));
+            web.On(BY_LbMsgType.HANDLE_CUSTOM_ACTI_EXCHANGE, (user, data) => ActivityExchange(user, XConvert.ToObject<CustomizeActivityNetSender.MsgGetAwardReqDef>(data)));
+            web.On(BY_LbMsgType.HANDLE_CUSTOM_ACTI_SHARE, (user, data) => ActivityShare(user, XConvert.ToObject<CustomizeActivityNetSender.MsgGetActivityShareStateReqDef>(data).iActType));
+            web.On(BY_LbMsgType.HANDLE_DB_ACTI_GET_INFO, (user, data) => WishPool(user, XConvert.ToObject<CustomizeActivityNetSender.MsgDBGetInfoReqDef>(data).iActiId, lActivityStart));
+            web.On(BY_LbMsgType.HANDLE_DB_ACTI_LOTTERY, (user, data) => WishDraw(user, XConvert.ToObject<CustomizeActivityNetSender.MsgDBLotteryReqDef>(data).iActiId, lActivityStart));
+            web.On(BY_LbMsgType.GET_CUSTOM_ACTI_GET_AWARD_STATUS, (user, data) => ActivityAwardStatus(user, XConvert.ToObject<CustomizeActivityNetSender.MsgGetActivityAwardStatusReqDef>(data)));
+            ConfFileReader exchange = ReadConfig(server.AssetsDir, "exchangeCof.xml");
+            web.On((int)PokerEProtocol.FISH_GET_EXCHANGE_SHOP, (user, data) => ExchangeShop(user, exchange, XConvert.ToObject<UI_ExchangeShop.MsgSend_Exchange>(data).iGoodsID));
         }
 
         /// <summary> Gold (0), diamonds (1) or coupons (2). </summary>
@@ -282,14 +303,32 @@ namespace GameServer
 
         /// <summary>
         /// Where a task of a type stands for the player: the lobby knows the days logged in a row,
-        /// the level, the cannon bet and the gold; the modes the golden miner levels entered today.
-        /// The other types count what happens in the fishing rooms, which this stand-in does not
-        /// play, so they stay at 0.
+        /// the level, the cannon bet and the gold; the modes the golden miner levels entered today;
+        /// the fishing room counts the shots, the catches of fish of at least the condition's
+        /// multiple and the lottery draws of the task's period (room: the day's or the week's
+        /// counts; none for the grow tasks). Other types stay at 0.
         /// </summary>
-        private static int Progress(User user, int iType)
+        private static int Progress(User user, int iType, int[] conditionArr, Dictionary<int, int> room)
         {
+            int iCount = 0;
             switch (iType)
             {
+                case Task.T_Shoot_times:
+                case Task.T_Lottery_times:
+                    if (room != null)
+                    {
+                        room.TryGetValue(iType * ROOM_KEY, out iCount);
+                    }
+                    return iCount;
+                case Task.T_KillFish_Bei_amount:
+                    foreach (KeyValuePair<int, int> count in room ?? new Dictionary<int, int>())
+                    {
+                        if (count.Key / ROOM_KEY == iType && count.Key % ROOM_KEY >= conditionArr[0])
+                        {
+                            iCount += count.Value;
+                        }
+                    }
+                    return iCount;
                 case Task.T_LoginContinue_Day:
                     return user.m_iContinousLoginDays;
                 case Task.T_Lv:
@@ -305,7 +344,7 @@ namespace GameServer
             }
         }
 
-        /// <summary> Day tasks claimed count for today, week tasks for the week from Monday. </summary>
+        /// <summary> Day tasks claimed (and the room's counts) count for today, week tasks for the week from Monday. </summary>
         private static void ResetTaskClaims(User user)
         {
             DateTime today = DateTime.Now.Date;
@@ -313,6 +352,7 @@ namespace GameServer
             {
                 user.m_dtTaskDay = today;
                 user.m_listDayTaskGain.Clear();
+                user.m_dicRoomDay.Clear();
             }
             int iWeekDay = today.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)today.DayOfWeek;
             DateTime monday = today.AddDays(1 - iWeekDay);
@@ -320,7 +360,71 @@ namespace GameServer
             {
                 user.m_dtTaskWeek = monday;
                 user.m_listWeekTaskGain.Clear();
+                user.m_dicRoomWeek.Clear();
             }
+        }
+
+        /// <summary> The newbie tasks of the client's config (task.xml), in their order. </summary>
+        public static List<NTask> ReadNewbieTasks(string assetsDir)
+        {
+            List<NTask> tasks = new List<NTask>();
+            ConfFileReader reader = ReadConfig(assetsDir, "task.xml");
+            for (int i = 1; i <= 100; i++)
+            {
+                string line = reader.GetString("newbietaskdata", i.ToString(), string.Empty);
+                if (!string.IsNullOrEmpty(line))
+                {
+                    NTask task = new NTask();
+                    task.Init(new List<string>(line.Split('\t')));
+                    tasks.Add(task);
+                }
+            }
+            return tasks;
+        }
+
+        /// <summary>
+        /// The newbie task the room's client counted finished pays its award (gold, diamonds,
+        /// coupons or a prop; -1 none) when it is the one after the last the user finished; false
+        /// for any other.
+        /// </summary>
+        public static bool NewbieTaskAward(User user, List<NTask> tasks, int iTaskID)
+        {
+            int iNext = tasks.FindIndex(t => t.num > user.m_iNewTaskDone);
+            if (iNext < 0 || tasks[iNext].num != iTaskID)
+            {
+                return false;
+            }
+            int[] awardArr = tasks[iNext].awardArr;
+            if (awardArr.Length > 1 && awardArr[0] <= 2)
+            {
+                Give(user, awardArr[0], awardArr[1]);
+            }
+            else if (awardArr.Length > 1)
+            {
+                int iHave;
+                user.m_dicProps.TryGetValue(awardArr[0], out iHave);
+                user.m_dicProps[awardArr[0]] = iHave + awardArr[1];
+            }
+            user.m_iNewTaskDone = iTaskID;
+            return true;
+        }
+
+        /// <summary> A room count's key: the task type times this, plus the fish's multiple for a catch. </summary>
+        private const int ROOM_KEY = 10000;
+
+        /// <summary>
+        /// The fishing room counts a shot, a catch (iMultiple the fish's) or a lottery draw (Task
+        /// types) towards the day's and the week's tasks.
+        /// </summary>
+        public static void CountRoomPlay(User user, int iType, int iMultiple = 0)
+        {
+            ResetTaskClaims(user);
+            int iKey = iType * ROOM_KEY + iMultiple;
+            int iCount;
+            user.m_dicRoomDay.TryGetValue(iKey, out iCount);
+            user.m_dicRoomDay[iKey] = iCount + 1;
+            user.m_dicRoomWeek.TryGetValue(iKey, out iCount);
+            user.m_dicRoomWeek[iKey] = iCount + 1;
         }
 
         private static int Target(int[] conditionArr)
@@ -339,13 +443,13 @@ namespace GameServer
             DTask day = tasks.m_day.Find(t => t.num == iNum);
             WTask week = tasks.m_week.Find(t => t.num == iNum);
             GTask grow = tasks.m_grow.Find(t => t.num == iNum);
-            if (day != null && !user.m_listDayTaskGain.Contains(iNum) && Progress(user, day.type) >= Target(day.conditionArr))
+            if (day != null && !user.m_listDayTaskGain.Contains(iNum) && Progress(user, day.type, day.conditionArr, user.m_dicRoomDay) >= Target(day.conditionArr))
             {
                 user.m_listDayTaskGain.Add(iNum);
                 Give(user, day.awardArr[0], day.awardArr[1]);
                 return BitConverter.GetBytes(0);
             }
-            if (week != null && !user.m_listWeekTaskGain.Contains(iNum) && Progress(user, week.type) >= Target(week.conditionArr))
+            if (week != null && !user.m_listWeekTaskGain.Contains(iNum) && Progress(user, week.type, week.conditionArr, user.m_dicRoomWeek) >= Target(week.conditionArr))
             {
                 user.m_listWeekTaskGain.Add(iNum);
                 Give(user, week.awardArr[0], week.awardArr[1]);
@@ -356,7 +460,7 @@ namespace GameServer
                 int iClaimed;
                 user.m_dicGrowTaskStage.TryGetValue(iNum, out iClaimed);
                 int iStage = iClaimed + 1;
-                if (iStage < grow.condition2Arr.Length && Progress(user, grow.type) >= Target(grow.condition2Arr[iStage]))
+                if (iStage < grow.condition2Arr.Length && Progress(user, grow.type, null, null) >= Target(grow.condition2Arr[iStage]))
                 {
                     user.m_dicGrowTaskStage[iNum] = iStage;
                     Give(user, grow.awardArr[0], grow.awardArr[iStage]);
@@ -371,7 +475,7 @@ namespace GameServer
         /// day's cannon bet, the day tasks claimed (a byte count of byte nums); the week tasks the
         /// same way (their claimed nums ints); each grow task's progress, then the grow tasks'
         /// stages claimed (a byte count of num and stage); last the newbie task finished last,
-        /// which the fishing rooms count (none here).
+        /// which the fishing room pays (NewbieTaskAward).
         /// </summary>
         private static byte[] TaskProgress(User user, Tasks tasks)
         {
@@ -383,7 +487,7 @@ namespace GameServer
             foreach (DTask task in tasks.m_day)
             {
                 w.Write(task.num);
-                w.Write(Progress(user, task.type));
+                w.Write(Progress(user, task.type, task.conditionArr, user.m_dicRoomDay));
             }
             w.Write(user.m_iGunBetValue);
             w.Write((byte)user.m_listDayTaskGain.Count);
@@ -395,7 +499,7 @@ namespace GameServer
             foreach (WTask task in tasks.m_week)
             {
                 w.Write(task.num);
-                w.Write(Progress(user, task.type));
+                w.Write(Progress(user, task.type, task.conditionArr, user.m_dicRoomWeek));
             }
             w.Write((byte)user.m_listWeekTaskGain.Count);
             foreach (int iNum in user.m_listWeekTaskGain)
@@ -406,7 +510,7 @@ namespace GameServer
             foreach (GTask task in tasks.m_grow)
             {
                 w.Write(task.num);
-                w.Write(Progress(user, task.type));
+                w.Write(Progress(user, task.type, null, null));
             }
             w.Write((byte)user.m_dicGrowTaskStage.Count);
             foreach (KeyValuePair<int, int> stage in user.m_dicGrowTaskStage)
@@ -414,7 +518,7 @@ namespace GameServer
                 w.Write(stage.Key);
                 w.Write(stage.Value);
             }
-            w.Write(0);
+            w.Write(user.m_iNewTaskDone);
             w.Flush();
             return ms.ToArray();
         }
@@ -427,7 +531,49 @@ namespace GameServer
             {
                 return user.m_iLoginDay;
             }
+            if (activity.m_type == CustomizeActivity.ActivityType.CA_ContinuousLogin)
+            {
+                return user.m_iContinousLoginDays;
+            }
+            if (activity.m_type == CustomizeActivity.ActivityType.CA_LotteryExchange)
+            {
+                return Tickets(user);
+            }
+            if (activity.m_type == CustomizeActivity.ActivityType.CA_Comment || activity.m_type == CustomizeActivity.ActivityType.CA_LotteryLuck)
+            {
+                int iDone;
+                user.m_dicActivityDone.TryGetValue(activity.m_iId, out iDone);
+                return iDone;
+            }
             return user.m_iGunBetValue;
+        }
+
+        /// <summary> The lottery tickets (prop 51) the player holds </summary>
+        private static int Tickets(User user)
+        {
+            int iNum;
+            user.m_dicProps.TryGetValue(51, out iNum);
+            return iNum;
+        }
+
+        /// <summary> Gold, diamonds, coupons (0-2) or a prop. </summary>
+        private static void GiveGoods(User user, string goods)
+        {
+            foreach (string one in goods.Split('|'))
+            {
+                string[] pair = one.Split(',');
+                int iId = int.Parse(pair[0]);
+                if (iId <= 2)
+                {
+                    Give(user, iId, int.Parse(pair[1]));
+                }
+                else
+                {
+                    int iNum;
+                    user.m_dicProps.TryGetValue(iId, out iNum);
+                    user.m_dicProps[iId] = iNum + int.Parse(pair[1]);
+                }
+            }
         }
 
         private static List<int> ActivityGain(User user, int iId)
@@ -471,7 +617,7 @@ namespace GameServer
                     iEndTime = lStart + ACTIVITY_DAYS * 24L * 3600 * 1000,
                     iNote = activity.m_szNote,
                     iParam = string.Join("##", activity.m_items),
-                    iMainPic = string.Empty,
+                    iMainPic = activity.m_szMainPic,
                     iTitlePic = activity.m_szTitlePic,
                     iProgress = string.Join(",", progress),
                     iGetAward = string.Join(",", got),
@@ -491,17 +637,122 @@ namespace GameServer
             }
             string[] item = activity.m_items[req.iIndex].Split('#');
             List<int> gain = ActivityGain(user, activity.m_iId);
-            if (gain.Contains(req.iIndex) || ActivityProgress(user, activity) < int.Parse(item[0]))
+            bool bExchange = activity.m_type == CustomizeActivity.ActivityType.CA_LotteryExchange;
+            if (gain.Contains(req.iIndex) || ActivityProgress(user, activity) < int.Parse(item[0]) || (bExchange && item.Length < 5))
             {
                 return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef { iResult = 1 });
             }
             gain.Add(req.iIndex);
-            foreach (string goods in item[1].Split('|'))
+            // A lottery exchange's claim only books it: the exchange shop (60) that follows pays.
+            if (!bExchange)
             {
-                string[] pair = goods.Split(',');
-                Give(user, int.Parse(pair[0]), int.Parse(pair[1]));
+                GiveGoods(user, item[1]);
             }
             return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef());
+        }
+
+        /// <summary> An item's state for the player: 0 not reached, 1 can be claimed, 2 claimed. </summary>
+        private static byte[] ActivityAwardStatus(User user, CustomizeActivityNetSender.MsgGetActivityAwardStatusReqDef req)
+        {
+            Activity activity = Array.Find(ACTIVITIES, a => a.m_iId == req.iId);
+            if (activity == null || req.iIndex < 0 || req.iIndex >= activity.m_items.Length)
+            {
+                return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetActivityAwardStateResDef { iResult = 1, sNote = string.Empty });
+            }
+            int iState = ActivityGain(user, activity.m_iId).Contains(req.iIndex) ? 2 : ActivityProgress(user, activity) >= int.Parse(activity.m_items[req.iIndex].Split('#')[0]) ? 1 : 0;
+            return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetActivityAwardStateResDef { iState = iState, sNote = iState == 2 ? "Claimed" : "One a player", iAmount = iState == 2 ? 0 : 1 });
+        }
+
+        /// <summary> A prop exchange: the item's cost in its prop is taken and its goods given, while the player holds enough. </summary>
+        private static byte[] ActivityExchange(User user, CustomizeActivityNetSender.MsgGetAwardReqDef req)
+        {
+            Activity activity = Array.Find(ACTIVITIES, a => a.m_iId == req.iId && a.m_type == CustomizeActivity.ActivityType.CA_ActivityPropExchange);
+            string[] item = activity != null && req.iIndex >= 0 && req.iIndex < activity.m_items.Length ? activity.m_items[req.iIndex].Split('#') : null;
+            int iHave = 0;
+            if (item != null)
+            {
+                user.m_dicProps.TryGetValue(int.Parse(item[2]), out iHave);
+            }
+            if (item == null || iHave < int.Parse(item[0]))
+            {
+                return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef { iResult = 1 });
+            }
+            user.m_dicProps[int.Parse(item[2])] = iHave - int.Parse(item[0]);
+            GiveGoods(user, item[1]);
+            return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef());
+        }
+
+        /// <summary> The player came back from the store page (13) or a share (15): the activity of that type counts it. </summary>
+        private static byte[] ActivityShare(User user, int iActType)
+        {
+            Activity activity = Array.Find(ACTIVITIES, a => (int)a.m_type == iActType);
+            if (activity == null)
+            {
+                return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef { iResult = 1 });
+            }
+            user.m_dicActivityDone[activity.m_iId] = ActivityProgress(user, activity) + 1;
+            return XConvert.ToByte(new CustomizeActivityNetSender.MsgGetAwardResDef());
+        }
+
+        /// <summary> The wish pool's state: its time (the draw at its end), quota, what a draw costs; no winner yet. </summary>
+        private static byte[] WishPool(User user, int iActiId, long lStart)
+        {
+            Activity activity = Array.Find(ACTIVITIES, a => a.m_iId == iActiId && a.m_type == CustomizeActivity.ActivityType.CA_LotteryLuck);
+            if (activity == null)
+            {
+                return XConvert.ToByte(new CustomizeActivityNetSender.MsgDBGetInfoResDef { iResult = 1 });
+            }
+            long lEnd = lStart + ACTIVITY_DAYS * 24L * 3600 * 1000;
+            return XConvert.ToByte(new CustomizeActivityNetSender.MsgDBGetInfoResDef
+            {
+                iActiId = iActiId,
+                iStartTime = lStart,
+                iEndTime = lEnd,
+                iLotteryTime = lEnd,
+                iQuota = WISH_QUOTA,
+                iLaveQuota = WISH_QUOTA - s_iWishDraws,
+                iIntegral = WISH_COST,
+            });
+        }
+
+        /// <summary> A draw: while the player has draws left (the item's count), the tickets and the pool's quota. </summary>
+        private static byte[] WishDraw(User user, int iActiId, long lStart)
+        {
+            Activity activity = Array.Find(ACTIVITIES, a => a.m_iId == iActiId && a.m_type == CustomizeActivity.ActivityType.CA_LotteryLuck);
+            if (activity == null || ActivityProgress(user, activity) >= int.Parse(activity.m_items[activity.m_items.Length - 1]) || Tickets(user) < WISH_COST || s_iWishDraws >= WISH_QUOTA)
+            {
+                return XConvert.ToByte(new CustomizeActivityNetSender.MsgDBLotteryResDef { iResult = 1 });
+            }
+            user.m_dicProps[51] = Tickets(user) - WISH_COST;
+            user.m_dicActivityDone[iActiId] = ActivityProgress(user, activity) + 1;
+            s_iWishDraws++;
+            CustomizeActivityNetSender.MsgDBGetInfoResDef info = XConvert.ToObject<CustomizeActivityNetSender.MsgDBGetInfoResDef>(WishPool(user, iActiId, lStart));
+            return XConvert.ToByte(new CustomizeActivityNetSender.MsgDBLotteryResDef
+            {
+                iActiId = iActiId,
+                iStartTime = info.iStartTime,
+                iEndTime = info.iEndTime,
+                iLotteryTime = info.iLotteryTime,
+                iQuota = info.iQuota,
+                iLaveQuota = info.iLaveQuota,
+                iIntegral = WISH_COST,
+            });
+        }
+
+        /// <summary> The exchange shop (exchangeCof.xml: goods, price in tickets, number given). </summary>
+        private static byte[] ExchangeShop(User user, ConfFileReader exchange, int iGoodsId)
+        {
+            for (int i = 1; i <= 100; i++)
+            {
+                string[] row = exchange.GetString("info", "index_" + i, string.Empty).Split('\t');
+                if (row.Length >= 3 && int.Parse(row[0]) == iGoodsId && Tickets(user) >= int.Parse(row[1]))
+                {
+                    user.m_dicProps[51] = Tickets(user) - int.Parse(row[1]);
+                    GiveGoods(user, row[0] + "," + row[2]);
+                    return XConvert.ToByte(new UI_ExchangeShop.MsgResult());
+                }
+            }
+            return XConvert.ToByte(new UI_ExchangeShop.MsgResult { iResult = 1 });
         }
         #endregion
     }

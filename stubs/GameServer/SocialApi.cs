@@ -1,5 +1,5 @@
 // Stand-in for the game's lobby web API, the social requests: the world and friend rankings (69,
-// 71), friends (recommendations 112, search 115, friend request 116, gift 114), mail (system mails
+// 71), friends (recommendations 112, search 115, friend request 116, gift 114, LINE invite 119), mail (system mails
 // 64 and their awards 68, gift records 67, club invitations accepted 149 or refused 150) and the
 // timeline share (9).
 using System;
@@ -18,8 +18,8 @@ namespace GameServer
 {
     public static class SocialApi
     {
-        /// <summary> Entries the world ranking lists at most </summary>
-        private const int RANK_MAX = 50;
+        /// <summary> Entries a page of the world ranking lists (the client shows the last ten it holds) </summary>
+        private const int RANK_PAGE = 10;
         /// <summary> Players one recommendation offers at most </summary>
         private const int RECOMMEND_MAX = 5;
         /// <summary> Gifts a player may send a day (the client's limit, UI_Friend.isHaveCount) </summary>
@@ -30,6 +30,8 @@ namespace GameServer
         private const string GIFT_ITEM_NAME = "friend_gift_gold";
         /// <summary> mailType of a club invitation (SystemMsg) </summary>
         public const int MAIL_CLUB = 1;
+        /// <summary> Days a LINE invite of one friend counts (the client's, UI_Friend.IsHaveInvited) </summary>
+        private const int INVITE_DAYS = 30;
 
         private static int m_iNextMailId = 0;
 
@@ -88,12 +90,13 @@ namespace GameServer
             Dictionary<int, int> clubSizes = ReadClubSizes(server.AssetsDir);
             // Requests that change two players are done one at a time.
             object social = new object();
-            web.On((int)PokerEProtocol.CLIENT_RANK_INFO, (user, data) => Ranking(server));
+            web.On((int)PokerEProtocol.CLIENT_RANK_INFO, (user, data) => Ranking(server, XConvert.ToObject<UI_RankingPanel.sendRank>(data).page));
             web.On((int)PokerEProtocol.CLIENT_UPDATE_TOP_10, (user, data) => FriendRanking(server, user));
             web.On((int)PokerEProtocol.FUND_FRIEND_MATE_LIST, (user, data) => Recommend(server, user));
             web.On((int)PokerEProtocol.FUND_FRIEND_CANABLE_SEND_FUND_LIST, (user, data) => Search(server, user, data));
             web.On((int)COMMON_PROTOCOL.Akt_ApplyAddFriend, (user, data) => { lock (social) { return ApplyFriend(server, user, data); } });
             web.On((int)COMMON_PROTOCOL.Akt_Present, (user, data) => { lock (social) { return Present(server, user, data); } });
+            web.On((int)COMMON_PROTOCOL.Akt_SendInviteInfo, (user, data) => Invite(server, user, data));
             web.On((int)PokerEProtocol.MSG_PERSONALMSG, (user, data) => MailList(user));
             web.On((int)PokerEProtocol.MSG_RECEIPT, (user, data) => ClaimMail(user, data));
             web.On((int)PokerEProtocol.MSG_DELETE, (user, data) => { lock (social) { return GiftList(user); } });
@@ -150,22 +153,20 @@ namespace GameServer
 
         #region rankings
         /// <summary>
-        /// The richest players: the header, the records, then each record's sex byte, then each
-        /// record's VIP byte and head-url length.
+        /// The richest players, page p (from 1) the ranks 10(p-1)+1 .. 10p: the header, the
+        /// records, then each record's sex byte, then each record's VIP byte and head-url length.
         /// </summary>
-        private static byte[] Ranking(Server server)
+        private static byte[] Ranking(Server server, int iPage)
         {
             List<User> users = server.m_users.All();
             users.Sort((a, b) => b.m_iMoney != a.m_iMoney ? b.m_iMoney.CompareTo(a.m_iMoney) : a.m_iUserId.CompareTo(b.m_iUserId));
-            if (users.Count > RANK_MAX)
-            {
-                users.RemoveRange(RANK_MAX, users.Count - RANK_MAX);
-            }
+            int iFirst = Math.Min(users.Count, Math.Max(0, (iPage - 1) * RANK_PAGE));
+            users = users.GetRange(iFirst, Math.Min(RANK_PAGE, users.Count - iFirst));
             List<object> parts = new List<object>();
             parts.Add(new UI_RankingPanel.Msg_result { mCount = users.Count });
             for (int i = 0; i < users.Count; i++)
             {
-                parts.Add(new UI_RankingPanel.Ranking { rankNum = i + 1, money = users[i].m_iMoney, lv = users[i].m_iLevel, nameAndSex = users[i].m_szNickName });
+                parts.Add(new UI_RankingPanel.Ranking { rankNum = iFirst + i + 1, money = users[i].m_iMoney, lv = users[i].m_iLevel, nameAndSex = users[i].m_szNickName });
             }
             MemoryStream ms = new MemoryStream();
             byte[] head = LobbyWeb.Join(parts.ToArray());
@@ -274,6 +275,23 @@ namespace GameServer
             Gift gift = new Gift { m_iSendId = user.m_iUserId, m_szSendName = user.m_szNickName, m_szReceiveName = friend.m_szNickName, m_iCount = GIFT_GOLD, m_dtTime = DateTime.Now };
             user.m_listGifts.Insert(0, gift);
             friend.m_listGifts.Insert(0, gift);
+            return Result(0);
+        }
+
+        /// <summary>
+        /// A LINE invite of a friend (by open id) who has not played yet: counted; result 1 for a
+        /// player who is not the user's friend or was invited in the last INVITE_DAYS days.
+        /// </summary>
+        private static byte[] Invite(Server server, User user, byte[] data)
+        {
+            string szOpenId = (string)ReadPrivate(typeof(UI_Friend), "sendMsg_SendInviteInfo", data)["friendId"];
+            DateTime dtLast;
+            if (!server.m_users.All().Exists(u => u.m_szOpenId == szOpenId && user.m_listFriendIds.Contains(u.m_iUserId))
+                || user.m_dicInvited.TryGetValue(szOpenId, out dtLast) && dtLast.AddDays(INVITE_DAYS) > DateTime.Now)
+            {
+                return Result(1);
+            }
+            user.m_dicInvited[szOpenId] = DateTime.Now;
             return Result(0);
         }
         #endregion

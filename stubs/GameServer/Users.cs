@@ -18,6 +18,8 @@ namespace GameServer
         public int m_iGunBetValue = 1;
         /// <summary> Days the user has logged in on (the newbie pack's day), and in a row </summary>
         public int m_iLoginDay;
+        /// <summary> The day the user registered (a new user today; the world file's registered=) </summary>
+        public DateTime m_dtRegistered = DateTime.Now.Date;
         public int m_iContinousLoginDays;
         /// <summary> Date of the last authentication, to tell the day's first login </summary>
         public DateTime m_dtLastAuthen;
@@ -54,10 +56,18 @@ namespace GameServer
         public DateTime m_dtTaskWeek;
         public Dictionary<int, int> m_dicGrowTaskStage = new Dictionary<int, int>();
         public Dictionary<int, List<int>> m_dicActivityGain = new Dictionary<int, List<int>>();
+        /// <summary> Per activity: the comments or wish-pool draws the player has made </summary>
+        public Dictionary<int, int> m_dicActivityDone = new Dictionary<int, int>();
+        // The fishing room's play that the day's and the week's tasks count (RewardsApi.CountRoomPlay).
+        public Dictionary<int, int> m_dicRoomDay = new Dictionary<int, int>();
+        public Dictionary<int, int> m_dicRoomWeek = new Dictionary<int, int>();
+        // The last newbie task (NTask.num) the fishing room paid, 0 none.
+        public int m_iNewTaskDone;
 
         // Social group (SocialApi): friends and the friend requests waiting for an answer, the
         // gifts sent today (and their day), the gift records, the mails, the club the player is
-        // in and the club the player leads, the recommendations offered next, the timeline shares.
+        // in and the club the player leads, the recommendations offered next, the timeline shares,
+        // the LINE invites sent (open id, time).
         public List<int> m_listFriendIds = new List<int>();
         public List<SocialApi.FriendApply> m_listFriendApplies = new List<SocialApi.FriendApply>();
         public List<int> m_listGivenToday = new List<int>();
@@ -69,6 +79,7 @@ namespace GameServer
         public int m_iRecommendFrom;
         public int m_iShareCount;
         public string m_szLastShare;
+        public Dictionary<string, DateTime> m_dicInvited = new Dictionary<string, DateTime>();
 
         // Bag group (BagApi): props by id and count; cannons (prop id up to 2000, the default
         // cannon 1000 equipped) and fish scene skins (above 2000) by uuid; the equipped gun seat;

@@ -24,7 +24,7 @@ namespace Game.Tests
         [Fact]
         public void GuestLoginEntersTheLobbyAsTheServersUser()
         {
-            PlayerRun run = new PlayerRun().DevConfig("useGuest=true\nisUseLogout=true");
+            PlayerRun run = new PlayerRun().Obnenix().DevConfig("useGuest=true\nisUseLogout=true");
             using (Server server = StartServer(run))
             {
                 string output = run.Run("wait 7", "click " + Login + "youkeBtn", "wait 5", "show", "quit");
@@ -38,7 +38,7 @@ namespace Game.Tests
         [Fact]
         public void ObnenixLoginAfterTheProfileAlertEntersTheLobby()
         {
-            PlayerRun run = new PlayerRun();
+            PlayerRun run = new PlayerRun().Obnenix();
             using (Server server = StartServer(run, "user 10001 openid=10001 level=2 gold=2345"))
             {
                 string output = run.Run("wait 7", "click " + Login + "obnenixBtn", "wait 1", "click " + AlertOk, "wait 3", "show", "quit");
@@ -51,7 +51,7 @@ namespace Game.Tests
         [Fact]
         public void LineAutoLoginWhileTheSessionIsValid()
         {
-            PlayerRun run = new PlayerRun().Set("Resources/BY/Common/Profiles/centerManager.txt", "infull_type", "2");
+            PlayerRun run = new PlayerRun();
             using (Server server = StartServer(run))
             {
                 string output = run.Run("wait 10", "show", "quit");
@@ -76,7 +76,7 @@ namespace Game.Tests
         [Fact]
         public void RefusedLoginsLockTheGuestLoginAfterFiveFailures()
         {
-            PlayerRun run = new PlayerRun().DevConfig("useGuest=true");
+            PlayerRun run = new PlayerRun().Obnenix().DevConfig("useGuest=true");
             using (Server server = StartServer(run, "user 10005 guest", "ban 10005"))
             {
                 string[] tries = Enumerable.Range(0, 5).SelectMany(i => new[] { "click " + Login + "youkeBtn", "wait 1.5", "click " + AlertOk }).ToArray();
@@ -101,7 +101,7 @@ namespace Game.Tests
         [Fact]
         public void BackToLoginFromTheLobbySettingsReloadsTheLoginScene()
         {
-            PlayerRun run = new PlayerRun();
+            PlayerRun run = new PlayerRun().Obnenix();
             using (Server server = StartServer(run))
             {
                 string output = run.Run("wait 7", "click " + Login + "obnenixBtn", "wait 1", "click " + AlertOk, "wait 6",

@@ -186,15 +186,15 @@ namespace Game.Tests
                 Assert.Contains("lb_Level: 1\n", shows[3]);
                 Assert.Contains("lb_RemainingTime: ", shows[3]);
                 Assert.DoesNotContain("lb_RemainingTime: 8\n", shows[3]);
-                // Won: the score (fish bonus for the time left) earns one star, whose award (a
-                // golden hook) shows first; the server keeps the score.
-                Assert.Contains("UI_ShowAwardUI04\n  lb_Count: 1\n", shows[4]);
+                // Won: the score (fish bonus for the time left) earns three stars, whose award
+                // (three golden hooks) shows first; the server keeps the score.
+                Assert.Contains("UI_ShowAwardUI04\n  lb_Count: 3\n", shows[4]);
                 Assert.Contains("lab_Next_libpub: Next level\n", shows[5]);
                 Assert.Equal(1, user.m_iMinerMaxRound);
-                Assert.True(user.m_dicMinerScore[1] >= 50 && user.m_dicMinerScore[1] < 150);
+                Assert.True(user.m_dicMinerScore[1] >= 100);
                 Assert.Equal(25, user.m_iMinerEnergy);
                 Assert.Equal(0, user.m_iMinerRound);
-                Assert.Equal(1, user.m_dicMinerProps[901]);
+                Assert.Equal(3, user.m_dicMinerProps[901]);
                 // Back on the map the first pass's box: 500 gold and 20 beans.
                 Assert.Contains("UI_ShowBoxAward\n  confirm_lab: Claim\n  lab_Count: 500\n  lab_Count: 20\n", shows[6]);
                 Assert.Equal(20, user.m_dicProps[53]);
@@ -255,6 +255,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GoldenMinerThreeStarWinIsSharedByALinePlayer()
+        {
+            // The LINE panel logs the stand-in's LINE user in by itself.
+            PlayerRun run = new PlayerRun().Set("Resources/BY/Common/Profiles/centerManager.txt", "infull_type", "2").DevConfig("isShowAdventureDebugBtn=true");
+            using (Server server = new Server())
+            {
+                server.Start(run.AssetsDir);
+                User user = server.m_users.Login(4, "U00000000000000000000000000000001", 0);
+                user.m_iLevel = 2;
+                user.m_dtLastAuthen = DateTime.Now.Date;
+                user.m_iLoginDay = 1;
+                List<string> script = new List<string> { "wait 10" };
+                script.AddRange(ToMinerMap);
+                script.AddRange(PlayFirstLevel);
+                script.AddRange(new[]
+                {
+                    "wait 4", "click " + Miner + "trans_Normal/btn_OneKeyPass", "wait 5",
+                    "click " + Lobby.Info + "UI_ShowAwardUI04/btn_Ok", "wait 1", "show",
+                    "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Share", "wait 0.5", "show", "quit",
+                });
+                string[] shows = Lobby.Shows(run.Run(script.ToArray()));
+                // The first level's one-key pass scores three stars: the win offers the share.
+                Assert.Contains("lab_Share_libpub: Share\n  click_tips_lab: Share your three stars with friends!\n", shows[1]);
+                Assert.Contains("lab_tips: Shared on your LINE timeline.", shows[2]);
+                Assert.DoesNotContain("lab_Share_libpub", shows[2]);
+                Assert.Equal(1, user.m_iShareCount);
+                Assert.Equal("Three stars in the golden miner! Come and play with me!", user.m_szLastShare);
+            }
+        }
+
+        [Fact]
         public void GoldenMinerLevelFailsWhenTheTimeRunsOutAndMoreTimeIsRefused()
         {
             Server server;
@@ -306,6 +337,25 @@ namespace Game.Tests
                 Assert.Contains("lb_FriendName: " + friend.m_szNickName + "\n", shows);
                 Assert.Contains("lb_FriendScore: 300\n", shows);
                 Assert.Contains("lb_FriendScore: 200\n", shows);
+            }
+        }
+
+        [Fact]
+        public void GoldenMinerLevelEntryRanksAFriendBeforeThePlayerHasPlayed()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = NewUser(server);
+                User friend = Lobby.NewUser(server);
+                friend.m_dicMinerScore[1] = 110;
+                user.m_listFriendIds.Add(friend.m_iUserId);
+                List<string> script = new List<string>(ToMinerMap);
+                script.AddRange(new[] { "click " + Map + "copymapTexture/tf_parent/point_0/go_Point", "wait 1.5", "show" });
+                string shows = Lobby.Shows(run.Run(Lobby.Script(user, script.ToArray())))[1];
+                // The friend alone is ranked, the name asked for.
+                Assert.Contains("UI_MinerFriendsRank\n  lb_FriendLv: Lv.2\n  lb_FriendName: " + friend.m_szNickName + "\n  lb_FriendScore: 110\n", shows);
             }
         }
 
