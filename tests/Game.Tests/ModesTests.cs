@@ -174,7 +174,7 @@ namespace Game.Tests
                     "wait 4", "show",
                     "click " + Miner + "trans_Normal/btn_OneKeyPass", "wait 3", "show",
                     "wait 2", "click " + Lobby.Info + "UI_ShowAwardUI04/btn_Ok", "wait 1", "show",
-                    "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 5", "show",
+                    "click " + Miner + "panel_Second/UI_MinerWin/root_PassRound/UI_btn_Next", "wait 6", "show",
                     "click " + Lobby.Info + "UI_ShowBoxAward/LbFirstPackage/popup/confirm_btn", "wait 1", "show",
                 });
                 string[] shows = Lobby.Shows(run.Run(Lobby.Script(user, script.ToArray())));
