@@ -1,5 +1,7 @@
-// Stand-in for Unity's physics: colliders and bodies as state holders; nothing collides and raycasts hit nothing.
+// Stand-in for Unity's physics: colliders and bodies as state holders; nothing collides; raycasts hit-test the scene's colliders
+// (a box by its center and size, a sphere or capsule by its bounding box, a mesh by its bounds or a unit box) in their objects' space.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -15,7 +17,60 @@ namespace UnityEngine
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
-            return false;
+            if (!enabled || !gameObject.activeInHierarchy) return false;
+            Vector3 min, max;
+            LocalBox(out min, out max);
+            // the ray in the collider's space: its parameter stays the world distance
+            Transform t = transform;
+            Vector3 o = t.InverseTransformPoint(ray.origin);
+            Vector3 d = t.InverseTransformPoint(ray.origin + ray.direction) - o;
+            float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
+            int axis = -1;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Mathf.Abs(d[i]) < 1e-9f)
+                {
+                    if (o[i] < min[i] || o[i] > max[i]) return false;
+                    continue;
+                }
+                float a = (min[i] - o[i]) / d[i], b = (max[i] - o[i]) / d[i];
+                if (a > b) { float tmp = a; a = b; b = tmp; }
+                if (a > enter) { enter = a; axis = i; }
+                if (b < exit) exit = b;
+            }
+            // a ray that starts inside the collider does not hit it, as in Unity
+            if (axis < 0 || float.IsNaN(enter) || enter > exit || enter < 0f || enter > maxDistance) return false;
+            Vector3 n = Vector3.zero;
+            n[axis] = d[axis] > 0f ? -1f : 1f;
+            hitInfo.point = ray.GetPoint(enter);
+            hitInfo.normal = t.TransformDirection(n);
+            hitInfo.distance = enter;
+            hitInfo.collider = this;
+            return true;
+        }
+
+        void LocalBox(out Vector3 min, out Vector3 max)
+        {
+            Vector3 c = Vector3.zero, size = Vector3.one;
+            BoxCollider box = this as BoxCollider;
+            SphereCollider sphere = this as SphereCollider;
+            CapsuleCollider capsule = this as CapsuleCollider;
+            MeshCollider mesh = this as MeshCollider;
+            if (box != null) { c = box.center; size = box.size; }
+            else if (sphere != null) { c = sphere.center; size = Vector3.one * sphere.radius * 2f; }
+            else if (capsule != null)
+            {
+                c = capsule.center;
+                size = Vector3.one * capsule.radius * 2f;
+                size[capsule.direction] = Mathf.Max(capsule.height, capsule.radius * 2f);
+            }
+            else if (mesh != null && mesh.sharedMesh != null && mesh.sharedMesh.bounds.size != Vector3.zero)
+            {
+                c = mesh.sharedMesh.bounds.center;
+                size = mesh.sharedMesh.bounds.size;
+            }
+            min = c - size * 0.5f;
+            max = c + size * 0.5f;
         }
     }
 
@@ -200,21 +255,48 @@ namespace UnityEngine
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
-        public static bool Raycast(Ray ray) { return false; }
-        public static bool Raycast(Ray ray, float maxDistance) { return false; }
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-        public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return new RaycastHit[0]; }
+        public static bool Raycast(Ray ray) { RaycastHit hit; return Raycast(ray, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, float maxDistance) { RaycastHit hit; return Raycast(ray, out hit, maxDistance, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { RaycastHit hit; return Raycast(ray, out hit, maxDistance, layerMask); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
+
+        // the nearest hit along the ray
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = new RaycastHit();
+            RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
+            if (hits.Length == 0) return false;
+            hitInfo = hits[0];
+            return true;
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction)); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(new Ray(origin, direction), maxDistance); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), maxDistance, layerMask); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(new Ray(origin, direction), out hitInfo); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
+        public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }
+
+        // every enabled collider of an active scene object on the mask's layers that the ray enters, nearest first
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+        {
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (GameObject go in Runtime.SceneObjects())
+            {
+                if (go == null || !go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
+                foreach (Collider c in go.GetComponents<Collider>())
+                {
+                    RaycastHit hit;
+                    if (c.Raycast(ray, out hit, maxDistance)) hits.Add(hit);
+                }
+            }
+            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return hits.ToArray();
+        }
+
         public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
         public static void IgnoreCollision(Collider collider1, Collider collider2) { }
