@@ -141,7 +141,8 @@ namespace UnityEngine
         public Object asset { get { return m_asset; } }
     }
 
-    // Prefab text: one GameObject a line, two spaces of indent a level, "name: Component, Component"; "-name" is inactive.
+    // Prefab text: one GameObject a line, two spaces of indent a level, "name: Component, Component"; "-name" is inactive;
+    // "Component(property=value)" sets a value of the component.
     internal static class PrefabText
     {
         internal static GameObject Load(string file, string fallbackName)
@@ -188,6 +189,14 @@ namespace UnityEngine
                 {
                     string cn = c.Trim();
                     if (cn.Length == 0) continue;
+                    // "Camera(cullingMask=UI_Bg)": a value the prefab sets (a mask by its layers' names, joined by '|')
+                    string setting = null;
+                    int paren = cn.IndexOf('(');
+                    if (paren > 0 && cn.EndsWith(")", StringComparison.Ordinal))
+                    {
+                        setting = cn.Substring(paren + 1, cn.Length - paren - 2);
+                        cn = cn.Substring(0, paren).Trim();
+                    }
                     Type t = Runtime.FindComponentType(cn);
                     if (t == null || t.IsAbstract)
                     {
@@ -195,14 +204,30 @@ namespace UnityEngine
                         continue;
                     }
                     if (t == typeof(Transform) || go.GetComponent(t) != null && t.IsDefined(typeof(DisallowMultipleComponent), true)) continue;
-                    AddTemplateComponent(go, t);
+                    Component added = AddTemplateComponent(go, t);
+                    if (setting != null) Set(added, setting, file + ":" + lineNo);
                 }
             }
             if (root == null) root = new GameObject(fallbackName, true);
             return root;
         }
 
-        static void AddTemplateComponent(GameObject go, Type t)
+        static void Set(Component comp, string setting, string where)
+        {
+            int eq = setting.IndexOf('=');
+            System.Reflection.PropertyInfo p = eq > 0 ? comp.GetType().GetProperty(setting.Substring(0, eq).Trim()) : null;
+            if (p == null || !p.CanWrite)
+            {
+                Debug.LogWarning(where + ": no settable " + setting);
+                return;
+            }
+            string v = setting.Substring(eq + 1).Trim();
+            int n;
+            if (p.PropertyType == typeof(int) && !int.TryParse(v, out n)) p.SetValue(comp, LayerMask.GetMask(v.Split('|')));
+            else p.SetValue(comp, Convert.ChangeType(v, p.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        static Component AddTemplateComponent(GameObject go, Type t)
         {
             foreach (RequireComponent req in t.GetCustomAttributes(typeof(RequireComponent), true))
             {
@@ -211,7 +236,7 @@ namespace UnityEngine
                     if (rt != null && rt != typeof(Transform) && !rt.IsAbstract && go.GetComponent(rt) == null) AddTemplateComponent(go, rt);
                 }
             }
-            Runtime.Attach(go, t);
+            return Runtime.Attach(go, t);
         }
     }
 }

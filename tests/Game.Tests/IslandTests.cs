@@ -103,37 +103,35 @@ namespace Game.Tests
             {
                 server.Start(run.AssetsDir);
                 User user = server.m_users.Login((int)BY_GlobalData.PidType.Type_ObneNix, "10001", 0);
+                // The advanced room's cannon bet is reached, its gold is not.
                 user.m_iLevel = 2;
-                user.m_iGunBetValue = 10;
-                user.m_iMoney = 30000;
+                user.m_iGunBetValue = 100;
+                user.m_iMoney = 5000;
                 Player.Commands commands = InProcessIslands(run, new StringWriter());
-                // The stand-in's camera picks nothing: the test calls what a tap on an island calls.
-                BY_LbIslandPanel islands = BY_LbIslandPanel.instance;
+                // A tap on the centred island, which the islands' camera sees at the left of the
+                // screen; the islands left and right of it are out of its view.
+                const string Tap = "touch 250 360 0.1";
 
-                // Only the centred island (the intermediate room) takes a tap.
-                islands.ClickIsland(1);
-                commands.Run("wait 0.5");
-                Assert.DoesNotContain("messageContent:", Player.Commands.Show());
-
-                // The advanced island's cannon bet is not reached: the alert says so and turns the
-                // islands back to the fitting one.
-                commands.Run(SwipeLeft);
+                // The islands open on the beginner room, whose recommended gold the player has; a
+                // swipe to the right brings the advanced island, locked by its gold: the alert says
+                // so and turns the islands back to the fitting one.
+                commands.Run("touch 400 360 0.2 700 360");
                 commands.Run("wait 1");
-                islands.ClickIsland(3);
+                commands.Run(Tap);
                 commands.Run("wait 0.5");
-                Assert.Contains("messageContent: Unlock the 100x cannon to enter this room.", Player.Commands.Show());
+                Assert.Contains("messageContent: You need at least 10000 gold to enter this room.", Player.Commands.Show());
                 commands.Run("click " + Lobby.AlertOk);
                 commands.Run("wait 1");
-                Assert.Contains(Info + "Intermediate room\n", Player.Commands.Show());
+                Assert.Contains(Info + "Beginner room\n", Player.Commands.Show());
 
                 // The fitting one enters its room: the island info gives way to the entry.
-                islands.ClickIsland(2);
+                commands.Run(Tap);
                 string entering = Player.Commands.Show();
                 Assert.Contains("CenterAnchor/UI_EnterFishSceneByIsland\n", entering);
                 Assert.DoesNotContain("UI_IslandInfo", entering);
                 commands.Run("wait 4");
                 Assert.NotNull(RoomApi.Rooms(server).SeatOf(user));
-                Assert.Equal((int)BY_GlobalData.SERVER_ROOM_TYPE.ROOM_ZHONGJI, (int)BY_GlobalData.m_serverRoomType);
+                Assert.Equal((int)BY_GlobalData.SERVER_ROOM_TYPE.ROOM_CHUJI, (int)BY_GlobalData.m_serverRoomType);
                 Assert.Contains("object HappyUI_li:", Player.Commands.Show());
             }
         }
