@@ -52,9 +52,9 @@ namespace Game.Tests
         /// <summary>
         /// Runs the script and, while it runs, waits until the user sits at a table with the
         /// child port logged in and the place chosen (the program's quit ends the links and frees
-        /// the seat): that seat as it was then, or null.
+        /// the seat): that seat as it was then, or null. Given a table number, a seat at that table.
         /// </summary>
-        internal static FishTable.Seat RunSeated(PlayerRun run, Server server, User user, string[] script, out string output)
+        internal static FishTable.Seat RunSeated(PlayerRun run, Server server, User user, string[] script, out string output, int iTableNum = 0)
         {
             System.Threading.Tasks.Task<string> task = System.Threading.Tasks.Task.Run(() => run.Run(script));
             FishTable.Seat seated = null;
@@ -64,7 +64,7 @@ namespace Game.Tests
                 lock (RoomApi.Rooms(server))
                 {
                     FishTable.Seat seat = RoomApi.Rooms(server).SeatOf(user);
-                    if (seat != null && seat.m_child != null && seat.m_iDisplayPos >= 0)
+                    if (seat != null && seat.m_child != null && seat.m_iDisplayPos >= 0 && (iTableNum == 0 || seat.m_table.m_iTableNum == iTableNum))
                     {
                         seated = new FishTable.Seat { m_table = seat.m_table, m_iPos = seat.m_iPos, m_iDisplayPos = seat.m_iDisplayPos, m_user = seat.m_user, m_child = seat.m_child };
                     }
@@ -96,6 +96,26 @@ namespace Game.Tests
                 Assert.Contains("lab_roomNum: 2\n  lab_personCount: 1/4", output);
                 Assert.Equal(1, seat.m_table.m_iTableNum);
                 Assert.Contains("panel HappyUI_li/Camera/Anchor/BY_PlayMainPanel", output);
+            }
+        }
+
+        [Fact]
+        public void BackFromTwoGamesTheTopBarShowsTheServersGoldAndTheRoomListSeatsAtTheChosenServersTable()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                string[] game = { "click " + GoPlay, "wait 8", "click " + Pause, "wait 0.5", "click " + Leave, "wait 0.5", "click " + Lobby.AlertOk, "wait 5" };
+                string output;
+                FishTable.Seat seat = RunSeated(run, server, user, Script(game.Concat(game).Concat(new[] { "show", "click " + ChooseRoom, "wait 2",
+                    "click " + Lobby.Info + "UI_ChooseRoomPanel/serverShowPanel/serverGrid/serverInfo(Clone)#1", "wait 2",
+                    "click " + Lobby.Info + "UI_ChooseRoomPanel/roomShowPanel/roomTable/roomInfo(Clone)#1", "wait 8" }).ToArray()), out output, 2);
+                // The day's login award is not taken off the top bar again on the way back.
+                Assert.Contains("lab_Gold: " + user.m_iMoney + "\n", Lobby.Shows(output)[1]);
+                // The reloaded lobby's room list reconnects to the second server and seats at its second table.
+                Assert.NotNull(seat);
             }
         }
 

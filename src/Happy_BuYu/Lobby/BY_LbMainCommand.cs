@@ -111,6 +111,8 @@ namespace Happy_BuYu.Lobby
                 BY_GlobalData.g_bReturnFromGame = true;
                 int iLastGunUUID = myPlay.m_iCurrentEquipUUID;
                 BY_GlobalData.LBGetGlobalDate(myPlay);
+                // the day's first entry has run: its awards are not taken off the display again
+                myPlay.m_iTodayFirstLogin = 0;
                 // 游戏结束: the lobby server learns the cannon the game ended with.
                 Happy_BuYu.Game.UserWeapon gun = BY_GlobalData.m_equipmentWeapons.Count > 0 ? BY_GlobalData.m_equipmentWeapons[0] : null;
                 BY_LbHttpMsgReq.SendGameEndReq(iLastGunUUID, myPlay.m_iCurrentEquipUUID, gun != null ? gun.sPropID : 0, gun != null ? gun.cLevelNum : 0);

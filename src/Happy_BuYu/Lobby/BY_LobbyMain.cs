@@ -472,6 +472,8 @@ public class BY_LobbyMain : BY_SceneMainScript
     protected override void Destory()
     {
         DispatcherUtil.DestorySocketDispatcher(BY_LBGlobalParam.m_strRoomListKey);
+        // the next lobby makes its own mediator, which reaches that lobby
+        BY_LbMainMediator.ReleaseInstance();
 
         try
         {

@@ -625,6 +625,10 @@ namespace PokerCommon.Net
                     Debug.LogWarning(TAG + "ReceiveCallBack() ObjectDisposedException,but continue");
                 }
             }
+            catch (SocketException e) when (e.SocketErrorCode == SocketError.OperationAborted)
+            {
+                // .NET ends the receive of a closed link so, where Mono throws ObjectDisposedException
+            }
             catch (Exception e)
             {
                 if (CPrint.isPrint)
