@@ -173,7 +173,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheBetChangesWithinTheUnlockedOnesAndDiamondsUnlockTheNext()
+        public void TheBetChangesWithinTheUnlockedOnesAndDiamondsUnlockTheNextWhoseGoldReachesTheSeat()
         {
             Server server;
             User user;
@@ -188,6 +188,8 @@ namespace Game.Tests
                 string game = output.Substring(output.IndexOf("object HappyUI_li:"));
                 Assert.Contains("gun_score_lab_0: 9", game);
                 Assert.Contains("gun_score_lab_0: 15", game.Substring(game.LastIndexOf("object HappyUI_li:")));
+                // The unlock's gold reaches the seat through its fountain.
+                Assert.Contains("gold_num_lab: " + user.m_iMoney + "\n", game.Substring(game.LastIndexOf("object HappyUI_li:")));
                 Assert.Equal(15, user.m_iGunBetValue);
                 Assert.Equal(100 - 15, user.m_iIntegral);
             }
