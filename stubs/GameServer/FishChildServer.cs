@@ -49,6 +49,9 @@ namespace GameServer
         private const byte SHOT_FAIL_RESYNC = 2;
         /// <summary> UdpShotFailNoticeDef.cFailType: a match shot refused, none left; the client shows its shots </summary>
         private const byte SHOT_FAIL_NO_SHOTS = 1;
+        /// <summary> UdpShotFailNoticeDef.cFailType: a shot at a bet not the seat's, refunded; at a locked bet (1) the cannon also turns to the room's least bet </summary>
+        private const byte SHOT_FAIL_BET = 0;
+        private const byte SHOT_FAIL_LOCKED_BET = 1;
         /// <summary> Experience a level takes </summary>
         private const int EXP_PER_LEVEL = 100;
         /// <summary> UseEquipmentReq.cErrorType: the cannon is not the player's, or the one taken off is not equipped </summary>
@@ -492,7 +495,7 @@ namespace GameServer
         /// <summary>
         /// A bullet is fired: it costs the bet the player fires with (times its level); everyone
         /// at the table sees it. Without the gold the shot is refused and the player shown the
-        /// gold it really has.
+        /// gold it really has; a shot at a bet that is not the seat's is refused for a refund.
         /// </summary>
         private void Shot(Connection conn, UdpShotReqDef req)
         {
@@ -514,6 +517,11 @@ namespace GameServer
                 req.cPos = (byte)seat.m_iPos;
                 req.usBetValue = (ushort)seat.m_iBet;
                 ToTable(seat.m_table, SHOT, req);
+                return;
+            }
+            if (req.usBetValue != seat.m_iBet)
+            {
+                conn.Send(SHOT_FAIL_NOTICE, new UdpShotFailNoticeDef { cPos = (byte)seat.m_iPos, cShotID = req.cShotID, cFailType = req.usBetValue > user.m_iGunBetValue ? SHOT_FAIL_LOCKED_BET : SHOT_FAIL_BET });
                 return;
             }
             int iCost = seat.m_iBet * Math.Max(1, (int)req.cShotLevel) * Math.Max(1, (int)req.cPenetrateNum);

@@ -83,6 +83,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AShotAtTheLockedBetShownIsRefundedAndTheCannonTurnsToTheLeastBet()
+        {
+            Server server;
+            User user;
+            PlayerRun run = RoomTests.Run(out server, out user);
+            using (server)
+            {
+                RoomApi.Rooms(server).m_rnd = new Never();
+                // The next bet, not unlocked, shows locked; a touch fires at it.
+                string output = run.Run(InRoom("click " + Plane + "add_btn", "wait 0.5", "show", "touch 480 400 1", "wait 2", "show"));
+                Assert.Contains("gun_score_lab_0: 2\n", Lobby.Shows(output)[1]);
+                string game = LastShow(output);
+                Assert.Contains("gun_score_lab_0: 1\n", game);
+                // The refused shot's gold is given back: the seat shows the server's gold.
+                Assert.Contains("gold_num_lab: " + user.m_iMoney + "\n", game);
+            }
+        }
+
+        [Fact]
         public void TheOperationPanelUsesPropsBuysTheMissingOneAndUsesASkill()
         {
             Server server;
