@@ -5,8 +5,8 @@ using Happy_BuYu.Game;
 using PokerCommon.Util;
 
 /// <summary>
-/// Final result of a fast match (160): the player's match points and shots left when the
-/// match ended; confirm leaves the room for the lobby.
+/// Final result of a fast match (160): the player's rank, its prize, match points and shots
+/// left when the match ended; confirm leaves the room for the lobby.
 /// </summary>
 public class UI_FastMatchResult : BY_BasePanel
 {
@@ -16,6 +16,8 @@ public class UI_FastMatchResult : BY_BasePanel
     public UIButton confirm_btn;
     public UILabel lab_point;
     public UILabel lab_shotNum;
+    public UILabel lab_rank;
+    public UILabel lab_award;
 
     /// <summary>
     /// Creates the panel hidden, so the result can show at once when the match ends.
@@ -51,6 +53,15 @@ public class UI_FastMatchResult : BY_BasePanel
             {
                 lab_shotNum.text = myPlay.m_iFastMatchLeftShotNum.ToString();
             }
+        }
+        if (lab_rank != null)
+        {
+            lab_rank.text = resultInfo.cRank.ToString();
+        }
+        if (lab_award != null)
+        {
+            // as speedMatchAttri.GetAwardDes names a prize
+            lab_award.text = resultInfo.iAwardNum > 0 ? BY_PropManage.GetPropName(resultInfo.iAwardID) + "X" + resultInfo.iAwardNum : string.Empty;
         }
         gameObject.SetActive(true);
         PlayUIOpenVClose(UIOpenClose.eOpen);

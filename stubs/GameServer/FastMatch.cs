@@ -210,10 +210,28 @@ namespace GameServer
             seat.m_child.Send(EXTRA_INFO, Extra(seat));
         }
 
-        /// <summary> A catch changed the points: the table's players learn the new ranks. </summary>
-        public void Ranks(FishTable table)
+        /// <summary> A catch changed the points: each of the match's players learns its rank among them. </summary>
+        public void Ranks(Match match)
         {
-            FishChildServer.ToTable(table, RANK, new FastMatchRankInfo());
+            List<User> ranked = Ranked(match);
+            for (int i = 0; i < ranked.Count; i++)
+            {
+                FishTable.Seat seat = m_rooms.SeatOf(ranked[i]);
+                if (seat != null && seat.m_child != null)
+                {
+                    seat.m_child.Send(RANK, new FastMatchRankInfo { cRank = (byte)(i + 1), uiPoint = (uint)match.m_dicPoints[ranked[i]] });
+                }
+            }
+        }
+
+        /// <summary> The match's players by points, sign-up order among equals. </summary>
+        private static List<User> Ranked(Match match)
+        {
+            List<User> ranked = new List<User>(match.m_lisPlayers);
+            ranked.Sort((a, b) => match.m_dicPoints[b] != match.m_dicPoints[a]
+                ? match.m_dicPoints[b].CompareTo(match.m_dicPoints[a])
+                : match.m_lisPlayers.IndexOf(a).CompareTo(match.m_lisPlayers.IndexOf(b)));
+            return ranked;
         }
 
         /// <summary>
@@ -236,10 +254,7 @@ namespace GameServer
                     continue;
                 }
                 m_lisMatch.Remove(match);
-                List<User> ranked = new List<User>(match.m_lisPlayers);
-                ranked.Sort((a, b) => match.m_dicPoints[b] != match.m_dicPoints[a]
-                    ? match.m_dicPoints[b].CompareTo(match.m_dicPoints[a])
-                    : match.m_lisPlayers.IndexOf(a).CompareTo(match.m_lisPlayers.IndexOf(b)));
+                List<User> ranked = Ranked(match);
                 speedMatchAttri tier = m_conf.m_dicMatch[match.m_iRoomType];
                 for (int i = 0; i < ranked.Count; i++)
                 {
@@ -247,8 +262,11 @@ namespace GameServer
                     user.m_iFastMatchType = 0;
                     user.m_iFastMatchPoint = match.m_dicPoints[user];
                     user.m_iFastMatchRank = i + 1;
+                    FastMatchResultInfo result = new FastMatchResultInfo { cRank = (byte)(i + 1), uiPoint = (uint)user.m_iFastMatchPoint };
                     if (user.m_iFastMatchPoint > 0 && i < tier.lisAwardNums.Count)
                     {
+                        result.iAwardID = tier.lisAwardIDs[i];
+                        result.iAwardNum = tier.lisAwardNums[i];
                         if (tier.lisAwardIDs[i] == PRIZE_GOLD)
                         {
                             user.m_iMoney += tier.lisAwardNums[i];
@@ -267,7 +285,7 @@ namespace GameServer
                     }
                     if (seat != null && seat.m_child != null)
                     {
-                        seat.m_child.Send(RESULT, new FastMatchResultInfo());
+                        seat.m_child.Send(RESULT, result);
                         m_rooms.m_game.AccountInfo(seat.m_main);
                     }
                 }

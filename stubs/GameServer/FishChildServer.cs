@@ -601,7 +601,7 @@ namespace GameServer
             }
             if (match != null && caught.Count > 0)
             {
-                m_rooms.m_match.Ranks(table);
+                m_rooms.m_match.Ranks(match);
             }
         }
 

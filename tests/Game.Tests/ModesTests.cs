@@ -148,7 +148,7 @@ namespace Game.Tests
                 // The match is over: first of eight, its points as the server counted them, and the
                 // beginner tier's first prize of 3000 gold, shown in the lobby it returns to.
                 Assert.Equal(1, user.m_iFastMatchRank);
-                Assert.Contains("UI_FastMatchResult\n  lab_point: " + user.m_iFastMatchPoint + "\n", shows[3]);
+                Assert.Contains("UI_FastMatchResult\n  lab_rank: 1\n  lab_award: GoldX3000\n  lab_point: " + user.m_iFastMatchPoint + "\n", shows[3]);
                 Assert.Equal(iMoney + 3000, user.m_iMoney);
                 Assert.Contains("lab_Gold: " + user.m_iMoney + "\n", shows[4]);
                 Assert.Contains("UI_ModeSelect", shows[4]);

@@ -9,5 +9,7 @@ namespace Happy_BuYu.Game
     public class FastMatchRankInfo
     {
         public byte cMsgType; // message id, written by BY_FishLogicDataPack
+        public byte cRank;    // the player's rank among the match's players, from 1
+        public uint uiPoint;  // its match points
     }
 }

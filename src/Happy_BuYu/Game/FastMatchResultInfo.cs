@@ -9,5 +9,9 @@ namespace Happy_BuYu.Game
     public class FastMatchResultInfo
     {
         public byte cMsgType; // message id, written by BY_FishLogicDataPack
+        public byte cRank;    // the player's final rank, from 1
+        public uint uiPoint;  // its match points
+        public int iAwardID;  // the rank's prize: its goods id (BY_PropManage) and count, 0 for none
+        public int iAwardNum;
     }
 }

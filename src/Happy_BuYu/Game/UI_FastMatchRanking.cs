@@ -6,7 +6,7 @@ using PokerCommon.Util;
 namespace Happy_BuYu.Game
 {
     /// <summary>
-    /// Fast-match bar of the fish scene: the local player's rank at the table (by match points),
+    /// Fast-match bar of the fish scene: the local player's rank in the match (by match points),
     /// points, shots left and the time left of the round.
     /// </summary>
     public class UI_FastMatchRanking : BY_BasePanel
@@ -23,6 +23,7 @@ namespace Happy_BuYu.Game
         private bool m_bCountdown = false;
         private float m_fEndTime = 0f;
         private int m_iShowSecond = -1;
+        private int m_iRank = 0;
 
         public override void Awake()
         {
@@ -65,6 +66,7 @@ namespace Happy_BuYu.Game
         /// </summary>
         public void RefresRankingInfo(FastMatchRankInfo rankInfo)
         {
+            m_iRank = rankInfo.cRank;
             RefreshLabels();
         }
 
@@ -76,8 +78,9 @@ namespace Happy_BuYu.Game
             {
                 return;
             }
-            int iRank = 1;
-            for (int i = 0; i < tableItem.m_ArrSPlayers.Length; i++)
+            // the server's rank among the match's players, once it told one; till then the table's
+            int iRank = m_iRank > 0 ? m_iRank : 1;
+            for (int i = 0; i < tableItem.m_ArrSPlayers.Length && m_iRank == 0; i++)
             {
                 BY_GamePlayerNode player = tableItem.m_ArrSPlayers[i] as BY_GamePlayerNode;
                 if (player != null && player != myPlay && player.m_iFastMatchPoint > myPlay.m_iFastMatchPoint)
