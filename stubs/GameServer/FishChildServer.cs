@@ -622,7 +622,7 @@ namespace GameServer
             }
             user.m_iMoney += iMultiple * iBet;
             seat.m_dtBroke = DateTime.MinValue;
-            if (iMultiple >= AWARD_FISH_MULTIPLE)
+            if (iMultiple >= AWARD_FISH_MULTIPLE && user.m_iAwardFish < AWARD_FISH_NEED)
             {
                 user.m_iAwardFish++;
             }
