@@ -3,6 +3,7 @@
 // One line each, `#` a comment:
 //   user ID [openid=X] [guest] [token=T] [name=N] [gold=N] [diamonds=N] [coupons=N] [level=N]
 //        [exp=N] [props=ID:N,…] [topup=FEN] [monthcard=DAYS] [loginrow=N] [lastlogin=YYYY-MM-DD]
+//        [gunbet=N] (the highest cannon bet unlocked)
 //   friends ID ID
 //   mail ID gold=N|diamonds=N|coupons=N|prop=ID:N [name=FROM] [text=the rest of the line]
 //   club ID NAME OWNER
@@ -107,6 +108,7 @@ namespace GameServer
             user.m_iCoupon = Int(keys, "coupons", user.m_iCoupon);
             user.m_iLevel = Int(keys, "level", user.m_iLevel);
             user.m_iExp = Int(keys, "exp", user.m_iExp);
+            user.m_iGunBetValue = Int(keys, "gunbet", user.m_iGunBetValue);
             user.m_iTotalInfullNum = Int(keys, "topup", user.m_iTotalInfullNum);
             user.m_iMonthCardDays = Int(keys, "monthcard", user.m_iMonthCardDays);
             user.m_iContinousLoginDays = Int(keys, "loginrow", user.m_iContinousLoginDays);
