@@ -5,6 +5,7 @@ using PokerCommon.Util;
 using PokerUtil;
 using Happy_BuYu.UITool;
 using Happy_BuYu.GlobalVO;
+using Happy_BuYu.CustomActivity;
 
 namespace Happy_BuYu.Lobby
 {
@@ -58,6 +59,16 @@ namespace Happy_BuYu.Lobby
             int pos = 0;
             MsgResult result = XConvert.ToObject<MsgResult>(pMsg, ref pos);
             CPrint.printString(TAG + "HandleInfoRes() result=" + result.iResult + ",awardID=" + awardID);
+            // An activity's SHRECT claim (isSendBill) ends with this exchange: its items are received.
+            if (CustomizeActivityManage.self != null && CustomizeActivityManage.self.isSendBill)
+            {
+                CustomizeActivityManage.self.isSendBill = false;
+                CustomizeActivityManage.self.UpdateBillExChangeState(CustomizeActivity.ActivityType.CA_LotteryExchange);
+                if (UI_CustomizeActivity.self != null && UI_CustomizeActivity.sendActivityItemLottery != null)
+                {
+                    UI_CustomizeActivity.self.SendGetActivityAwardStatus();
+                }
+            }
             if (result.iResult != 0)
             {
                 return;
