@@ -102,6 +102,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheNBombDropsWhereTheAimPointsAndItsCatchesPay()
+        {
+            Server server;
+            User user;
+            PlayerRun run = RoomTests.Run(out server, out user);
+            using (server)
+            {
+                // VIP 2 (its top-up) may drop the n-bomb.
+                user.m_iTotalInfullNum = 3000;
+                user.m_dicProps[FishProps.NBOMB] = 1;
+                int iMoney = user.m_iMoney;
+                run.Run(InRoom("click " + Operation + "prop_6_btn", "wait 1",
+                    "click " + Lobby.Info + "UI_NbombAim/collisionBombArea", "wait 4"));
+                // The aim's ray found where it falls (without a hit nothing is sent); the fish there are caught.
+                Assert.Equal(0, user.m_dicProps[FishProps.NBOMB]);
+                Assert.True(user.m_iMoney > iMoney, "no catch paid");
+            }
+        }
+
+        [Fact]
         public void TheOperationPanelUsesPropsBuysTheMissingOneAndUsesASkill()
         {
             Server server;
