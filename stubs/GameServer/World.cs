@@ -2,9 +2,8 @@
 // from and what the version check and the login refuse, read before the server listens.
 // One line each, `#` a comment:
 //   user ID [openid=X] [guest] [token=T] [name=N] [gold=N] [diamonds=N] [coupons=N] [level=N]
-//        [exp=N] [props=ID:N,…] [topup=FEN] [monthcard=DAYS] [loginrow=N] [lastlogin=YYYY-MM-DD]
-//        [registered=YYYY-MM-DD]
-//        [gunbet=N] (the highest cannon bet unlocked)
+//        [exp=N] [gunbet=N] [props=ID:N,…] [topup=FEN] [monthcard=DAYS] [loginrow=N]
+//        [lastlogin=YYYY-MM-DD] [registered=YYYY-MM-DD]
 //   friends ID ID
 //   mail ID gold=N|diamonds=N|coupons=N|prop=ID:N [name=FROM] [text=the rest of the line]
 //   club ID NAME OWNER
