@@ -83,6 +83,45 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AShotAtTheLockedBetShownIsRefundedAndTheCannonTurnsToTheLeastBet()
+        {
+            Server server;
+            User user;
+            PlayerRun run = RoomTests.Run(out server, out user);
+            using (server)
+            {
+                RoomApi.Rooms(server).m_rnd = new Never();
+                // The next bet, not unlocked, shows locked; a touch fires at it.
+                string output = run.Run(InRoom("click " + Plane + "add_btn", "wait 0.5", "show", "touch 480 400 1", "wait 2", "show"));
+                Assert.Contains("gun_score_lab_0: 2\n", Lobby.Shows(output)[1]);
+                string game = LastShow(output);
+                Assert.Contains("gun_score_lab_0: 1\n", game);
+                // The refused shot's gold is given back: the seat shows the server's gold.
+                Assert.Contains("gold_num_lab: " + user.m_iMoney + "\n", game);
+            }
+        }
+
+        [Fact]
+        public void TheNBombDropsWhereTheAimPointsAndItsCatchesPay()
+        {
+            Server server;
+            User user;
+            PlayerRun run = RoomTests.Run(out server, out user);
+            using (server)
+            {
+                // VIP 2 (its top-up) may drop the n-bomb.
+                user.m_iTotalInfullNum = 3000;
+                user.m_dicProps[FishProps.NBOMB] = 1;
+                int iMoney = user.m_iMoney;
+                run.Run(InRoom("click " + Operation + "prop_6_btn", "wait 1",
+                    "click " + Lobby.Info + "UI_NbombAim/collisionBombArea", "wait 4"));
+                // The aim's ray found where it falls (without a hit nothing is sent); the fish there are caught.
+                Assert.Equal(0, user.m_dicProps[FishProps.NBOMB]);
+                Assert.True(user.m_iMoney > iMoney, "no catch paid");
+            }
+        }
+
+        [Fact]
         public void TheOperationPanelUsesPropsBuysTheMissingOneAndUsesASkill()
         {
             Server server;
