@@ -62,6 +62,7 @@ namespace GameServer
             RewardsApi.Register(this, m_web);
             RoomApi.Register(this, m_web);
             SocialApi.Register(this, m_web);
+            FactionApi.Register(this, m_web);
             BagApi.Register(this, m_web);
             ModesApi.Register(this, m_web);
             IslandApi.Register(this, m_web);

@@ -81,6 +81,7 @@ namespace GameServer
             public string m_szName = string.Empty;
             public int m_iLevel = 1;
             public List<int> m_listMembers = new List<int>();
+            public FactionApi.Setting m_faction = new FactionApi.Setting();
         }
 
         public static void Register(Server server, LobbyWeb web)

@@ -23,7 +23,7 @@ namespace Game.Tests
         /// Runs the script; once the user sits at a table, the table's level is put that many
         /// seconds on from its start.
         /// </summary>
-        static string RunLevelAtSeat(PlayerRun run, Server server, User user, string[] script, double dSeconds)
+        internal static string RunLevelAtSeat(PlayerRun run, Server server, User user, string[] script, double dSeconds)
         {
             System.Threading.Tasks.Task<string> task = System.Threading.Tasks.Task.Run(() => run.Run(script));
             while (!task.IsCompleted)
@@ -53,7 +53,7 @@ namespace Game.Tests
         }
 
         /// <summary> The script: log in, enter the room with Play, then the given commands, then quit. </summary>
-        static string[] InRoom(params string[] then)
+        internal static string[] InRoom(params string[] then)
         {
             return RoomTests.Script(new[] { "click " + GoPlay, "wait 8" }.Concat(then).ToArray());
         }
