@@ -25,10 +25,19 @@ namespace GameServer
             public int m_iJoinLimit;
             public List<int> m_listVices = new List<int>();
             public List<int> m_listApplies = new List<int>();
+            /// <summary> When each member joined (a member without one joined before today) </summary>
+            public Dictionary<int, DateTime> m_dicJoined = new Dictionary<int, DateTime>();
+            /// <summary> Yesterday's red packets still to draw, the members who may draw one today, and today's draws </summary>
+            public List<int> m_listPackets = new List<int>();
+            public List<int> m_listFire = new List<int>();
+            public List<KeyValuePair<int, int>> m_listDrawn = new List<KeyValuePair<int, int>>();
+            public List<UI_FactionChat.ChatInfo> m_listChat = new List<UI_FactionChat.ChatInfo>();
         }
 
         /// <summary> Clubs one page of the list and of the ranking holds </summary>
         private const int PAGE_SIZE = 10;
+        /// <summary> Chat lines a club keeps </summary>
+        private const int CHAT_MAX = 50;
         /// <summary> The first id a created club gets </summary>
         private const int FIRST_CLUB_ID = 1001;
         private const int POS_VICE = (int)HomeBoy.HomeBoyPosition.Type_vice;
@@ -60,6 +69,9 @@ namespace GameServer
             web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_REFUSE_APPLY, (user, data) => { lock (clubs) { return Audit(server, user, (int)Read(typeof(UI_FactionAudit), "sendMsg", data)["clubID"], false); } });
             web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_ONEKEY_AGREE_APPLY, (user, data) => { lock (clubs) { return AuditAll(server, user, true); } });
             web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_ONEKEY_REFUSE_APPLY, (user, data) => { lock (clubs) { return AuditAll(server, user, false); } });
+            web.On((int)GD_Event_DefAll.ChatMessage, (user, data) => { lock (clubs) { return Chat(server, user, XConvert.ToObject<UI_FactionChat.MsgSend_Chat>(data).content); } });
+            web.On((int)GD_Event_DefAll.ChatMessageCirculate, (user, data) => { lock (clubs) { return ChatLines(server, user, XConvert.ToObject<UI_FactionChat.MsgSend_GetChat>(data).lastChatID); } });
+            web.On((int)GD_Event_DefAll.Fish_FactionRedPacketMessage, (user, data) => { lock (clubs) { return DrawPacket(server, user); } });
             web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_EDIT, (user, data) => { lock (clubs) { return Edit(server, user, Read(typeof(UI_FactionAudit), "sendMsg_Set", data)); } });
         }
 
@@ -153,6 +165,7 @@ namespace GameServer
         private static void Join(Server server, SocialApi.Club club, User user)
         {
             user.m_iClubId = club.m_iId;
+            club.m_faction.m_dicJoined[user.m_iUserId] = DateTime.Now;
             if (!club.m_listMembers.Contains(user.m_iUserId))
             {
                 club.m_listMembers.Add(user.m_iUserId);
@@ -191,7 +204,12 @@ namespace GameServer
             {
                 msg.clubID = club.m_iId;
                 msg.position = Position(club, user);
-                msg.joinTime = new DateTimeOffset(DateTime.Now).ToUnixTimeMilliseconds();
+                DateTime joined;
+                if (!club.m_faction.m_dicJoined.TryGetValue(user.m_iUserId, out joined))
+                {
+                    joined = DateTime.Today.AddDays(-1);
+                }
+                msg.joinTime = new DateTimeOffset(joined).ToUnixTimeMilliseconds();
             }
             return XConvert.ToByte(msg);
         }
@@ -229,7 +247,8 @@ namespace GameServer
             User president = President(server, club);
             object info = Make(typeof(UI_Faction), "clubInfo", club.m_szName, club.m_iLevel, club.m_faction.m_iFlag, club.m_faction.m_iJoinWay,
                 club.m_faction.m_iJoinLimit, club.m_faction.m_szNotice, Members(server, club).Count, president.m_szNickName, 0, 0,
-                string.Empty, string.Empty, string.Empty, 0, ShopApi.VipLevel(president.m_iTotalInfullNum), string.Empty);
+                string.Join(",", club.m_faction.m_listPackets), string.Join(",", club.m_faction.m_listDrawn.ConvertAll(d => d.Key + "-" + d.Value)),
+                string.Join(",", club.m_faction.m_listFire), 0, ShopApi.VipLevel(president.m_iTotalInfullNum), string.Empty);
             return LobbyWeb.Join(Make(typeof(UI_Faction), "Msg_result", 0), info);
         }
 
@@ -390,7 +409,7 @@ namespace GameServer
             {
                 return LobbyWeb.Refuse((int)BY_LBGlobalParam.BaseErrorCode.COMMON_ERROR);
             }
-            target.m_listMails.Add(SocialApi.Mail.ClubInvite(club, user, string.Empty));
+            target.m_listMails.Add(SocialApi.Mail.ClubInvite(club, user, club.m_szName));
             return owner == typeof(UI_Faction) ? XConvert.ToByte(Make(owner, "Msg_result", 0)) : Result(owner, 0);
         }
 
@@ -496,6 +515,63 @@ namespace GameServer
             club.m_faction.m_iJoinWay = (int)msg["joinway"];
             club.m_faction.m_iJoinLimit = (int)msg["joinlv"];
             return Result(typeof(UI_FactionAudit), 0);
+        }
+    
+        /// <summary> A line of the player's club chat; the club keeps the last ones. </summary>
+        private static byte[] Chat(Server server, User user, string szContent)
+        {
+            SocialApi.Club club = ClubOf(server, user);
+            if (club == null || string.IsNullOrEmpty(szContent))
+            {
+                return XConvert.ToByte(new UI_FactionChat.MsgResult { iResult = 1 });
+            }
+            List<UI_FactionChat.ChatInfo> chat = club.m_faction.m_listChat;
+            int iId = chat.Count == 0 ? 1 : chat[chat.Count - 1].chatID + 1;
+            chat.Add(new UI_FactionChat.ChatInfo { chatID = iId, userID = user.m_iUserId, nickName = user.m_szNickName, vip = ShopApi.VipLevel(user.m_iTotalInfullNum), headUrl = string.Empty, content = szContent });
+            if (chat.Count > CHAT_MAX)
+            {
+                chat.RemoveAt(0);
+            }
+            return XConvert.ToByte(new UI_FactionChat.MsgResult());
+        }
+
+        /// <summary> The club chat's lines after the one the player has. </summary>
+        private static byte[] ChatLines(Server server, User user, int iLastId)
+        {
+            SocialApi.Club club = ClubOf(server, user);
+            List<object> parts = new List<object>();
+            if (club != null)
+            {
+                parts.AddRange(club.m_faction.m_listChat.FindAll(c => c.chatID > iLastId).ToArray());
+            }
+            parts.Insert(0, new UI_FactionChat.MsgResult_List { iCount = parts.Count });
+            return LobbyWeb.Join(parts.ToArray());
+        }
+
+        /// <summary>
+        /// A member who may draw today, joined before today and has not drawn yet, draws one of
+        /// yesterday's red packets (at least 10000 gold in all, as the client checks) at random;
+        /// its gold is the player's.
+        /// </summary>
+        private static byte[] DrawPacket(Server server, User user)
+        {
+            SocialApi.Club club = ClubOf(server, user);
+            DateTime joined;
+            if (club == null || club.m_faction.m_listPackets.Count == 0 || !club.m_faction.m_listFire.Contains(user.m_iUserId)
+                || club.m_faction.m_listDrawn.Exists(d => d.Key == user.m_iUserId)
+                || (club.m_faction.m_dicJoined.TryGetValue(user.m_iUserId, out joined) && joined >= DateTime.Today))
+            {
+                return LobbyWeb.Refuse((int)BY_LBGlobalParam.BaseErrorCode.COMMON_ERROR);
+            }
+            int i = new Random().Next(club.m_faction.m_listPackets.Count);
+            int iAward = club.m_faction.m_listPackets[i];
+            club.m_faction.m_listPackets.RemoveAt(i);
+            club.m_faction.m_listDrawn.Add(new KeyValuePair<int, int>(user.m_iUserId, iAward));
+            user.m_iMoney += iAward;
+            // The client has no class for the reply: it reads the award after the result.
+            byte[] reply = new byte[8];
+            BitConverter.GetBytes(iAward).CopyTo(reply, 4);
+            return reply;
         }
     }
 }

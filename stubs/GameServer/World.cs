@@ -5,7 +5,8 @@
 //        [exp=N] [props=ID:N,…] [topup=FEN] [monthcard=DAYS] [loginrow=N] [lastlogin=YYYY-MM-DD]
 //   friends ID ID
 //   mail ID gold=N|diamonds=N|coupons=N|prop=ID:N [name=FROM] [text=the rest of the line]
-//   club ID NAME OWNER
+//   club ID NAME OWNER [members=ID,…] [joinway=N] [packets=GOLD,…] [fire=ID,…]
+//        (the members joined before today; yesterday's red packets and who may draw one today)
 //   invite ID CLUB [text=the rest of the line]
 //   version min=X.Y   maintenance   ban ID
 using System;
@@ -75,6 +76,14 @@ namespace GameServer
                     owner.m_club = new SocialApi.Club { m_iId = int.Parse(words[1]), m_szName = words[2] };
                     owner.m_club.m_listMembers.Add(owner.m_iUserId);
                     owner.m_iClubId = owner.m_club.m_iId;
+                    foreach (string id in (Get(keys, "members") ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        Find(users, id).m_iClubId = owner.m_club.m_iId;
+                        owner.m_club.m_listMembers.Add(int.Parse(id));
+                    }
+                    owner.m_club.m_faction.m_iJoinWay = Int(keys, "joinway", 0);
+                    owner.m_club.m_faction.m_listPackets.AddRange(Ints(Get(keys, "packets")));
+                    owner.m_club.m_faction.m_listFire.AddRange(Ints(Get(keys, "fire")));
                     break;
                 case "invite":
                     User president = users.All().Find(u => u.m_club != null && u.m_club.m_iId == int.Parse(words[2]));
@@ -96,6 +105,17 @@ namespace GameServer
                 default:
                     throw new FormatException("unknown line " + words[0]);
             }
+        }
+
+        /// <summary> A list of numbers joined by commas (none for null). </summary>
+        private static List<int> Ints(string list)
+        {
+            List<int> ints = new List<int>();
+            foreach (string n in (list ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                ints.Add(int.Parse(n));
+            }
+            return ints;
         }
 
         private static void SetUser(User user, Dictionary<string, string> keys)

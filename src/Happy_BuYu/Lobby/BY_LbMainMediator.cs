@@ -348,6 +348,7 @@ namespace Happy_BuYu.Lobby
                     case (int)GD_Event_DefAll.Fish_Faction_MovePresidentOpti:
                     case (int)GD_Event_DefAll.Fish_Faction_ConfirmKickOutOpti:
                     case (int)GD_Event_DefAll.Fish_FactionInviteResult:
+                    case (int)PokerCommon.Model.Msg.ExitClubProtocol.Msg_ClubChange:
                         UI_FactionMember.HandleInfoRes(iMsgType, pMsg);
                         break;
 
