@@ -191,5 +191,43 @@ namespace Game.Tests
                 Assert.DoesNotContain("UI_Faction", Lobby.Shows(other)[2]);
             }
         }
+    
+        [Fact]
+        public void ASecondPlayerAppliesAndThePresidentLetsThemInAndChangesTheSettings()
+        {
+            Server server;
+            User user;
+            PlayerRun run = RoomTests.Run(out server, out user);
+            using (server)
+            {
+                RoomApi.Rooms(server).m_rnd = new RoomTests.Sure();
+                // The player leads a club of yesterday whose members are let in by audit.
+                user.m_club = new SocialApi.Club { m_iId = 1001, m_szName = "Sharks" };
+                user.m_club.m_listMembers.Add(user.m_iUserId);
+                user.m_iClubId = 1001;
+                const string Audit = Lobby.Info + "UI_FactionAudit/";
+                // A guest catches a red-packet fish and applies to the club the list offers.
+                PlayerRun second = new PlayerRun().DevConfig("useGuest=true");
+                second.Run("wait 7", "click " + Lobby.Info + "UI_Login/stretch/login/youkeBtn", "wait 3", "quit");
+                User other = server.m_users.All().Find(u => u != user);
+                string applied = PlayTests.RunLevelAtSeat(second, server, other, new[] { "wait 7", "click " + Lobby.Info + "UI_Login/stretch/login/youkeBtn", "wait 5",
+                    "click " + Lobby.Bottom + "UI_Lb_Bottom/root_LB/btn_GoPlay", "wait 8", "touch 480 400 8", "wait 1", "click " + Fish + "go_btn", "wait 12",
+                    "click " + List + "btn_apply", "wait 2", "show", "quit" }, 0);
+                Assert.Contains("lab_HaveApply: Applied", applied);
+                Assert.Equal(new[] { other.m_iUserId }, user.m_club.m_faction.m_listApplies);
+
+                string output = PlayTests.RunLevelAtSeat(run, server, user, ToTheList("click " + Club + "btn_audit", "wait 2", "show",
+                    "click " + Audit + "panel_Adjust/listView/table/ApplyItem_0000/btn_agree", "wait 2", "show",
+                    "click " + Audit + "btn_2", "wait 1", "click " + Audit + "panel_Setting/tog_isAdjust", "click " + Audit + "panel_Setting/btn_save", "wait 0.5", "show"), 0);
+                string[] shows = Lobby.Shows(output);
+                Assert.Contains("lab_name: " + other.m_szNickName, shows[1]);
+                Assert.Equal(1001, other.m_iClubId);
+                Assert.Empty(user.m_club.m_faction.m_listApplies);
+                Assert.Contains("lab_MemberCount: Sharks(2/20)", shows[2]);
+                // The settings: anyone joins without audit.
+                Assert.Contains("Settings saved.", shows[3]);
+                Assert.Equal(3, user.m_club.m_faction.m_iJoinWay);
+            }
+        }
     }
 }
