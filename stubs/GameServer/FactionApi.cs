@@ -133,7 +133,7 @@ namespace GameServer
         private static List<User> Members(Server server, SocialApi.Club club)
         {
             List<User> members = server.m_users.All().FindAll(u => u.m_club == club || (u.m_club == null && u.m_iClubId == club.m_iId));
-            members.Sort((a, b) => Position(club, a).CompareTo(Position(club, b)) != 0 ? Position(club, b).CompareTo(Position(club, a)) : a.m_iUserId.CompareTo(b.m_iUserId));
+            members.Sort((a, b) => (a.m_club == club) != (b.m_club == club) ? (a.m_club == club ? -1 : 1) : a.m_iUserId.CompareTo(b.m_iUserId));
             return members;
         }
 
@@ -280,12 +280,12 @@ namespace GameServer
             if (club == null || ClubOf(server, user) != null || Members(server, club).Count >= Size(server, club.m_iLevel)
                 || bDirect != club.m_faction.m_iJoinWay >= 3)
             {
-                return XConvert.ToByte(new UI_FactionList.MsgResult_SendApply { result = 1 });
+                return LobbyWeb.Refuse((int)BY_LBGlobalParam.BaseErrorCode.COMMON_ERROR);
             }
             int iWay = club.m_faction.m_iJoinWay % 3;
             if ((iWay == 1 && user.m_iLevel < club.m_faction.m_iJoinLimit) || (iWay == 2 && user.m_iGunBetValue < club.m_faction.m_iJoinLimit))
             {
-                return XConvert.ToByte(new UI_FactionList.MsgResult_SendApply { result = 1 });
+                return LobbyWeb.Refuse((int)BY_LBGlobalParam.BaseErrorCode.COMMON_ERROR);
             }
             if (bDirect)
             {

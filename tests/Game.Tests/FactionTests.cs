@@ -60,7 +60,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheRedPacketFishLeadsToAClubThatThePlayerJoinsAtOnce()
+        public void TheRedPacketFishLeadsToTheClubsWhereThePlayerSearchesAndJoinsOneAtOnce()
         {
             Server server;
             User user;
@@ -74,15 +74,23 @@ namespace Game.Tests
                 president.m_iClubId = 1001;
                 // Joining needs no audit.
                 president.m_club.m_faction.m_iJoinWay = 3;
-                string output = PlayTests.RunLevelAtSeat(run, server, user, PlayTests.InRoom("touch 480 400 8", "wait 1",
-                    "click " + Fish + "go_btn", "wait 12", "show", "click " + List + "btn_apply", "wait 3", "show"), 0);
+                User another = Lobby.NewUser(server);
+                another.m_club = new SocialApi.Club { m_iId = 1002, m_szName = "Sharks" };
+                another.m_club.m_listMembers.Add(another.m_iUserId);
+                another.m_iClubId = 1002;
+                string output = PlayTests.RunLevelAtSeat(run, server, user, ToTheList("show",
+                    "type " + List + "searchInput Wha", "click " + List + "btn_search", "wait 2", "show", "click " + List + "btn_apply", "wait 3", "show"), 0);
                 string[] shows = Lobby.Shows(output);
-                // The list shows the club, its first row chosen with the president's name.
+                // The list shows the clubs, its first row chosen with its president's name.
                 Assert.Contains("lab_name: Whales", shows[1]);
+                Assert.Contains("lab_name: Sharks", shows[1]);
                 Assert.Contains("lab_AdminName: " + president.m_szNickName, shows[1]);
+                // The search by name finds one.
+                Assert.Contains("lab_name: Whales", shows[2]);
+                Assert.DoesNotContain("lab_name: Sharks", shows[2]);
                 Assert.Equal(1001, user.m_iClubId);
-                Assert.Contains("lab_ClubName: Whales", shows[2]);
-                Assert.Contains("lab_MemberCount: Whales(2/20)", shows[2]);
+                Assert.Contains("lab_ClubName: Whales", shows[3]);
+                Assert.Contains("lab_MemberCount: Whales(2/20)", shows[3]);
             }
         }
     
