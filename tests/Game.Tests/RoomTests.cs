@@ -33,7 +33,7 @@ namespace Game.Tests
         /// </summary>
         internal static PlayerRun Run(out Server server, out User user)
         {
-            PlayerRun run = new PlayerRun();
+            PlayerRun run = new PlayerRun().Obnenix();
             server = new Server();
             server.Start(run.AssetsDir);
             user = server.m_users.Login((int)BY_GlobalData.PidType.Type_ObneNix, "10001", 0);
@@ -249,6 +249,47 @@ namespace Game.Tests
                 Assert.Contains("panel " + "MyRoot/UI_Root/Camera_UI_Bg/RightAnchor/UI_ModeSelect\n", after);
                 Assert.Null(RoomApi.Rooms(server).SeatOf(user));
                 Assert.Equal(1000, user.m_iGameEndGunId);
+            }
+        }
+
+        [Fact]
+        public void TwoHundredShotsInTheRoomFinishTheDayTaskWhichPaysOnce()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                // Today's login task claimed already: the first claimable task is the shots'.
+                user.m_dtTaskDay = DateTime.Now.Date;
+                user.m_listDayTaskGain.Add(1);
+                const string Task = Lobby.Info + "UI_DayTask/listView/table/spr_Clone(Clone)#0/btn_gain";
+                string output = run.Run(Script("click " + GoPlay, "wait 8", "touch 640 500 60", "click " + Pause, "wait 0.5", "click " + Leave, "wait 0.5",
+                    "click " + Lobby.AlertOk, "wait 6", "click " + Lobby.Bottom + "UI_Lb_Bottom/root_LB/btn_Task", "wait 1", "show", "click " + Task, "wait 1", "show"));
+                string[] shows = Lobby.Shows(output);
+                Assert.Contains("lab_info: Fire 200 shots\n  lab_progress: 200/200\n  lab_count: 500\n  lab_gain_word: Claim\n", shows[shows.Length - 2]);
+                Assert.DoesNotContain("lab_count: 500\n  lab_gain_word: Claim\n", shows[shows.Length - 1]);
+                Assert.Contains(2, user.m_listDayTaskGain);
+            }
+        }
+
+        [Fact]
+        public void NewbieTasksOpenInTheRoomAndPayTheCatches()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                RoomApi.Rooms(server).m_rnd = new Sure();
+                string output;
+                RunSeated(run, server, user, Script("click " + GoPlay, "wait 8", "show", "touch 640 500 8", "show"), out output);
+                string[] shows = Lobby.Shows(output);
+                Assert.Contains("UI_NewTask\n  lab_jianzhou_di_jl: Reward\n  1: 0\n  2: 0\n  lab_maxCount: 5\n  Label: 500\n", shows[shows.Length - 2]);
+                Assert.Contains("lab_info: Catch 5 fish\n  lab_progress: 0/5\n  lab_count: 500\n", shows[shows.Length - 2]);
+                // Five catches finish the first task: the room pays it and shows the award.
+                Assert.Contains("CenterAnchor/UI_ShowAwardUI\n  lab_num: ", shows[shows.Length - 1]);
+                Assert.True(user.m_iNewTaskDone >= 701);
             }
         }
 

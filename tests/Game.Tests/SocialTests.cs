@@ -47,6 +47,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WorldRankingShowsTheTopTenOfTwelvePlayers()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User[] users = Enumerable.Range(1, 12).Select(i => Lobby.NewUser(server)).ToArray();
+                for (int i = 0; i < 12; i++)
+                {
+                    users[i].m_iMoney = 20000 - 1000 * i;
+                }
+                string show = Lobby.Shows(run.Run(Lobby.Script(users[11], "wait 1", "show")))[1];
+                // The top first, down to rank 10; ranks 11 and 12 are the next page's.
+                Assert.Contains("rankPanel\n  name_lab: " + users[0].m_szNickName + "\n  mo_lab: 2万\n", show);
+                Assert.Contains("rank_lab: 10\n  name_lab: " + users[9].m_szNickName + "\n", show);
+                Assert.DoesNotContain(users[10].m_szNickName, show);
+                Assert.DoesNotContain(users[11].m_szNickName, show);
+            }
+        }
+
+        [Fact]
         public void FriendRankingListsTheFriendsAndAGiftGivesOneOfThemGold()
         {
             Server server;
@@ -76,9 +97,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FriendWhoHasNotPlayedIsInvitedOnLineFromTheFriendRanking()
+        {
+            Server server;
+            PlayerRun run = Lobby.Run(out server);
+            using (server)
+            {
+                User user = Lobby.NewUser(server);
+                // A LINE friend with no game level yet.
+                User friend = server.m_users.Add(30001, "Ufriend", false);
+                friend.m_iLevel = 0;
+                MakeFriends(user, friend);
+                string invite = "click " + Rank + "rankUI/rankPanel/table/Item_clone(Clone)/btnGive";
+                string output = run.Run(Lobby.Script(user, FriendTab, "wait 1", invite, "wait 0.5", "show", "click " + Lobby.AlertOk, "wait 1", "show"));
+                string[] shows = Lobby.Shows(output);
+                Assert.Contains("messageContent: Tell your friend on LINE?", shows[1]);
+                Assert.Contains("LineSdk SendMessage to=Ufriend,text=Come and play the fishing game with me!", output);
+                Assert.Contains("lab_tips: Invitation sent!", shows[2]);
+                Assert.DoesNotContain("btnGive", shows[2]);
+                Assert.True(user.m_dicInvited.ContainsKey("Ufriend"));
+            }
+        }
+
+        [Fact]
         public void FriendRequestFromTheRankingsInviteRowReachesThePlayerSearchedFor()
         {
-            PlayerRun run = new PlayerRun();
+            PlayerRun run = new PlayerRun().Obnenix();
             using (Server server = new Server())
             {
                 server.Start(run.AssetsDir);
@@ -161,5 +205,33 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void ChatLineAndBroadcastFromTheMailPanelReachTheOtherPlayer()
+        {
+            Server server;
+            PlayerRun runA = Lobby.Run(out server);
+            PlayerRun runB = new PlayerRun().Args("--scene", "BY_TempLogin");
+            using (server)
+            {
+                User a = Lobby.NewUser(server);
+                User b = Lobby.NewUser(server);
+                a.m_iIntegral = 20;
+                System.Threading.Tasks.Task<string> other = System.Threading.Tasks.Task.Run(() => runB.Run(Lobby.Script(b, "wait 12", "show", OpenMail, "wait 1", "show")));
+                string output = runA.Run(Lobby.Script(a, OpenMail, "wait 3", "type " + Mail + "spr_Input/input_chat Hello all",
+                    "click " + Mail + "spr_Input/send_chat_btn", "wait 1", "click " + Mail + "spr_Input/stick_btn",
+                    "type " + Mail + "stickView/input_stick Big catch", "click " + Mail + "stickView/send_stick_btn", "wait 1", "show", "click " + Mail + "btn_close", "wait 1", "show"));
+                string[] showsA = Lobby.Shows(output);
+                string[] showsB = Lobby.Shows(other.Result);
+                string lines = "name_lab: " + a.m_szNickName + "\n  info_lab: Hello all\n  name_lab: " + a.m_szNickName + "\n  info_lab: Big catch\n";
+                Assert.Contains(lines, showsA[1]);
+                // The broadcast's price is taken; it scrolls in both marquees.
+                Assert.Equal(15, a.m_iIntegral);
+                Assert.Contains("lab_Diamond: 15\n", showsA[2]);
+                string marquee = "runningPackLlight_lab(Clone): " + a.m_szNickName + "：Big catch";
+                Assert.Contains(marquee, showsA[2]);
+                Assert.Contains(marquee, showsB[1]);
+                Assert.Contains(lines, showsB[2]);
+            }
+        }
     }
 }
