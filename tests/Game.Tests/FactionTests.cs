@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using Xunit;
@@ -159,7 +160,6 @@ namespace Game.Tests
                 president.m_club.m_faction.m_listFire.Add(user.m_iUserId);
                 const string Packets = Lobby.Info + "UI_FactionRedPacket/";
                 const string Chat = Lobby.Info + "UI_FactionChat/";
-                int iGold = user.m_iMoney;
                 string output = PlayTests.RunLevelAtSeat(run, server, user, ToTheList("show", "click " + Club + "btn_rank", "wait 2", "show", "click " + Lobby.Info + "UI_FactionRank/btn_close", "wait 1",
                     "click " + Club + "btn_getwelfare", "wait 1", "click " + Packets + "btn_award", "wait 0.5", "show", "click " + Packets + "btn_rank", "wait 2", "show",
                     "click " + Club + "btn_chat", "wait 1", "type " + Chat + "chat_Input Hello Whales", "click " + Chat + "send_btn", "wait 2", "show"), 0);
@@ -176,7 +176,7 @@ namespace Game.Tests
                 }
                 else
                 {
-                    Assert.Equal(iGold + 6000, user.m_iMoney);
+                    Assert.Equal(new KeyValuePair<int, int>(user.m_iUserId, 6000), Assert.Single(president.m_club.m_faction.m_listDrawn));
                     Assert.Contains("panel " + Lobby.Info + "UI_ShowAwardUI03", shows[3]);
                 }
                 Assert.Contains("panel " + Lobby.Info + "UI_FactionRankGS", shows[4]);
