@@ -49,47 +49,33 @@ namespace GameServer
             // Requests that change a club or another player are done one at a time.
             object clubs = new object();
             web.On((int)GD_Event_DefAll.Faction_UserOpti, (user, data) => { lock (clubs) { return SelfClub(server, user); } });
-            web.On((int)GD_Event_DefAll.Fish_Faction_ApplyJoinListOpti, (user, data) => { lock (clubs) { return ClubList(server, Clubs(server), (int)Read(typeof(UI_FactionList), "MsgSend_GetClubList", data)["page"]); } });
-            web.On((int)GD_Event_DefAll.Fish_Faction_QueryOpti, (user, data) => { lock (clubs) { return SearchName(server, (string)Read(typeof(UI_FactionList), "MsgSend_SearchClub", data)["clubName"]); } });
+            web.On((int)GD_Event_DefAll.Fish_Faction_ApplyJoinListOpti, (user, data) => { lock (clubs) { return ClubList(server, Clubs(server), (int)SocialApi.ReadPrivate(typeof(UI_FactionList), "MsgSend_GetClubList", data)["page"]); } });
+            web.On((int)GD_Event_DefAll.Fish_Faction_QueryOpti, (user, data) => { lock (clubs) { return SearchName(server, (string)SocialApi.ReadPrivate(typeof(UI_FactionList), "MsgSend_SearchClub", data)["clubName"]); } });
             web.On((int)GD_Event_DefAll.Fish_Faction_ApplyInfoMessage, (user, data) => { lock (clubs) { return ClubInfo(server, XConvert.ToObject<UI_Faction.sendMsg>(data).clubId); } });
             web.On((int)GD_Event_DefAll.Fish_Faction_ConfirmCreateOpti, (user, data) => { lock (clubs) { return Create(server, user, XConvert.ToObject<UI_CreatFaction.MsgSend_Creat>(data).clubName); } });
-            web.On((int)GD_Event_DefAll.Fish_Faction_InfoOpti, (user, data) => { lock (clubs) { return Apply(server, user, (int)Read(typeof(UI_FactionList), "MsgSend_SendApply", data)["clubId"], false); } });
-            web.On((int)GD_Event_DefAll.Fish_FactionMarqueeQuery, (user, data) => { lock (clubs) { return Apply(server, user, (int)Read(typeof(UI_FactionList), "MsgSend_SendApply", data)["clubId"], true); } });
-            web.On((int)ExitClubProtocol.Msg_GetMemberList, (user, data) => { lock (clubs) { return MemberList(server, (int)Read(typeof(UI_FactionMember), "sendMsg", data)["clubID"]); } });
-            web.On((int)ExitClubProtocol.Msg_GetMemberExtendList, (user, data) => { lock (clubs) { return MemberExtend(server, (string)Read(typeof(UI_FactionMember), "sendMsg_Extend", data)["memberIDStr"]); } });
-            web.On((int)ExitClubProtocol.Msg_ClubAdjustMem, (user, data) => { lock (clubs) { return Adjust(server, user, Read(typeof(UI_FactionMember), "sendMsg_Adjust", data)); } });
+            web.On((int)GD_Event_DefAll.Fish_Faction_InfoOpti, (user, data) => { lock (clubs) { return Apply(server, user, (int)SocialApi.ReadPrivate(typeof(UI_FactionList), "MsgSend_SendApply", data)["clubId"], false); } });
+            web.On((int)GD_Event_DefAll.Fish_FactionMarqueeQuery, (user, data) => { lock (clubs) { return Apply(server, user, (int)SocialApi.ReadPrivate(typeof(UI_FactionList), "MsgSend_SendApply", data)["clubId"], true); } });
+            web.On((int)ExitClubProtocol.Msg_GetMemberList, (user, data) => { lock (clubs) { return MemberList(server, (int)SocialApi.ReadPrivate(typeof(UI_FactionMember), "sendMsg", data)["clubID"]); } });
+            web.On((int)ExitClubProtocol.Msg_GetMemberExtendList, (user, data) => { lock (clubs) { return MemberExtend(server, (string)SocialApi.ReadPrivate(typeof(UI_FactionMember), "sendMsg_Extend", data)["memberIDStr"]); } });
+            web.On((int)ExitClubProtocol.Msg_ClubAdjustMem, (user, data) => { lock (clubs) { return Adjust(server, user, SocialApi.ReadPrivate(typeof(UI_FactionMember), "sendMsg_Adjust", data)); } });
             web.On((int)ExitClubProtocol.Msg_ExitClub, (user, data) => { lock (clubs) { return Leave(server, user); } });
-            web.On((int)ExitClubProtocol.Msg_RemoveClubMember, (user, data) => { lock (clubs) { return Kick(server, user, (string)Read(typeof(UI_FactionMember), "sendMsg_Remove", data)["MenberIdArr"]); } });
-            web.On((int)ExitClubProtocol.Msg_ClubInvite, (user, data) => { lock (clubs) { return Invite(server, user, (int)Read(typeof(UI_FactionMember), "sendMsg_Invite", data)["inviteID"], typeof(UI_FactionMember)); } });
-            web.On((int)GD_Event_DefAll.Fish_Faction_AskExitJoinMessage, (user, data) => { lock (clubs) { return Invite(server, user, (int)Read(typeof(UI_Faction), "sendMsg_Invite", data)["inviteID"], typeof(UI_Faction)); } });
-            web.On((int)ExitClubProtocol.Msg_ClubChange, (user, data) => { lock (clubs) { return Notice(server, user, (string)Read(typeof(UI_FactionMember), "sendMsg_Change", data)["notice"]); } });
-            web.On((int)GD_Event_DefAll.Fish_FactionRankListOpti, (user, data) => { lock (clubs) { return Ranking(server, user, (int)Read(typeof(UI_FactionRank), "MsgSend_GetClubRank", data)["page"]); } });
+            web.On((int)ExitClubProtocol.Msg_RemoveClubMember, (user, data) => { lock (clubs) { return Kick(server, user, (string)SocialApi.ReadPrivate(typeof(UI_FactionMember), "sendMsg_Remove", data)["MenberIdArr"]); } });
+            web.On((int)ExitClubProtocol.Msg_ClubInvite, (user, data) => { lock (clubs) { return Invite(server, user, (int)SocialApi.ReadPrivate(typeof(UI_FactionMember), "sendMsg_Invite", data)["inviteID"], typeof(UI_FactionMember)); } });
+            web.On((int)GD_Event_DefAll.Fish_Faction_AskExitJoinMessage, (user, data) => { lock (clubs) { return Invite(server, user, (int)SocialApi.ReadPrivate(typeof(UI_Faction), "sendMsg_Invite", data)["inviteID"], typeof(UI_Faction)); } });
+            web.On((int)ExitClubProtocol.Msg_ClubChange, (user, data) => { lock (clubs) { return Notice(server, user, (string)SocialApi.ReadPrivate(typeof(UI_FactionMember), "sendMsg_Change", data)["notice"]); } });
+            web.On((int)GD_Event_DefAll.Fish_FactionRankListOpti, (user, data) => { lock (clubs) { return Ranking(server, user, (int)SocialApi.ReadPrivate(typeof(UI_FactionRank), "MsgSend_GetClubRank", data)["page"]); } });
             web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_APPLY_INFO, (user, data) => { lock (clubs) { return Applies(server, user); } });
-            web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_AGREE_APPLY, (user, data) => { lock (clubs) { return Audit(server, user, (int)Read(typeof(UI_FactionAudit), "sendMsg", data)["clubID"], true); } });
-            web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_REFUSE_APPLY, (user, data) => { lock (clubs) { return Audit(server, user, (int)Read(typeof(UI_FactionAudit), "sendMsg", data)["clubID"], false); } });
+            web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_AGREE_APPLY, (user, data) => { lock (clubs) { return Audit(server, user, (int)SocialApi.ReadPrivate(typeof(UI_FactionAudit), "sendMsg", data)["clubID"], true); } });
+            web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_REFUSE_APPLY, (user, data) => { lock (clubs) { return Audit(server, user, (int)SocialApi.ReadPrivate(typeof(UI_FactionAudit), "sendMsg", data)["clubID"], false); } });
             web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_ONEKEY_AGREE_APPLY, (user, data) => { lock (clubs) { return AuditAll(server, user, true); } });
             web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_ONEKEY_REFUSE_APPLY, (user, data) => { lock (clubs) { return AuditAll(server, user, false); } });
             web.On((int)GD_Event_DefAll.ChatMessage, (user, data) => { lock (clubs) { return Chat(server, user, XConvert.ToObject<UI_FactionChat.MsgSend_Chat>(data).content); } });
             web.On((int)GD_Event_DefAll.ChatMessageCirculate, (user, data) => { lock (clubs) { return ChatLines(server, user, XConvert.ToObject<UI_FactionChat.MsgSend_GetChat>(data).lastChatID); } });
             web.On((int)GD_Event_DefAll.Fish_FactionRedPacketMessage, (user, data) => { lock (clubs) { return DrawPacket(server, user); } });
-            web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_EDIT, (user, data) => { lock (clubs) { return Edit(server, user, Read(typeof(UI_FactionAudit), "sendMsg_Set", data)); } });
+            web.On((int)CMD_LB_ADDTIONAL.LB_CLUB_EDIT, (user, data) => { lock (clubs) { return Edit(server, user, SocialApi.ReadPrivate(typeof(UI_FactionAudit), "sendMsg_Set", data)); } });
         }
 
         #region the client's private message classes
-        /// <summary> A request whose class the client keeps private, read with XConvert; its fields by name. </summary>
-        private static Dictionary<string, object> Read(Type owner, string name, byte[] data)
-        {
-            Type type = owner.GetNestedType(name, BindingFlags.Public | BindingFlags.NonPublic);
-            MethodInfo toObject = typeof(XConvert).GetMethod("ToObject", new[] { typeof(byte[]) }).MakeGenericMethod(type);
-            object msg = toObject.Invoke(null, new object[] { data });
-            Dictionary<string, object> fields = new Dictionary<string, object>();
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                fields[field.Name] = field.GetValue(msg);
-            }
-            return fields;
-        }
-
         /// <summary> A reply of a class the client keeps private: its fields in their order. </summary>
         private static object Make(Type owner, string name, params object[] values)
         {

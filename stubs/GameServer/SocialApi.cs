@@ -139,9 +139,9 @@ namespace GameServer
         }
 
         /// <summary> A request whose class the client keeps private, read with XConvert; its fields by name. </summary>
-        private static Dictionary<string, object> ReadPrivate(Type owner, string name, byte[] data)
+        public static Dictionary<string, object> ReadPrivate(Type owner, string name, byte[] data)
         {
-            Type type = owner.GetNestedType(name, BindingFlags.NonPublic);
+            Type type = owner.GetNestedType(name, BindingFlags.Public | BindingFlags.NonPublic);
             MethodInfo toObject = typeof(XConvert).GetMethod("ToObject", new[] { typeof(byte[]) }).MakeGenericMethod(type);
             object msg = toObject.Invoke(null, new object[] { data });
             Dictionary<string, object> fields = new Dictionary<string, object>();
