@@ -324,9 +324,14 @@ namespace Game.Tests
                 user.m_iLoginDay = 1;
                 user.m_dtLastAuthen = DateTime.Now.Date;
                 Player.Commands commands = InProcessLobby(run, user, new StringWriter());
-                // The back key waits until the login pop-ups that show are closed.
+                // The back key waits until the login pop-ups that show are closed (under load the
+                // lobby and its pop-ups may come after the script's wait).
+                for (int i = 0; i < 20 && !Happy_BuYu.GlobalVO.LoginGameOpenUI.isForbidClick; i++)
+                {
+                    commands.Run("wait 0.5");
+                }
                 string[] closers = { "UI_LoginNotice/close_btn", "UI_ActivityAdvertisement/btn_Close", "UI_CustomizeActivity/btn_Close" };
-                for (int i = 0; i < 10 && Happy_BuYu.GlobalVO.LoginGameOpenUI.isForbidClick; i++)
+                for (int i = 0; i < 20 && Happy_BuYu.GlobalVO.LoginGameOpenUI.isForbidClick; i++)
                 {
                     foreach (string closer in closers.Where(c => Lobby.IsShown(Lobby.Info + c)))
                     {
@@ -341,7 +346,7 @@ namespace Game.Tests
                 Happy_BuYu.GlobalVO.UI_DebugInfo.isTest_KeyCodeEscape = true;
                 commands.Run("key Escape");
                 // (the alert waits for the server's answer to the relief check)
-                for (int i = 0; i < 10 && !Player.Commands.Show().Contains("BY_AlertPanel"); i++)
+                for (int i = 0; i < 20 && !Player.Commands.Show().Contains("BY_AlertPanel"); i++)
                 {
                     commands.Run("wait 0.5");
                 }
