@@ -430,7 +430,12 @@ namespace Game.Tests
                 ModesApi.AddAquaFish(conf, user, 1001, 1, now);
                 Player.Commands commands = ShopTests.InProcessLobby(run, user, new StringWriter());
                 AQ_GameMain.OpenAQ_Game();
-                commands.Run("wait 2");
+                // (the tank comes with the server's answer, later under load)
+                for (int i = 0; i < 20 && AQ_Aquarium.aquarium.fishTankList.Count < 2; i++)
+                {
+                    commands.Run("wait 0.5");
+                }
+                commands.Run("wait 1");
                 string show = Player.Commands.Show();
                 Assert.Contains("object AQ_GameMain: CameraFish fishContain", show);
                 Assert.Contains("panel " + Lobby.Info + "AQ_FishTopUI\n", show);

@@ -324,14 +324,10 @@ namespace Game.Tests
                 user.m_iLoginDay = 1;
                 user.m_dtLastAuthen = DateTime.Now.Date;
                 Player.Commands commands = InProcessLobby(run, user, new StringWriter());
-                // The back key waits until the login pop-ups that show are closed (under load the
-                // lobby and its pop-ups may come after the script's wait).
-                for (int i = 0; i < 20 && !Happy_BuYu.GlobalVO.LoginGameOpenUI.isForbidClick; i++)
-                {
-                    commands.Run("wait 0.5");
-                }
+                // The back key waits until the login pop-ups have come and been closed (under load
+                // the lobby and its pop-ups may come long after the script's wait).
                 string[] closers = { "UI_LoginNotice/close_btn", "UI_ActivityAdvertisement/btn_Close", "UI_CustomizeActivity/btn_Close" };
-                for (int i = 0; i < 20 && Happy_BuYu.GlobalVO.LoginGameOpenUI.isForbidClick; i++)
+                for (int i = 0; i < 60 && Happy_BuYu.GlobalVO.LoginGameOpenUI.openSortUI != Happy_BuYu.GlobalVO.LoginGameOpenUI.finishUI; i++)
                 {
                     foreach (string closer in closers.Where(c => Lobby.IsShown(Lobby.Info + c)))
                     {
