@@ -24,7 +24,7 @@ namespace Game.Tests
         [Fact]
         public void AwakeBindsWidgetsByChildNameAndSendsButtonClicksToOnClick()
         {
-            ShopTests.ResetEngine();
+            Lobby.ResetEngine();
             GameObject root = new GameObject("UI_Probe");
             root.AddComponent<UIPanel>();
             GameObject bg = new GameObject("bg");

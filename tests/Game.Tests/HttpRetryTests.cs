@@ -53,7 +53,7 @@ namespace Game.Tests
         [Fact]
         public void ARequestTheMainUrlCannotTakeIsSentAgainToTheBackupUrl()
         {
-            ShopTests.ResetEngine();
+            Lobby.ResetEngine();
             Server server = new Server();
             using (LobbyWeb backup = new LobbyWeb(server, 0))
             {

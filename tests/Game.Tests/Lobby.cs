@@ -14,6 +14,19 @@ namespace Game.Tests
         public const string Info = "MyRoot/UI_Root/Camera_UI_Info/CenterAnchor/";
         public const string AlertOk = "MyRoot/UI_Root/Camera_UI_Top/CenterAnchor/BY_AlertPanel/alert_confirm_btn";
 
+        /// <summary>
+        /// The engine's world made empty. A lobby an earlier run left in this process is logged out
+        /// of first, as switching accounts does, while its objects still stand.
+        /// </summary>
+        public static void ResetEngine()
+        {
+            if (BY_AlertPanel.m_instance != null)
+            {
+                Happy_BuYu.GlobalVO.BY_GlobalData.Clear();
+            }
+            UnityEngine.EngineHost.Reset();
+        }
+
         /// <summary> A run in the stand-alone login scene, its server started on loopback. </summary>
         public static PlayerRun Run(out Server server)
         {

@@ -29,24 +29,11 @@ namespace Game.Tests
             return InProcess(run, "BY_TempLogin", Lobby.Script(user), output);
         }
 
-        /// <summary>
-        /// The engine's world made empty. A lobby an earlier run left in this process is logged out
-        /// of first, as switching accounts does, while its objects still stand.
-        /// </summary>
-        internal static void ResetEngine()
-        {
-            if (BY_AlertPanel.m_instance != null)
-            {
-                Happy_BuYu.GlobalVO.BY_GlobalData.Clear();
-            }
-            EngineHost.Reset();
-        }
-
         /// <summary> The program run in this process from that scene, through the script but its quit. </summary>
         internal static Player.Commands InProcess(PlayerRun run, string scene, string[] script, StringWriter output)
         {
             // The config files are read again and the lobby mediator made again, as at a start.
-            ResetEngine();
+            Lobby.ResetEngine();
             Happy_BuYu.GlobalVO.BY_CenterServerManage.m_bReadManConfFile = false;
             BY_LbMainMediator.ReleaseInstance();
             EngineHost.DataPath = run.AssetsDir;
