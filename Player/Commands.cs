@@ -16,6 +16,7 @@ namespace Player
         /// <summary> When set, frames are paced to the wall clock, as a real player runs them. </summary>
         public bool m_bRealTime = true;
 
+        /// <summary> Set once the program quits (the quit command, or a script's Application.Quit): no frame or command runs after it. </summary>
         public bool m_bQuit;
 
         public Commands(TextWriter output)
@@ -27,7 +28,7 @@ namespace Player
         public void Run(string line)
         {
             line = line.Trim();
-            if (line.Length == 0 || line.StartsWith("#"))
+            if (m_bQuit || line.Length == 0 || line.StartsWith("#"))
             {
                 return;
             }
@@ -63,8 +64,7 @@ namespace Player
                     m_out.Write(Show());
                     break;
                 case "quit":
-                    EngineHost.Quit();
-                    m_bQuit = true;
+                    Quit();
                     break;
                 default:
                     m_out.WriteLine("unknown command: " + line);
@@ -81,15 +81,35 @@ namespace Player
             return parts[i];
         }
 
-        /// <summary> Runs frames until the virtual clock has advanced by the given seconds. </summary>
+        /// <summary> The scripts get OnApplicationQuit and PlayerPrefs are saved, as Unity's player quits. </summary>
+        public void Quit()
+        {
+            if (!m_bQuit)
+            {
+                m_bQuit = true;
+                EngineHost.Quit();
+            }
+        }
+
+        /// <summary> Runs frames until the virtual clock has advanced by the given seconds, or the game asks to quit. </summary>
         public void Wait(float seconds)
         {
+            if (m_bQuit)
+            {
+                return;
+            }
             float startTime = Time.realtimeSinceStartup;
             float end = startTime + seconds - EngineHost.FrameStep / 2;
             DateTime start = DateTime.UtcNow;
             do
             {
                 EngineHost.Frame();
+                if (EngineHost.QuitRequested)
+                {
+                    // The frame that asked is the last one.
+                    Quit();
+                    return;
+                }
                 if (m_bRealTime)
                 {
                     double ahead = (Time.realtimeSinceStartup - startTime) - (DateTime.UtcNow - start).TotalSeconds;

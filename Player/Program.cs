@@ -38,10 +38,7 @@ namespace Player
                     Console.WriteLine(e.Message);
                 }
             }
-            if (!commands.m_bQuit)
-            {
-                EngineHost.Quit();
-            }
+            commands.Quit();
             return 0;
         }
 

@@ -53,6 +53,16 @@ public class UI_FastMatchResult : BY_BasePanel
             {
                 lab_shotNum.text = myPlay.m_iFastMatchLeftShotNum.ToString();
             }
+            // The prize is the player's now (0 gold, 1 diamonds, as the newbie tasks' awards); the
+            // lobby takes the room's gold and diamonds on the way back.
+            if (resultInfo.iAwardID == 0)
+            {
+                myPlay.AddGold(resultInfo.iAwardNum);
+            }
+            else if (resultInfo.iAwardID == 1)
+            {
+                myPlay.AddGem(resultInfo.iAwardNum);
+            }
         }
         if (lab_rank != null)
         {

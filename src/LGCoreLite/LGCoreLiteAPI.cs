@@ -4,7 +4,8 @@ using System;
 
 /// <summary>
 /// The account SDK's entry point, standing in for the native service in-process: init always
-/// succeeds, login signs a stand-in LINE user in, friend lists are empty and messages are sent.
+/// succeeds, login signs a stand-in LINE user in, whose friends are the LINE stand-in's
+/// (LineSdk.Friends, none of whom plays the game), and messages are sent.
 /// Results reach their callbacks through LGCoreLiteExt.Update, as native results do.
 /// </summary>
 public class LGCoreLiteAPI : IDisposable {
@@ -87,15 +88,27 @@ public class LGCoreLiteAPI : IDisposable {
   }
 
   public void getUserFriends(int offset, int limit, UserProfileListCallback callback) {
-    PostList(offset, limit, new UserProfileList(), callback);
+    PostPage(offset, limit, LineSdk.Friends, callback);
   }
 
   public void getGameFriends(int offset, int limit, UserProfileListCallback callback) {
-    PostList(offset, limit, new UserProfileList(), callback);
+    PostPage(offset, limit, new System.Collections.Generic.List<UserProfile>(), callback);
   }
 
   public void getNonGameFriends(UserProfileListCallback callback) {
-    PostList(0, 0, new UserProfileList(), callback);
+    PostPage(1, LineSdk.Friends.Count, LineSdk.Friends, callback);
+  }
+
+  /// <summary>
+  /// The friends from place offset on (counted from 1, as the demo asks), at most limit of them;
+  /// the total counts them all.
+  /// </summary>
+  private void PostPage(int offset, int limit, System.Collections.Generic.List<UserProfile> friends, UserProfileListCallback callback) {
+    UserProfileList page = new UserProfileList();
+    for (int i = Math.Max(offset, 1) - 1; i < friends.Count && page.Count < limit; i++) {
+      page.Add(friends[i]);
+    }
+    PostList(offset, limit, page, friends.Count, callback);
   }
 
   /// <summary>
@@ -110,7 +123,7 @@ public class LGCoreLiteAPI : IDisposable {
         }
       }
     }
-    PostList(0, userIdList.Count, list, callback);
+    PostList(0, userIdList.Count, list, list.Count, callback);
   }
 
   public void sendMessage(StringList userIdList, Message message, SendMessageCallback callback) {
@@ -124,11 +137,11 @@ public class LGCoreLiteAPI : IDisposable {
     });
   }
 
-  private void PostList(int offset, int limit, UserProfileList list, UserProfileListCallback callback) {
+  private void PostList(int offset, int limit, UserProfileList list, int total, UserProfileListCallback callback) {
     bool loggedIn = auth != null;
     LGCoreLiteExt.Post(delegate {
       if (loggedIn) {
-        callback(true, offset, limit, list.Count, list, null);
+        callback(true, offset, limit, total, list, null);
       } else {
         callback(false, offset, limit, 0, null, NoTokenError());
       }

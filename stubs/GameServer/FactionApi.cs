@@ -296,13 +296,23 @@ namespace GameServer
             List<object> parts = new List<object> { Make(typeof(UI_FactionMember), "Msg_result", 0, members.Count) };
             foreach (User u in members)
             {
-                parts.Add(new UI_FactionMember.MemberInfo { userID = u.m_iUserId, nickName = u.m_szNickName, lv = u.m_iLevel, clubPosition = Position(club, u), loginTime = u.m_dtLastAuthen.ToString("yyyyMMddHHmm"), headiconurl = string.Empty, vip = ShopApi.VipLevel(u.m_iTotalInfullNum) });
+                parts.Add(new UI_FactionMember.MemberInfo { userID = u.m_iUserId, nickName = u.m_szNickName, lv = u.m_iLevel, clubPosition = Position(club, u), loginTime = LoginTime(server, u), headiconurl = string.Empty, vip = ShopApi.VipLevel(u.m_iTotalInfullNum) });
             }
             foreach (User u in members)
             {
                 parts.Add(new UI_FactionMember.MemberToday());
             }
             return LobbyWeb.Join(parts.ToArray());
+        }
+
+        /// <summary>
+        /// A member's last login as the client reads it: the Java time (ms) of its day (a member
+        /// who never logged in, the day of registering), or -1 while the member is online.
+        /// </summary>
+        private static string LoginTime(Server server, User u)
+        {
+            DateTime last = u.m_dtLastAuthen > u.m_dtRegistered ? u.m_dtLastAuthen : u.m_dtRegistered;
+            return (server.Message.IsOnline(u) ? -1 : new DateTimeOffset(last).ToUnixTimeMilliseconds()).ToString();
         }
 
         /// <summary> Name, level, head and last login of the members the ids name. </summary>
@@ -314,7 +324,7 @@ namespace GameServer
                 User u = FindUser(server, int.Parse(id));
                 if (u != null)
                 {
-                    parts.Add(new UI_FactionMember.MemberExtendInfo { userID = u.m_iUserId, nickName = u.m_szNickName, lv = u.m_iLevel, headiconurl = string.Empty, loginTime = u.m_dtLastAuthen.ToString("yyyyMMddHHmm"), vip = ShopApi.VipLevel(u.m_iTotalInfullNum) });
+                    parts.Add(new UI_FactionMember.MemberExtendInfo { userID = u.m_iUserId, nickName = u.m_szNickName, lv = u.m_iLevel, headiconurl = string.Empty, loginTime = LoginTime(server, u), vip = ShopApi.VipLevel(u.m_iTotalInfullNum) });
                 }
             }
             parts.Insert(0, Make(typeof(UI_FactionMember), "Msg_result", 0, parts.Count));

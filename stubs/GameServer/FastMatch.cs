@@ -286,7 +286,6 @@ namespace GameServer
                     if (seat != null && seat.m_child != null)
                     {
                         seat.m_child.Send(RESULT, result);
-                        m_rooms.m_game.AccountInfo(seat.m_main);
                     }
                 }
             }

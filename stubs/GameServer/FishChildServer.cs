@@ -123,19 +123,21 @@ namespace GameServer
         private const byte SHOUT_BANNED = 2;
 
         private readonly FishRooms m_rooms;
-        /// <summary> Which of the child ports this is: it serves tables iIndex * MAX_TABLE_FOR_ONE_PORT + 1 .. </summary>
+        /// <summary> The listed server, and which of its child ports this is: it serves its tables iIndex * MAX_TABLE_FOR_ONE_PORT + 1 .. </summary>
+        private readonly int m_iServer;
         private readonly int m_iIndex;
         private readonly Timer m_heart;
 
-        public FishChildServer(Server server, FishRooms rooms, int iIndex, int port)
+        public FishChildServer(Server server, FishRooms rooms, int iServer, int iIndex, int port)
             : base(server, rooms, port, "FishChildServer", false)
         {
             m_rooms = rooms;
+            m_iServer = iServer;
             m_iIndex = iIndex;
             m_heart = new Timer(_ => Heartbeat(), null, HEART_MS, HEART_MS);
         }
 
-        public new void Dispose()
+        public override void Dispose()
         {
             m_heart.Dispose();
             base.Dispose();
@@ -630,7 +632,7 @@ namespace GameServer
             }
             user.m_iAwardPool += iBet;
             user.m_iExp += iMultiple;
-            user.m_iLevel = 1 + user.m_iExp / EXP_PER_LEVEL;
+            user.m_iLevel = Math.Max(user.m_iLevel, 1 + user.m_iExp / EXP_PER_LEVEL);
             return new UdpShotDeadFishInfoDef { iFishMainID = (uint)fish.iMainID, cFishSubID = cSubID, sFishType = (ushort)fish.iFishType };
         }
 
@@ -1071,7 +1073,7 @@ namespace GameServer
 
         private bool Serves(FishTable table)
         {
-            return (table.m_iTableNum - 1) / FishRooms.MAX_TABLE_FOR_ONE_PORT == m_iIndex;
+            return table.m_iServer == m_iServer && (table.m_iTableNum - 1) / FishRooms.MAX_TABLE_FOR_ONE_PORT == m_iIndex;
         }
 
         private FishTable.Seat SeatOf(Connection conn)

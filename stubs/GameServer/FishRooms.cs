@@ -1,7 +1,7 @@
-// Stand-in for the game's servers: the fishing room behind the game port the login lists, and
-// the fast matches played there. Its tables are shared by the room-list server (one port below
-// the game port), the game server (the game port) and the fish child servers (game port + 2 +
-// (table - 1) / MAX_TABLE_FOR_ONE_PORT), as the client computes those ports.
+// Stand-in for the game's servers: the fishing rooms behind the game ports the login lists, and
+// the fast matches played there. Each listed server has its own tables, shared by its room-list
+// server (one port below its game port), its game server (the game port) and its fish child
+// servers (game port + 2 + (table - 1) / MAX_TABLE_FOR_ONE_PORT), as the client computes those ports.
 using System;
 using System.Collections.Generic;
 
@@ -15,7 +15,8 @@ namespace GameServer
         /// <summary> Tables one fish child port serves (ServerUdpInfoRes.iMaxTableForOnePort) </summary>
         public const int MAX_TABLE_FOR_ONE_PORT = 25;
 
-        public readonly FishTable[] m_tables = new FishTable[TABLE_NUM];
+        /// <summary> The tables of every listed server, TABLE_NUM a server </summary>
+        public readonly FishTable[] m_tables = new FishTable[LoginApi.ServerCount * TABLE_NUM];
         /// <summary> The level every table plays </summary>
         public readonly FishLevel m_level;
         /// <summary> What the room sells and its skills cost </summary>
@@ -24,31 +25,33 @@ namespace GameServer
         public readonly FastMatch m_match;
         /// <summary> Decides the catches </summary>
         public Random m_rnd = new Random();
-        public readonly RoomListServer m_roomList;
-        public readonly GameRoomServer m_game;
-        public readonly List<FishChildServer> m_children = new List<FishChildServer>();
+        public readonly List<TcpFrameServer> m_listeners = new List<TcpFrameServer>();
 
-        public FishRooms(Server server, int iGamePort)
+        public FishRooms(Server server)
         {
             m_level = new FishLevel(server.AssetsDir);
             m_props = new FishProps(server.AssetsDir);
             m_match = new FastMatch(this, server.AssetsDir);
-            for (int i = 0; i < TABLE_NUM; i++)
+            for (int i = 0; i < m_tables.Length; i++)
             {
-                m_tables[i] = new FishTable(i + 1);
+                m_tables[i] = new FishTable(i / TABLE_NUM, i % TABLE_NUM + 1);
             }
-            m_roomList = new RoomListServer(server, this, iGamePort - 1);
-            m_game = new GameRoomServer(server, this, iGamePort);
-            for (int i = 0; i < (TABLE_NUM + MAX_TABLE_FOR_ONE_PORT - 1) / MAX_TABLE_FOR_ONE_PORT; i++)
+            for (int iServer = 0; iServer < LoginApi.ServerCount; iServer++)
             {
-                m_children.Add(new FishChildServer(server, this, i, iGamePort + 2 + i));
+                int iGamePort = LoginApi.GamePort(iServer);
+                m_listeners.Add(new RoomListServer(server, this, iServer, iGamePort - 1));
+                m_listeners.Add(new GameRoomServer(server, this, iServer, iGamePort));
+                for (int i = 0; i < (TABLE_NUM + MAX_TABLE_FOR_ONE_PORT - 1) / MAX_TABLE_FOR_ONE_PORT; i++)
+                {
+                    m_listeners.Add(new FishChildServer(server, this, iServer, i, iGamePort + 2 + i));
+                }
             }
         }
 
-        /// <summary> The table of that number (from 1), or null. </summary>
-        public FishTable Table(int iTableNum)
+        /// <summary> The table of that number (from 1) of that listed server, or null. </summary>
+        public FishTable Table(int iServer, int iTableNum)
         {
-            return iTableNum >= 1 && iTableNum <= TABLE_NUM ? m_tables[iTableNum - 1] : null;
+            return iTableNum >= 1 && iTableNum <= TABLE_NUM ? m_tables[iServer * TABLE_NUM + iTableNum - 1] : null;
         }
 
         /// <summary> The seat the user sits on, or null. </summary>
@@ -69,11 +72,9 @@ namespace GameServer
 
         public void Dispose()
         {
-            m_roomList.Dispose();
-            m_game.Dispose();
-            foreach (FishChildServer child in m_children)
+            foreach (TcpFrameServer listener in m_listeners)
             {
-                child.Dispose();
+                listener.Dispose();
             }
         }
     }

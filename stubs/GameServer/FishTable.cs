@@ -30,6 +30,8 @@ namespace GameServer
             public DateTime m_dtBroke = DateTime.MinValue;
         }
 
+        /// <summary> The listed server the table is of (LoginApi's order) </summary>
+        public readonly int m_iServer;
         /// <summary> Table number, counted from 1 (the client's m_iTableNum) </summary>
         public readonly int m_iTableNum;
         public readonly Seat[] m_seats = new Seat[FishRooms.SEAT_NUM];
@@ -41,8 +43,9 @@ namespace GameServer
         /// <summary> The boss the server sent into the running level (the level's data doesn't hold it), if any </summary>
         public readonly System.Collections.Generic.List<FishLevel.Fish> m_lisBoss = new System.Collections.Generic.List<FishLevel.Fish>();
 
-        public FishTable(int iTableNum)
+        public FishTable(int iServer, int iTableNum)
         {
+            m_iServer = iServer;
             m_iTableNum = iTableNum;
         }
 

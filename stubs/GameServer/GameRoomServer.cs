@@ -34,6 +34,8 @@ namespace GameServer
         private const int CHAT_RECORDS = 20;
 
         private readonly FishRooms m_rooms;
+        /// <summary> The listed server whose tables it seats players at </summary>
+        private readonly int m_iServer;
         /// <summary> The newbie tasks (task.xml) the room pays </summary>
         private readonly List<NTask> m_listNewbieTasks;
         /// <summary> The links with the world chat on </summary>
@@ -41,10 +43,11 @@ namespace GameServer
         /// <summary> The last chat lines, oldest first </summary>
         private readonly List<ChatRecordsDef> m_listChatRecords = new List<ChatRecordsDef>();
 
-        public GameRoomServer(Server server, FishRooms rooms, int port)
+        public GameRoomServer(Server server, FishRooms rooms, int iServer, int port)
             : base(server, rooms, port, "GameRoomServer", true)
         {
             m_rooms = rooms;
+            m_iServer = iServer;
             m_listNewbieTasks = RewardsApi.ReadNewbieTasks(server.AssetsDir);
         }
 
@@ -187,16 +190,16 @@ namespace GameServer
                 return;
             }
             FishTable.Seat seat = null;
-            FishTable asked = m_rooms.Table(req.iTableNum);
+            FishTable asked = m_rooms.Table(m_iServer, req.iTableNum);
             if (asked != null)
             {
                 seat = asked.SitDown(user, conn);
             }
             else
             {
-                foreach (FishTable table in m_rooms.m_tables)
+                for (int i = 1; i <= FishRooms.TABLE_NUM; i++)
                 {
-                    seat = table.SitDown(user, conn);
+                    seat = m_rooms.Table(m_iServer, i).SitDown(user, conn);
                     if (seat != null)
                     {
                         break;
@@ -375,8 +378,7 @@ namespace GameServer
 
         /// <summary>
         /// The seated player's account as it is now (gold, diamonds, coupons, VIP, top-up total)
-        /// with its cannons: the client asks after a purchase until it sees the goods arrive; a
-        /// fast match's prize is sent so.
+        /// with its cannons: the client asks after a purchase until it sees the goods arrive.
         /// </summary>
         public void AccountInfo(Connection conn)
         {

@@ -13,7 +13,19 @@ namespace GameServer
     {
         /// <summary> The fish-room servers the login reply lists: room type (sIfFreeRoom), room id; the fast match's tiers (20..23) too. </summary>
         private static readonly int[,] ROOMS = { { 4, 1 }, { 5, 2 }, { 6, 3 }, { 7, 4 }, { 10, 5 }, { 10, 6 }, { 20, 7 }, { 21, 8 }, { 22, 9 }, { 23, 10 } };
+        /// <summary> The first listed server's game port; each listed server has its own ports (its room list one below its game port, its fish children from two above), PORT_STEP apart </summary>
         public const int GAME_PORT = 5701;
+        public const int PORT_STEP = 5;
+
+        public static int ServerCount
+        {
+            get { return ROOMS.GetLength(0); }
+        }
+
+        public static int GamePort(int iServer)
+        {
+            return GAME_PORT + iServer * PORT_STEP;
+        }
 
         public static void Register(Server server, LobbyWeb web)
         {
@@ -69,9 +81,9 @@ namespace GameServer
                 {
                     szServerIp = "127.0.0.1",
                     iServerId = i + 1,
-                    iServerPort = GAME_PORT,
+                    iServerPort = GamePort(i),
                     szIntranetIp = "127.0.0.1",
-                    iIntranetPort = GAME_PORT,
+                    iIntranetPort = GamePort(i),
                     iRoomId = ROOMS[i, 1],
                     iMaxMoneyLimit = int.MaxValue,
                     sIfFreeRoom = (short)ROOMS[i, 0],

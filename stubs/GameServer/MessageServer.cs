@@ -56,6 +56,15 @@ namespace GameServer
             m_listener.Stop();
         }
 
+        /// <summary> Whether the user's lobby is registered here now: the user is online. </summary>
+        public bool IsOnline(User user)
+        {
+            lock (m_registered)
+            {
+                return m_registered.ContainsValue(user);
+            }
+        }
+
         private void Accept()
         {
             while (true)

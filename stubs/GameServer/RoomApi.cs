@@ -18,7 +18,7 @@ namespace GameServer
 
         public static void Register(Server server, LobbyWeb web)
         {
-            FishRooms rooms = new FishRooms(server, LoginApi.GAME_PORT);
+            FishRooms rooms = new FishRooms(server);
             lock (m_rooms)
             {
                 m_rooms[server] = rooms;

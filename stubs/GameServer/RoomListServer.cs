@@ -11,11 +11,14 @@ namespace GameServer
     public class RoomListServer : TcpFrameServer
     {
         private readonly FishRooms m_rooms;
+        /// <summary> The listed server whose tables it lists </summary>
+        private readonly int m_iServer;
 
-        public RoomListServer(Server server, FishRooms rooms, int port)
+        public RoomListServer(Server server, FishRooms rooms, int iServer, int port)
             : base(server, rooms, port, "RoomListServer", true)
         {
             m_rooms = rooms;
+            m_iServer = iServer;
         }
 
         protected override void OnMessage(Connection conn, int iMsgType, byte[] body)
@@ -36,7 +39,7 @@ namespace GameServer
                 case SocketMsgType.MESSAGE_ROOM_CHECK_TABLESTATUS:
                     {
                         ClientRoomCheckTableMsgDef req = XConvert.ToObject<ClientRoomCheckTableMsgDef>(body);
-                        FishTable table = m_rooms.Table(req.iTableNum + 1);
+                        FishTable table = m_rooms.Table(m_iServer, req.iTableNum + 1);
                         // A table that does not exist counts as full.
                         int iCount = table != null ? table.PlayerCount : FishRooms.SEAT_NUM;
                         Console.WriteLine("RoomListServer check table " + (req.iTableNum + 1) + ": " + iCount + " players");
@@ -55,7 +58,7 @@ namespace GameServer
             sbyte[] counts = new sbyte[32];
             for (int i = 0; i < FishRooms.TABLE_NUM; i++)
             {
-                int n = m_rooms.m_tables[i].PlayerCount;
+                int n = m_rooms.Table(m_iServer, i + 1).PlayerCount;
                 counts[i / 2] |= (sbyte)(i % 2 == 0 ? n : n << 4);
             }
             return new ClientRoomTableRes { cTablePlayer = counts };

@@ -42,6 +42,11 @@ namespace GameServer
         public static void Register(Server server, LobbyWeb web)
         {
             ReadConfig(server.AssetsDir);
+            // The world file's top-up totals give their tiers' cannons, as paid top-ups do.
+            foreach (User user in server.m_users.All())
+            {
+                GiveVipGuns(user, 0);
+            }
             web.On((int)GameMallEnum.NetSign_GetOrderForServer, (user, data) => OrderNo(user, XConvert.ToObject<PayOrderNoReqDef>(data)));
             web.On(CMDDef.UDP_WEIXIN_SUBMIT_ORDER_RESP, (user, data) => XConvert.ToByte(new SubmitReceiptResDef { iResult = SubmitReceipt(user, XConvert.ToObject<SubmitReceiptReqDef>(data)) }));
             web.On(CMDDef.UDP_CHECK_TO_ACCOUNT_RESULT, (user, data) => Account(user));
@@ -139,11 +144,17 @@ namespace GameServer
             user.m_iCoupon += info.count_Get + info.count_Ex;
             int iVipBefore = VipLevel(user.m_iTotalInfullNum);
             user.m_iTotalInfullNum += (int)(info.price * 100);
+            GiveVipGuns(user, iVipBefore);
+            return OK;
+        }
+
+        /// <summary> The cannons of the VIP tiers past iVipBefore that the user's top-up total has come to. </summary>
+        private static void GiveVipGuns(User user, int iVipBefore)
+        {
             for (int i = iVipBefore; i < VipLevel(user.m_iTotalInfullNum); i++)
             {
                 GiveGun(user, s_listVip[i][1]);
             }
-            return OK;
         }
 
         /// <summary> Levels reached: the tiers whose charge the total has come to. </summary>

@@ -175,7 +175,7 @@ namespace GameServer
             ms.Write(new byte[users.Count], 0, users.Count);
             for (int i = 0; i < users.Count; i++)
             {
-                ms.WriteByte(0);
+                ms.WriteByte((byte)ShopApi.VipLevel(users[i].m_iTotalInfullNum));
                 ms.Write(BitConverter.GetBytes(0), 0, 4);
             }
             return ms.ToArray();
@@ -196,6 +196,7 @@ namespace GameServer
                     rankNum = i + 1,
                     money = friends[i].m_iMoney,
                     lv = friends[i].m_iLevel,
+                    vipLev = ShopApi.VipLevel(friends[i].m_iTotalInfullNum),
                     openId = friends[i].m_szOpenId,
                     nickName = friends[i].m_szNickName,
                 });

@@ -106,7 +106,7 @@ namespace GameServer
             get { return ((IPEndPoint)m_listener.LocalEndpoint).Port; }
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             m_listener.Stop();
             lock (m_clients)

@@ -133,6 +133,8 @@ namespace GameServer
             user.m_iTotalInfullNum = Int(keys, "topup", user.m_iTotalInfullNum);
             user.m_iMonthCardDays = Int(keys, "monthcard", user.m_iMonthCardDays);
             user.m_iContinousLoginDays = Int(keys, "loginrow", user.m_iContinousLoginDays);
+            // The logins in all are at least those in a row.
+            user.m_iLoginDay = Math.Max(user.m_iLoginDay, user.m_iContinousLoginDays);
             user.m_iAOSkillPoint = Int(keys, "skillpoints", user.m_iAOSkillPoint);
             if (keys.ContainsKey("registered"))
             {

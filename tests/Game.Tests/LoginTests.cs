@@ -11,7 +11,7 @@ namespace Game.Tests
         const string AlertOk = "MyRoot/UI_Root/Camera_UI_Top/CenterAnchor/BY_AlertPanel/alert_confirm_btn";
 
         /// <summary> The server stand-in, started as `--world FILE` starts it with those lines. </summary>
-        static Server StartServer(PlayerRun run, params string[] world)
+        internal static Server StartServer(PlayerRun run, params string[] world)
         {
             Server server = new Server();
             string file = System.IO.Path.Combine(run.m_dir, "world.txt");
@@ -67,9 +67,11 @@ namespace Game.Tests
             PlayerRun run = new PlayerRun();
             using (Server server = StartServer(run, "version min=V2.1"))
             {
-                string output = run.Run("wait 7", "show", "quit");
+                string output = run.Run("wait 7", "show", "click " + AlertOk, "show", "quit");
                 Assert.Contains("messageContent: This version is out of date. Please update the game.", output);
                 Assert.DoesNotContain("object God:\n", output);
+                // Confirming quits: the program ends, the second show never runs.
+                Assert.Single(output.Split("object MyRoot:").Skip(1));
             }
         }
 

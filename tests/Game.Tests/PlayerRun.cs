@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
+using Xunit;
 
 namespace Game.Tests
 {
@@ -66,7 +68,10 @@ namespace Game.Tests
             return this;
         }
 
-        /// <summary> Runs the script (one command a line) and returns what the program printed. </summary>
+        /// <summary> Set by a test that expects the program to print an exception. </summary>
+        public bool m_bExpectException;
+
+        /// <summary> Runs the script (one command a line) and returns what the program printed; an exception printed fails the test. </summary>
         public string Run(params string[] script)
         {
             string file = Path.Combine(m_dir, "script.txt");
@@ -94,7 +99,13 @@ namespace Game.Tests
                 {
                     p.Kill();
                 }
-                return output + err.Result;
+                output += err.Result;
+                if (!m_bExpectException)
+                {
+                    Match thrown = Regex.Match(output, @".*\.\w*Exception\b.*(\n\s+at .*)*");
+                    Assert.False(thrown.Success, "the program printed an exception: " + thrown.Value);
+                }
+                return output;
             }
         }
 

@@ -189,12 +189,18 @@ namespace Game.Tests
                 string output = run.Run(Lobby.Script(user, "click " + Menu + "btn_Activity", "wait 1.5",
                     "click " + Tab + "3", "wait 0.5", "click " + Activity + "scroll_List_Exchange/table_Exchange/ExchangeItem_01/btn_Exchange", "wait 1", "show",
                     "click " + Lobby.Info + "UI_ShowAwardUI04/btn_Ok", "click " + Tab + "4", "wait 0.5", "show",
-                    "click " + Row + "1/btn_Exchange", "wait 1", "click " + Row + "2/btn_Exchange", "wait 1", "click " + Row + "2/btn_Exchange", "wait 1", "show"));
+                    "click " + Row + "1/btn_Exchange", "wait 1", "click " + Row + "2/btn_Exchange", "wait 1", "click " + Row + "2/btn_Exchange", "wait 1", "show",
+                    "click " + Tab + "1", "wait 0.5", "show"));
                 string[] shows = Lobby.Shows(output);
                 Assert.Contains("lb_Count: 15/5\n  lb_Count: 20\n", shows[1]);
                 Assert.Contains("UI_ShowAwardUI04\n  lb_Count: 20\n", shows[1]);
                 Assert.Contains("lb_NeedCount: 10\n  lb_ExchangeValue: 50 Call Card\n  lb_Tips: One a player\n", shows[2]);
                 Assert.Contains("lb_ExchangeValue: 50 Call Card\n  lb_Tips: Claimed\n", shows[3]);
+                // A row shows only the nodes of the kind it holds: the login-reward row that became
+                // the first lottery row, and the lottery rows that became cannon-growth rows again.
+                Assert.Contains("scroll_List_Vertical\n  lb_NeedCount: 5\n", shows[2]);
+                Assert.Contains("lb_ProgressNote: Raise your cannon bet to 50", shows[4]);
+                Assert.DoesNotContain("lb_Tips", shows[4]);
                 Assert.Equal(diamonds + 20 + 10, user.m_iIntegral);
                 Assert.Equal(0, user.m_dicProps[51]);
                 Assert.Equal(1, user.m_dicProps[401]);

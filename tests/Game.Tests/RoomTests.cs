@@ -26,6 +26,8 @@ namespace Game.Tests
         const string Plane = "HappyUI_li/Camera/CenterAnchor/BY_PlaneInfoPanel/";
         const string Skins = Lobby.Info + "UI_EquipmentGunSkinPanel/gunShowPanel/gunGrid/";
         const string LockBet = "HappyUI_li/Camera/TopLeftAnchor/BY_LockBetPanel/control";
+        /// <summary> The listed server the room chooser opens on: the first of room type 10 </summary>
+        const int Chooser = 4;
 
         /// <summary>
         /// A run with its server started on loopback, and the player it logs in as: the Obnenix
@@ -77,7 +79,7 @@ namespace Game.Tests
         /// <summary> Seats another player at a table without a link (the room list counts it). </summary>
         static void SeatOther(Server server, int iTableNum)
         {
-            FishTable table = RoomApi.Rooms(server).Table(iTableNum);
+            FishTable table = RoomApi.Rooms(server).Table(Chooser, iTableNum);
             table.m_seats[0] = new FishTable.Seat { m_table = table, m_iPos = 0, m_user = Lobby.NewUser(server) };
         }
 
@@ -145,8 +147,8 @@ namespace Game.Tests
             User user;
             PlayerRun run = Run(out server, out user);
             using (server)
-            using (Link main = new Link(LoginApi.GAME_PORT, true))
-            using (Link child = new Link(LoginApi.GAME_PORT + 2, false))
+            using (Link main = new Link(LoginApi.GamePort(Chooser), true))
+            using (Link child = new Link(LoginApi.GamePort(Chooser) + 2, false))
             {
                 User other = Lobby.NewUser(server);
                 other.m_iMoney = 7777;
@@ -198,14 +200,11 @@ namespace Game.Tests
         [Fact]
         public void TheSkinPanelEquipsAnotherOwnedCannon()
         {
-            Server server;
-            User user;
-            PlayerRun run = Run(out server, out user);
-            using (server)
+            PlayerRun run = new PlayerRun().Obnenix();
+            // VIP 1 from the world file's top-up: it opens the skin panel's second row and gives its cannon.
+            using (Server server = LoginTests.StartServer(run, "user 10001 openid=10001 level=2 topup=600"))
             {
-                // VIP 1 (its top-up), which opens the skin panel's second row, and its cannon.
-                user.m_iTotalInfullNum = 600;
-                user.m_listEquipment.Add(new Happy_BuYu.Lobby.EquipmentInfoDef { iUUID = 2, iPropID = 1001, iPropNum = 1, iLevel = 1 });
+                User user = server.m_users.All().Single();
                 string output;
                 RunSeated(run, server, user, Script("click " + GoPlay, "wait 8",
                     "click " + Plane + "operate_button_obj/changeGun_btn", "wait 1", "show", "click " + Skins + "speGun_1001/op_btn", "wait 2", "show"), out output);
@@ -325,7 +324,7 @@ namespace Game.Tests
             {
                 for (int i = 0; i < FishRooms.SEAT_NUM; i++)
                 {
-                    FishTable table = RoomApi.Rooms(server).Table(1);
+                    FishTable table = RoomApi.Rooms(server).Table(Chooser, 1);
                     table.m_seats[i] = new FishTable.Seat { m_table = table, m_iPos = i, m_user = Lobby.NewUser(server) };
                 }
                 string output = run.Run(Script("click " + ChooseRoom, "wait 2", "click " + FirstTable, "wait 2", "show"));

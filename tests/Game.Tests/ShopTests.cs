@@ -298,11 +298,17 @@ namespace Game.Tests
                 EngineHost.Pause(false);
                 commands.Run("wait 1");
                 Assert.True(EngineHost.QuitRequested);
+                // The program ends: no frame runs after the quit.
+                Assert.True(commands.m_bQuit);
+                float quitTime = Time.realtimeSinceStartup;
+                commands.Run("wait 1");
+                Assert.Equal(quitTime, Time.realtimeSinceStartup);
                 // More than 30 minutes since the last request to the lobby server: the same.
                 EngineHost.QuitRequested = false;
+                commands = new Player.Commands(new StringWriter());
                 BY_LbHttpMsgReq.m_sendMsgTime = now - 1801;
                 commands.Run("wait 1");
-                Assert.True(EngineHost.QuitRequested);
+                Assert.True(commands.m_bQuit);
             }
         }
 

@@ -29,7 +29,7 @@ namespace Game.Tests
             Assert.True(shows.Length == 3, output);
             Assert.Contains("gui Demo\n  label: ", shows[1]);
             foreach (string answer in new[] { "LGCoreLiteAPI Initialization Success", "OnLoginResult: [LGCLoginStateLoggedIn]",
-                "getUserProfile callback: True", "getUserFriends callback: True\\n\\n[1, 20, 0]", "Delete Auth Info",
+                "getUserProfile callback: True", "getUserFriends callback: True\\n\\n[1, 20, 2]", "LINE Friend 2", "Delete Auth Info",
                 "getUserProfile callback: False\\n\\nError[EC_NOT_EXIST_ACCESS_TOKEN]" })
             {
                 Assert.Contains(answer, shows[1]);

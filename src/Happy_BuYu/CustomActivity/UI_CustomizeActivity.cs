@@ -1287,6 +1287,7 @@ namespace Happy_BuYu.CustomActivity
                 else
                 {
                     // The vertical rows are shared with the progress activities, so a row may hold one of theirs.
+                    ShowRowKind(go, true);
                     ActivityItem_Lottery actItem_Ordinary = new ActivityItem_Lottery(go, (CustomizeActivityItemExChange)activityItem);
                     (go.GetComponent<Link>() ?? go.AddComponent<Link>()).LinkObject = actItem_Ordinary;
                 }
@@ -1312,11 +1313,27 @@ namespace Happy_BuYu.CustomActivity
                 }
                 else
                 {
+                    ShowRowKind(go, false);
                     ActivityItem_Ordinary actItem_Ordinary = new ActivityItem_Ordinary(go, (CustomizeActivityItemProgress)activityItem);
                     (go.GetComponent<Link>() ?? go.AddComponent<Link>()).LinkObject = actItem_Ordinary;
                 }
             }
             go.SetActive(true);
+        }
+
+        /// <summary>
+        /// A vertical row holds a progress item or a lottery exchange: only the nodes of that kind show.
+        /// </summary>
+        static void ShowRowKind(GameObject go, bool bLottery)
+        {
+            foreach (string name in new[] { "lb_Progress", "lb_ProgressNote", "spr_ProgressBar", "spr_Tick", "list_Goods", "btn_Get", "btn_Go" })
+            {
+                go.transform.FindChild(name).gameObject.SetActive(!bLottery);
+            }
+            foreach (string name in new[] { "lb_NeedCount", "spr_MoneyIcon", "spr_AwardIcon", "tex_AwardIcon", "lb_ExchangeValue", "lb_Tips", "btn_Exchange" })
+            {
+                go.transform.FindChild(name).gameObject.SetActive(bLottery);
+            }
         }
 
         /// <summary>

@@ -372,6 +372,8 @@ namespace Happy_BuYu.Lobby
 
         public void CancleRunning()
         {
+            // The marquee's pending steps stop with it, so none reads the emptied lists.
+            CancelInvoke();
             if ((runningPackLlightLabList != null) && (runningPackLlightLabList.Count > 0))
             {
                 UILabel lab = runningPackLlightLabList[0];

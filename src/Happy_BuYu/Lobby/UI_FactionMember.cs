@@ -804,8 +804,12 @@ namespace Happy_BuYu.Lobby
                 lab_gongxian.text = member.gongixian.ToString();
 
                 // A login time later than the server clock is shown as a fixed 1000 instead of a
-                // negative span.
-                if (BY_GlobalData.GetServerTime() < Sdk.Tools.JavaTimeToUnityTime(member.loginTime))
+                // negative span; a negative one means the member is online now, as in InitMemberList.
+                if (member.loginTime < 0)
+                {
+                    lab_time.text = "在线";
+                }
+                else if (BY_GlobalData.GetServerTime() < Sdk.Tools.JavaTimeToUnityTime(member.loginTime))
                 {
                     lab_time.text = Sdk.Tools.getTimeStr2(1000);
                 }

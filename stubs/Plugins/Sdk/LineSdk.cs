@@ -1,4 +1,4 @@
-// Stand-in for the LINE SDK's Unity bridge (LineSdk): init succeeds, login and guest login sign a stand-in user in, the session stays valid until deleteAuthInfo, game friends are none, messages are logged, and a payment is cancelled unless a test has called SetTestPaid(true). Answers reach the callbacks the game passed, on the next frame.
+// Stand-in for the LINE SDK's Unity bridge (LineSdk): init succeeds, login and guest login sign a stand-in user in, the session stays valid until deleteAuthInfo, the user has two LINE friends and none of them plays the game, messages are logged, and a payment is cancelled unless a test has called SetTestPaid(true). Answers reach the callbacks the game passed, on the next frame.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,6 +11,15 @@ public class LineSdk
 	/// </summary>
 	private const string STAND_IN_MID = "U00000000000000000000000000000001";
 	private const string STAND_IN_TOKEN = "stand-in-line-token";
+
+	/// <summary>
+	/// The stand-in user's LINE friends; none of them plays the game.
+	/// </summary>
+	public static readonly List<LGCoreLite.UserProfile> Friends = new List<LGCoreLite.UserProfile>
+	{
+		new LGCoreLite.UserProfile("U00000000000000000000000000000002", "LINE Friend 1", string.Empty, string.Empty),
+		new LGCoreLite.UserProfile("U00000000000000000000000000000003", "LINE Friend 2", string.Empty, string.Empty),
+	};
 
 	public delegate void ResultCallback(bool success, string failMsg);
 	public delegate void LoginCallback(bool success, string failMsg, LineUser user);
