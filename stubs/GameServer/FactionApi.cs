@@ -311,7 +311,7 @@ namespace GameServer
         /// </summary>
         private static string LoginTime(Server server, User u)
         {
-            DateTime last = u.m_dtLastAuthen > u.m_dtRegistered ? u.m_dtLastAuthen : u.m_dtRegistered;
+            DateTime last = u.m_dtLastAuthen == DateTime.MinValue ? u.m_dtRegistered : u.m_dtLastAuthen;
             return (server.Message.IsOnline(u) ? -1 : new DateTimeOffset(last).ToUnixTimeMilliseconds()).ToString();
         }
 
