@@ -312,7 +312,7 @@ namespace GameServer
         private static string LoginTime(Server server, User u)
         {
             DateTime last = u.m_dtLastAuthen == DateTime.MinValue ? u.m_dtRegistered : u.m_dtLastAuthen;
-            return (server.Message.IsOnline(u) ? -1 : new DateTimeOffset(last).ToUnixTimeMilliseconds()).ToString();
+            return (server.Message.IsOnline(u) ? -1 : SocialApi.JavaTime(last)).ToString();
         }
 
         /// <summary> Name, level, head and last login of the members the ids name. </summary>

@@ -128,7 +128,8 @@ namespace GameServer
             return server.m_users.All().Find(u => u.m_iUserId == iUserId);
         }
 
-        private static long JavaTime(DateTime time)
+        /// <summary> A time as the client reads Java times: milliseconds since 1970 (UTC). </summary>
+        public static long JavaTime(DateTime time)
         {
             return new DateTimeOffset(time).ToUnixTimeMilliseconds();
         }
