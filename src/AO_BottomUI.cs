@@ -54,6 +54,7 @@ public class AO_BottomUI : MonoBehaviour
     private AnimationState animState_anger;   //水纹动画组件
     public float anger_start = 1f;            //水纹动画 播放开始点
     public float anger_end = 0.2f;            //水纹动画 播放结束点
+    private float anger_cur = 1f;             //当前怒气空缺比例
 
     public AO_PaoPaoAnim paopaoAnim_hp;
 
@@ -195,11 +196,12 @@ public class AO_BottomUI : MonoBehaviour
         //设置时间，里面给的时间是0-1;
         if (value > 0)
         {
-            anger_end = anger_start;
+            anger_end = anger_cur;
             // On a gain the empty fraction shrinks. The old value moves to anger_end and the new
             // smaller one to anger_start, so the delay anger_end - anger_start stays positive.
             // With max 100, going from 30 to 50 rage gives 0.7 - 0.5 = 0.2 s.
             anger_start = (float)(AO_Param.angerValueMax - AO_GameMain.self.curAngerValue) / (float)AO_Param.angerValueMax;
+            anger_cur = anger_start;
             animState_anger.time = anger_end;
 
             // A gain plays the wave backwards, filling the gauge. A loss, further down, makes the
@@ -210,11 +212,12 @@ public class AO_BottomUI : MonoBehaviour
         }
         else
         {
-            anger_start = anger_end;
+            anger_start = anger_cur;
             // On a loss or zero change the empty fraction grows, e.g. from 0.5 to 0.8 when rage
             // falls from 50 to 20.
             anger_end = (float)(AO_Param.angerValueMax - AO_GameMain.self.curAngerValue) / (float)AO_Param.angerValueMax;
-            animState_anger.time = anger_end;
+            anger_cur = anger_end;
+            animState_anger.time = anger_start;
             if (animState_anger.speed < 0) { animState_anger.speed = -animState_anger.speed; }
             CancelInvoke("StopAnim_anger");
             Invoke("StopAnim_anger", anger_end - anger_start);
