@@ -156,9 +156,9 @@ public class AO_Bullet
 			p_to.z = BulletManager.self.shootRange * angleY;
 		}
 
-		// The target is offset by the shot template's spawn position, so it is measured from the
+		// The target is offset by the shot's spawn position, so it is measured from the
 		// gun position and not from the origin.
-		p_to += AO_GameMain.self.shot_clone.transform.localPosition;
+		p_to += new Vector3(lastGoTf.localPosition.x, 0, lastGoTf.localPosition.z);
 
 		tweenPos.from = lastGoTf.localPosition;
 		tweenPos.to = p_to;
