@@ -156,7 +156,7 @@ public class AO_Param
             }
 
             //从满到不满需要重新计算
-            if (tiliValueCur < tiliLimitMax && tiliValueCur - value >= tiliLimitMax)
+            if (AO_TiLi.self != null && tiliValueCur < tiliLimitMax && tiliValueCur - value >= tiliLimitMax)
             {
                 AO_TiLi.self.StartTiLiTime();
             }
