@@ -32,7 +32,7 @@ public class AQ_FishTrack : AQ_FishTrackBase
     float temp_angle;
     public AQ_Fish fish;
 	/// <summary>
-	/// Runs once per frame but steps with fixedDeltaTime, so the movement rate per frame is fixed.
+	/// Runs once per frame and steps with deltaTime, so the movement rate per second is fixed.
 	/// </summary>
 	public void Update () {
         //加速时间
@@ -125,7 +125,7 @@ public class AQ_FishTrack : AQ_FishTrackBase
             if (rotationAngle > 5f)
             {
                 //此处的趋近于一个常量目标
-                curTrans.rotation = Quaternion.Slerp(curTrans.rotation, dstRotation, getSpeed() * Time.fixedDeltaTime);
+                curTrans.rotation = Quaternion.Slerp(curTrans.rotation, dstRotation, getSpeed() * Time.deltaTime);
                 curTrans.localEulerAngles = new Vector3(curTrans.localEulerAngles.x, curTrans.localEulerAngles.y, 0);
 
                 float diff_angle = Mathf.Abs(curTrans.localEulerAngles.y - oldAngleY);
@@ -141,7 +141,7 @@ public class AQ_FishTrack : AQ_FishTrackBase
                     return true;
                 }
                 //设置条件后鱼身前移动
-                curTrans.position += curTrans.forward * 1f * Time.fixedDeltaTime;
+                curTrans.position += curTrans.forward * 1f * Time.deltaTime;
                 return false;
             }
             else
@@ -158,7 +158,7 @@ public class AQ_FishTrack : AQ_FishTrackBase
                 isRotation = false;
             }
         }
-        mFactor += mAmountPerDelta * Time.fixedDeltaTime;
+        mFactor += mAmountPerDelta * Time.deltaTime;
         mFactor = Mathf.Clamp01(mFactor);
         Vector3 v3 = startPos * (1 - mFactor) + targetPos * mFactor;
 
@@ -168,7 +168,7 @@ public class AQ_FishTrack : AQ_FishTrackBase
         }
         else
         {
-            curTrans.rotation = Quaternion.Slerp(curTrans.rotation, dstRotation, getSpeed() * Time.fixedDeltaTime);
+            curTrans.rotation = Quaternion.Slerp(curTrans.rotation, dstRotation, getSpeed() * Time.deltaTime);
         }
         curTrans.localEulerAngles = new Vector3(curTrans.localEulerAngles.x, curTrans.localEulerAngles.y, 0);
         curTrans.position = v3;
@@ -210,7 +210,7 @@ public class AQ_FishTrack : AQ_FishTrackBase
 
                 curTrans.localEulerAngles = new Vector3(curTrans.localEulerAngles.x, curTrans.localEulerAngles.y, 0);
 
-                curTrans.position += curTrans.forward * 1f * Time.fixedDeltaTime;
+                curTrans.position += curTrans.forward * 1f * Time.deltaTime;
                 return false;
             }
             else
@@ -224,7 +224,7 @@ public class AQ_FishTrack : AQ_FishTrackBase
         curTrans.localEulerAngles = new Vector3(curTrans.localEulerAngles.x, curTrans.localEulerAngles.y, 0);
 
         // Chasing food moves 0.5 faster than the base speed.
-        curTrans.position += curTrans.forward * (getSpeed() + 0.5f) * Time.fixedDeltaTime;
+        curTrans.position += curTrans.forward * (getSpeed() + 0.5f) * Time.deltaTime;
 
         return false;
     }
