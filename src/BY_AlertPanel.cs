@@ -15,8 +15,8 @@ public class BY_AlertPanel : BY_BasePanel {
     private const string pfbName = "BY_AlertPanel";
 
     /// <summary>
-    /// Set by a forced alert (iEnForce == 1). Nothing shown here clears it, so once a forced alert
-    /// has appeared, later forced requests are dropped while the panel is active.
+    /// Set by a forced alert (iEnForce == 1) and cleared by a non-forced one, so forced requests
+    /// are dropped only while a forced alert is shown.
     /// </summary>
     bool m_bCurIsForce = false;
 
@@ -81,24 +81,24 @@ public class BY_AlertPanel : BY_BasePanel {
                 selectNoTipFun();
             }
 
+            // Stops any pending countdown so the timeout callback cannot also fire after a click.
+            CancelInvoke();
+
             // Close runs before the callback, so a callback that opens another alert finds the
             // panel inactive and is not dropped.
             Close();
             confirmFun();
-
-            // Stops any pending countdown so the timeout callback cannot also fire after a click.
-            CancelInvoke();
         }
         else if (go == alert_cancel_btn.gameObject || go == alert_cancel2_btn.gameObject)
         {
             // Cancelling always drops a pending fast-match request, whatever alert was showing.
             BY_AwardPoolPanel.isCommonFishSceneEnterFastMatch = false;
 
+            CancelInvoke();
             Close();
             // cancelFun keeps its last value when an alert is shown without a cancel button, so it
             // may hold a callback from an earlier alert.
             cancelFun();
-            CancelInvoke();
         }
         else if (go == noTipAgain_box_spr.gameObject ||
             go == noTipAgain_click_spr.gameObject)
@@ -143,10 +143,7 @@ public class BY_AlertPanel : BY_BasePanel {
             }
         }
 
-        if (iEnForce == 1)
-        {
-            m_bCurIsForce = true;
-        }
+        m_bCurIsForce = iEnForce == 1;
 
         // Stops the previous alert's countdown before this one reuses the time field.
         CancelInvoke();
@@ -343,13 +340,13 @@ public class BY_AlertPanel : BY_BasePanel {
             CancelInvoke();
 
             timeDelay.text = string.Empty;
-            // The callback runs before Close, so an alert it opens is dropped while this one is
-            // still active.
-            if (timeFun != null)
-                timeFun();
-
             gameObject.SetActive(false);
             Close();
+
+            // Close runs before the callback, so an alert it opens finds the panel inactive and
+            // is not dropped.
+            if (timeFun != null)
+                timeFun();
         }
         else
         {
