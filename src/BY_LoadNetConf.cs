@@ -115,10 +115,14 @@ public class BY_LoadNetConf : MonoBehaviour
         yield return null;
 
         bool isError = true;
+        byte[] bits = null;
+        string savePath = GameSet.resFullPath + fileName;
         System.Net.HttpWebRequest request = null;
         System.Net.HttpWebResponse response = null;
         System.IO.Stream reader = null;
 
+        System.Threading.Thread worker = new System.Threading.Thread(() =>
+        {
         try
         {
             request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(netConfPath);
@@ -132,7 +136,6 @@ public class BY_LoadNetConf : MonoBehaviour
                 if (reader != null)
                 {
                     //把下载的内容写入本地
-                    string savePath = GameSet.resFullPath + fileName;
                     System.IO.FileStream fs = new System.IO.FileStream(savePath, System.IO.FileMode.Create);
                     byte[] buffer = new byte[4096];
                     int len = 0;
@@ -142,8 +145,7 @@ public class BY_LoadNetConf : MonoBehaviour
                     }
                     reader.Close();
                     fs.Close();
-                    byte[] bits = System.IO.File.ReadAllBytes(savePath);
-                    StartCoroutine(LoadBundle(bits));
+                    bits = System.IO.File.ReadAllBytes(savePath);
                     isError = false;
                 }
             }
@@ -151,6 +153,17 @@ public class BY_LoadNetConf : MonoBehaviour
         catch (System.Exception ex)
         {
             CPrint.printException(ex);
+        }
+        });
+        worker.Start();
+        while (worker.IsAlive)
+        {
+            yield return null;
+        }
+
+        if (!isError)
+        {
+            StartCoroutine(LoadBundle(bits));
         }
 
         if (isError)
