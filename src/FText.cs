@@ -168,6 +168,7 @@ public class FText
                 }
 
                 UILabel lab = t.GetComponent<UILabel>();
+                lab.color = GetRunColor(arr[2]);
                 AddTextToDic(lab, arr[1], i);
             }
             else if (arr[0].Equals("2"))
@@ -215,10 +216,10 @@ public class FText
         if (tempW + labW > FText.rowW)
         {
             string str = srcStr;
-            while (true)
+            while (str.Length > 0)
             {
-                // Terminates only if some prefix fits; with an empty prefix Substring would throw
-                // once Length reaches zero.
+                // Stops when some prefix fits or the head is empty; an empty head leaves the whole
+                // run to the next line.
                 str = str.Substring(0, str.Length - 1);
                 lab.text = str;
                 labW = Tools.GetUILabelW(lab);
@@ -238,7 +239,9 @@ public class FText
             {
                 t = Tools.Instantiate(lab_clone, tm_parent, Vector3.zero, Vector3.one).transform;
             }
+            Color runColor = lab.color;
             lab = t.GetComponent<UILabel>();
+            lab.color = runColor;
             lab.text = srcStr.Substring(str.Length, srcStr.Length - str.Length);
             // The overflow label is always named "lab_2" regardless of index; Clear relies only on
             // the "lab_" prefix.
@@ -255,6 +258,7 @@ public class FText
         v.x = x + w;
         v.y = y;
         lab.transform.localPosition = v;
+        lab.name = "lab_" + index;
         lab.gameObject.SetActive(true);
         w += labW;
     }
@@ -309,11 +313,19 @@ public class FText
             {
                 if (type == 0)
                 {//"/"标识开始的表情
-                    // Assumes exactly three characters after "/"; fewer than that throws from
-                    // Substring.
-                    arr = AddStrToArr2(arr, new string[] { "2", temp.Substring(index + 1, 3) });//这个表情起始为/开始3位数字为表情id(001,002,003...)
-                    int endIndex = 1 + 3;//数字位数
-                    temp = temp.Substring(endIndex, temp.Length - endIndex);//进行相关的截取
+                    // An emoticon needs exactly three digits after "/"; any other "/" is kept as
+                    // plain text.
+                    if (temp.Length >= 4 && char.IsDigit(temp[1]) && char.IsDigit(temp[2]) && char.IsDigit(temp[3]))
+                    {
+                        arr = AddStrToArr2(arr, new string[] { "2", temp.Substring(index + 1, 3) });//这个表情起始为/开始3位数字为表情id(001,002,003...)
+                        int endIndex = 1 + 3;//数字位数
+                        temp = temp.Substring(endIndex, temp.Length - endIndex);//进行相关的截取
+                    }
+                    else
+                    {
+                        arr = AddStrToArr2(arr, new string[] { "1", "/", nextColor });
+                        temp = temp.Substring(1, temp.Length - 1);
+                    }
                 }
                 else if (type == 1)
                 {//<color=开始的文字
@@ -350,9 +362,8 @@ public class FText
                     else
                     {
                         arr = AddStrToArr2(arr, new string[] { "1", temp.Substring(endIndex, temp.Length - endIndex), nextColor });
-                        // The remaining text is replaced by the saved colour value and scanned
-                        // again as plain text on the next pass.
-                        temp = isNextColor;
+                        // Nothing is left to scan after this last run.
+                        temp = string.Empty;
                     }
                 }
                 else if (type == 2)
@@ -388,6 +399,16 @@ public class FText
         return temp;
     }
 
+    private Color GetRunColor(string hex)
+    {
+        int rgb;
+        if (!string.IsNullOrEmpty(hex) && int.TryParse(hex, System.Globalization.NumberStyles.HexNumber, null, out rgb))
+        {
+            return new Color32((byte)(rgb >> 16), (byte)(rgb >> 8), (byte)rgb, 255);
+        }
+        return lab_clone.GetComponent<UILabel>().color;
+    }
+
     /// <summary>
     /// 清除
     /// </summary>
@@ -403,7 +424,7 @@ public class FText
                 {
                     continue;
                 }
-                if (child.name.StartsWith("lab_"))
+                if (child.name.StartsWith("lab_") || child.name.Equals("label"))
                 {
                     child.name = "label";
                 }

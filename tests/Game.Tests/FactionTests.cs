@@ -187,12 +187,15 @@ namespace Game.Tests
                 // The president, through a red-packet fish of their own, finds the line in the club chat.
                 string other = PlayTests.RunLevelAtSeat(second, server, president, new[] { "wait 7", "click " + Lobby.Info + "UI_Login/stretch/login/youkeBtn", "wait 5",
                     "click " + Lobby.Bottom + "UI_Lb_Bottom/root_LB/btn_GoPlay", "wait 8",
-                    "touch 480 400 8", "wait 1", "click " + Fish + "go_btn", "wait 12", "click " + Club + "btn_chat", "wait 2", "show", "click " + Chat + "close_btn", "wait 1",
+                    "touch 480 400 8", "wait 1", "click " + Fish + "go_btn", "wait 12", "click " + Club + "btn_chat", "wait 2",
+                    // ... and answers with a plain slash, which is no emoticon.
+                    "type " + Chat + "chat_Input Hello 1/2", "click " + Chat + "send_btn", "wait 2", "show", "click " + Chat + "close_btn", "wait 1",
                     // ... then makes the member vice and leaves: the vice leads the club.
                     "click " + Club + "btn_member", "wait 3", "click " + Members + "btn_manage", "wait 1",
                     "click " + Members + "panel_Manage/scrollR_Manage/table_Manage/Manage_0001/btn_adjust", "wait 1", "click " + Lobby.AlertOk, "wait 2",
                     "click " + Members + "btn_exit", "wait 1", "click " + Lobby.AlertOk, "wait 2", "show", "quit" }, 0);
                 Assert.Contains("lab_Name: " + user.m_szNickName + " " + user.m_iUserId, Lobby.Shows(other)[1]);
+                Assert.Contains("lab_Name: " + president.m_szNickName + " " + president.m_iUserId + "\n  lab_0: Hello 1\n  lab_1: /\n  lab_2: 2\n", Lobby.Shows(other)[1]);
                 Assert.Equal("Whales", user.m_club.m_szName);
                 Assert.Null(president.m_club);
                 Assert.Equal(0, president.m_iClubId);
