@@ -419,11 +419,12 @@ public class FriendManage
     /// <summary>
     /// Resets all session friend state on logout: lists are replaced with new instances rather than
     /// cleared, so any caller still holding an old list keeps its contents.
-    /// friendArr_LineGameFriend and inviteInfo are not reset here, and cache files are left on
+    /// inviteInfo is not reset here, and cache files are left on
     /// disk.
     /// </summary>
     public static void Clear()
     {
+        friendArr_LineGameFriend = new List<string>();
         friendArr_ChannelGameFriend = new List<BYGameFriend>();
 		arr_NearbyPerson = new List<BYGameFriend>();
 		friendArr_BYGameFriend = new List<BYGameFriend>();
