@@ -213,6 +213,8 @@ namespace Happy_BuYu.Game
 				threeCamera.transform.rotation = fishMainCamera.transform.rotation;
                 fourCamera.transform.position = fishMainCamera.transform.position;
                 fourCamera.transform.rotation = fishMainCamera.transform.rotation;
+                fiveCamera.transform.position = fishMainCamera.transform.position;
+                fiveCamera.transform.rotation = fishMainCamera.transform.rotation;
 
                 fishBossCamera.transform.position = fishMainCamera.transform.position;
                 fishBossCamera.transform.rotation = fishMainCamera.transform.rotation;
