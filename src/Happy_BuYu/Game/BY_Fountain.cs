@@ -57,7 +57,7 @@ namespace Happy_BuYu.Game
                                 PlatformAPI.StartVibrator(1100);
                             }
                         }
-                        if (m_iGoldVal >= 0)
+                        if (m_iGoldVal >= 250)
                         {
                             m_bombEff = Instantiate(AssetUtil.GetAsset(0, bombEffPath3)) as GameObject;
                             m_iGlodJumpMaxTime = 35;
