@@ -359,7 +359,7 @@ namespace Happy_BuYu.Game
 					m_readyCreateGold.Enqueue(readyCreateGoldInfo);
                 }
                 //右边的
-                for (int i = everNum ? 0 : 1; i < allNum / 2; i++)
+                for (int i = everNum ? 0 : 1; i < (allNum + 1) / 2; i++)
                 {
 					readyCreateGoldInfo = GetReadyCreateGoldInfo();
                     Vector3 add = new Vector3(i * instanceInterval, 0, 0);
@@ -389,7 +389,7 @@ namespace Happy_BuYu.Game
 						m_readyCreateGold.Enqueue(readyCreateGoldInfo);
                     }
 
-                    for (int i = everNum ? 0 : 1; i <= allNum / 2; i++)
+                    for (int i = everNum ? 0 : 1; i < (allNum + 1) / 2; i++)
                     {
 						readyCreateGoldInfo = GetReadyCreateGoldInfo();
                         Vector3 add = new Vector3(i * instanceInterval, 0, 0);
