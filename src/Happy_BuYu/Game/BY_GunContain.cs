@@ -213,7 +213,10 @@ namespace Happy_BuYu.Game
 				m_arrSpeGun[iPos] = null;
 			}
 
-			m_arrGun[iPos].Show();
+			if (null != m_arrGun[iPos])
+			{
+				m_arrGun[iPos].Show();
+			}
 			m_arrBSpeGun[iPos] = false;
 		}
 
@@ -254,14 +257,17 @@ namespace Happy_BuYu.Game
 			}
 
 			splitGun.enabled = true;
-			splitGun.SetNoumenon(m_arrGun[iPos] as BY_AdvanceGun);
+			splitGun.SetNoumenon((m_arrGun[iPos] == splitGun ? m_arrOldBackGun[iPos] : m_arrGun[iPos]) as BY_AdvanceGun);
 			splitGun.SetGunNum(iGunNum);
 			splitGun.Init(iBetValue, bSelf, iPos, iDisplayPos, m_gunContain);
 			splitGun.SetAssetGunPool(m_gunPool);
 
 			// The normal cannon is kept in m_arrOldBackGun so the split one can stand in m_arrGun;
 			// every per-seat call then reaches the split cannon while the bonus lasts.
-			m_arrOldBackGun[iPos] = m_arrGun[iPos];
+			if (m_arrGun[iPos] != splitGun)
+			{
+				m_arrOldBackGun[iPos] = m_arrGun[iPos];
+			}
 			m_arrGun[iPos] = splitGun;
 
 			m_arrGun[iPos].Show();
@@ -277,6 +283,7 @@ namespace Happy_BuYu.Game
 			if (null == splitGun)
 			{
 				Debug.LogError("Split gun is null");
+				return;
 			}
 			splitGun.Hide();
 			splitGun.enabled = false;
@@ -341,8 +348,8 @@ namespace Happy_BuYu.Game
 		public void ChangeSelfGunSeat()
 		{
 			BY_GamePlayerNode selfPlayerNode = PokerCommon.Util.GDUtil.myPlay as BY_GamePlayerNode;
-			// This is indexed by display position, not by table seat as the other methods are.
-			m_arrGun[selfPlayerNode.m_iDisplayPos].RefreshSeat();
+			// This is indexed by table seat, as the other methods are.
+			m_arrGun[selfPlayerNode.m_iTableNumExtra].RefreshSeat();
 		}
 	}
 }
