@@ -58,6 +58,7 @@ namespace Happy_BuYu.Game
 		public UIButton prop_6_btn = null;      //炸弹
 		public UIButton btn_Pause;              //暂停
         private Vector3 posInit_Btn_3;          //葫芦button 初始位置
+        private bool m_bIsBtnOffsetApplied = false; //按钮位移是否已处理
 		public UISprite spr_Prop3 = null;       //葫芦
 		public UISprite spr_Prop3_2 = null;     //葫芦2
         public UISprite prop_3_mask_2 = null;   //葫芦2 CD遮罩
@@ -191,12 +192,16 @@ namespace Happy_BuYu.Game
         /// </summary>
         public void Init()
 		{
-            GameTools.PosAdjust_RightAnchor(base.transform.parent, prop_1_btn.gameObject);
-            GameTools.PosAdjust_RightAnchor(base.transform.parent, prop_2_btn.gameObject);
-            // Moves the button down to make up for a parent scaled below 1. For example, a scale
-            // of 0.8 gives 720 / 0.8 - 720 = 180 units. At a scale of 1 the offset is 0.
-            prop_1_btn.gameObject.transform.localPosition -= new Vector3(0.0f, 720.0f / base.transform.parent.localScale.y - 720.0f);
-            prop_2_btn.gameObject.transform.localPosition -= new Vector3(0.0f, 720.0f / base.transform.parent.localScale.y - 720.0f);
+            if (!m_bIsBtnOffsetApplied)
+            {
+                GameTools.PosAdjust_RightAnchor(base.transform.parent, prop_1_btn.gameObject);
+                GameTools.PosAdjust_RightAnchor(base.transform.parent, prop_2_btn.gameObject);
+                // Moves the button down to make up for a parent scaled below 1. For example, a scale
+                // of 0.8 gives 720 / 0.8 - 720 = 180 units. At a scale of 1 the offset is 0.
+                prop_1_btn.gameObject.transform.localPosition -= new Vector3(0.0f, 720.0f / base.transform.parent.localScale.y - 720.0f);
+                prop_2_btn.gameObject.transform.localPosition -= new Vector3(0.0f, 720.0f / base.transform.parent.localScale.y - 720.0f);
+                m_bIsBtnOffsetApplied = true;
+            }
 
 			gameObject.SetActive (true);
             playerNode = PokerCommon.Util.GDUtil.myPlay as BY_GamePlayerNode;
