@@ -1931,7 +1931,7 @@ namespace Happy_BuYu.Game
 		{
 			ClientUserChatMsgDef request = new ClientUserChatMsgDef();
             request.iUserID = BY_GlobalData.m_iUserId;
-            request.szNickName = m_strNickName2;
+            request.szNickName = m_strNickName2.Length > 0 ? m_strNickName2 : m_strNickName;
             request.szHeadIconUrl = headIconUrl;
             request.szContent = szChatContent;
             request.iVipLev = m_iVipLev;

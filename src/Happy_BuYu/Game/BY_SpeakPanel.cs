@@ -164,7 +164,7 @@ namespace Happy_BuYu.Game
 			ClientUserStickMsgDef ss = new ClientUserStickMsgDef();
 			ss.iUserID = BY_GlobalData.m_iUserId;
 			ss.iDiamond = myself.m_iIntegral;
-			ss.szNickName = myself.m_strNickName2;
+			ss.szNickName = nickName;
 			ss.szHeadIconUrl = myself.headIconUrl;
 			ss.szContent = BY_GlobalData.MaskWork(speak_content_input.value);
 			ss.iVipLev  = myself.m_iVipLev;
@@ -205,7 +205,7 @@ namespace Happy_BuYu.Game
 				ClientUserStickMsgDef ss = new ClientUserStickMsgDef();
 				ss.iUserID = BY_GlobalData.m_iUserId;
 				ss.iDiamond = myself.m_iIntegral;
-				ss.szNickName = myself.m_strNickName2;
+				ss.szNickName = myself.m_strNickName2.Length > 0 ? myself.m_strNickName2 : myself.m_strNickName;
 				ss.szHeadIconUrl = myself.headIconUrl;
 				ss.szContent = BY_GlobalData.MaskWork(speak_content_input.value);
 				ss.iVipLev = myself.m_iVipLev;
