@@ -251,9 +251,9 @@ namespace Happy_BuYu.Game
 						// frame 280 gives a delay of 20 ticks before the next coefficient takes
 						// effect.
 						tableItem.m_iDelayInfluenceTime = playerNuminfluence.usStartFrameIndex - m_fishTollGate.GetNowTollGateFrameIndex();
-						// A start frame that has already passed is applied at once instead of
+						// A start frame that has already been reached is applied at once instead of
 						// being scheduled.
-						if(tableItem.m_iDelayInfluenceTime < 0)
+						if(tableItem.m_iDelayInfluenceTime <= 0)
 						{
 							//马上生效
 							tableItem.m_iDelayInfluenceTime = 0;
