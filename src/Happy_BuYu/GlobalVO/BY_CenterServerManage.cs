@@ -315,9 +315,16 @@ public class BY_CenterServerManage
 
     public static string GetWebMainUrl()
     {
-        string url = GetWebUrl().Substring(7);
+        string webUrl = GetWebUrl();
+        if (string.IsNullOrEmpty(webUrl))
+        {
+            return string.Empty;
+        }
+        int schemeEnd = webUrl.IndexOf("://");
+        string scheme = schemeEnd >= 0 ? webUrl.Substring(0, schemeEnd + 3) : "http://";
+        string url = schemeEnd >= 0 ? webUrl.Substring(schemeEnd + 3) : webUrl;
         int num = url.IndexOf('/');
-        return "http://" + url.Substring(0, num);
+        return scheme + (num >= 0 ? url.Substring(0, num) : url);
     }
 
     public static string GetWebBackUrl()
