@@ -118,7 +118,7 @@ namespace Happy_BuYu.GlobalVO
             {
                 string content = File.ReadAllText(strSavePath);
                 //不存在就追加进去
-                if (content.IndexOf(iNID.ToString()) == -1)
+                if (Array.IndexOf(content.Trim().Split(','), iNID.ToString()) == -1)
                 {
                     content += "," + iNID;
                     Tools.writeFileFromString(content, strSavePath);
