@@ -114,7 +114,7 @@ namespace Happy_BuYu.GlobalVO
           parentNodePath = "UI_Root/Camera_UI_Info/CenterAnchor";
         }
         // The path is looked up under MyRoot first and only then searched scene-wide. If both
-        // fail, the prefab is instantiated with a null parent.
+        // fail, an error is logged and nothing is opened.
         Transform transform = MyRoot.self.transform.Find(parentNodePath);
         if (transform == null)
         {
@@ -123,6 +123,12 @@ namespace Happy_BuYu.GlobalVO
           {
             transform = gameObject.transform;
           }
+        }
+        if (transform == null)
+        {
+          CPrint.printError("UIManager OpenUI() parentNodePath=" + parentNodePath + ",num=" + num);
+          isOpenIng = false;
+          return null;
         }
         Vector3 pos = Tools.GetVector3(x, y, 0f);
         Vector3 scale = Tools.GetVector3(scl, scl, 1f);
