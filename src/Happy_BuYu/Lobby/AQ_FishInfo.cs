@@ -122,9 +122,9 @@ namespace Happy_BuYu.Lobby
 
 			m_tweenPos.to.y = 0f;
 
-			// The final true makes this a one-shot delegate, so each ShowUI adds exactly one
-			// callback and repeated opens do not pile them up.
-			EventDelegate.Add(m_tweenPos.onFinished, TweenFinished, true);
+			// The final false keeps the delegate after the opening slide so the slide-out reaches
+			// it too; Add skips a callback already in the list, so repeated opens do not pile them up.
+			EventDelegate.Add(m_tweenPos.onFinished, TweenFinished, false);
 
 			PlayMoveAnim();
 
