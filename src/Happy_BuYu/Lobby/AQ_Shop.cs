@@ -618,11 +618,11 @@ namespace Happy_BuYu.Lobby
             {
                 AQ_FishCof fc = AQ_FishData.GetAQ_FishCofByNum(costShopCof.itemNum);
                 int pos = 1;
-                // CheckTankEnoughSpace returning true switches pos from 1 to 2, and 2 means
-                // storage, so the fish only goes to the tank when that check is false. The same
+                // CheckTankEnoughSpace returning false switches pos from 1 to 2, and 2 means
+                // storage, so the fish only goes to the tank when that check is true. The same
                 // pos is kept in sendBuyPos and later decides which list HandleInfoRes adds the
                 // fish to.
-                if (AQ_Aquarium.aquarium.CheckTankEnoughSpace(fc.population))
+                if (!AQ_Aquarium.aquarium.CheckTankEnoughSpace(fc.population))
                 {
                     pos = 2;
                 }
