@@ -498,6 +498,8 @@ namespace Happy_BuYu.Lobby
             if (self != null)
             {
                 self.RefreshStoreInfo();
+                self.SetBottomPage();
+                self.UpdatePage();
             }
         }
         /// <summary>
