@@ -16,8 +16,8 @@ namespace Game.Tests
     /// </summary>
     public class IslandTests
     {
-        const string Classic = "MyRoot/UI_Root/Camera_UI_Bg/RightAnchor/UI_ModeSelect/btn_Mode1";
-        const string Back = Lobby.Top + "UI_Lb_Top/btn_Back";
+        internal const string Classic = "MyRoot/UI_Root/Camera_UI_Bg/RightAnchor/UI_ModeSelect/btn_Mode1";
+        internal const string Back = Lobby.Top + "UI_Lb_Top/btn_Back";
         const string GoPlay = Lobby.Bottom + "UI_Lb_Bottom/root_LB/btn_GoPlay";
         const string Info = "CenterAnchor/UI_IslandInfo\n  lab_RoomName: ";
         /// <summary> A swipe to the left, which brings the next island to the centre </summary>

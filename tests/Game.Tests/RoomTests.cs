@@ -93,7 +93,9 @@ namespace Game.Tests
             {
                 SeatOther(server, 2);
                 string output;
-                FishTable.Seat seat = RunSeated(run, server, user, Script("click " + ChooseRoom, "wait 2", "show", "click " + FirstTable, "wait 8", "show"), out output);
+                // Back from the classic mode's islands the room list's button is there again.
+                FishTable.Seat seat = RunSeated(run, server, user, Script("click " + IslandTests.Classic, "wait 0.5", "click " + IslandTests.Back, "wait 0.5",
+                    "click " + ChooseRoom, "wait 2", "show", "click " + FirstTable, "wait 8", "show"), out output);
                 Assert.Contains("lab_name: Intermediate 1 server", output);
                 Assert.Contains("lab_roomNum: 2\n  lab_personCount: 1/4", output);
                 Assert.Equal(1, seat.m_table.m_iTableNum);

@@ -122,10 +122,13 @@ public class BY_LbIslandMediator: IGameLogicMediator
     /// </summary>
     private void HiddenIsland()
     {
-        // Assumes the panel exists; hiding before the first show throws.
-        BY_LbIslandPanel.instance.SetVisible(false);
+        // Hides the panel only if it exists; before the first show there is nothing to hide.
+        if (BY_LbIslandPanel.instance != null)
+        {
+            BY_LbIslandPanel.instance.SetVisible(false);
+        }
 
-        BY_LbChooseScenePanel.self.btn_ChooseRoom.gameObject.SetActive(false);
+        BY_LbChooseScenePanel.self.btn_ChooseRoom.gameObject.SetActive(BY_CenterServerManage.m_mapFishLobbyInfo.ContainsKey((int)BY_GlobalData.SERVER_ROOM_TYPE.ROOM_ZHONGJI_CHOOSE));
     }
     #endregion
 
