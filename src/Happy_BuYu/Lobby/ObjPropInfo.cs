@@ -323,9 +323,8 @@ namespace Happy_BuYu.Lobby
 				lab_limit_time.text = TextLib.GetText("alert_305", (long)(leftTime / (86400 * 1000)));
 			}
 
-			// The match is on uuid alone, so every slot with uuid 0 also writes to the panel's
-			// time label.
-			if(UI_Bag.self.selectObjPropInfo != null && UI_Bag.self.selectObjPropInfo.m_iShowUUID == m_iShowUUID && UI_Bag.self.objSelectPropInfo != null && UI_Bag.self.objSelectPropInfo.spr_timelimit_r != null)//如果选中且是时限道具，刷新右侧的时间显示
+			// Only the selected slot itself writes to the panel's time label.
+			if(UI_Bag.self.selectObjPropInfo != null && UI_Bag.self.selectObjPropInfo == this && UI_Bag.self.objSelectPropInfo != null && UI_Bag.self.objSelectPropInfo.spr_timelimit_r != null)//如果选中且是时限道具，刷新右侧的时间显示
 			{
 				UI_Bag.self.objSelectPropInfo.spr_timelimit_r.gameObject.SetActive(timelimit_spr.gameObject.activeSelf);
 				UI_Bag.self.objSelectPropInfo.lab_limit_time_r.text = this.GetTimeStr();
