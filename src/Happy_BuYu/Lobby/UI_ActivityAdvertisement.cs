@@ -284,9 +284,14 @@ namespace Happy_BuYu.Lobby
                         break;
                     default://其他错误
                         {
-                            // On any other result the wait flag is cleared but no ad is shown. The
-                            // popup stays hidden because Awake deactivated it.
+                            // On any other result the wait flag is cleared and no ad is shown. The
+                            // popup is closed and the next startup screen opens.
                             UI_Loading.RemoveWaitFlag(UI_Loading.WaitFlag_GetAdvertisement);
+                            if (self != null)
+                            {
+                                UIManager.DestroyUI("138");
+                                LoginGameOpenUI.OpenSortUI();
+                            }
                         }
                         break;
                 }
