@@ -1691,8 +1691,7 @@ namespace Happy_BuYu.Game
         }
 
         /// <summary>
-        /// Never returns 0, so equal levels are ordered arbitrarily. The sort puts higher levels
-        /// first.
+        /// Returns 0 for equal levels. The sort puts higher levels first.
         /// </summary>
         public static int CompareUserWeapon(UserWeapon x, UserWeapon y)
         {
@@ -1702,7 +1701,7 @@ namespace Happy_BuYu.Game
             }
             else
             {
-                return 1;
+                return (x.cLevelNum < y.cLevelNum) ? 1 : 0;
             }
         }
 

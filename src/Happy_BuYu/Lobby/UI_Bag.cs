@@ -236,8 +236,8 @@ namespace Happy_BuYu.Lobby
                 m_listEquipment.Add(tmpInfo);
             }
             // CompareEquipment puts equipped cannons first, then sorts by higher prop id, then
-            // higher level. It returns 1 for complete ties, so the order of identical entries is
-            // not fixed.
+            // higher level. It returns 0 for complete ties, and the sort does not keep the order
+            // of identical entries.
             m_listEquipment.Sort(CompareEquipment);
 
             // Total slot demand: one slot per owned pack item, cannon and scene skin, plus the
@@ -582,11 +582,12 @@ namespace Happy_BuYu.Lobby
             }
             else if (go == objSelectPropInfo.BtnDecompose.gameObject)
             {
-                // The shortage alert does not stop the flow. The confirm prompt below replaces it,
-                // and decomposition asks for 10 units either way.
+                // The shortage alert stops the flow. Otherwise the confirm prompt below is shown,
+                // and decomposition asks for 10 units.
                 if(pLBPlayerNode.GetPropNum (m_iSelectPropID) < 10)
                 {
                     BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_016", BY_PropManage.GetPropDes(m_iSelectPropID).GetPropName()), "", null, false, null, 10, null, false);
+                    return;
                 }
                 pLBPlayerNode.m_iDecomposeMaterialId = m_iSelectPropID;
                 BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_017", BY_PropManage.GetPropDes(m_iSelectPropID).GetPropName()), "", new MessageCallBack(ComfirmDecompose), true, null, 0, null, false);
@@ -688,7 +689,7 @@ namespace Happy_BuYu.Lobby
                     }
                     else
                     {
-                        return 1;
+                        return 0;
                     }
                 }
             }
@@ -738,11 +739,10 @@ namespace Happy_BuYu.Lobby
                     {
                         continue;
                     }
-                    // The maximum is taken over iPropNum and then matched against iPropID below. A
-                    // match is found only when these fields hold the same kind of value.
-                    if (iMaxGunLevel < tmpInfo.iPropNum)
+                    // The maximum is taken over iPropID and then matched against iPropID below.
+                    if (iMaxGunLevel < tmpInfo.iPropID)
                     {
-                        iMaxGunLevel = tmpInfo.iPropNum;
+                        iMaxGunLevel = tmpInfo.iPropID;
                     }
                 }
 
