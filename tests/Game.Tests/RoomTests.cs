@@ -337,6 +337,28 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void QuickEnterSkipsAFullTableAndSeatsAtTheNextOne()
+        {
+            Server server;
+            User user;
+            PlayerRun run = Run(out server, out user);
+            using (server)
+            {
+                for (int i = 0; i < FishRooms.SEAT_NUM; i++)
+                {
+                    FishTable table = RoomApi.Rooms(server).Table(Chooser, 1);
+                    table.m_seats[i] = new FishTable.Seat { m_table = table, m_iPos = i, m_user = Lobby.NewUser(server) };
+                }
+                string output;
+                FishTable.Seat seat = RunSeated(run, server, user, Script("click " + ChooseRoom, "wait 2",
+                    "click " + Lobby.Info + "UI_ChooseRoomPanel/btn_fastEnterm", "wait 8", "show"), out output, 2);
+                Assert.NotNull(seat);
+                Assert.DoesNotContain("messageContent: This table is full.", output);
+                Assert.Contains("panel HappyUI_li/Camera/Anchor/BY_PlayMainPanel", output);
+            }
+        }
+
         /// <summary> A client link of the game's protocol: the main port's codec, or the child port's. </summary>
         internal class Link : IDisposable
         {

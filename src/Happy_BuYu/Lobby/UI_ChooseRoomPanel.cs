@@ -362,15 +362,13 @@ namespace Happy_BuYu.Lobby
             }
             if (go == this.btn_fastEnterm.gameObject)
             {
-                // Either branch leaves the loop on its first pass, so only table index 0 is
-                // checked here.
+                // Full tables are skipped; the first table with a free seat is requested.
                 for (int k = 0; k < BY_LBGlobalParam.m_iRoomDetailTables; k++)
                 {
                     var myPlay = GDUtil.globalParams as BY_LBGlobalParam;
                     if (myPlay.m_cRoomNums[k] >= 4)
                     {
-                        BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_029"), null, null, true, null, 10, null, 0);
-                        break;
+                        continue;
                     }
                     BY_GlobalData.g_iChooseTableNum = k + 1;
                     ClientRoomCheckTableMsgDef gcmd = new ClientRoomCheckTableMsgDef();
@@ -387,8 +385,7 @@ namespace Happy_BuYu.Lobby
                     }
                     return;
                 }
-                // Reached only after the break, so on a full first table alert_029 is shown and
-                // then this alert as well.
+                // Reached only when every table is full.
                 BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_247"), null, null, true, null, 10, null, 0);
             }
         }
