@@ -406,16 +406,16 @@ namespace Happy_BuYu.Lobby
 				dayNumLabUI.transform.localPosition = new Vector3( - (zhuanTuUI.width / 2 + 2), dayNumLabUI.transform.localPosition.y, dayNumLabUI.transform.localPosition.z);
 			}
 			
-			// The fill compares the raw day count with sumDay, not with the offset from startDay.
-			if (curDay >= sumDay) {
+			// The fill compares the offset from startDay with sumDay.
+			if (curDay - startDay >= sumDay) {
 				spr_bar.width = spr_barW;
-			} else if (curDay <= 0) {
+			} else if (curDay - startDay <= 0) {
 				spr_bar.gameObject.SetActive (false);
 			} else {
 
 				spr_bar.gameObject.SetActive (true);
 
-				spr_bar.width = (int)((float)curDay * (float)spr_barW / sumDay);
+				spr_bar.width = (int)((float)(curDay - startDay) * (float)spr_barW / sumDay);
 			}
 		}
 
