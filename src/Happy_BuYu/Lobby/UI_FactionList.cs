@@ -332,7 +332,7 @@ namespace Happy_BuYu.Lobby
             // A club already applied to shows the applied label and never offers the button again
             // this session.
             if (!string.IsNullOrEmpty(BY_GlobalData.applyClubIdArrStr) &&
-                BY_GlobalData.applyClubIdArrStr.Contains(club.id.ToString()))
+                ("," + BY_GlobalData.applyClubIdArrStr + ",").Contains("," + club.id + ","))
             {
                 btn_apply.gameObject.SetActive(false);
                 lab_HaveApply.text = TextLib.GetText("alert_545");
@@ -516,7 +516,19 @@ namespace Happy_BuYu.Lobby
         // 进入显示指定俱乐部的状态
         public void EnterShowSearchListState()
         {
+            if (isShowSearchListState)
+            {
+                for (int i = table.transform.childCount - 1; i >= 0; i--)
+                {
+                    Transform tmSearch = table.transform.GetChild(i);
+                    tempList_SearchList.Add(tmSearch.gameObject);
+                    tmSearch.parent = tempTm_SearchList;
+                }
+                return;
+            }
+
             isShowSearchListState = true;
+            tempList2_ClubList.Clear();
 
             for (int i = 0; i < table.transform.childCount; i++)
             {
@@ -544,7 +556,9 @@ namespace Happy_BuYu.Lobby
             {
                 tempList2_ClubList[i].transform.parent = table.transform;
                 tempList2_ClubList[i].transform.FindChild("spr_select").gameObject.SetActive(false);
+                tempList_ClubList.Remove(tempList2_ClubList[i]);
             }
+            tempList2_ClubList.Clear();
 
             if (table.transform.childCount == 0)
             {
