@@ -1679,7 +1679,7 @@ namespace Happy_BuYu.Lobby
                     lab_member_position_old.text = TextLib.GetText(enumText.alert_400);
                 }
                 BY_GlobalData.club_Self.homeboys.Sort(HomeBoy.CompareByPosition);
-                self.RefreshMemList();
+                self.InitMemberList();
                 #endregion
             }
             else if (byMsgType == (int)ExitClubProtocol.Msg_RemoveClubMember)
