@@ -138,14 +138,15 @@ namespace Happy_BuYu.Lobby
                 }
                 else
                 {
-                    if (int.Parse(lvlimitinput.value) < 1 || int.Parse(lvlimitinput.value) > 50)
+                    int parsedLv;
+                    if (!int.TryParse(lvlimitinput.value, out parsedLv) || parsedLv < 1 || parsedLv > 50)
                     {
                         BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_445"));
                         return;
                     }
                     else
                     {
-                        lvlimit = int.Parse(lvlimitinput.value);
+                        lvlimit = parsedLv;
                     }
                 }
 
