@@ -273,8 +273,8 @@ namespace Happy_BuYu.Lobby
                     BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_351"), null, null, false, null, 10, null, 0);
                     return;
                 }
-                // Unlike the position toggle branch, these alerts do not return, so a null nearby
-                // list reaches the Count read below.
+                // Unlike the position toggle branch, these alerts do not return: the nearby list
+                // is never null, and an empty one leaves openIDStr empty, so the rows are cleared.
                 if (FriendManage.isCallBack == false)
                 {
                     CPrint.printString("状态1");
@@ -591,6 +591,7 @@ namespace Happy_BuYu.Lobby
             // friendHandle and go_Btn were set by the invite click before the confirm dialog
             // opened.
             go_Btn.SetActive(false);
+            SendMsg_SendInviteInfo(friendHandle.openId);
             if (IsContainId(friendHandle.openId))
             {
                 for (int i = 0; i < UI_Friend.INvitedIdArr.Count; i++)
