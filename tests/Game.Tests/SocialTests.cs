@@ -132,14 +132,18 @@ namespace Game.Tests
                 User third = Lobby.NewUser(server);
                 string output = run.Run("wait 7", "click " + Login + "obnenixBtn", "wait 1", "click " + Lobby.AlertOk, "wait 3",
                     FriendTab, "wait 1", "click " + Rank + "rankUI/rankPanel/table/item_clone_add", "wait 1", "show",
+                    "type " + Search + "searchname Bob", "click " + Search + "btn_search", "wait 1", "show", "click " + Lobby.AlertOk,
                     "type " + Search + "searchname " + other.m_iUserId, "click " + Search + "btn_search", "wait 1", "show",
                     "type " + Request + "yanzhenginput Hello there", "click " + Request + "btn_add", "wait 1", "show", "quit");
                 string[] shows = Lobby.Shows(output);
                 Assert.Contains("name_lab: " + other.m_szNickName + "\n", shows[1]);
                 Assert.Contains("name_lab: " + third.m_szNickName + "\n", shows[1]);
-                Assert.Contains("lab_name: Send a friend request to [ffff00]Guest10...[ffffff]?", shows[2]);
-                Assert.Contains("lab_tips: Friend request sent.", shows[3]);
-                Assert.DoesNotContain("UI_Friend_ThirdInfoUI", shows[3]);
+                // A name is not a player ID: asked again, nothing is sent.
+                Assert.Contains("messageContent: Please enter a player ID.", shows[2]);
+                Assert.DoesNotContain("UI_Friend_ThirdInfoUI", shows[2]);
+                Assert.Contains("lab_name: Send a friend request to [ffff00]Guest10...[ffffff]?", shows[3]);
+                Assert.Contains("lab_tips: Friend request sent.", shows[4]);
+                Assert.DoesNotContain("UI_Friend_ThirdInfoUI", shows[4]);
                 SocialApi.FriendApply apply = Assert.Single(other.m_listFriendApplies);
                 Assert.Equal(user.m_iUserId, apply.m_iUserId);
                 Assert.Equal("Hello there", apply.m_szNote);

@@ -105,9 +105,15 @@ namespace Happy_BuYu.Lobby
 				}
 				else//发送添加好友申请
 				{
-					// int.Parse throws on text that is not a whole number or does not fit in an
-					// int, so a name or an oversized number ends the click with an exception.
-					SendMsg_Search(int.Parse(searchname.value), int.Parse(GlobalVO.BY_GlobalData.g_pid));//好友在xml中的编号，平台id
+					// Text that is not a whole number or does not fit in an int is not sent;
+					// the player is asked to enter it again.
+					int _searchId;
+					if (!int.TryParse(searchname.value, out _searchId))
+					{
+						BY_AlertPanel.m_instance.Display(TextLib.GetText("alert_458"), null, null, false, null);
+						return;
+					}
+					SendMsg_Search(_searchId, int.Parse(GlobalVO.BY_GlobalData.g_pid));//好友在xml中的编号，平台id
 				}
 			}
 			else if (go == btn_YZclose.gameObject)//验证界面关闭
