@@ -217,11 +217,13 @@ namespace Happy_BuYu.Lobby
 
 		public void EnterCommonRefresh(bool active)
 		{
-			// No null check, unlike OnPress: slot 0 of btnArr is null unless assigned elsewhere,
-			// which makes this throw.
+			// Skips the unassigned slot 0 of btnArr, as OnPress does.
 			for (int i = 0; i < this.btnArr.Length; i++)
 			{
-				this.btnArr[i].gameObject.SetActive(active);
+				if (!(this.btnArr[i] == null))
+				{
+					this.btnArr[i].gameObject.SetActive(active);
+				}
 			}
 		}
 
