@@ -443,10 +443,11 @@ namespace Happy_BuYu.Lobby
 					PlatformAPI.OpenWebView(string.Empty, this.m_stickExtraContent, true, "|1");
 				}
 			}
-			// Head clicks are handled by the add-friend popup elsewhere, so they stop here and do
-			// not fall through to the tab and mail checks below.
+			// Head clicks open the add-friend popup, and stop here so they do not fall through to
+			// the tab and mail checks below.
 			if (go.name == "head_sprBg")
 			{
+				this.SetAddFriendInfo(go.transform);
 				return;
 			}
 			if (go == this.collider_AddFriend.gameObject)
@@ -1074,9 +1075,9 @@ namespace Happy_BuYu.Lobby
 			{
 				UI_MGMessage.self.SetTopCount();
 			}
-			// The result includes the seen marker mails instead of subtracting them, so it can
-			// differ from the tab badge computed in SetTopCount.
-			return SystemMsg.sysList.Count + SystemMsg.sysList_club.Count + UI_MGMessage.GetInvalidMailCount();
+			// Seen marker mails are subtracted, matching the check used for the tab badge in
+			// SetTopCount.
+			return SystemMsg.sysList.Count + SystemMsg.sysList_club.Count - UI_MGMessage.GetInvalidMailCount();
 		}
 
 		public static int GetNewMessageCount()
