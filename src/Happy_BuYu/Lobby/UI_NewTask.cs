@@ -183,9 +183,12 @@ namespace Happy_BuYu.Lobby
         // The list is drawn one depth above the second panel so its items render on top of it.
         listView.GetComponent<UIPanel>().depth = panel_Second.GetComponent<UIPanel>().depth + 1;
 
-        // Progress is read from local storage after the current task is chosen, so it belongs to
-        // that task.
-        task.progress = PlayerPrefs.GetInt(NewTask.save_NewTask_count + BY_GlobalData.m_iUserId);
+        // Progress is read from local storage only when the stored task number is the current
+        // task's, so it belongs to that task.
+        if (task.num == num)
+        {
+            task.progress = PlayerPrefs.GetInt(NewTask.save_NewTask_count + BY_GlobalData.m_iUserId);
+        }
 
         if (start_sg == null)
         {
