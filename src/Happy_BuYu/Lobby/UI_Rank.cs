@@ -144,6 +144,7 @@ namespace Happy_BuYu.Lobby
             topBtnArr[1] = btn_2;
             topBtnArr[2] = btn_3;
             topBtnArr[3] = btn_4;
+            RefreshTopButton();
 
             tm_table = this.table.transform;
 
@@ -440,7 +441,7 @@ namespace Happy_BuYu.Lobby
                 return;
             }
 
-            if (!isloadOver) return;
+            if (!isloadOver || act > 0) return;
 
             for (int i = 0; i < topBtnArr.Length; i++)
             {
@@ -498,7 +499,7 @@ namespace Happy_BuYu.Lobby
         {
             CPrint.printString("UI_Rank SendMsg --- select =" + select + ",page=" + page + ",act=" + act);
             // A non-zero act means a request is still outstanding, so new sends are dropped. It is
-            // set back to 0 only when a reply with iResult 0 arrives.
+            // set back to 0 when any reply arrives.
             if (act > 0) return;
             curPage = page;
             if (curPage != 1)
@@ -538,6 +539,7 @@ namespace Happy_BuYu.Lobby
         {
             // Cleared first, so a failed or empty reply does not leave further loading blocked.
             isloadOver = true;
+            act = 0;
 
             List<Ranking> tempList = GetRankList(select);
             // tempList is the cached list itself, so later pages are appended in place. Page 1
