@@ -272,6 +272,7 @@ namespace Happy_BuYu.Lobby
 			{
 				if (rankList.Count <= 0)
 				{					
+					isShowOnce = false;
 					SendMsg(1);
 				}
 				else if (itemOArr.Count <= 0 || itemHArr.Count <= 0)
@@ -283,6 +284,7 @@ namespace Happy_BuYu.Lobby
 			{
 				if (friendRankList.Count <= 0)
 				{
+					isShowOnce = false;
 					LoadFriendRank();
 				}
 				else if (itemOArr.Count <= 0 || itemHArr.Count <= 0)
@@ -611,7 +613,7 @@ namespace Happy_BuYu.Lobby
 
 		/// <summary>
 		/// Builds the world ranking rows. At most the last ten entries are shown: with 25 entries,
-		/// i runs from 15 to 24. The rank label and the position both use i.
+		/// i runs from 15 to 24. The rank label uses i, and the position counts from starSentry.
 		/// </summary>
 		void RefreshList()
 		{
@@ -633,7 +635,7 @@ namespace Happy_BuYu.Lobby
 				item.SetActive(true);
 				Transform trans = item.transform;
 				trans.parent = table.transform;
-				trans.localPosition = new Vector3(0, -spaceH * (i), 0);
+				trans.localPosition = new Vector3(0, -spaceH * (i - starSentry), 0);
 				trans.localScale = Vector3.one;
 
                 GameObject btnGive = trans.FindChild("btnGive").gameObject;
@@ -708,7 +710,7 @@ namespace Happy_BuYu.Lobby
 				item.SetActive(true);
 				trans = item.transform;
 				trans.parent = table2.transform;
-				trans.localPosition = new Vector3(0, -spaceH * (i), 0);
+				trans.localPosition = new Vector3(0, -spaceH * (i - starSentry), 0);
 				trans.localScale = Vector3.one;
 
 				Rank_spr = trans.FindChild("head_sprBg/Rank_spr").GetComponent<UISprite>();
