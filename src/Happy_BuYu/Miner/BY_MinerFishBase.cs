@@ -539,10 +539,10 @@ namespace Happy_BuYu.Miner
         /// </summary>
         public override void HandleRemoveFreezeStatus()
         {
-            // Caught or dying fish keep their status; a blown-up fish is not excluded and would
-            // return to normal here.
+            // Caught, dying or blown-up fish keep their status.
             if (this.m_fishStatus == TYPE_MinerFishStatus.TYPE_Caught_STATUS ||
-                this.m_fishStatus == TYPE_MinerFishStatus.TYPE_Death_STATUS)
+                this.m_fishStatus == TYPE_MinerFishStatus.TYPE_Death_STATUS ||
+                this.m_fishStatus == TYPE_MinerFishStatus.TYPE_explodeDeath_STATUS)
             {
                 return;
             }
@@ -556,7 +556,8 @@ namespace Happy_BuYu.Miner
         public override void HandleAddFreezeStatus()
         {
             if (this.m_fishStatus == TYPE_MinerFishStatus.TYPE_Caught_STATUS ||
-                this.m_fishStatus == TYPE_MinerFishStatus.TYPE_Death_STATUS)
+                this.m_fishStatus == TYPE_MinerFishStatus.TYPE_Death_STATUS ||
+                this.m_fishStatus == TYPE_MinerFishStatus.TYPE_explodeDeath_STATUS)
             {
                 return;
             }
