@@ -16,8 +16,7 @@ namespace Happy_BuYu.Miner{
 
     private const string TAG = "BY_MinerFishManage ";
     /// <summary>
-    /// Nothing in this class assigns self, so GetInstance returns it only if it is set from
-    /// outside.
+    /// The constructor assigns self, so GetInstance returns the most recently created manager.
     /// </summary>
     private static BY_MinerFishManage self = null;
 	public static BY_FishAnimManage m_animManage;//鱼的动画管理
@@ -35,6 +34,7 @@ namespace Happy_BuYu.Miner{
 
     public BY_MinerFishManage()
     {
+        self = this;
 		//鱼的显示父节点
         if (Obj_FishNode == null)
         {
