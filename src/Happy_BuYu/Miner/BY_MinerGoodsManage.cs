@@ -18,12 +18,13 @@ namespace Happy_BuYu.Miner
         private Dictionary<BY_MinerGoodsBase.MinerGoodsType, List<BY_MinerGoodsBase>> dic_Goods = new Dictionary<BY_MinerGoodsBase.MinerGoodsType, List<BY_MinerGoodsBase>>();
          
         public BY_MinerGoodsManage() {
+            self = this;
 
         }
 
 
         /// <summary>
-        /// self is never assigned here, so this returns null unless it is set elsewhere.
+        /// The constructor assigns self, so this returns the most recently created manager.
         /// </summary>
         public static BY_MinerGoodsManage GetInstance() {
             return self;
