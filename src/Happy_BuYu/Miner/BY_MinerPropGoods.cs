@@ -62,8 +62,9 @@ namespace Happy_BuYu.Miner
             MinerPropData propData = BY_GoldenMinerData.GetPropDataByNum(goodsNum);//根据道具编号获取道具数据
 			if (propData==null) {
 				CPrint.printString ("道具编号不存在 "+goodsNum);
+				return;
 			}
-            // A missing row is only logged, and SetGoodsData then dereferences null.
+            // A missing row is logged and leaves the object unset.
             SetGoodsData(propData);
 		}
         /// <summary>
@@ -104,14 +105,14 @@ namespace Happy_BuYu.Miner
                         totalProbability += (int)m_GoodsEffect[i][2];//奖励对应的概率权重
                     } 
 
-                    // The seed runs from 0 to total-1, and the comparison is <=, so the first row
-                    // gets one extra chance. For weights {10, 10}, seeds 0 to 10 pick row 0 (11 of
-                    // 20) and seeds 11 to 19 pick row 1 (9 of 20).
+                    // The seed runs from 0 to total-1, and the comparison is <, so each row gets
+                    // exactly its weight. For weights {10, 10}, seeds 0 to 9 pick row 0 (10 of
+                    // 20) and seeds 10 to 19 pick row 1 (10 of 20).
                     int seed = UnityEngine.Random.Range(0,totalProbability);
                     int tempProbability = 0;
                     for(int  i = 0; i < m_GoodsEffect.Length; i++){
                         tempProbability += (int)m_GoodsEffect[i][2];
-                        if(seed <= tempProbability){
+                        if(seed < tempProbability){
                             // Numbers above 901 are treated as miner props and added to the prop
                             // bars by use type. Other numbers go to VirtualAward.
                             if (m_GoodsEffect[i][0]>901) {
