@@ -64,6 +64,7 @@ namespace Happy_BuYu.Miner
 			}
 			// At or above the cap there is nothing to recover, so the timer is not restarted.
 			if (BY_GoldenMinerData.m_MinerEnergy >= BY_GoldenMinerData.m_MinerMaxEnergyLimit) {
+				SetTiLiUILabel ();
 				return;
 			}
 			SetTiLiUILabel ();
