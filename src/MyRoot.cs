@@ -81,8 +81,8 @@ public class MyRoot : MonoBehaviour
 
         {
             camera_UI_Top = TransforUtil.GetBone("Camera_UI_Top", transform).GetComponent<Camera>();
-            // This anchor is looked up under the Info camera, not the Top camera.
-            anchor_Center_UI_Top = camera_UI_Info.transform.Find("CenterAnchor");
+            // This anchor is looked up under the Top camera.
+            anchor_Center_UI_Top = camera_UI_Top.transform.Find("CenterAnchor");
         }
     }
 
