@@ -15,6 +15,7 @@ public class Particle : MonoBehaviour
     int uvIndex = 0;
     int uvAmount;
     MeshFilter mf;
+    Mesh meshCopy;
     Vector2[] uv;
     private float uvStartTime;
     void Start()
@@ -24,7 +25,8 @@ public class Particle : MonoBehaviour
         mf = gameObject.GetComponent<MeshFilter>();
         // mf.mesh makes a per-object copy of the shared quad, so stepping frames here never
         // changes the template or other particles.
-        uv = mf.mesh.uv;
+        meshCopy = mf.mesh;
+        uv = meshCopy.uv;
         // Frame count; fractional splits are truncated, for example 2.5 by 2 gives 5 frames.
         uvAmount = (int)(hSplit * vSplit);
         changeUV();
@@ -71,6 +73,13 @@ public class Particle : MonoBehaviour
         if (Time.time - startTime > lifeTime)
         {
             Destroy(gameObject);
+        }
+    }
+    void OnDestroy()
+    {
+        if (meshCopy != null)
+        {
+            Destroy(meshCopy);
         }
     }
 }
