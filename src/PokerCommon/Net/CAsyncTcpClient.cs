@@ -13,6 +13,7 @@ namespace PokerCommon.Net
         private static Boolean m_bConnectOk = false;
         private static Exception m_sExceptCatched = null;
         private static ManualResetEvent m_sTimeEvent = new ManualResetEvent(false);
+        private static volatile TcpClient m_sCurrentClient = null;
 
         //异步连接
         public static TcpClient Connect(String host, int port, int timeoutMSec)
@@ -39,11 +40,13 @@ namespace PokerCommon.Net
                     }
                 }
                 tempTcpClient = new TcpClient(iAddressFamily);
+                m_sCurrentClient = tempTcpClient;
                 tempTcpClient.BeginConnect(strHost, port, new AsyncCallback(ConnectCallback), tempTcpClient);
             }
             catch (Exception)
             {
                 tempTcpClient = new TcpClient();
+                m_sCurrentClient = tempTcpClient;
                 tempTcpClient.BeginConnect(host, port, new AsyncCallback(ConnectCallback), tempTcpClient);
             }
             // Waiting for Connect with TimeOut
@@ -62,8 +65,8 @@ namespace PokerCommon.Net
             }
             else
             {
-                // On timeout the socket is closed, so the callback that arrives later ends with an
-                // exception and sets an event nobody is waiting on.
+                // On timeout the socket is closed, and a callback that arrives later for it after a
+                // new Connect has started is ignored.
                 tempTcpClient.Close();
                 throw new TimeoutException("Connection TimeOut");
             }
@@ -71,6 +74,10 @@ namespace PokerCommon.Net
         //请求连接时的回调方法
         private static void ConnectCallback(IAsyncResult  asyncresult)
         {
+            if (!Object.ReferenceEquals(asyncresult.AsyncState, m_sCurrentClient))
+            {
+                return;
+            }
             try
             {
                 // The success flag is reset first, so a callback that fails reports failure.

@@ -287,7 +287,12 @@ namespace PokerCommon.Net
         private void ConnectCallback(IAsyncResult ar)
         {
             // Runs on a thread-pool thread. connectDone is set in finally so that Connect stops
-            // waiting on failure as well as success.
+            // waiting on failure as well as success. A callback for a socket that an earlier,
+            // timed-out attempt left behind is ignored.
+            if (ar.AsyncState != m_socket)
+            {
+                return;
+            }
             Socket client;
             try
             {
