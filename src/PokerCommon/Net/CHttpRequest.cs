@@ -255,13 +255,13 @@ namespace PokerCommon.Net
         {
             if (NeedReSend())
             {
-                // The backup URL is joined with msg only; otherData is dropped.
-                m_strReqMsg = m_strURL2 + m_strMsg;
+                // The backup URL is joined with msg and otherData.
+                m_strReqMsg = m_strURL2 + m_strMsg + m_otherData;
                 m_cSimpleHttp = null;
-                Send();
-                // The flag is set after Send, so that send still puts the DplusIP on the request
-                // rather than the Host header.
+                // The flag is set before Send, so that send puts the Host header on the request
+                // rather than the DplusIP.
                 m_bRetry = true;
+                Send();
             }
         }
 
