@@ -172,8 +172,7 @@ namespace PokerCommon.Net
 
         public byte[] GetResBytes()
         {
-            // The response bytes are copied once and cached. GetBuffer can be longer than the
-            // data, so this copy may carry trailing zero bytes.
+            // The response bytes are copied once and cached.
             if (m_sResBytes == null && m_cSimpleHttp != null && m_cSimpleHttp.bytes != null)
             {
                 m_sResBytes = new byte[m_cSimpleHttp.bytes.Length];

@@ -204,9 +204,8 @@ namespace PokerCommon.Net
                     return null;
                 }
 
-                // GetBuffer can be longer than the data written, and the parsers below see that
-                // extra zero padding.
-                byte[] buffer = ms.GetBuffer();
+                // ToArray copies only the data written, so the parsers below see no padding.
+                byte[] buffer = ms.ToArray();
                 ParseResponseHeader(buffer, out iByteLen);
                 ns.Close();
                 ns = null;
@@ -314,15 +313,16 @@ namespace PokerCommon.Net
                 {
                     ms.Write(tempBuffer, 0, readBytes);
                 }
-                // As in SyncVisit, an empty body returns before isDone is set.
+                // An empty body returns null once isDone is set.
                 if (ms.Length == 0)
                 {
                     stream2.Close();
                     m_sHttpWebResponse.Close();
+                    m_bIsDone = true;
                     return null;
                 }
-                // GetBuffer may leave trailing padding in the bytes that are returned.
-                m_sBytes = ms.GetBuffer();
+                // ToArray returns only the bytes that were read.
+                m_sBytes = ms.ToArray();
                 stream2.Close();
                 stream2 = null;
                 m_sHttpWebResponse.Close();
@@ -399,8 +399,8 @@ namespace PokerCommon.Net
         #region 分块读取数据
         /// <summary>
         /// Reads the body as text lines. Each line that is hex alone gives a chunk size, and a
-        /// nonzero size takes the next line as the chunk data. Reading stops at the first line that
-        /// is not hex.
+        /// nonzero size takes that many bytes that follow as the chunk data. Reading stops at the
+        /// first line that is not hex.
         /// </summary>
         private void ParseChunckData(byte[] buffer, int startIndex)
         {
@@ -419,9 +419,26 @@ namespace PokerCommon.Net
                         int chunkLen = int.Parse(match.Value, System.Globalization.NumberStyles.AllowHexSpecifier);
                         if (chunkLen > 0)
                         {
-                            // A chunk is assumed to fit on a single line; line breaks inside the
-                            // data are lost.
-                            strGetValue += strReader.ReadLine();
+                            // Reads chunkLen bytes of data, which may span several lines.
+                            StringBuilder chunk = new StringBuilder();
+                            int chunkBytes = 0;
+                            while (chunkBytes < chunkLen && strReader.Peek() > -1)
+                            {
+                                char c = (char)strReader.Read();
+                                chunk.Append(c);
+                                if (char.IsHighSurrogate(c) && strReader.Peek() > -1 && char.IsLowSurrogate((char)strReader.Peek()))
+                                {
+                                    char low = (char)strReader.Read();
+                                    chunk.Append(low);
+                                    chunkBytes += Encoding.GetByteCount(new char[] { c, low });
+                                }
+                                else
+                                {
+                                    chunkBytes += Encoding.GetByteCount(new char[] { c });
+                                }
+                            }
+                            strGetValue += chunk.ToString();
+                            strReader.ReadLine();
                         }
                     }
                     catch (Exception ex)
@@ -505,7 +522,7 @@ namespace PokerCommon.Net
                     else  //如果文件中未指定数据长度和分块传递数据的方式，则进入的数据是错误数据
                     {
                         // With no length and no chunking, everything after the header is taken as
-                        // the body, padding included, and a Content-Length is recorded for it.
+                        // the body, and a Content-Length is recorded for it.
                         m_sBytes = new byte[buffer.Length - startIndex];
                         Array.Copy(buffer, startIndex, m_sBytes, 0, m_sBytes.Length);
                         responseHeaders.Add("Content-Length", m_sBytes.Length + string.Empty);
