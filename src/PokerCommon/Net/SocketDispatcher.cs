@@ -109,7 +109,7 @@ namespace PokerCommon.Net
         {
             // A second call while connected does nothing, so the target can only be changed
             // through ChangeConnect.
-            if (m_bConnect)
+            if (m_bConnect && !m_bAlreadyClose)
             {
                 return true;
             }
@@ -497,6 +497,8 @@ namespace PokerCommon.Net
             m_logicData = (ILogicDataPack)Activator.CreateInstance(m_logicData.GetType());
 
             //设置代理和非代理连接ip（注意，这个设置一定要在connect之前）
+            m_strIp = strHost;
+            m_iPort = iPort;
             SetProxyServerInfo(ipArr_Proxp, portArr_Proxy, strIntranetHost, (int)iIntranetPort);
             // Resets the proxy index to 0 and turns proxy mode off before Connect.
             SetProxy(false, string.Empty, 0);
