@@ -186,6 +186,12 @@ namespace PokerCommon.Resource
 
         private void LoadAsset()
         {
+            if (m_lisLoadAssetPath.Count == 0)
+            {
+                Next();
+                return;
+            }
+
             string strFilePath = m_strAssetBundlePath + m_lisLoadAssetPath[m_iCurLoadIndex] + ".dat";
             strFilePath = strFilePath.Replace("/", "\\");
             strFilePath = strFilePath.Replace("file:\\\\", "file://");
@@ -232,8 +238,8 @@ namespace PokerCommon.Resource
         /// </summary>
         private void Next()
         {
-            // An empty path list is not guarded, because LoadAsset reads index 0 before Next is
-            // reached.
+            // An empty path list reaches here from LoadAsset without reading index 0, and finishes
+            // at once.
             m_iCurLoadIndex++;
 
             if(m_iCurLoadIndex < m_lisLoadAssetPath.Count)
