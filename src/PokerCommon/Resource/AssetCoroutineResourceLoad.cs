@@ -60,6 +60,23 @@ namespace PokerCommon.Resource
         /// </summary>
         private IEnumerator StarLoadAsset()
         {		
+            if (m_lisLoadAssetPath.Count == 0)
+            {
+                Resources.UnloadUnusedAssets();
+                CancelInvoke();
+                if (m_assetScanMode is Object)
+                {
+                    Destroy(m_assetScanMode as Object);
+                }
+                else
+                {
+                    m_assetScanMode = null;
+                }
+                Destroy(this);
+                m_assetLoadEvent.LoadAssetFinal();
+                yield break;
+            }
+
             for (int i = 0; i < m_lisLoadAssetPath.Count; ++i)
             {
                 LoadAsset(m_lisLoadAssetPath[i]);
@@ -99,8 +116,8 @@ namespace PokerCommon.Resource
                 m_assetLoadEvent.SetCurrentProcess(m_lisLoadAssetPath.Count, m_iCurLoadIndex);
             }
 
-            // With an empty path list this is never reached, so LoadAssetFinal is not called and
-            // the component stays.
+            // With an empty path list this is never reached; StarLoadAsset finishes that case
+            // itself.
             if (m_iCurLoadIndex >= m_lisLoadAssetPath.Count)
             {
                 Resources.UnloadUnusedAssets();
