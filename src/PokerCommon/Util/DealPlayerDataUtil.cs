@@ -37,9 +37,9 @@ namespace PokerCommon.Util
                 for (int i = 0; i < Math.Abs(iChange); i++)
                 {
                     iServerSeat--;
-                    // Backward wrap triggers on reaching 0, not below it, so seat 0 itself is
-                    // never returned on this path.
-                    if (iServerSeat == 0)
+                    // Backward wrap triggers on going below 0, so seat 0 itself can be
+                    // returned on this path.
+                    if (iServerSeat < 0)
                     {
                         iServerSeat = GDUtil.tableItem.GetMaxPlayerNum() - 1;
                     }
