@@ -101,7 +101,9 @@ namespace PokerCommon.Util
         public static void ResetMyPlay()
         {
             string strCurrentLevel = Application.loadedLevelName;
-            // Keyed by the raw scene name, unlike myPlay, so here "BY_AOSGame" gets its own entry.
+            // Keyed like myPlay, so "BY_AOSGame" resets the shared "BY_Lobby" entry.
+            if (strCurrentLevel.Equals("BY_AOSGame"))
+                strCurrentLevel = "BY_Lobby";
             _dicPlayerNode[strCurrentLevel] = (FactoryPlayerNode)Activator.CreateInstance(playerClass);
         }
 
@@ -129,8 +131,8 @@ namespace PokerCommon.Util
                 if (!_dicTableItem.ContainsKey(strCurrentLevel))
                 {
                     _dicTableItem[strCurrentLevel] = (FactoryTableItem)Activator.CreateInstance(tmptableItemClass);
-                    // The remembered class is updated only when an instance is created, so keeping
-                    // an existing entry leaves it unchanged.
+                    // The remembered class is set to this scene's class, whether or not an
+                    // existing entry is kept.
                     GDUtil.tableItemClass = tmptableItemClass;
                 }
                 else
@@ -141,6 +143,7 @@ namespace PokerCommon.Util
                         _dicTableItem[strCurrentLevel] = (FactoryTableItem)Activator.CreateInstance(tmptableItemClass);
                         GDUtil.tableItemClass = tmptableItemClass;
                     }
+                    GDUtil.tableItemClass = tmptableItemClass;
                 }
             }
             else
@@ -207,6 +210,7 @@ namespace PokerCommon.Util
                         _dicPlayerNode[strCurrentLevel] = (FactoryPlayerNode)Activator.CreateInstance(tmpPlayerClass);
                         GDUtil.playerClass = tmpPlayerClass;
                     }
+                    GDUtil.playerClass = tmpPlayerClass;
                 }
             }
             else
