@@ -538,9 +538,11 @@ namespace Happy_BuYu.Lobby
         {
             CPrint.printString("table.transform.childCount = " + table.transform.childCount + ",BY_GlobalData.club_Self.proposers.Count =" + BY_GlobalData.club_Self.proposers.Count);
             #region »ØÊÕÀàÐÍ==lab_clone »ò ApplyItem_£¬»ØÊÕµ½lab²»ÖØ¸´Áì£¬applyItem ÖØ¸´Ê¹ÓÃ¼õÉÙÊµÀý»¯
-            if (table.transform.childCount > BY_GlobalData.club_Self.proposers.Count)
+            int pageStart = loadTime * 10;
+            int pageCount = Mathf.Max(0, BY_GlobalData.club_Self.proposers.Count - pageStart);
+            if (table.transform.childCount > pageCount)
             {
-                int childNum = table.transform.childCount - BY_GlobalData.club_Self.proposers.Count;
+                int childNum = table.transform.childCount - pageCount;
                 for (int i = 0; i < childNum; i++)
                 {
                     Transform trans = table.transform.GetChild(table.transform.childCount - 1 - i);
@@ -570,13 +572,13 @@ namespace Happy_BuYu.Lobby
                 SpringPanel.Begin(listView.gameObject, new Vector3(-50, 0, 0), 100);
             }
              
-            // Row i is bound to proposers[i] counted from the start of the list, not from the
-            // current page.
+            // Row i is bound to proposers[pageStart + i], counted from the start of the current
+            // page.
             for (int i = 0; i < table.transform.childCount; i++)
             {
                 GameObject item = table.transform.GetChild(i).gameObject;
                 Transform UI_trans = item.transform;
-                Propose propose = BY_GlobalData.club_Self.proposers[i];
+                Propose propose = BY_GlobalData.club_Self.proposers[pageStart + i];
                 UIButton btn_agree = UI_trans.FindChild("btn_agree").GetComponent<UIButton>();
                 UIButton btn_refuse = UI_trans.FindChild("btn_refuse").GetComponent<UIButton>();
                 UITexture head_sprBg_head_tex = UI_trans.FindChild("head_sprBg/head_tex").GetComponent<UITexture>();//Í·ÏñÍ¼Æ¬
