@@ -329,7 +329,7 @@ namespace Happy_BuYu.Miner
                     // Past the last level: on the final page, slots beyond the level count are
                     // hidden so clones from an earlier, fuller page do not linger. The clone_index
                     // < start_index test only holds once start_index is 20 or more.
-                    if (clone_index < start_index)
+                    if (clone_index < start_index && clone_index < listClone.Count)
                     {
                         listClone[clone_index].SetActive(false);
                     }
@@ -1082,9 +1082,9 @@ namespace Happy_BuYu.Miner
 
                 for (int i = 0; i < parentArr.Length; i++)
                 {
-                    // Unlike SetPagePoint this also accepts page 0, whose parent may still hold
-                    // clones from an earlier layout. Only the child's parsed name is trusted.
-                    if (pageArr[i] < 0 || pageArr[i] > customPageMax)
+                    // Like SetPagePoint this skips page 0, whose parent may still hold clones from
+                    // an earlier layout. Only the child's parsed name is trusted.
+                    if (pageArr[i] <= 0 || pageArr[i] > customPageMax)
                     {
                         continue;
                     }
