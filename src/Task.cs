@@ -183,7 +183,7 @@ public class Task
         {
             // The flat layout is {type, target} or {type, sub-id, target}, so the indices are
             // shifted by one compared with the main-line stage row.
-            if (conditionArr.Length > 1 && exObj != null)
+            if (conditionArr.Length > 2 && exObj != null)
             {
                 if ((int)exObj == conditionArr[1])
                 {
