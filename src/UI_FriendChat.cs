@@ -68,9 +68,9 @@ public class UI_FriendChat : BY_BasePanel
         friend_sw.GetComponent<UIPanel>().depth = depth;
         chat_Input.value = string.Empty;//输入框清除
         chat_Input.label.text = TextLib.GetText("alert_128");
-        // Fills the list with ten generated friends on each show; Clear does not empty cfList, so
-        // repeated shows keep appending.
-        for (int i = 0; i < 10; i++)
+        // Fills the list up to ten generated friends; Clear does not empty cfList, so friends
+        // from an earlier show are kept rather than added again.
+        for (int i = cfList.Count; i < 10; i++)
         {
             CFriend c = new CFriend();
             c.friend = new BYGameFriend();
