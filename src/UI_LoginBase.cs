@@ -84,7 +84,7 @@ public class UI_LoginBase : BY_BasePanel
         if (!BY_LoginMainMediator.isInGameDownloadPackage)
         {
             // This object starts inactive and is handed to BY_LoadNetConf as startGo.
-            // ListernStartUdp sends the lobby login only once it is active.
+            // ListernStartUdp sends the lobby login only once it is active (without it, at once).
             loadNetSuccess = new GameObject();
             loadNetSuccess.name = "loadNetSuccess";
             loadNetSuccess.SetActive(false);
@@ -277,11 +277,11 @@ public class UI_LoginBase : BY_BasePanel
 
         if (CPrint.isPrint)
         {
-            Debug.Log(TAG + "ListernStartUdp() m_bLoginSucess=" + m_bLoginSucess + ",loadNetSuccess.activeSelf=" + loadNetSuccess.activeSelf);
+            Debug.Log(TAG + "ListernStartUdp() m_bLoginSucess=" + m_bLoginSucess + ",loadNetSuccess.activeSelf=" + (loadNetSuccess != null && loadNetSuccess.activeSelf));
         }
 
 		//配置文件已经下载完成，通知Load逻辑登陆平台成功
-		if(m_bLoginSucess && loadNetSuccess.activeSelf){
+		if(m_bLoginSucess && (loadNetSuccess == null || loadNetSuccess.activeSelf)){
             Debug.Log(TAG + "发送登录大厅请求");
             Debug.Log(TAG + "openId=" + GlobalVO.BY_GlobalData.g_openId);
             Debug.Log(TAG + "openKey=" + (string.IsNullOrEmpty(GlobalVO.BY_GlobalData.g_openKey) ? "" : "******"));

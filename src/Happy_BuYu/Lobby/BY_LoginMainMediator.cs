@@ -24,7 +24,7 @@ namespace Happy_BuYu.Lobby
 
         /// <summary>
         /// Set while the game downloads its package inside the login scene: the login panel then
-        /// only checks the version, and neither fetches the config nor logs in.
+        /// checks the version without fetching the config, and its login does not wait for one.
         /// </summary>
         public static bool isInGameDownloadPackage = false;
 
