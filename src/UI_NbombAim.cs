@@ -139,12 +139,13 @@ public class UI_NbombAim : BY_BasePanel
     private void HandleBomb()
     {
        
-        // Aims from the current pointer position; if the ray hits nothing no request is sent and
-        // SafeCheck is not armed.
+        // Aims from the current pointer position; if the ray hits nothing the zero-position drop
+        // of OnTimeOn is sent instead.
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hitInfo;
         if (!Physics.Raycast(ray, out hitInfo))
         {
+            OnTimeOn();
             return;
         }
         CPrint.printVector3(hitInfo.point, TAG + "核弹的掉落点");

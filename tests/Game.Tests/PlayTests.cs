@@ -115,7 +115,7 @@ namespace Game.Tests
                 int iMoney = user.m_iMoney;
                 run.Run(InRoom("click " + Operation + "prop_6_btn", "wait 1",
                     "click " + Lobby.Info + "UI_NbombAim/collisionBombArea", "wait 4"));
-                // The aim's ray found where it falls (without a hit nothing is sent); the fish there are caught.
+                // The aim's ray found where it falls (without a hit it falls at 0,0); the fish there are caught.
                 Assert.Equal(0, user.m_dicProps[FishProps.NBOMB]);
                 Assert.True(user.m_iMoney > iMoney, "no catch paid");
             }
