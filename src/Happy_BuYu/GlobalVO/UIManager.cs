@@ -135,23 +135,23 @@ namespace Happy_BuYu.GlobalVO
         // The config holds paths relative to the resource directory; the prefix makes them
         // loadable.
         uiPfbPath = PokerCommon.Util.AssetUtil.resRelativeDir + uiPfbPath;
-        GameObject gameObject2 = Tools.makeInstance(uiPfbPath, transform, pos, Quaternion.identity, scale);
-        if (gameObject2 == null)
+        GameObject uiObj = Tools.makeInstance(uiPfbPath, transform, pos, Quaternion.identity, scale);
+        if (uiObj == null)
         {
           return null;
         }
-        gameObject2.SetActive(true);
+        uiObj.SetActive(true);
         // Object name is the last path segment, e.g. "ui/pay/PayGold" becomes "PayGold". A path
         // with no "/" keeps the whole string.
-        gameObject2.name = uiPfbPath.Substring(uiPfbPath.LastIndexOf("/") + 1);
+        uiObj.name = uiPfbPath.Substring(uiPfbPath.LastIndexOf("/") + 1);
         if (string.IsNullOrEmpty(layerName))
         {
           layerName = "UI_Info";
         }
         // The layer has to match the camera that draws this anchor; "UI_Info" is the default when
         // the config leaves it blank.
-        BY_GameObjectUtil.SetLayer(gameObject2.transform, layerName);
-        UIPanel uIPanel = gameObject2.GetComponent<UIPanel>();
+        BY_GameObjectUtil.SetLayer(uiObj.transform, layerName);
+        UIPanel uIPanel = uiObj.GetComponent<UIPanel>();
         if (uIPanel == null)
         {
           CPrint.printError("UIManager OpenUI() 无UIPanel，num=" + num);
