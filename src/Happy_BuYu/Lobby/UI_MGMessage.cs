@@ -673,53 +673,53 @@ namespace Happy_BuYu.Lobby
 
 		private void SetListItemInfo(Transform tm, bool reverse, bool bChat, string headUrl, string name, string info, int vipLev)
 		{
-			UISprite component = tm.FindChild("head_sprBg").GetComponent<UISprite>();
-			UITexture component2 = tm.FindChild("head_sprBg/head_tex").GetComponent<UITexture>();
-			UILabel component3 = tm.FindChild("name_lab").GetComponent<UILabel>();
-			UILabel component4 = tm.FindChild("info_lab").GetComponent<UILabel>();
-			UISprite component5 = tm.FindChild("info_spr").GetComponent<UISprite>();
-			UISprite component6 = tm.FindChild("head_sprBg/vip_spr").GetComponent<UISprite>();
-			UILabel component7 = tm.FindChild("head_sprBg/vip_spr/vip_lab").GetComponent<UILabel>();
-			UISprite component8 = tm.FindChild("sign_spr").GetComponent<UISprite>();
-			component2.mainTexture = this.default_Texture;
-			FriendManage.DownloadFriendHead(headUrl, null, component2, null, false);
-			component3.text = name;
-			component3.MakePixelPerfect();
-			component4.text = info;
-			component4.MakePixelPerfect();
+			UISprite headBgSpr = tm.FindChild("head_sprBg").GetComponent<UISprite>();
+			UITexture headTex = tm.FindChild("head_sprBg/head_tex").GetComponent<UITexture>();
+			UILabel nameLab = tm.FindChild("name_lab").GetComponent<UILabel>();
+			UILabel infoLab = tm.FindChild("info_lab").GetComponent<UILabel>();
+			UISprite infoSpr = tm.FindChild("info_spr").GetComponent<UISprite>();
+			UISprite vipSpr = tm.FindChild("head_sprBg/vip_spr").GetComponent<UISprite>();
+			UILabel vipLab = tm.FindChild("head_sprBg/vip_spr/vip_lab").GetComponent<UILabel>();
+			UISprite signSpr = tm.FindChild("sign_spr").GetComponent<UISprite>();
+			headTex.mainTexture = this.default_Texture;
+			FriendManage.DownloadFriendHead(headUrl, null, headTex, null, false);
+			nameLab.text = name;
+			nameLab.MakePixelPerfect();
+			infoLab.text = info;
+			infoLab.MakePixelPerfect();
 			// The bubble is the label size plus 32 px of width and 12 px of height padding. The
 			// width is capped at 632, and the height never shrinks below its current value. For
 			// example, a 200×30 label gives a 232-wide bubble at least 42 high.
-			component5.SetDimensions((int)Mathf.Min(632f, GameTools.GetUILabelWH(component4).x + 32f), (int)Mathf.Max((float)component5.height, GameTools.GetUILabelWH(component4).y + 12f));
+			infoSpr.SetDimensions((int)Mathf.Min(632f, GameTools.GetUILabelWH(infoLab).x + 32f), (int)Mathf.Max((float)infoSpr.height, GameTools.GetUILabelWH(infoLab).y + 12f));
 			if (vipLev > 0)
 			{
-				component7.text = vipLev.ToString();
-				component6.gameObject.SetActive(true);
+				vipLab.text = vipLev.ToString();
+				vipSpr.gameObject.SetActive(true);
 			}
 			// The player's own chat lines are mirrored: head, name, bubble and text are flipped
 			// about x = 0. The bubble is turned 180° and tinted, and the sign is placed left of
 			// the right-aligned name with a 12 px gap.
 			if (reverse && bChat)
 			{
-				float num = -1f * component.transform.localPosition.x;
-				component.transform.localPosition = new Vector3(num, component.transform.localPosition.y, component.transform.localPosition.z);
-				num = -1f * component8.transform.localPosition.x;
-				component3.pivot = UIWidget.Pivot.Right;
-				component3.transform.localPosition = new Vector3(num, component3.transform.localPosition.y, component3.transform.localPosition.z);
-				num = -1f * component5.transform.localPosition.x;
-				component5.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 180f));
-				component5.transform.localPosition = new Vector3(num, component5.transform.localPosition.y, component5.transform.localPosition.z);
-				num = -1f * component4.transform.localPosition.x;
+				float num = -1f * headBgSpr.transform.localPosition.x;
+				headBgSpr.transform.localPosition = new Vector3(num, headBgSpr.transform.localPosition.y, headBgSpr.transform.localPosition.z);
+				num = -1f * signSpr.transform.localPosition.x;
+				nameLab.pivot = UIWidget.Pivot.Right;
+				nameLab.transform.localPosition = new Vector3(num, nameLab.transform.localPosition.y, nameLab.transform.localPosition.z);
+				num = -1f * infoSpr.transform.localPosition.x;
+				infoSpr.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 180f));
+				infoSpr.transform.localPosition = new Vector3(num, infoSpr.transform.localPosition.y, infoSpr.transform.localPosition.z);
+				num = -1f * infoLab.transform.localPosition.x;
 				// The pivot is set to Right only while the mirrored x is applied, then set back to
 				// Left, which changes the label's anchor.
-				component4.pivot = UIWidget.Pivot.Right;
-				component4.transform.localPosition = new Vector3(num, component4.transform.localPosition.y, component4.transform.localPosition.z);
-				component4.pivot = UIWidget.Pivot.Left;
-				component5.color = new Color(0.6666667f, 0.78431374f, 1f, 1f);
-				num = component3.transform.localPosition.x - (float)component3.width - 12f - (float)component8.width;
-				component8.transform.localPosition = new Vector3(num, component8.transform.localPosition.y, component8.transform.localPosition.z);
+				infoLab.pivot = UIWidget.Pivot.Right;
+				infoLab.transform.localPosition = new Vector3(num, infoLab.transform.localPosition.y, infoLab.transform.localPosition.z);
+				infoLab.pivot = UIWidget.Pivot.Left;
+				infoSpr.color = new Color(0.6666667f, 0.78431374f, 1f, 1f);
+				num = nameLab.transform.localPosition.x - (float)nameLab.width - 12f - (float)signSpr.width;
+				signSpr.transform.localPosition = new Vector3(num, signSpr.transform.localPosition.y, signSpr.transform.localPosition.z);
 			}
-			base.AddClick(component.gameObject);
+			base.AddClick(headBgSpr.gameObject);
 		}
 
 		private void SetListItemInfo(Transform tm, int id, string headUrl, string name, string info, long time, string itemId, string itemCount, int mType)
