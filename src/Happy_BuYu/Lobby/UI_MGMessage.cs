@@ -724,89 +724,89 @@ namespace Happy_BuYu.Lobby
 
 		private void SetListItemInfo(Transform tm, int id, string headUrl, string name, string info, long time, string itemId, string itemCount, int mType)
 		{
-			UITexture component = tm.FindChild("head_sprBg/head_tex").GetComponent<UITexture>();
-			UILabel component2 = tm.FindChild("name_lab").GetComponent<UILabel>();
-			UILabel component3 = tm.FindChild("info_lab").GetComponent<UILabel>();
-			UISprite component4 = tm.FindChild("spr_award").GetComponent<UISprite>();
-			GameObject gameObject = tm.FindChild("spr_time").gameObject;
-			UILabel component5 = tm.FindChild("spr_time/time_lab").GetComponent<UILabel>();
-			GameObject gameObject2 = tm.FindChild("btn_agree").gameObject;
-			GameObject gameObject3 = tm.FindChild("btn_refuse").gameObject;
-			gameObject2.SetActive(false);
-			gameObject3.SetActive(false);
-			component.mainTexture = this.default_Texture;
-			FriendManage.DownloadFriendHead(headUrl, null, component, null, true);
-			component2.text = name;
-			component3.text = info;
-			component5.text = Tools.GetTimeStr(BY_GlobalData.GetServerTime() - Tools.JavaTimeToUnityTime(time));
+			UITexture headTex = tm.FindChild("head_sprBg/head_tex").GetComponent<UITexture>();
+			UILabel nameLab = tm.FindChild("name_lab").GetComponent<UILabel>();
+			UILabel infoLab = tm.FindChild("info_lab").GetComponent<UILabel>();
+			UISprite awardSpr = tm.FindChild("spr_award").GetComponent<UISprite>();
+			GameObject timeObj = tm.FindChild("spr_time").gameObject;
+			UILabel timeLab = tm.FindChild("spr_time/time_lab").GetComponent<UILabel>();
+			GameObject agreeBtn = tm.FindChild("btn_agree").gameObject;
+			GameObject refuseBtn = tm.FindChild("btn_refuse").gameObject;
+			agreeBtn.SetActive(false);
+			refuseBtn.SetActive(false);
+			headTex.mainTexture = this.default_Texture;
+			FriendManage.DownloadFriendHead(headUrl, null, headTex, null, true);
+			nameLab.text = name;
+			infoLab.text = info;
+			timeLab.text = Tools.GetTimeStr(BY_GlobalData.GetServerTime() - Tools.JavaTimeToUnityTime(time));
 			if (UI_MGMessage.type == UI_MGMessage.t_give)
 			{
-				component4.gameObject.SetActive(false);
-				component5.transform.parent.localPosition = new Vector3(266f, 20f, 0f);
+				awardSpr.gameObject.SetActive(false);
+				timeLab.transform.parent.localPosition = new Vector3(266f, 20f, 0f);
 				return;
 			}
 			if (mType == 1)
 			{
-				gameObject2.SetActive(true);
-				gameObject3.SetActive(true);
-				component4.gameObject.SetActive(false);
-				gameObject.gameObject.SetActive(false);
-				base.AddClick(gameObject2);
-				base.AddClick(gameObject3);
-				this.btn_agree_list.Add(gameObject2);
-				this.btn_refuse_list.Add(gameObject3);
+				agreeBtn.SetActive(true);
+				refuseBtn.SetActive(true);
+				awardSpr.gameObject.SetActive(false);
+				timeObj.gameObject.SetActive(false);
+				base.AddClick(agreeBtn);
+				base.AddClick(refuseBtn);
+				this.btn_agree_list.Add(agreeBtn);
+				this.btn_refuse_list.Add(refuseBtn);
 				// For club invitations, only the first comma field of the info is shown as text.
-				component3.text = Tools.splitStr(info, ",", false)[0];
+				infoLab.text = Tools.splitStr(info, ",", false)[0];
 			}
 			else
 			{
-				component4.gameObject.SetActive(true);
-				gameObject.gameObject.SetActive(true);
+				awardSpr.gameObject.SetActive(true);
+				timeObj.gameObject.SetActive(true);
 				Vector3 localPosition;
-				localPosition.x = gameObject.transform.localPosition.x;
+				localPosition.x = timeObj.transform.localPosition.x;
 				localPosition.y = 7f;
-				localPosition.z = gameObject.transform.localPosition.z;
+				localPosition.z = timeObj.transform.localPosition.z;
 				// A null award id means no award icon, and the time label sits higher at y = 15. A
 				// single space also hides the icon but keeps y = 7.
 				if (itemId == null)
 				{
-					component4.gameObject.SetActive(false);
+					awardSpr.gameObject.SetActive(false);
 					localPosition.y = 15f;
-					gameObject.transform.localPosition = localPosition;
+					timeObj.transform.localPosition = localPosition;
 				}
 				else if (itemId.Equals(" "))
 				{
-					gameObject.transform.localPosition = localPosition;
-					component4.gameObject.SetActive(false);
+					timeObj.transform.localPosition = localPosition;
+					awardSpr.gameObject.SetActive(false);
 				}
 				else
 				{
-					gameObject.transform.localPosition = localPosition;
+					timeObj.transform.localPosition = localPosition;
 					// The award id must be numeric here. int.Parse throws on anything else, which
 					// aborts the rest of the refresh.
-					int num = int.Parse(itemId);
-					component4.gameObject.SetActive(true);
+					int awardId = int.Parse(itemId);
+					awardSpr.gameObject.SetActive(true);
 					// An id of 0 shows the given count; ids of 1000 or more always show 1. Other
 					// ids show the count only if a prop description exists; otherwise the label
 					// keeps whatever it held before.
-					if (num == 0)
+					if (awardId == 0)
 					{
 						tm.FindChild("spr_award/lab_count").GetComponent<UILabel>().text = itemCount.ToString();
 					}
-					else if (num >= 1000)
+					else if (awardId >= 1000)
 					{
 						tm.FindChild("spr_award/lab_count").GetComponent<UILabel>().text = "1";
 					}
 					else
 					{
-						PropDescription propDes = BY_PropManage.GetPropDes(num);
+						PropDescription propDes = BY_PropManage.GetPropDes(awardId);
 						if (propDes != null)
 						{
 							tm.FindChild("spr_award/lab_count").GetComponent<UILabel>().text = string.Empty + itemCount.ToString();
 						}
 					}
-					GameTools.SetGoodsIconUISprite(component4, num, false);
-					component5.transform.parent.localPosition = new Vector3(123f, 20f, 0f);
+					GameTools.SetGoodsIconUISprite(awardSpr, awardId, false);
+					timeLab.transform.parent.localPosition = new Vector3(123f, 20f, 0f);
 				}
 			}
 		}
