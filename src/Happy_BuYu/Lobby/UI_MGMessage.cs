@@ -404,12 +404,12 @@ namespace Happy_BuYu.Lobby
 				{
 					return;
 				}
-				string text2 = this.input_stick.value;
-				text2 = text2.Replace("\n", string.Empty).Replace("\r", string.Empty).Replace("\t", string.Empty).Trim();
+				string stickMsg = this.input_stick.value;
+				stickMsg = stickMsg.Replace("\n", string.Empty).Replace("\r", string.Empty).Replace("\t", string.Empty).Trim();
 				// Pinned broadcasts allow 50 characters, while ordinary chat allows 20.
-				text2 = text2.Substring(0, Mathf.Min(text2.Length, 50));
-				text2 = BY_GlobalData.MaskWork(text2);
-				MessageMsg.SendSMsg(text2);
+				stickMsg = stickMsg.Substring(0, Mathf.Min(stickMsg.Length, 50));
+				stickMsg = BY_GlobalData.MaskWork(stickMsg);
+				MessageMsg.SendSMsg(stickMsg);
 				this.input_stick.value = string.Empty;
 				this.m_bRefreshScrollView = true;
 				this.btn_new_msg.gameObject.SetActive(false);
@@ -606,19 +606,19 @@ namespace Happy_BuYu.Lobby
 		{
 			for (int i = 0; i < this.topBtnArr.Length; i++)
 			{
-				UISprite component = this.topBtnArr[i].transform.FindChild("spr_bg").GetComponent<UISprite>();
-				UISprite component2 = this.topBtnArr[i].transform.FindChild("spr_font").GetComponent<UISprite>();
+				UISprite bgSpr = this.topBtnArr[i].transform.FindChild("spr_bg").GetComponent<UISprite>();
+				UISprite fontSpr = this.topBtnArr[i].transform.FindChild("spr_font").GetComponent<UISprite>();
 				if (UI_MGMessage.type == i)
 				{
-					component.gameObject.SetActive(true);
-					GameTools.SetPicUISprite(component2, this.btnFontArr[i], false);
+					bgSpr.gameObject.SetActive(true);
+					GameTools.SetPicUISprite(fontSpr, this.btnFontArr[i], false);
 				}
 				else
 				{
-					component.gameObject.SetActive(false);
-					GameTools.SetPicUISprite(component2, this.btnFontArr[i], false);
+					bgSpr.gameObject.SetActive(false);
+					GameTools.SetPicUISprite(fontSpr, this.btnFontArr[i], false);
 				}
-				component2.MakePixelPerfect();
+				fontSpr.MakePixelPerfect();
 			}
 		}
 
@@ -908,12 +908,12 @@ namespace Happy_BuYu.Lobby
 				{
 					int num = k;
 					SystemMsg.SystemMessage systemMessage = null;
-					int num2 = 0;
+					int mType = 0;
 					Transform obj = this.GetObj(k);
 					if (num < SystemMsg.sysList_club.Count)
 					{
 						systemMessage = SystemMsg.sysList_club[num];
-						num2 = 1;
+						mType = 1;
 					}
 					else
 					{
@@ -922,7 +922,7 @@ namespace Happy_BuYu.Lobby
 						base.AddClick(obj.gameObject);
 						this.sysObjList.Add(obj.gameObject);
 					}
-					this.SetListItemInfo(obj, systemMessage.id, systemMessage.headUrl, systemMessage.name, systemMessage.info, systemMessage.time, systemMessage.awardId, systemMessage.awardNum, num2);
+					this.SetListItemInfo(obj, systemMessage.id, systemMessage.headUrl, systemMessage.name, systemMessage.info, systemMessage.time, systemMessage.awardId, systemMessage.awardNum, mType);
 				}
 			}
 			else
