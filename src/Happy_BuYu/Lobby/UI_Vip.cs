@@ -54,16 +54,16 @@ namespace Happy_BuYu.Lobby
                 this.tweemPosArr[i].duration = 0.6f;
                 this.tweemPosArr[i].enabled = false;
                 bool isSelect = i == this.selectGun;
-                Transform transform = this.gunObjArr[i].transform.FindChild("cannon_gun" + i);
-                this.tweemPotArr[i] = transform.GetComponent<TweenRotation>();
+                Transform gunTm = this.gunObjArr[i].transform.FindChild("cannon_gun" + i);
+                this.tweemPotArr[i] = gunTm.GetComponent<TweenRotation>();
                 this.tweemPotArr[i].enabled = isSelect;
-                MeshRenderer[] componentsInChildren = transform.GetComponentsInChildren<MeshRenderer>();
+                MeshRenderer[] componentsInChildren = gunTm.GetComponentsInChildren<MeshRenderer>();
                 // Renderer.material returns a per-renderer instance, so the _BlackValue change
                 // affects only this cannon.
                 this.gunMtArr[i] = componentsInChildren[0].material;
                 this.SetMaterial(this.gunMtArr[i], isSelect);
-                Transform transform2 = this.gunObjArr[i].transform.FindChild("cannon_Base" + i);
-                componentsInChildren = transform2.GetComponentsInChildren<MeshRenderer>();
+                Transform baseTm = this.gunObjArr[i].transform.FindChild("cannon_Base" + i);
+                componentsInChildren = baseTm.GetComponentsInChildren<MeshRenderer>();
                 this.seatMtArr[i] = componentsInChildren[0].material;
                 this.SetMaterial(this.seatMtArr[i], isSelect);
                 Vector3 localPosition;
@@ -72,13 +72,13 @@ namespace Happy_BuYu.Lobby
                 localPosition.x = -645f + this.spaceX * i;
                 localPosition.y = 0f;
                 localPosition.z = -500f;
-                transform.localPosition = localPosition;
+                gunTm.localPosition = localPosition;
                 localPosition.x = -656f + this.spaceX * i;
                 localPosition.y = 0f;
                 localPosition.z = 0f;
-                transform2.localPosition = localPosition;
-                this.vAngleArr[i] = transform.localEulerAngles;
-                this.spr_lockArr[i] = PokerUtil.TransforUtil.GetBone("suo" + i, transform2).GetComponent<UISprite>();
+                baseTm.localPosition = localPosition;
+                this.vAngleArr[i] = gunTm.localEulerAngles;
+                this.spr_lockArr[i] = PokerUtil.TransforUtil.GetBone("suo" + i, baseTm).GetComponent<UISprite>();
             }
             this.by_gz_btn_xp_L.gameObject.SetActive(false);
             this.by_gz_btn_xp_R.gameObject.SetActive(false);
