@@ -69,14 +69,14 @@ namespace Happy_BuYu.BaseLogic
 
 		private void Awake()
         {
-            int num = Screen.width;
-            int num2 = Screen.height;
+            int width = Screen.width;
+            int height = Screen.height;
             // Keeps the global width as the longer side, so portrait-reported sizes are stored as
             // landscape; when width is already larger, the globals keep their existing values.
-            if (num < num2)
+            if (width < height)
             {
-                BY_GlobalData.w_Screen = num2;
-                BY_GlobalData.h_Screen = num;
+                BY_GlobalData.w_Screen = height;
+                BY_GlobalData.h_Screen = width;
             }
             Debug.Log(string.Concat(new object[]
             {
