@@ -118,10 +118,10 @@ public class UI_Lb_Right : BY_BasePanel
 			// Index is the claim number counting from 1 out of 3, e.g. 3 remaining gives 3-3+1 =
 			// 1, 1 remaining gives 3.
 			this.m_reliefTimeCountDown = BY_OperationProfiles.GetReliefTimeIndex(3 - this.pLBPlayerNode.m_iRemainReceiveTimes + 1);
-			long num = BY_GlobalData.GetReliefTimestamp(BY_GlobalData.m_iUserId);
+			long reliefTimestamp = BY_GlobalData.GetReliefTimestamp(BY_GlobalData.m_iUserId);
 			// A zero timestamp means no start recorded for this user: store now and run the full
 			// wait.
-			if (num == 0L)
+			if (reliefTimestamp == 0L)
 			{
 				BY_GlobalData.SetReliefTimestamp(BY_GlobalData.m_iUserId);
 			}
@@ -130,8 +130,8 @@ public class UI_Lb_Right : BY_BasePanel
 				// Ticks are 100 ns units, so /10000 gives milliseconds and /1000 gives seconds
 				// since year 1; the wait is reduced by the seconds already elapsed since the
 				// stored timestamp.
-				ulong num2 = (ulong)(DateTime.UtcNow.Ticks / 10000L / 1000L);
-				this.m_reliefTimeCountDown -= (int)(num2 - (ulong)num);
+				ulong nowTime = (ulong)(DateTime.UtcNow.Ticks / 10000L / 1000L);
+				this.m_reliefTimeCountDown -= (int)(nowTime - (ulong)reliefTimestamp);
 			}
 			// Cancelled first so repeated setups never run two countdown timers at once.
 			base.CancelInvoke("ReliefTimeCountdown");
