@@ -49,8 +49,8 @@ public class FishSceneOpenSpecialUI
         else if (num == "184")
         {
             // Pop-up 184 expects a boxed int fish id; null or another type throws here.
-            int num2 = (int)exObj;
-            if (!BY_GameGlobalParam.IsRedPacketFish(num2))
+            int fishType = (int)exObj;
+            if (!BY_GameGlobalParam.IsRedPacketFish(fishType))
             {
                 return;
             }
