@@ -91,7 +91,7 @@ public class UI_EquipmentGunSkinPanel : BY_BasePanel
             SpecialGunAttribute it = pair1.Value;
             // A copy is made for every entry, even ones skipped further down. Skipped copies are
             // never parented or destroyed.
-            GameObject itm = (GameObject)Instantiate(gunInfo);
+            GameObject itm = Instantiate(gunInfo);
             if (null == itm || it == null)
             {
                 return;

@@ -80,7 +80,7 @@ namespace Happy_BuYu.Lobby
 			
 			FishUI topUI = new FishUI();
 			
-			GameObject obj = (GameObject)UnityEngine.Object.Instantiate (this.singleSprite);
+			GameObject obj = UnityEngine.Object.Instantiate (this.singleSprite);
 			
 			obj.SetActive (true);
 			

@@ -145,7 +145,7 @@ namespace Happy_BuYu.Lobby
         void CreateOneObjGoodsInfo()
         {
             ObjPropInfo tmpbj = new ObjPropInfo(this);
-            GameObject tmpGameObj = (GameObject)Instantiate(singleGoods);
+            GameObject tmpGameObj = Instantiate(singleGoods);
 
             if (tmpbj == null || tmpGameObj == null)
             {

@@ -243,7 +243,7 @@ namespace Happy_BuYu.Lobby
         private void CreateObjRoomInfo(int iIndex)
         {
             ShowRoomInfo sStation = new ShowRoomInfo();
-            GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.roomInfo);
+            GameObject gameObject = UnityEngine.Object.Instantiate(this.roomInfo);
             if (sStation == null || gameObject == null)
             {
                 return;
@@ -260,7 +260,7 @@ namespace Happy_BuYu.Lobby
         private void CreateObjServerInfo(int iIndex)
         {
             ShowServerInfo sStation = new ShowServerInfo();
-            GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.serverInfo);
+            GameObject gameObject = UnityEngine.Object.Instantiate(this.serverInfo);
             if (sStation == null || gameObject == null)
             {
                 return;

@@ -331,7 +331,7 @@ namespace Happy_BuYu.Lobby{
 			}
 			else
 			{
-				GameObject itemInfo_go = (GameObject)GameObject.Instantiate(spr_Clone.gameObject);
+				GameObject itemInfo_go = GameObject.Instantiate(spr_Clone.gameObject);
 				itemInfo_go.SetActive(true);
 				tm_Item = itemInfo_go.transform;
 				

@@ -441,7 +441,7 @@ namespace Happy_BuYu.Lobby
             }
             for (int i = 0; i < itemCount; i++)
             {
-                GameObject item = (GameObject)GameObject.Instantiate(limit_Clone.gameObject);
+                GameObject item = GameObject.Instantiate(limit_Clone.gameObject);
                 item.SetActive(true);
                 item.transform.parent = table_limit.transform;
                 // Rows are placed by hand: row i sits 45 units below row 0, which starts at -20.
@@ -619,7 +619,7 @@ namespace Happy_BuYu.Lobby
             Tools.DestroyChild(table_flag.transform);
             for (int i = 0; i < tempFlag.Count; i++)
             {
-                GameObject item = (GameObject)GameObject.Instantiate(flag_clone.gameObject);
+                GameObject item = GameObject.Instantiate(flag_clone.gameObject);
                 item.SetActive(true);
                 item.transform.parent = table_flag.transform;
                 item.transform.localScale = Vector3.one;

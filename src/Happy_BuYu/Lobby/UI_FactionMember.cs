@@ -675,7 +675,7 @@ namespace Happy_BuYu.Lobby
             {
                 for (int i = 0; i < (BY_GlobalData.club_Self.homeboys.Count - table.transform.childCount); i++)
                 {
-                    GameObject obj = (GameObject)GameObject.Instantiate(clone);
+                    GameObject obj = GameObject.Instantiate(clone);
                     obj.transform.parent = table.transform;
                     obj.transform.localScale = Vector3.one;
                 }

@@ -225,7 +225,7 @@ namespace Happy_BuYu.Lobby
             Sdk.Tools.DestroyChild(table.transform);//重置之前的标签
             for (int i = 0; i < flagData.Count; i++)
             {
-                GameObject go = (GameObject)UnityEngine.Object.Instantiate(flag_clone.gameObject);
+                GameObject go = UnityEngine.Object.Instantiate(flag_clone.gameObject);
                 go.SetActive(true);
                
                 go.transform.parent = table.transform;

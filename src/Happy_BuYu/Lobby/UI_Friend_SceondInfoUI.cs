@@ -183,7 +183,7 @@ namespace Happy_BuYu.Lobby
 			{
 				// The spr_Apply template is cloned for each row and the clone is activated, so the
 				// template can stay hidden in the prefab.
-				GameObject _nFriend = (GameObject)GameObject.Instantiate(spr_Apply.gameObject);
+				GameObject _nFriend = GameObject.Instantiate(spr_Apply.gameObject);
 				_nFriend.SetActive(true);
 				Transform _trf = _nFriend.transform;
 				_trf.parent = table.transform;

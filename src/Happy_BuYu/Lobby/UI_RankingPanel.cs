@@ -420,7 +420,7 @@ namespace Happy_BuYu.Lobby
 			{
 				FriendRanking tempInfo = friendRankList[i];
 
-                GameObject item = (GameObject)Instantiate(item_clone);
+                GameObject item = Instantiate(item_clone);
 				item.SetActive(true);
 				Transform trans = item.transform;
 				trans.parent = table.transform;
@@ -535,7 +535,7 @@ namespace Happy_BuYu.Lobby
 
 				itemOArr.Add(item);
 
-                GameObject item2 = (GameObject)Instantiate(item_clone2);
+                GameObject item2 = Instantiate(item_clone2);
 				item2.SetActive(true);
 				trans = item2.transform;
 				trans.parent = table2.transform;
@@ -582,7 +582,7 @@ namespace Happy_BuYu.Lobby
 			// goes one step below the last friend; for 5 friends it lands at y = -108 * 5 = -540.
 			if (friendRankList.Count >= 0)
 			{
-                GameObject item = (GameObject)Instantiate(item_clone_add);
+                GameObject item = Instantiate(item_clone_add);
 				// OnClick recognises these rows by name, so the names must match the strings
 				// checked there.
 				item.name = "item_clone_add";
@@ -594,7 +594,7 @@ namespace Happy_BuYu.Lobby
 				AddClick(item);
 				itemOArr.Add(item);
 
-                item = (GameObject)Instantiate(item_clone2_add);
+                item = Instantiate(item_clone2_add);
 				item.name = "item_clone2_add";
 				item.SetActive(true);
 				trans = item.transform;
@@ -631,7 +631,7 @@ namespace Happy_BuYu.Lobby
 			{
 				Ranking tempInfo = rankList[i];
 
-				GameObject item = (GameObject)GameObject.Instantiate(item_clone);
+				GameObject item = GameObject.Instantiate(item_clone);
 				item.SetActive(true);
 				Transform trans = item.transform;
 				trans.parent = table.transform;
@@ -706,7 +706,7 @@ namespace Happy_BuYu.Lobby
 
 				itemOArr.Add(item);
 
-				item = (GameObject)GameObject.Instantiate(item_clone2);
+				item = GameObject.Instantiate(item_clone2);
 				item.SetActive(true);
 				trans = item.transform;
 				trans.parent = table2.transform;
