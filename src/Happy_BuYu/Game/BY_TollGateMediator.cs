@@ -140,7 +140,7 @@ namespace Happy_BuYu.Game
 					{
 						Debug.Log (TAG + "0x08 关卡通知");
 					}
-					UdpTollGateNoticeDef tollGateNoticeRes = (UdpTollGateNoticeDef)XConvert.ToObject <UdpTollGateNoticeDef> (pMsg);
+					UdpTollGateNoticeDef tollGateNoticeRes = XConvert.ToObject <UdpTollGateNoticeDef> (pMsg);
 					byte cShowEffect;
 					// Only the low two bits select the effect. Value 0 starts the level-change
 					// transition, value 1 ends it, and values 2 and 3 only clear the fish.
@@ -194,7 +194,7 @@ namespace Happy_BuYu.Game
 						if (tableItem.m_listNumbFishInfo.Count > 0)
                         {
                             int offset = 0;
-                            UdpShotNetReqDef shotRes = (UdpShotNetReqDef)XConvert.ToObject<UdpShotNetReqDef>(pMsg, ref offset);
+                            UdpShotNetReqDef shotRes = XConvert.ToObject<UdpShotNetReqDef>(pMsg, ref offset);
                             List<LogicFishDeadInfo> lstFishDeadInfos = tableItem.m_lisLastDeadFishInfo;
                             for (int i = 0; i < lstFishDeadInfos.Count; i++)
                             {
@@ -234,7 +234,7 @@ namespace Happy_BuYu.Game
 					break;
 					
 				case (int)MsgCommandID.MDM_GR_XY_FRAME_ACTION * 1000 + (int)XYFrameActionSubId.L2C_INFLUENCEFACTOR_NOTICE:
-					PlayerNumInfluenceCoefficient playerNuminfluence = (PlayerNumInfluenceCoefficient)XConvert.ToObject <PlayerNumInfluenceCoefficient>(pMsg);
+					PlayerNumInfluenceCoefficient playerNuminfluence = XConvert.ToObject <PlayerNumInfluenceCoefficient>(pMsg);
 					if(CPrint.isPrint)
 						Debug.Log ("=============playerNuminfluence.cCoefficient:"+playerNuminfluence.cCoefficient);
 					if(playerNuminfluence.usStartFrameIndex == 0)
@@ -267,7 +267,7 @@ namespace Happy_BuYu.Game
 					break;
 				//过场
 				case (int)MsgCommandID.MDM_GR_XY_FRAME_ACTION * 1000 + (int)XYFrameActionSubId.L2C_SELECTPOS:
-					SelectSeatReq selectSeatRes = (SelectSeatReq)XConvert.ToObject <SelectSeatReq> (pMsg);
+					SelectSeatReq selectSeatRes = XConvert.ToObject <SelectSeatReq> (pMsg);
 					//当前玩家发生摄像机移动
 					if (selectSeatRes.cPos == myPlayer.m_iTableNumExtra)
 					{

@@ -79,7 +79,7 @@ namespace Happy_BuYu.Lobby
         }
         private void HandleClientUserRegRes(byte[] pMsg)
         {
-            ClientUserRegResDef clientUserReg = XConvert.ToObject<ClientUserRegResDef>(pMsg) as ClientUserRegResDef;
+            ClientUserRegResDef clientUserReg = XConvert.ToObject<ClientUserRegResDef>(pMsg);
             CPrint.printString("BY_LbMessageCommand MESSAGE_USER_REG,msg.iResult:" + clientUserReg.iResult);
             // Only result 0 counts as success; any other result leaves every chat setting and the
             // authenticated flag unchanged.
@@ -103,13 +103,13 @@ namespace Happy_BuYu.Lobby
         }
         private void HandleClientUserChatRes(byte[] pMsg)
         { 
-            ClientUserChatMsgDef clientUserChatMsg = XConvert.ToObject<ClientUserChatMsgDef>(pMsg) as ClientUserChatMsgDef;
+            ClientUserChatMsgDef clientUserChatMsg = XConvert.ToObject<ClientUserChatMsgDef>(pMsg);
             CPrint.printString("BY_LbMessageCommand MESSAGE_USER_CHAT,msg.iUserID:" + clientUserChatMsg.iUserID);
             MessageMsg.AddCMsg(clientUserChatMsg);
         }
         private void HandleClientUserStickRes(byte[] pMsg)
         {
-            ClientUserStickResDef clientUserStickMsg = XConvert.ToObject<ClientUserStickResDef>(pMsg) as ClientUserStickResDef;
+            ClientUserStickResDef clientUserStickMsg = XConvert.ToObject<ClientUserStickResDef>(pMsg);
             CPrint.printString("BY_LbMessageCommand MESSAGE_USER_STICK,msg.iResult:" + clientUserStickMsg.iResult);
             switch (clientUserStickMsg.iResult)
             { 
@@ -135,7 +135,7 @@ namespace Happy_BuYu.Lobby
         }
         private void HandleClientUserStickNotice(byte[] pMsg)
         {
-            ClientUserStickNoticeDef clientUserStickNoticeMsg = XConvert.ToObject<ClientUserStickNoticeDef>(pMsg) as ClientUserStickNoticeDef;
+            ClientUserStickNoticeDef clientUserStickNoticeMsg = XConvert.ToObject<ClientUserStickNoticeDef>(pMsg);
             CPrint.printString("BY_LbMessageCommand MESSAGE_USER_STICK_NOTICE,iUserID:" + clientUserStickNoticeMsg.iUserID);
             CPrint.printString("BY_LbMessageCommand MESSAGE_USER_STICK_NOTICE,szNickName:" + clientUserStickNoticeMsg.szNickName);
             CPrint.printString("BY_LbMessageCommand MESSAGE_USER_STICK_NOTICE,szHeadIconUrl:" + clientUserStickNoticeMsg.szHeadIconUrl);

@@ -99,7 +99,7 @@ namespace Happy_BuYu.Lobby
         {
            
             BY_LBGlobalParam roomGlobalData = (PokerCommon.Util.GDUtil.globalParams as BY_LBGlobalParam);
-            ClientRoomTableRes clientRoomTableRes = XConvert.ToObject<ClientRoomTableRes>(pMsg) as ClientRoomTableRes;
+            ClientRoomTableRes clientRoomTableRes = XConvert.ToObject<ClientRoomTableRes>(pMsg);
             long curTime = System.DateTime.UtcNow.Ticks / 10000000;
             // Example: a reply at t=100 sets the limit to 103, so the next poll goes out once the
             // time passes 103, at t=104.
@@ -134,7 +134,7 @@ namespace Happy_BuYu.Lobby
         {
             if (CPrint.isPrint)
                 Debug.Log(TAG + "HandleClientRoomCheckTableRes 0XC2");
-            ClientRoomCheckTableResDef checkTableResDef = (ClientRoomCheckTableResDef)XConvert.ToObject<ClientRoomCheckTableResDef>(pMsg);
+            ClientRoomCheckTableResDef checkTableResDef = XConvert.ToObject<ClientRoomCheckTableResDef>(pMsg);
             // Fewer than 4 players means a seat is free; the game is then started as a chosen
             // mid-level room.
             if (checkTableResDef.iPlayerCount < 4)

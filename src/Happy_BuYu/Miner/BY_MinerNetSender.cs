@@ -293,7 +293,7 @@ namespace Happy_BuYu.Miner
                 CPrint.printString("BY_MinerNetSender HandleInfoRes---BY_LbMsgType.HANDLE_MINER_GET_INFO");
                 int iOffset = 0;
                 //获取关卡信息
-				MsgGetMinerInfoResDef res_info = (MsgGetMinerInfoResDef)XConvert.ToObject<MsgGetMinerInfoResDef>(pMsg, ref iOffset);
+				MsgGetMinerInfoResDef res_info = XConvert.ToObject<MsgGetMinerInfoResDef>(pMsg, ref iOffset);
 				if (res_info.iResult == 0)
                 {
                     int iMsgGetMinerInfoResDef_Size = XConvert.GetObjectSize<MsgGetMinerInfoResDef>();
@@ -309,7 +309,7 @@ namespace Happy_BuYu.Miner
                     // offset is reset to that block's size rather than trusting what ToObject left
                     // in iOffset.
                     iOffset = iAllSize;
-					MsgGetMinerPropTypeResDef res_Type = (MsgGetMinerPropTypeResDef)XConvert.ToObject<MsgGetMinerPropTypeResDef>(pMsg, ref iOffset);
+					MsgGetMinerPropTypeResDef res_Type = XConvert.ToObject<MsgGetMinerPropTypeResDef>(pMsg, ref iOffset);
                     // iAllSize tracks the running read position; each property record is read at
                     // iAllSize, then iAllSize advances by one record size.
                     iAllSize += XConvert.GetObjectSize<MsgGetMinerPropTypeResDef>();
@@ -324,7 +324,7 @@ namespace Happy_BuYu.Miner
                         for (int i = 0; i < res_Type.iPropType; i++)
                         {
                             iOffset = iAllSize;
-							MsgGetMinerPropInfoResDef res_prop_info = (MsgGetMinerPropInfoResDef)XConvert.ToObject<MsgGetMinerPropInfoResDef>(pMsg, ref iOffset);
+							MsgGetMinerPropInfoResDef res_prop_info = XConvert.ToObject<MsgGetMinerPropInfoResDef>(pMsg, ref iOffset);
                             BY_GoldenMinerData.m_listMinerPropInfo.Add(res_prop_info);
                             iAllSize += iMsgGetMinerPropInfoResDef_Size;
                         }
@@ -339,7 +339,7 @@ namespace Happy_BuYu.Miner
             {
                 CPrint.printString("BY_MinerNetSender HandleInfoRes---BY_LbMsgType.HANDLE_MINER_RECOVER_ENERGY");
                 int iOffset = 0;
-				MsgMinerRecoverEnergyResDef res_recover = (MsgMinerRecoverEnergyResDef)XConvert.ToObject<MsgMinerRecoverEnergyResDef>(pMsg, ref iOffset);
+				MsgMinerRecoverEnergyResDef res_recover = XConvert.ToObject<MsgMinerRecoverEnergyResDef>(pMsg, ref iOffset);
 				if (res_recover.iResult == 0)
                 {
                     BY_GoldenMinerData.m_MinerEnergy = res_recover.iEnergy;
@@ -352,7 +352,7 @@ namespace Happy_BuYu.Miner
             {
                 CPrint.printString("BY_MinerNetSender HandleInfoRes---BY_LbMsgType.HANDLE_MINER_ENTER_ROUND");
                 int iOffset = 0;
-				MsgMinerEnterRoundResDef res_enter = (MsgMinerEnterRoundResDef)XConvert.ToObject<MsgMinerEnterRoundResDef>(pMsg, ref iOffset);
+				MsgMinerEnterRoundResDef res_enter = XConvert.ToObject<MsgMinerEnterRoundResDef>(pMsg, ref iOffset);
 				if (res_enter.iResult == 0)
                 {
 					if (UI_MinerChoiceProp.self != null)
@@ -489,7 +489,7 @@ namespace Happy_BuYu.Miner
             {
                 CPrint.printString("BY_MinerNetSender HandleInfoRes---BY_LbMsgType.HANDLE_MINER_BUY_PROPS");
                 int iOffset = 0;
-				MsgMinerBuyItemResDef res_buy_item = (MsgMinerBuyItemResDef)XConvert.ToObject<MsgMinerBuyItemResDef>(pMsg, ref iOffset);
+				MsgMinerBuyItemResDef res_buy_item = XConvert.ToObject<MsgMinerBuyItemResDef>(pMsg, ref iOffset);
 				if (res_buy_item.iResult == 0)
                 {
                     // The purchase reply carries only a result code. The item, price and currency
@@ -656,7 +656,7 @@ namespace Happy_BuYu.Miner
             {
                 CPrint.printString("BY_MinerNetSender HandleInfoRes---BY_LbMsgType.HANDLE_MINER_GET_ROUNDINFO");
                 int iOffset = 0;
-                MsgGetMinerRoundScoreResDef res_score = (MsgGetMinerRoundScoreResDef)XConvert.ToObject<MsgGetMinerRoundScoreResDef>(pMsg, ref iOffset);
+                MsgGetMinerRoundScoreResDef res_score = XConvert.ToObject<MsgGetMinerRoundScoreResDef>(pMsg, ref iOffset);
                 if (res_score.iResult == 0)
                 {
                     List<int> lvList = new List<int>();
@@ -682,7 +682,7 @@ namespace Happy_BuYu.Miner
             {
                 CPrint.printString("BY_MinerNetSender HandleInfoRes---BY_LbMsgType.HANDLE_MINER_ADD_TIME");
                 int iOffset = 0;
-                MsgGetMinerAddTimeResDef res_addTime = (MsgGetMinerAddTimeResDef)XConvert.ToObject<MsgGetMinerAddTimeResDef>(pMsg, ref iOffset);
+                MsgGetMinerAddTimeResDef res_addTime = XConvert.ToObject<MsgGetMinerAddTimeResDef>(pMsg, ref iOffset);
                 if (res_addTime.iResult == 0)
                 {
                     BY_LbPlayerNode myPlayer = GDUtil.myPlay as BY_LbPlayerNode;
