@@ -225,7 +225,7 @@ public class UI_Chat : BY_BasePanel
     	}
     	else
     	{
-			chatNickName = Instantiate(user_name_lab.gameObject) as GameObject;
+			chatNickName = Instantiate(user_name_lab.gameObject);
 		}
 		chatNickName.GetComponent<UILabel>().text = "[ffff5a]" + szNickName + " : [-]" + szChatContent;
         

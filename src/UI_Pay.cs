@@ -158,7 +158,7 @@ public class UI_Pay : BY_BasePanel
 
     private void AddItem(ConfInfo_Money confInfo, PayItemInfo.Type_ChargeInfo type, int index)
     {
-        GameObject go = Instantiate(item_Template) as GameObject;
+        GameObject go = Instantiate(item_Template);
         go.transform.parent = item_Template.transform.parent;
         go.transform.localPosition = item_Template.transform.localPosition;
         go.transform.localScale = Vector3.one;

@@ -684,7 +684,7 @@ namespace Sdk
                 }
                 return null;
             }
-            return UnityEngine.Object.Instantiate(prefab) as GameObject;
+            return UnityEngine.Object.Instantiate(prefab);
         }
 
         /// <summary>
@@ -745,7 +745,7 @@ namespace Sdk
         /// </summary>
         public static GameObject Instantiate(GameObject clone, Transform parent)
         {
-            GameObject go = UnityEngine.Object.Instantiate(clone) as GameObject;
+            GameObject go = UnityEngine.Object.Instantiate(clone);
             go.transform.parent = parent;
             go.transform.localPosition = clone.transform.localPosition;
             go.transform.localRotation = clone.transform.localRotation;

@@ -72,7 +72,7 @@ namespace Happy_BuYu.Game
             {
                 return null;
             }
-            GameObject go = Instantiate(template) as GameObject;
+            GameObject go = Instantiate(template);
             go.transform.parent = transform;
             go.transform.localPosition = pos;
             go.transform.localScale = template.transform.localScale;

@@ -96,7 +96,7 @@ public class BY_MatchPanel : BY_BasePanel
 			// The prize row template stays hidden and each rank gets its own copy under the grid.
 			// Init builds eight new copies every time it runs, so it should run only once per
 			// panel.
-			awards[i] = Instantiate(award.gameObject) as GameObject;
+			awards[i] = Instantiate(award.gameObject);
 			awards[i].transform.parent = award_list.transform;
 			awards[i].transform.localPosition = new Vector3(1, 1, 1);
 			awards[i].transform.localScale = new Vector3(1, 1, 1);

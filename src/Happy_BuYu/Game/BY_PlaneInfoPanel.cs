@@ -181,7 +181,7 @@ namespace Happy_BuYu.Game
             m_playerInfoAlphaArr = new TweenAlpha[4];
             for (int i = 0; i < PlayerInfoPanelArr.Length; ++i)
             {
-                PlayerInfoPanelArr[i] = UnityEngine.Object.Instantiate(PlayerInfoPanel.gameObject) as GameObject;
+                PlayerInfoPanelArr[i] = UnityEngine.Object.Instantiate(PlayerInfoPanel.gameObject);
                 PlayerInfoPanelArr[i].transform.parent = PlayerInfoPanel.transform.parent;
                 PlayerInfoPanelArr[i].transform.localPosition = PlayerInfoPanel.transform.localPosition;
                 PlayerInfoPanelArr[i].transform.localScale = PlayerInfoPanel.transform.localScale;

@@ -73,7 +73,7 @@ namespace Happy_BuYu.Game
 				return;
 
 
-			GameObject tempTips2 = GameObject.Instantiate(tipsContent2.gameObject) as GameObject;
+			GameObject tempTips2 = GameObject.Instantiate(tipsContent2.gameObject);
 			tempTips2.SetActive(true);
 			tempTips2.transform.parent = this.tipsContent2.gameObject.transform.parent;
 			tempTips2.transform.localPosition = position;
@@ -126,7 +126,7 @@ namespace Happy_BuYu.Game
 				&& gunStatus != BY_GameGlobalParam.GunStatus.GUNBASE_TRIBLESHOT_STATUS)
 				return;
 
-			GameObject tempTips = GameObject.Instantiate(this.tipsContent3) as GameObject;
+			GameObject tempTips = GameObject.Instantiate(this.tipsContent3);
 			tempTips.SetActive(true);
 			tempTips.transform.parent = this.tipsContent3.transform.parent;
 			tempTips.transform.localPosition = position;

@@ -243,7 +243,7 @@ namespace Happy_BuYu.Game
         /// </summary>
         static GameObject CopyGameObject(GameObject go)
         {
-            GameObject ret = UnityEngine.Object.Instantiate(go) as GameObject;
+            GameObject ret = UnityEngine.Object.Instantiate(go);
             ret.transform.parent = go.transform.parent;
             ret.transform.localScale = go.transform.localScale;
             ret.transform.localRotation = go.transform.localRotation;

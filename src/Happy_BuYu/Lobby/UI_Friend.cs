@@ -1574,7 +1574,7 @@ namespace Happy_BuYu.Lobby
                     }
                     else
                     {
-                        go = GameObject.Instantiate(tab.gameObject) as GameObject;
+                        go = GameObject.Instantiate(tab.gameObject);
                     }
                 }
                 else if (sub_type == (int)subType.type_black)
@@ -1585,7 +1585,7 @@ namespace Happy_BuYu.Lobby
                     }
                     else
                     {
-                        go = GameObject.Instantiate(tab.gameObject) as GameObject;
+                        go = GameObject.Instantiate(tab.gameObject);
                     }
                 }
                 else if (sub_type == (int)subType.type_apply)
@@ -1596,13 +1596,13 @@ namespace Happy_BuYu.Lobby
                     }
                     else
                     {
-                        go = GameObject.Instantiate(tab.gameObject) as GameObject;
+                        go = GameObject.Instantiate(tab.gameObject);
                     }
                 }
                 else
                 {
                     // Nearby rows have no pool, so they are always cloned.
-                    go = GameObject.Instantiate(tab.gameObject) as GameObject;
+                    go = GameObject.Instantiate(tab.gameObject);
                 }
                 
                 go.gameObject.SetActive(true);

@@ -825,7 +825,7 @@ namespace Happy_BuYu.Lobby
 			}
 			else
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.spr_Clone.gameObject) as GameObject;
+				GameObject gameObject = UnityEngine.Object.Instantiate(this.spr_Clone.gameObject);
 				gameObject.SetActive(true);
 				transform = gameObject.transform;
 				transform.parent = this.table.transform;
@@ -844,11 +844,11 @@ namespace Happy_BuYu.Lobby
 			GameObject gameObject = null;
 			if (bChat)
 			{
-				gameObject = (UnityEngine.Object.Instantiate(this.spr_Clone_c.gameObject) as GameObject);
+				gameObject = UnityEngine.Object.Instantiate(this.spr_Clone_c.gameObject);
 			}
 			else
 			{
-				gameObject = (UnityEngine.Object.Instantiate(this.spr_Clone_s.gameObject) as GameObject);
+				gameObject = UnityEngine.Object.Instantiate(this.spr_Clone_s.gameObject);
 			}
 			gameObject.SetActive(true);
 			Transform transform = gameObject.transform;
