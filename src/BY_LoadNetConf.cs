@@ -69,7 +69,7 @@ public class BY_LoadNetConf : MonoBehaviour
         {
             //从resources资源目录下加载
             string path = Happy_BuYu.GlobalVO.BY_GlobalMethod.GetLoadFileFullPath("Common/Profiles/GameConfig");
-            Object _obj = Resources.Load(path) as Object;
+            Object _obj = Resources.Load(path);
             Happy_BuYu.GlobalVO.BY_CenterServerManage.confData = _obj as Happy_BuYu.Data.BY_ConfGameData;
             Happy_BuYu.GlobalVO.BY_CenterServerManage.LoadConfig();
         }

@@ -40,7 +40,7 @@ public class UI_BaoFuPanel : BY_BasePanel
 		eff_baofu.transform.parent = transform;
 		eff_baofu.transform.localPosition = Vector3.zero;
 		eff_baofu.transform.localScale = Vector3.one;
-		tex_3 = transform.FindChild("baofu_texture/3").GetComponent<UITexture>() as UITexture;
+		tex_3 = transform.FindChild("baofu_texture/3").GetComponent<UITexture>();
 		LabReadMoreFormLib();
 		eff_baofu.SetActive(true);
 	}
@@ -182,9 +182,9 @@ public class UI_BaoFuPanel : BY_BasePanel
 		// texture.
 		if(baofu_texture.drawCall != null && !m_bAlreadyAdjustQue)
 		{
-			ParticleSystem temp_eff = eff_baofu.transform.Find("baokai_dian").gameObject.GetComponent<ParticleSystem>() as ParticleSystem;
+			ParticleSystem temp_eff = eff_baofu.transform.Find("baokai_dian").gameObject.GetComponent<ParticleSystem>();
 			temp_eff.GetComponent<Renderer>().material.renderQueue = baofu_texture.drawCall.renderQueue;
-			temp_eff = eff_baofu.transform.Find("lizi1").gameObject.GetComponent<ParticleSystem>() as ParticleSystem;
+			temp_eff = eff_baofu.transform.Find("lizi1").gameObject.GetComponent<ParticleSystem>();
 			temp_eff.GetComponent<Renderer>().sharedMaterial.renderQueue  = baofu_texture.drawCall.renderQueue;
 			
 			m_bAlreadyAdjustQue = true;

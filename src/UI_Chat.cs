@@ -89,7 +89,7 @@ public class UI_Chat : BY_BasePanel
         // Assumes OpenUI ran Awake and set self; otherwise this line would fail.
         while (self.m_queChatContent.Count > 0)
         {
-			GameObject.Destroy(self.m_queChatContent.Dequeue() as GameObject);
+			GameObject.Destroy(self.m_queChatContent.Dequeue());
         }
         self.m_iLogNum = 0;
     }   

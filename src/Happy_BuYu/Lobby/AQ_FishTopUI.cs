@@ -105,7 +105,7 @@ namespace Happy_BuYu.Lobby
 			// The fish holds a reference to its bar so fish code can update the value directly.
 			fish.hungerTimeBar = topUI.hungerTimeBar;
 			
-			UIFollowTarget ufw = obj.AddComponent<UIFollowTarget>() as UIFollowTarget;
+			UIFollowTarget ufw = obj.AddComponent<UIFollowTarget>();
 			
 			ufw.target = fish.go_FishBody_tm;
 

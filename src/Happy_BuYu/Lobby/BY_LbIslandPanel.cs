@@ -578,7 +578,7 @@ namespace Happy_BuYu.Lobby
         //直接进入游戏按钮点击，
         public void DirectStartGame()
         {
-            BY_LbIslandBase item = GetSelectedIsland() as BY_LbIslandBase;
+            BY_LbIslandBase item = GetSelectedIsland();
 
             if (item == null)
             {

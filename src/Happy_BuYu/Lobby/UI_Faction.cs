@@ -300,7 +300,7 @@ namespace Happy_BuYu.Lobby
         private void AddRunningPackLlightToList()
         {
             int index = UnityEngine.Random.Range(0, runningPackLlightInfoArr.Count);
-            UILabel lab = Instantiate(runningPackLlight_lab) as UILabel;
+            UILabel lab = Instantiate(runningPackLlight_lab);
             lab.transform.parent = runningPackLlight_tm;
             lab.transform.localPosition = runningPackLlight_labPos;
             lab.transform.localScale = Vector3.one;

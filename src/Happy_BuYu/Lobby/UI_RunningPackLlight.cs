@@ -179,7 +179,7 @@ namespace Happy_BuYu.Lobby
 				this.message_lab.gameObject.SetActive(false);
 			}
 			
-			UILabel message_tmp = Instantiate(this.runningPackLlight_lab) as UILabel;
+			UILabel message_tmp = Instantiate(this.runningPackLlight_lab);
 			message_tmp.transform.parent = this.runningPackLlight_tm;
 			message_tmp.transform.localPosition = this.runningPackLlight_labPos;
 			message_tmp.transform.localScale = Vector3.one;
