@@ -309,7 +309,7 @@ public class UI_LoginBase : BY_BasePanel
         isLoginIng = true;
         // PlayerPrefs.GetInt returns 0 when no guest id has been saved. A new guest is also forced
         // to 0.
-        int guestId = (int)PlayerPrefs.GetInt("GuestId");
+        int guestId = PlayerPrefs.GetInt("GuestId");
         if(isNewGuest)
         {
             guestId = 0;

@@ -1384,7 +1384,7 @@ namespace Happy_BuYu.Game
             if (attribute == null || attribute.rotation == 1)
             {
                 Vector3 rotationValue = Vector3.zero;
-                rotationValue.y = (float)(m_dAngleValue);
+                rotationValue.y = m_dAngleValue;
                 m_pFishBodyInfo.transform.rotation = Quaternion.Euler(rotationValue);
             }
 

@@ -544,7 +544,7 @@ namespace Happy_BuYu.Game
                             iTimeFrame = gunStatusAppearNotice.cContinuedTime & 7620;
                         } else
                         {
-                            iTimeFrame = gunStatusAppearNotice.cContinuedTime & (int)0x7f;
+                            iTimeFrame = gunStatusAppearNotice.cContinuedTime & 0x7f;
                         }
                         // Seconds are turned into 50 ms ticks, which is what UpdateFiftyMs counts
                         // down. For example, 3 becomes 60 ticks.

@@ -206,7 +206,7 @@ namespace Happy_BuYu.Lobby
                 {
                     // Uses the list index to pick the resting offset, so m_lisIslands must line up
                     // with RoomIDArr.
-                    m_lisIslands[i].SetIslandPos(RoomEndVecArr[(int)i] + RoomVecArr[1]);
+                    m_lisIslands[i].SetIslandPos(RoomEndVecArr[i] + RoomVecArr[1]);
                     leftIndex = i;
                     break;
                 }

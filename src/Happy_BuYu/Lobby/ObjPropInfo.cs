@@ -316,11 +316,11 @@ namespace Happy_BuYu.Lobby
 			else if(leftTime < 86400000)
 			{
 				// Integer division floors the value, for example 5.9 h left shows as 5.
-				lab_limit_time.text = ((long)(leftTime/(3600*1000))).ToString() + TextLib.GetText("alert_579");
+				lab_limit_time.text = (leftTime/(3600*1000)).ToString() + TextLib.GetText("alert_579");
 			}
 			else
 			{
-				lab_limit_time.text = TextLib.GetText("alert_305", (long)(leftTime / (86400 * 1000)));
+				lab_limit_time.text = TextLib.GetText("alert_305", leftTime / (86400 * 1000));
 			}
 
 			// Only the selected slot itself writes to the panel's time label.

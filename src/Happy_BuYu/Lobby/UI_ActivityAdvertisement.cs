@@ -54,13 +54,13 @@ namespace Happy_BuYu.Lobby
             public int iId;//广告内容的Id
             public int iPriority;//优先级
             public int iLayout;//排序号
-            [MyAttribute((int)50)]
+            [MyAttribute(50)]
             public string sTitle;//广告标题
-            [MyAttribute((int)300)]
+            [MyAttribute(300)]
             public string sContent;//广告内容
-            [MyAttribute((int)150)]
+            [MyAttribute(150)]
             public string sHyperlink;//广告图片链接
-            [MyAttribute((int)16)]
+            [MyAttribute(16)]
             public string sButtonStr;//广告按钮内容
         }
         #endregion

@@ -426,14 +426,14 @@ namespace Happy_BuYu.Miner
             lb_PandaShowTips.text = TextLib.GetText("alert_447");
             // The second star mark sits in proportion to its threshold against the third. Example:
             // thresholds 100/200/400 give 280 * (200/400 * 224/280) = 112.
-            float posX2 = endPos * (float)(UI_MinerMap.self.levelManage.curLevel.starRatingArr[1] / (float)UI_MinerMap.self.levelManage.curLevel.starRatingArr[2] * (threeStarXPos / endPos));
+            float posX2 = endPos * (UI_MinerMap.self.levelManage.curLevel.starRatingArr[1] / (float)UI_MinerMap.self.levelManage.curLevel.starRatingArr[2] * (threeStarXPos / endPos));
             Vector3 v3_1 = Vector3.zero;
             v3_1.x = posX2;
             v3_1.y = sprArr_Star[0].transform.localPosition.y;
             sprArr_Star[1].transform.localPosition = v3_1;
             // The first star mark is placed the same way. With thresholds 100/200/400 it lands at
             // x = 56.
-            v3_1.x = endPos * (float)(UI_MinerMap.self.levelManage.curLevel.starRatingArr[0] / (float)UI_MinerMap.self.levelManage.curLevel.starRatingArr[2] * (threeStarXPos / endPos));
+            v3_1.x = endPos * (UI_MinerMap.self.levelManage.curLevel.starRatingArr[0] / (float)UI_MinerMap.self.levelManage.curLevel.starRatingArr[2] * (threeStarXPos / endPos));
             sprArr_Star[0].transform.localPosition = v3_1;
 
             GlobalVO.UIManager.HideUI("194");
