@@ -1630,7 +1630,7 @@ namespace Happy_BuYu.Game
         {
             // The 2D list is rebuilt after every Clear and then updated in place. Index i in both
             // lists must refer to the same bone, so the two lists are cleared together.
-            Boolean isFirst = m_lisCollisionPoint.Count == 0 ? true : false;
+            Boolean isFirst = m_lisCollisionPoint.Count == 0;
             for (int i = 0; i < m_lisCollsion3dPoint.Count; i++)
             {
                 Vector3 pos = Vector3.zero;

@@ -1695,7 +1695,7 @@ namespace Happy_BuYu.Game
         /// </summary>
         public static int CompareUserWeapon(UserWeapon x, UserWeapon y)
         {
-            if ((x.cLevelNum > y.cLevelNum) ? true : false)
+            if (x.cLevelNum > y.cLevelNum)
             {
                 return -1;
             }

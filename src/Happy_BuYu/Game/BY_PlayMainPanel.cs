@@ -563,7 +563,7 @@ namespace Happy_BuYu.Game
             }
             for (int i = 0; i < sprArr_BulletProgress.Length; i++)
             {
-                bool bShow = (i + 1) <= value ? true : false;
+                bool bShow = (i + 1) <= value;
                 sprArr_BulletProgress[i].gameObject.SetActive(bShow);
                 if (bShow)
                 {

@@ -158,7 +158,7 @@ namespace Happy_BuYu.Miner
             // The screen list is rebuilt only when empty; otherwise entries are updated in place
             // by index, so it must stay the same length and order as the 3D point list, which
             // SetHookData guarantees by clearing both together.
-            bool isNeedAddCollisionPoint = (lisCollisionPoint.Count == 0 ? true : false);
+            bool isNeedAddCollisionPoint = lisCollisionPoint.Count == 0;
             for (int i = 0; i < lisCollsion3dPoint.Count; i++)
             {
                 Vector3 v3 = MyRoot.self.camera_UI_Info.WorldToScreenPoint(lisCollsion3dPoint[i].position);

@@ -323,7 +323,7 @@ namespace Happy_BuYu.Miner
         {
             // The screen point list is built on the first pass only; later passes overwrite it in
             // place, so both lists must stay the same length.
-            bool isFirst = m_lisCollisionPoint.Count == 0 ? true:false;
+            bool isFirst = m_lisCollisionPoint.Count == 0;
             Vector3 point = Vector3.zero;
             for (int i = 0; i < m_lisCollsion3dPoint.Count; ++i)
             {
