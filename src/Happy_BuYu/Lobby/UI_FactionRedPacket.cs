@@ -92,9 +92,9 @@ namespace Happy_BuYu.Lobby
             // yesPacket holds the packets still left and readPacketRecordArr the ones already
             // drawn. A null array counts as zero. The label shows left/total, e.g. 3 left and 2
             // drawn gives "3/5".
-            int num1 = BY_GlobalData.club_Self.yesPacket == null ? 0 : BY_GlobalData.club_Self.yesPacket.Length;
-            int num2 = BY_GlobalData.club_Self.readPacketRecordArr == null ? 0 : BY_GlobalData.club_Self.readPacketRecordArr.Length;
-            lab_curRedPecket.text = TextLib.GetText("alert_549") + "[0fffff]" + num1 + "/" + (num1 + num2);
+            int leftNum = BY_GlobalData.club_Self.yesPacket == null ? 0 : BY_GlobalData.club_Self.yesPacket.Length;
+            int drawnNum = BY_GlobalData.club_Self.readPacketRecordArr == null ? 0 : BY_GlobalData.club_Self.readPacketRecordArr.Length;
+            lab_curRedPecket.text = TextLib.GetText("alert_549") + "[0fffff]" + leftNum + "/" + (leftNum + drawnNum);
         }
 
         protected override void OnClick(GameObject go)
