@@ -298,7 +298,7 @@ namespace Happy_BuYu.Miner
                         , 0);
                 }
                 trans_Hook.localPosition += Tools.GetVector3(0, graspSpeed, 0);
-                bool flag = false;
+                bool isReeledIn = false;
                 // Reeling ends when the rope is back at its resting length: 40 for rotation levels
                 // and 20 for fixed levels. These must match the values set in Reset, or the hook
                 // will snap to a different spot.
@@ -306,7 +306,7 @@ namespace Happy_BuYu.Miner
                     if(spriGunsight.height <= 40) {
                         trans_Hook.localPosition = Tools.GetVector3(0, 14, 50);
                         spriGunsight.height = 40;
-                        flag = true;
+                        isReeledIn = true;
                     }
                 } else if(playWay == BY_MinerLevelBase.LevelPlayWay.PLAYWAY_FIXED) {
                     if(spriGunsight.height <= 20) {
@@ -315,10 +315,10 @@ namespace Happy_BuYu.Miner
                         // Only fixed-aim levels straighten the rope on return; rotation levels
                         // keep swinging from the current angle.
                         spriGunsight.transform.localRotation = Quaternion.Euler(Vector3.zero);
-                        flag = true;
+                        isReeledIn = true;
                     }
                 }
-                if(flag) {
+                if(isReeledIn) {
                     //回收状态结束，发射状态开始
                     UI_GoldenMiner.self.ReduceStep();
                     if(grab_fishBase != null) {
