@@ -1146,19 +1146,19 @@ namespace Happy_BuYu.Lobby
 				SystemMsg.SystemMessage systemMessage = SystemMsg.sysList[i];
 				if (systemMessage.name.Contains("兑换"))
 				{
-					bool flag = false;
+					bool isStored = false;
 					if (array != null)
 					{
 						for (int j = 0; j < array.Length; j++)
 						{
 							if (systemMessage.id == array[j])
 							{
-								flag = true;
+								isStored = true;
 								break;
 							}
 						}
 					}
-					if (flag)
+					if (isStored)
 					{
 						num++;
 					}
