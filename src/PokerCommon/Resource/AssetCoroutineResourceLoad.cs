@@ -62,18 +62,7 @@ namespace PokerCommon.Resource
         {		
             if (m_lisLoadAssetPath.Count == 0)
             {
-                Resources.UnloadUnusedAssets();
-                CancelInvoke();
-                if (m_assetScanMode is Object)
-                {
-                    Destroy(m_assetScanMode as Object);
-                }
-                else
-                {
-                    m_assetScanMode = null;
-                }
-                Destroy(this);
-                m_assetLoadEvent.LoadAssetFinal();
+                LoadFinal();
                 yield break;
             }
 
@@ -120,19 +109,28 @@ namespace PokerCommon.Resource
             // itself.
             if (m_iCurLoadIndex >= m_lisLoadAssetPath.Count)
             {
-                Resources.UnloadUnusedAssets();
-                CancelInvoke();
-                if (m_assetScanMode is Object)
-                {
-                    Destroy(m_assetScanMode as Object);
-                }
-                else
-                {
-                    m_assetScanMode = null;
-                }
-                Destroy(this);
-                m_assetLoadEvent.LoadAssetFinal();
+                LoadFinal();
             }
+        }
+
+        /// <summary>
+        /// Ends the load: releases unused assets and the scan mode, removes this component and
+        /// tells the listener.
+        /// </summary>
+        private void LoadFinal()
+        {
+            Resources.UnloadUnusedAssets();
+            CancelInvoke();
+            if (m_assetScanMode is Object)
+            {
+                Destroy(m_assetScanMode as Object);
+            }
+            else
+            {
+                m_assetScanMode = null;
+            }
+            Destroy(this);
+            m_assetLoadEvent.LoadAssetFinal();
         }
 
     }
