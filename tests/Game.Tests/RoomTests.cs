@@ -76,11 +76,11 @@ namespace Game.Tests
             return seated;
         }
 
-        /// <summary> Seats another player at a table without a link (the room list counts it). </summary>
-        static void SeatOther(Server server, int iTableNum)
+        /// <summary> Seats another player at a table (seat 0 unless given) without a link (the room list counts it). </summary>
+        static void SeatOther(Server server, int iTableNum, int iPos = 0)
         {
             FishTable table = RoomApi.Rooms(server).Table(Chooser, iTableNum);
-            table.m_seats[0] = new FishTable.Seat { m_table = table, m_iPos = 0, m_user = Lobby.NewUser(server) };
+            table.m_seats[iPos] = new FishTable.Seat { m_table = table, m_iPos = iPos, m_user = Lobby.NewUser(server) };
         }
 
         [Fact]
@@ -326,8 +326,7 @@ namespace Game.Tests
             {
                 for (int i = 0; i < FishRooms.SEAT_NUM; i++)
                 {
-                    FishTable table = RoomApi.Rooms(server).Table(Chooser, 1);
-                    table.m_seats[i] = new FishTable.Seat { m_table = table, m_iPos = i, m_user = Lobby.NewUser(server) };
+                    SeatOther(server, 1, i);
                 }
                 string output = run.Run(Script("click " + ChooseRoom, "wait 2", "click " + FirstTable, "wait 2", "show"));
                 Assert.Contains("lab_personCount: 4/4", output);
@@ -347,8 +346,7 @@ namespace Game.Tests
             {
                 for (int i = 0; i < FishRooms.SEAT_NUM; i++)
                 {
-                    FishTable table = RoomApi.Rooms(server).Table(Chooser, 1);
-                    table.m_seats[i] = new FishTable.Seat { m_table = table, m_iPos = i, m_user = Lobby.NewUser(server) };
+                    SeatOther(server, 1, i);
                 }
                 string output;
                 FishTable.Seat seat = RunSeated(run, server, user, Script("click " + ChooseRoom, "wait 2",
