@@ -62,12 +62,11 @@ namespace Happy_BuYu.Miner
 			if (lab_TiLi == null) {
 				return;
 			}
+			SetTiLiUILabel ();
 			// At or above the cap there is nothing to recover, so the timer is not restarted.
 			if (BY_GoldenMinerData.m_MinerEnergy >= BY_GoldenMinerData.m_MinerMaxEnergyLimit) {
-				SetTiLiUILabel ();
 				return;
 			}
-			SetTiLiUILabel ();
 			// Cancelling first keeps OnEnable and repeated calls from stacking several one-second
 			// repeats.
 			CancelInvoke ("UpdateTiLiTime");
