@@ -161,15 +161,14 @@ public class BY_LoadNetConf : MonoBehaviour
             yield return null;
         }
 
-        if (!isError)
-        {
-            StartCoroutine(LoadBundle(bits));
-        }
-
         if (isError)
         {
             if (CPrint.isPrint) Debug.Log(TAG + "下载GameConf配置文件失败");
             LoadGameConfig1();
+        }
+        else
+        {
+            StartCoroutine(LoadBundle(bits));
         }
     }
 
