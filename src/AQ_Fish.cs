@@ -754,10 +754,8 @@ public class AQ_Fish : Happy_BuYu.Game.BY_FishBase
     /// </summary>
     public void FishGrowUpdate()
     {
-        // Applies the scale of the current config before switching to the next config; the new
-        // scale shows on the next Init.
-        go_FishBody_tm.localScale = Vector3.one * fishCof.scale;
         fishCof = Happy_BuYu.GlobalVO.AQ_FishData.GetAQ_FishCofByNum(fishCof.nextNum);
+        go_FishBody_tm.localScale = Vector3.one * fishCof.scale;
         growNeedList = fishCof.GetGrowNeedArr();
         half_w = fishCof.half_w;
         half_h = fishCof.half_h;
