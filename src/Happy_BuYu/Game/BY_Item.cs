@@ -448,8 +448,8 @@ namespace Happy_BuYu.Game
 		}
 		
 		/// <summary>
-		/// Own drops hand back the pooled light and destroy the burst effect; the item itself is
-		/// reset before the base class lets it go.
+		/// Own drops hand back the pooled light, and every drop destroys its burst effect; the
+		/// item itself is reset before the base class lets it go.
 		/// </summary>
 		public override void Destroy()
 		{
@@ -458,11 +458,11 @@ namespace Happy_BuYu.Game
 				m_goLight.transform.parent = m_dropPropObj.transform.parent;
 				BY_GameContain.Instance().ReturnGameObject(GetEffectKey(),m_goLight, true);
 				m_goLight = null;
-				if(eff_daoju_baochu_1 != null)
-				{
-					GameObject.DestroyImmediate(eff_daoju_baochu_1);
-					eff_daoju_baochu_1 = null;
-				}
+			}
+			if(eff_daoju_baochu_1 != null)
+			{
+				GameObject.DestroyImmediate(eff_daoju_baochu_1);
+				eff_daoju_baochu_1 = null;
 			}
 			
 			RestItem(m_dropPropObj);
