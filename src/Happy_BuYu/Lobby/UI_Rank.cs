@@ -246,9 +246,10 @@ namespace Happy_BuYu.Lobby
         /// </summary>
         private void OnDragFinished()
         {
-            // Loads more only when the drag went up past the bottom edge and no load is pending.
-            // curPage < 5 caps loading at 5 pages, which is 50 rows at 10 per page.
-            if (listView.dir > 0 && listView.isDragFinished && listView.isToTopOrBottom && isloadOver && curPage < 5)
+            // Loads more only when the drag went up past the bottom edge and no load or request is
+            // pending, as SendMsg drops a send while act is set. curPage < 5 caps loading at 5
+            // pages, which is 50 rows at 10 per page.
+            if (listView.dir > 0 && listView.isDragFinished && listView.isToTopOrBottom && isloadOver && act == 0 && curPage < 5)
             {
                 curPage++;
                 CPrint.printString("UI_Rank  当前页码：" + curPage);
