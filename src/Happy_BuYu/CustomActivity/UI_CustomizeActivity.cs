@@ -968,6 +968,7 @@ namespace Happy_BuYu.CustomActivity
             {
                 list_Tab[index].GetComponent<Link>().LinkObject = noticeSend;
             }
+            list_Tab[index].gameObject.SetActive(true);
 
             UILabel lb_Name = list_Tab[index].transform.FindChild("lb_ActivityName").GetComponent<UILabel>();
             lb_Name.text = noticeSend.title;
@@ -993,8 +994,7 @@ namespace Happy_BuYu.CustomActivity
             {
                 list_Tab[index].GetComponent<Link>().LinkObject = activity;
             }
-            // This overload re-activates a reused tab. The notice overload never re-activates one,
-            // so a tab hidden earlier stays hidden there.
+            // A reused tab may have been hidden by a shorter list, so it is re-activated.
             list_Tab[index].gameObject.SetActive(true);
 
             UILabel lb_Name = list_Tab[index].transform.FindChild("lb_ActivityName").GetComponent<UILabel>();
