@@ -101,18 +101,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BackToLoginFromTheLobbySettingsReloadsTheLoginScene()
+        public void BackToLoginFromTheLobbySettingsReloadsTheLoginSceneAndLogsInAgain()
         {
             PlayerRun run = new PlayerRun().Obnenix();
-            using (Server server = StartServer(run))
+            using (Server server = StartServer(run, "user 10001 openid=10001 level=2"))
             {
                 string output = run.Run("wait 7", "click " + Login + "obnenixBtn", "wait 1", "click " + AlertOk, "wait 6",
                     "click MyRoot/UI_Root/Camera_UI_Bg/TopAnchor/UI_Lb_Top/btn_Setting", "wait 0.5",
-                    "click MyRoot/UI_Root/Camera_UI_Bg/TopAnchor/UI_Lb_Top3/btn_BackLogin", "wait 6", "show", "quit");
-                string after = output.Substring(output.IndexOf("UI_Lb_Top3 OnClick() go = btn_BackLogin"));
+                    "click MyRoot/UI_Root/Camera_UI_Bg/TopAnchor/UI_Lb_Top3/btn_BackLogin", "wait 6", "show",
+                    "click " + Login + "obnenixBtn", "wait 8", "show", "quit");
+                int again = output.LastIndexOf("UI_Login_ObneNix OnClick() go=obnenixBtn");
+                int back = output.IndexOf("UI_Lb_Top3 OnClick() go = btn_BackLogin");
+                string after = output.Substring(back, again - back);
                 Assert.Contains("CenterAnchor/UI_Login\n", after);
                 Assert.DoesNotContain("TopAnchor/UI_Lb_Top\n", after);
                 Assert.DoesNotContain("object God:\n", after);
+                // Logging in again, the activity pictures are counted from 0, so the loading screen goes.
+                Assert.Contains("object God:\n", output.Substring(again));
+                Assert.DoesNotContain("object UILoadRoot:", output.Substring(again));
             }
         }
     }

@@ -1014,9 +1014,10 @@ namespace Happy_BuYu.CustomActivity
         {
             List<CustomizeActivity> list_ShowActivity = CustomizeActivityManage.self.GetCanShowCustomizeActivity();
 
-            // This must be set before any download starts, because DownLoadPicCallBack compares
+            // These must be set before any download starts, because DownLoadPicCallBack compares
             // its running count against showActivityCount * 2.
             showActivityCount = list_ShowActivity.Count;
+            downIndex = 0;
             UITexture tex = new UITexture();
             if (list_ShowActivity.Count > 0)
             {
@@ -1050,8 +1051,7 @@ namespace Happy_BuYu.CustomActivity
             downIndex++;
             // Each shown activity starts two downloads, the title image and the tab picture, so
             // the wait flag clears only once all of them have called back. With 3 activities that
-            // happens on the 6th callback. downIndex is never reset here, so a second round of
-            // downloads in the same session counts on from the old total.
+            // happens on the 6th callback. DownLoadPic starts each round's count from 0.
             if (downIndex == showActivityCount * 2)
             {
                 RemoveWaitFlag();
