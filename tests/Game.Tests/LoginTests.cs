@@ -117,8 +117,9 @@ namespace Game.Tests
                 Assert.DoesNotContain("TopAnchor/UI_Lb_Top\n", after);
                 Assert.DoesNotContain("object God:\n", after);
                 // Logging in again, the activity pictures are counted from 0, so the loading screen goes.
-                Assert.Contains("object God:\n", output.Substring(again));
-                Assert.DoesNotContain("object UILoadRoot:", output.Substring(again));
+                string relogged = output.Substring(again);
+                Assert.Contains("object God:\n", relogged);
+                Assert.DoesNotContain("object UILoadRoot:", relogged);
             }
         }
     }
